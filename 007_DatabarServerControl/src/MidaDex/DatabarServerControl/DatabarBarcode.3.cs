@@ -1,0 +1,1637 @@
+using System;
+using System.Text;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Drawing.Drawing2D;
+
+namespace MidaDex.DatabarServerControl
+{
+    public partial class DatabarBarcode : WebControl
+    {
+        #region " Menu Items "
+
+        // <summary>
+        /// Creates a file with the specified name and format.
+        /// </summary>
+        /// <param name="FileNameAndPath">The file name and path</param>
+        /// <param name="imageFmt">The format of the image</param>
+        /// <returns>True if the image was saved, False if it wasn't</returns>
+        public bool SaveImageAs(string FileNameAndPath, ImageFormat imageFmt)
+        {
+            // Fields persist on the control between calls, so all working state is reset before
+            // each render.
+            leftDigits = ""; rightDigits = ""; checkDigit = "";
+            
+            dataDigits = "";
+            // This section is designed to clear left over variables from
+            // previous use.
+            digitBuilder = new StringBuilder();
+            
+            layout = new BarLayoutState();
+            layout.ResetPositions();                       
+            errorSink = new ErrorSink();
+            errorSink.ResetState();                   
+
+            // End clearing variables
+
+            float desF = (float)(this.Font.Size.Unit.Value);
+            textFont = new System.Drawing.Font(new System.Drawing.FontFamily(this.Font.Name), desF, System.Drawing.GraphicsUnit.Point);
+            footerFont.GetHeight();
+
+            // The scaled dimensions take pixels per centimetre. For example, 300 dpi gives 300 /
+            // 2.54 ≈ 118.1.
+            UpdateScaledDimensions(imageResolution / (float)2.54);
+            Graphics dcGfx;
+            Bitmap BC;
+
+            BC = new Bitmap(1000, 1000);
+
+            dcGfx = Graphics.FromImage(BC);
+            dcGfx.PageUnit = System.Drawing.GraphicsUnit.Pixel;
+            dcGfx.PageScale = (float)1;
+
+            CalculateFontHeights(dcGfx, (float)imageResolution);
+
+            MicroPDF417 MC;
+            barcodeHeight = 0;
+            barcodeWidth = 0;
+                        
+            // Start GTIN Scan Section
+
+            if (symbology == Symbologies.OneD || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8)
+            {
+                PrepareLinearData();
+                FormatLinearData();
+            }
+
+            if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarExpanded || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
+            {
+                                                                
+                // On empty input the message is recorded, and the steps below still run.
+                if (inputData == "")
+                {
+                    dataDigits = "";
+                    errorSink.Message = "The data to encode field is empty";
+                }
+                
+                // Every DataBar form works on the normalised input; Limited and Expanded are
+                // encoded by their own routines.
+                dataDigits = NormalizeInput(inputData);
+
+                switch (symbology)
+                {
+                    case Symbologies.Databar:
+                        dataDigits = EncodeDatabar(dataDigits);
+                        break;
+                    case Symbologies.DatabarStacked:
+                        dataDigits = EncodeDatabar(dataDigits);
+                        break;
+                    case Symbologies.DatabarStackedOmnidirectional:
+                        dataDigits = EncodeDatabar(dataDigits);
+                        break;
+                    case Symbologies.DatabarTruncated:
+                        dataDigits = EncodeDatabar(dataDigits);
+                        break;
+                    case Symbologies.DatabarLimited:
+                        dataDigits = EncodeDatabarBits(dataDigits);
+                        break;
+                    case Symbologies.DatabarExpanded:
+                        dataDigits = EncodeDatabarExpanded(dataDigits);                                             
+                        break;
+
+                }
+
+                databarData = dataDigits;
+            }
+
+            if (symbology == Symbologies.PDF417 || symbology == Symbologies.MicroPDF417)
+            {
+                // PDF417 and MicroPDF417 take the raw input.
+                dataDigits = inputData;
+            }            
+
+            // The first pass lays the symbol out on a 1000 × 1000 scratch bitmap only to learn its
+            // size; the real bitmap is made once barcodeWidth and barcodeHeight are known.
+            LayoutElements(dcGfx, textFont, dataDigits.ToString());
+            
+            BC = null;
+
+            // End GTIN Scan Section
+            
+            DoPaint = true;
+
+            if (applyEncodingOffset == true)
+            {
+                if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
+                {
+                    PDF417 PDF;
+                    PDF = null;
+
+                    string PDFdata;
+                    PDFdata = "";
+
+                    int PDFtype;
+                    PDFtype = 0;
+
+                    if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
+                    {
+                        // The same type choice is repeated in the drawing pass below; the two
+                        // lists must stay identical.
+                        PDFtype = 4;
+                    }
+                    else if (symbology == Symbologies.UPCe || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
+                    {
+                        PDFtype = 2;
+                    }
+                    else if (symbology == Symbologies.Ean8 || symbology == Symbologies.DatabarLimited)
+                    {
+                        PDFtype = 3;
+                    }
+
+                    // don't use more than 150 chars because of PDF417 limits
+                    string compositeText;
+                    compositeText = compositeData;
+                    // The composite text is capped at 150 characters, and anything longer is cut
+                    // off silently.
+                    if (compositeData.Length > 150)
+                    {
+                        compositeText = compositeData.Substring(0, 150);
+                    }
+
+                    if (applyTilde == true)
+                    {
+                        MicroPDF417 MPDF = new MicroPDF417();                        
+                    }
+
+                    CompositeBarcode CPDF = new CompositeBarcode(compositeText, PDFtype);
+                    PDFdata = CPDF.GetCompositeBarcode();
+
+                    CPDF = null;
+
+                    float desYPDF;
+
+                    // Start Draw PDF417 for any 1 dimensional barcode
+                    if (symbology == Symbologies.OneD)
+                    {
+                        desYPDF = (float)(leftMargin - ((float)6 * barSegmentHeight));
+                        // This also zeroes barScale for the rest of the call, so every later
+                        // caption offset that adds barScale adds nothing once a Code 128 composite
+                        // has been built.
+                        barScale = 0;
+                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                        
+                        compositeWidth = PDF.SymbolWidth * barSegmentHeight;
+                        hrTextGap = PDF.SymbolHeight * barSegmentHeight;
+
+                        barcodeHeight = barcodeHeight + (float)(hrTextGap + barSegmentHeight);
+
+                    }
+                    // End Draw PDF417 for any 1 dimensional barcode
+
+
+                    // Start draw other composite bars
+                    else
+                    {
+                        float PDFPoint;
+
+                        PDFPoint = 0;
+
+                        if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean13)
+                        {
+                            PDFPoint = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
+                        }
+
+                        float PDFLeft;
+                        PDFLeft = 0;
+
+                        int PDFType;
+                        PDFType = 0;
+
+                        int desPDFS2;
+                        desPDFS2 = 0;
+
+                        float PDF417_Y;
+                        PDF417_Y = 0;
+
+
+                        // Start add quiet zones
+
+                        if (symbology == Symbologies.UPCe)
+                        {
+                            PDFType = 2;
+                            // UPC/EAN reserve six modules under the composite for the tick rows;
+                            // DataBar forms reserve one.
+                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            // desPDFS2 is the distance in modules between the left and right tick
+                            // columns. For example, with a two-pixel module the EAN-13 right
+                            // column sits 94 × 2 = 188 pixels right of the left one.
+                            desPDFS2 = 50;
+                        }
+                        else if (symbology == Symbologies.Ean8)
+                        {
+                            PDFType = 3;
+                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            desPDFS2 = 66;
+                        }
+                        else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
+                        {
+                            PDFType = 4;
+                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            desPDFS2 = 94;
+                        }
+                        else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
+                        {
+                            PDFType = 2;
+
+                            PDFLeft = leftMargin;
+                            PDF417_Y = (float)barSegmentHeight;
+                        }
+                        else if (symbology == Symbologies.DatabarLimited)
+                        {
+                            PDFType = 3;
+
+                            PDFLeft = (float)(barcodeWidth - barSegmentHeight - leftMargin);
+                            PDF417_Y = (float)barSegmentHeight;
+                        }
+                        else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
+                        {
+                            CultureInfo myCI = new CultureInfo("en-US");
+
+                            if (databarData.Length > 1)
+                            {
+                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), myCI);
+                            }
+
+                            PDFType = 4;
+
+                            // This is one module left of the right margin. Example: width 300,
+                            // margin 20 and a two-pixel module give 300 + 2 − 20 − 4 = 278.
+                            PDFLeft = barcodeWidth + barSegmentHeight - leftMargin;
+                            PDFLeft = PDFLeft - (float)2 * barSegmentHeight;
+                            PDF417_Y = (float)barSegmentHeight;
+
+                            myCI = null;
+
+                        }
+                        else if (symbology == Symbologies.DatabarExpanded)
+                        {
+                            PDFType = 4;
+                            PDFLeft = barSegmentHeight + leftMargin;
+                            PDF417_Y = (float)barSegmentHeight;
+                        }
+
+                        // End add quiet zones
+
+                        // Start normal 2D barcodes
+                        float normal2D_Top;
+                        normal2D_Top = scaledQuietZoneHeight;
+
+                        // A top caption moves the composite down by the caption band.
+                        if (captionAbove != "")
+                        {
+                            normal2D_Top = normal2D_Top + barScale + captionSpacing;
+                        }
+
+
+                        // End normal 2D barcodes
+
+
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), barSegmentHeight, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                                                
+                        if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
+                        {
+                            // MC is built at PDFLeft and then moved left by its own width, so its
+                            // right edge, not its left, falls at PDFLeft.
+                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * barSegmentHeight;
+                        }
+                        else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
+                        {
+                            // The composite's right edge sits one module plus the width of the
+                            // first digit inside the right margin.
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels += originX;
+                        }
+                        else if (symbology == Symbologies.Ean13)
+                        {
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * barSegmentHeight) - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels += originX;
+                        }
+                        else if (symbology == Symbologies.Ean8)
+                        {
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels += originX;
+
+                            float desDiff;
+
+                            // For EAN-8 the composite can be wider than the 66-module tick span,
+                            // so everything moves right by the overhang. Example: SymbolWidth 70
+                            // and a two-pixel module give 140 − 132 = 8 pixels added to the width,
+                            // the margin, the composite and every guard position.
+                            desDiff = MC.SymbolWidth * barSegmentHeight - (float)((float)desPDFS2 * barSegmentHeight);
+
+                            barcodeWidth = barcodeWidth + desDiff;
+                            leftMargin = leftMargin + desDiff;
+                            MC.LeftMarginPixels = MC.LeftMarginPixels + desDiff;
+
+                            layout.FirstGuardX = layout.FirstGuardX + desDiff;
+                            layout.MiddleX = layout.MiddleX + desDiff;
+                            layout.TextX = layout.TextX + desDiff;
+                            layout.CenterGuardX = layout.CenterGuardX + desDiff;
+                            layout.RightGuardX = layout.RightGuardX + desDiff;
+                        }
+
+                        if (hasSupplementTwo == true)
+                        {
+                            // A supplement widens the symbol by scaledLeftMargin plus 20 or 47
+                            // modules; the composite is moved back by the same amount so it stays
+                            // over the main symbol.
+                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledLeftMargin + (float)(20 * barSegmentHeight)));
+                        }
+                        else if (hasSupplementFive == true)
+                        {
+                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledLeftMargin + (float)(47 * barSegmentHeight)));
+                        }
+
+                        compositeWidth = MC.SymbolWidth * barSegmentHeight;
+                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * barSegmentHeight + PDF417_Y);
+
+                        if (captionAbove != "")
+                        {
+                            DrawTopText(dcGfx);
+                        }
+
+                        // add the top margin for the halfheight linear barcodes because they are centered over UPC text
+
+                        if (showBottomText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        {
+                            // Human-readable text placed above the bars pushes the composite down
+                            // by the text height plus one module gap.
+                            MC.TopMarginPixels = MC.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+
+                            if (symbology == Symbologies.DatabarExpanded)
+                            {
+                                MC.TopMarginPixels = MC.TopMarginPixels + expandedStackHeight + measuredTextHeight;
+                                // It is cleared once added, so the Expanded stack height pushes
+                                // the composite down only once.
+                                expandedStackHeight = 0;
+                            }
+
+                        }
+
+                        hrTextGap = MC.SymbolHeight * barSegmentHeight;
+                        
+                        // Start Paint aXCD
+                                            
+                        if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
+                        {
+                           float PDF417_TopTick;
+                           PDF417_TopTick = scaledQuietZoneHeight + hrTextGap;
+                            
+                            float PDF417_Left;
+                            PDF417_Left = 0;
+                            
+                            
+                           if (captionAbove != "")
+                           {
+                               PDF417_TopTick = PDF417_TopTick + barScale + captionSpacing;
+                           }
+                            
+                           if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
+                           {
+                               PDF417_TopTick = PDF417_TopTick + measuredTextHeight + scaledModuleWidth;
+                           }
+                            
+                           if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
+                           {
+                               PDF417_Left = leftMargin + PDFPoint;
+                           }
+                           else if (symbology == Symbologies.Ean13)
+                           {
+                               if (showBottomText == true)
+                               {
+                                   PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                               }
+                               else
+                               {
+                                   PDF417_Left = leftMargin + barSegmentHeight;
+                               }
+                           }
+                           else
+                           {
+                               PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                           }
+
+                           PDF417_Left = PDF417_Left + originX;
+                            
+                           PDF417_TopTick = PDF417_TopTick + moduleSpacing;
+                            
+                            // Start paint UPC/EAN Center guard bars                                
+                            SolidBrush TickColor = new SolidBrush(this.ForeColor);
+                            // These ticks go onto the scratch bitmap and are thrown away; only the
+                            // second pass paints the visible ones.
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
+                            dcGfx.FillRectangle(TickColor, PDF417_Left - barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + (desPDFS2 + 1) * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
+
+                            TickColor.Dispose();
+                            TickColor = null;                                                     
+                        }
+                        
+                        // From here hrTextGap holds the composite height plus its reserved gap,
+                        // and the DataBar stacked heights add it in full.
+                        hrTextGap = (float)(hrTextGap + PDF417_Y);
+
+                    }
+                    // End Draw other composite bars
+
+                }
+            }
+
+            // Measuring the text height for the width calculation
+
+            measuredTextHeight = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Height;
+
+            float dq_Width = 0;
+
+            barcodeHeight = barcodeHeight + (float)((float)2 * scaledQuietZoneHeight);
+
+            if (showBottomText == true)
+            {
+                if (symbology != Symbologies.PDF417 || symbology != Symbologies.MicroPDF417)
+                {
+                    barcodeHeight = barcodeHeight + scaledModuleWidth;
+                }
+            }
+
+            // Start Figure Width for Linear Barcodes
+
+            if (symbology == Symbologies.OneD)
+            {
+               barcodeWidth = barcodeWidth + (leftMargin * System.Convert.ToSingle((2)));
+               if (code128Set != (Code128CharacterSets.SetC))
+               {
+                    // In sets A and B every character counts as 11 modules.
+                    barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(dataDigits.Length));
+               }
+               else
+               {
+                   int barWidth;
+                   // In set C each symbol character carries two digits, after three characters
+                   // counted whole. Example: 15 characters give 3 + (15 − 3) / 2 = 9 characters at
+                   // 11 modules each, 99 modules, plus the 3 modules added below. Integer division
+                   // drops an odd leftover digit.
+                   barWidth = (dataDigits.Length - 3) / 2;
+                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(3));
+                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(barWidth));                    
+               }
+                                    
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(3) * barSegmentHeight)));
+                barcodeHeight = barcodeHeight + barHeight2;
+            }
+            else if (symbology == Symbologies.Ean13)
+            {
+                
+                if (showBottomText == true)
+                {
+                    dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                }
+                else
+                {
+                    dq_Width = 0;
+                }
+                
+                barcodeWidth = dq_Width + (System.Convert.ToSingle((System.Convert.ToInt64(2) * leftMargin)));
+                
+                // The EAN-13 bar area is 23 + 11 × 7 = 100 modules. With a two-pixel module that
+                // is 200 pixels, before the margins and the first-digit text width.
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(23) * barSegmentHeight)));
+                
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * (System.Convert.ToInt64(7) * barSegmentHeight))));
+
+                if (hasSupplementTwo == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                }
+                else if (hasSupplementFive == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                }
+                               
+                barcodeHeight = barcodeHeight + barHeight2;
+                if (showBottomText == true)
+                {
+                   barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
+                }
+                else
+                {
+                   // Without human-readable text the height is set to 1.75 times the bar height,
+                   // in place of everything accumulated above, including quiet zones and any
+                   // composite.
+                   barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                }
+
+            }
+            else if (symbology == Symbologies.Ean8)
+            {
+                
+                barcodeWidth = (leftMargin * System.Convert.ToSingle(2));
+
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)));
+                
+                // EAN-8 is 11 modules plus 7 per digit. Eight digits give 67 modules.
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle(((dataDigits.Length) * (System.Convert.ToInt64(7) * barSegmentHeight))));
+
+
+                if (hasSupplementTwo == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                }
+                else if (hasSupplementFive == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                }
+                               
+                barcodeHeight = barcodeHeight + barHeight2;
+                if (showBottomText == true)
+                {
+                    barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
+                }
+                else
+                {
+                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                }
+                
+            }
+            else if (symbology == Symbologies.UPCe)
+            {
+
+                dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                
+                barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
+                
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(12) * barSegmentHeight)));
+                
+                // UPC-E counts 7 modules for all but two digits, plus 12 modules, with a digit
+                // width of text added on each side.
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * barSegmentHeight)) * System.Convert.ToSingle(((dataDigits.Length) - 2)));
+
+
+                if (hasSupplementTwo == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                }
+                else if (hasSupplementFive == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                }
+                               
+                barcodeHeight = barcodeHeight + barHeight2;
+                if (showBottomText == true)
+                {
+                    barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
+                }
+                else
+                {
+                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                }
+                
+            }
+            else if (symbology == Symbologies.UPCa)
+            {
+
+                dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+            
+                barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
+                
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(13) * barSegmentHeight)));
+                
+                // UPC-A is 13 modules plus 7 per digit, with a digit width of text added on each
+                // side.
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * barSegmentHeight)) * System.Convert.ToSingle((dataDigits.Length)));
+
+
+                if (hasSupplementTwo == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                }
+                else if (hasSupplementFive == true)
+                {
+                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                }
+                               
+                barcodeHeight = barcodeHeight + barHeight2;
+                if (showBottomText == true)
+                {
+                    barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
+                }
+                else
+                {
+                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                }
+                
+            }
+            else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarExpanded || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
+            {
+
+
+                // figure the width of the number before decoding it to a barcode                
+
+                float Databar_Height;
+
+                stackedOffset = 0;
+                Databar_Height = 0;
+
+
+                int iLoop0;
+
+                // the number of loops depends on whether it's Databar, truncated, omni or stacked                          
+
+                int DataCount;
+                DataCount = 0;
+
+                int desrows;
+                desrows = 0;
+
+
+                if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarExpanded)
+                {
+                    DataCount = dataDigits.Length;
+                }
+                else
+                {
+                    // Stacked forms sum only the first half of the element string.
+                    DataCount = (dataDigits.Length) / 2;
+                }
+
+
+                // More than 22 columns skips row wrapping, and the string is measured as a single
+                // row.
+                if (symbology == Symbologies.DatabarExpanded && expandedColumns <= 22)
+                {
+                    int columns;
+                    columns = expandedColumns;
+
+                    if ((columns & 1) == 1)
+                    {
+                       columns = columns + 1;
+                    }
+
+                    int DataStringLen;
+                    // Columns are rounded up to even, and each pair holds 21 element widths. For
+                    // example, 5 columns become 6, so each row takes 3 × 21 = 63 digits.
+                    DataStringLen = (int)Math.Round(System.Convert.ToDouble((columns / 2) * 21));
+
+                    // One module is added above the Expanded rows.
+                    barcodeHeight = barcodeHeight + (float)(barSegmentHeight * 1f);
+
+                    float Iteration_Width;
+                    Iteration_Width = 0;
+
+                    float Max_Iteration_Width;
+                    Max_Iteration_Width = 0;
+
+                    for (iLoop0 = 0; iLoop0 < ((dataDigits.Length) - 1); iLoop0 += DataStringLen)
+                    {
+                        string DataPart;
+
+                        DataPart = "";
+
+                        if ((DataStringLen + iLoop0) >= dataDigits.Length)
+                        {
+                            // Each row is framed by two one-module elements on each side. The last
+                            // row takes whatever digits remain.
+                            DataPart = "11" +  dataDigits.Substring(iLoop0, dataDigits.Length - iLoop0) + "11";
+                        }
+                        else
+                        {
+                            DataPart = "11" + dataDigits.Substring(iLoop0, DataStringLen) + "11";
+                        }
+                        
+
+                        int iLoopW;
+
+                        for (iLoopW = 0; iLoopW <= ((DataPart.Length) - 1); iLoopW++)
+                        {
+                            // Each digit is an element width in modules, so a row's width is the
+                            // digit sum times the module size. The widest row sets the symbol
+                            // width.
+                            Iteration_Width = Iteration_Width + (System.Convert.ToSingle(barSegmentHeight * int.Parse(DataPart.Substring(iLoopW, 1))));                           
+                        }
+
+                        if (Iteration_Width > Max_Iteration_Width)
+                        {
+                            Max_Iteration_Width = Iteration_Width;
+                        }
+
+                        Iteration_Width = 0;
+
+                        desrows = desrows + 1;
+                        barcodeHeight = barcodeHeight + barHeight2;
+                    }
+
+                    expandedRowCount = desrows;
+
+                    // Rows are separated by three modules each. For example, 3 rows with a
+                    // two-pixel module add 2 × 6 = 12 pixels.
+                    barcodeHeight = barcodeHeight + (float)((desrows - 1) * (3 * barSegmentHeight));
+                    Databar_Height = Databar_Height + Max_Iteration_Width;
+                   
+                }
+                else
+                {
+
+                    for (iLoop0 = 0; iLoop0 <= (DataCount - 1); iLoop0++)
+                    {                        
+                        Databar_Height = Databar_Height + (barSegmentHeight * System.Convert.ToSingle(dataDigits.Substring(iLoop0, 1)));
+                    }
+
+                    barcodeHeight = barcodeHeight + barHeight2;
+
+                }
+
+                // Despite its name, Databar_Height holds the width, which is the element sum plus
+                // both margins.
+                Databar_Height = (float)(Databar_Height + ((float)((float)2 * leftMargin)));
+
+
+                // Stacked and Omni widths are always 4 modules wider
+                if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
+                {
+                    Databar_Height = (float)(Databar_Height + ((float)((float)4 * barSegmentHeight)));
+                }
+
+
+                barcodeWidth = (float)Databar_Height;
+
+
+                // write the height of the 2 types for pixel perfect linear barcodes                
+
+                if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
+                {
+                   // The single-row height is kept for later pixel-exact drawing of the linear
+                   // forms.
+                   linearHeight = barcodeHeight;
+                }
+                else if (symbology == Symbologies.DatabarStacked)
+                {
+                    float unit, topRow, bottomRow, separator;
+
+                    unit = 0;
+                    topRow = 0;
+                    bottomRow = 0;
+                    separator = 0;
+
+                    if (dcGfx.PageUnit == System.Drawing.GraphicsUnit.Pixel)
+                    {
+                        // The 13-unit bar height is split into 5 units for the top row, 7 for the
+                        // bottom row and 1 for the separator. In pixel units each part is a whole
+                        // pixel, at least 1. For example, a bar height of 40 gives a unit of 3,
+                        // and 3 + 15 + 21 = 39.
+                        unit = (int)(barHeight2 / (float)13);
+                        if (unit < 1)
+                        {
+                            unit = 1;
+                        }
+
+                        topRow = (int)(unit * 5);
+                        bottomRow = (int)(unit * 7);
+                        separator = unit;
+
+                    }
+                    else
+                    {
+                        unit = barHeight2 / (float)13;
+                        topRow = (float)(unit * 5);
+                        bottomRow = (float)(unit * 7);
+                        separator = unit;
+                    }
+
+                    barcodeHeight = (float)(separator + topRow + bottomRow + (2 * scaledQuietZoneHeight));
+
+                    if (showBottomText == true)
+                    {
+                        barcodeHeight = barcodeHeight + scaledModuleWidth;
+                    }
+
+                    barcodeHeight = barcodeHeight + hrTextGap;
+
+                }
+                else if (symbology == Symbologies.DatabarStackedOmnidirectional)
+                {
+                    // Omnidirectional stacks two full-height rows with a three-module separator.
+                    barcodeHeight = (float)((barHeight2 * 2) + (3 * barSegmentHeight) + (2 * scaledQuietZoneHeight));
+
+                    if (showBottomText == true)
+                    {
+                        barcodeHeight = barcodeHeight + scaledModuleWidth;
+                    }
+
+                    barcodeHeight = barcodeHeight + hrTextGap;
+                }
+
+            }
+            else if (symbology == Symbologies.PDF417)
+            {
+
+                // The background is cleared here only when it is opaque and transparency is off.
+                if (this.BackColor != System.Drawing.Color.Transparent & this.transparentBackground == false)
+                {
+                    dcGfx.Clear(this.BackColor);
+                }
+
+                dataDigits = inputData;
+
+                barcodeHeight = 0;
+                
+                PDF417.PDF417Modes txtMode;
+                txtMode = PDF417.PDF417Modes.Binary;
+
+                if (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Binary)
+                {
+                    txtMode = PDF417.PDF417Modes.Binary;
+                }
+                else if (pdfMode == MicroPDF417.MicroPDF417_CompactionModes._Auto)
+                {
+                    txtMode = PDF417.PDF417Modes.Text;
+                }
+                else if (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric)
+                {
+                    txtMode = PDF417.PDF417Modes.Numeric;
+                }
+                
+                PDF417 PC417;
+                PC417 = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                PC417.PDFGraphics = dcGfx;
+
+                if (dcGfx.PageUnit == System.Drawing.GraphicsUnit.Pixel)
+                {
+                    barcodeWidth = ((int)PC417.SymbolWidth + (2 * leftMargin));
+                }
+                else
+                {
+                    barcodeWidth = PC417.SymbolWidth + (2 * leftMargin);
+                }
+                
+                // For PDF417, barHeight2 is replaced by the symbol height so later steps treat the
+                // whole symbol as the bar area.
+                barHeight2 = PC417.SymbolHeight * barSegmentHeight;
+                
+                barcodeHeight = barcodeHeight + PC417.SymbolHeight * barSegmentHeight + scaledQuietZoneHeight * 2;
+
+            }
+            else if (symbology == Symbologies.MicroPDF417)
+            {
+
+
+                if (this.BackColor != System.Drawing.Color.Transparent & this.transparentBackground == false)
+                {
+                    dcGfx.Clear(this.BackColor);
+                }
+
+                dataDigits = inputData;
+
+
+                float PDF417_TopMargin;
+                
+                PDF417_TopMargin = scaledQuietZoneHeight;
+
+                MicroPDF417 MC17;
+                MC17 = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), barSegmentHeight, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+
+                barcodeWidth = MC17.SymbolWidth * barSegmentHeight + (2 * leftMargin);
+                barcodeHeight = barcodeHeight + (MC17.SymbolHeight * barSegmentHeight);
+                barHeight2 = MC17.SymbolHeight * barSegmentHeight;
+
+            }
+
+            if (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe)
+            {
+                if (imageResolution > 150)
+                {
+                    // Above 150 dpi, UPC gets extra width for one digit, scaled by resolution /
+                    // 72.
+                    barcodeWidth = barcodeWidth + dcGfx.MeasureString(digitBuilder.ToString().Substring(1, 1), textFont).Width / (float)72 * imageResolution;
+                }
+            }
+
+            float CetWidth;
+            CetWidth = 0;
+
+            // Measurements taken in points are turned into pixels by resolution / 72. For example,
+            // a 12-point height at 300 dpi becomes 50 pixels.
+            measuredTextHeight = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Height / (float)72 * imageResolution;
+
+            if (showBottomText == true)
+            {
+                if (symbology == Symbologies.OneD || symbology == Symbologies.Databar || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
+                {
+                    barcodeHeight = barcodeHeight + measuredTextHeight;
+                }
+                else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13)
+                {
+                    barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
+                }
+                else if (symbology == Symbologies.DatabarExpanded && expandedColumns <= 22)
+                {
+
+                    lineCount = 0;
+
+                    // Above 96 dpi the wrapped Expanded text is measured in points, to match the
+                    // later resolution scaling.
+                    if (imageResolution > 96)
+                    {
+                        dcGfx.PageUnit = System.Drawing.GraphicsUnit.Point;
+                    }
+                    
+                    MeasureWrappedText(dcGfx, digitBuilder.ToString(), new SolidBrush(foreColor), 0, 0, false);
+                                       
+                    barcodeHeight = barcodeHeight + expandedStackHeight + measuredTextHeight;
+
+                }
+            }
+
+
+            float txt_Width;
+
+
+
+            if (showBottomText == true)
+            {
+                txt_Width = this.MeasureText(dcGfx, textFont, digitBuilder.ToString());
+
+                if (symbology != Symbologies.DatabarExpanded)
+                {
+                    if (txt_Width > barcodeWidth)
+                    {
+                        float W_DIFF;
+                        W_DIFF = barcodeWidth - (leftMargin * 2);
+                        barcodeWidth = txt_Width + (2 * leftMargin);
+                        // Text wider than the symbol widens the image, and the margin is
+                        // recomputed to keep the bars centred. Example: width 200 and margin 10
+                        // give a bar area of 180; text of 260 gives width 280 and margin (280 −
+                        // 180) / 2 = 50.
+                        leftMargin = (barcodeWidth - W_DIFF) / (float)2;
+                    }
+                }
+            }             
+            else
+            {
+                txt_Width = 0;
+            }
+
+
+            AdjustTextLayout(dcGfx);
+
+            if (imageResolution == 96)
+            {
+                CetWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width;
+            }
+            else
+            {
+                CetWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width / 72f * imageResolution;
+            }
+                        
+            if (symbology == Symbologies.DatabarExpanded)
+            {
+                // For Expanded the text is not allowed to widen the image; only a wider composite
+                // does.
+                CetWidth = barcodeWidth;
+               
+                if (compositeWidth > CetWidth)
+                {
+                    barcodeWidth = compositeWidth + (2 * leftMargin);
+                }
+            }
+
+            if (showBottomText == false)
+            {
+                // With the text hidden, CetWidth is zero, so the text never forces a wider image.
+                CetWidth = 0;
+            }
+
+            double countSize;
+            // countSize is the bar area without margins. Every later widening recentres the bars
+            // as (width − countSize) / 2, rounded to a whole pixel.
+            countSize = barcodeWidth - (2 * leftMargin);
+
+            if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
+            {
+                if (symbology != Symbologies.DatabarExpanded)
+                {
+                    // From here on, linear symbols are measured in points so that the / 72 ×
+                    // resolution scaling below gives pixels; PDF417, MicroPDF417 and Expanded keep
+                    // their current unit.
+                    dcGfx.PageUnit = System.Drawing.GraphicsUnit.Point;
+                }
+            }
+                                    
+            measuredTextHeight = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Height / 72f * imageResolution;
+
+            if (isDemo == true)
+            {
+                footerFont = new System.Drawing.Font("Arial", 8, System.Drawing.GraphicsUnit.Point);
+
+                float TestFooter;
+                TestFooter = dcGfx.MeasureString(demoText, footerFont).Width / (float)72 * imageResolution;
+
+                // The demo footer is 8-point Arial. The image is widened to fit it only when both
+                // the symbol and the text are narrower than it.
+                if (countSize + (2 * leftMargin) >= TestFooter && countSize + (2 * leftMargin) >= CetWidth)
+                {
+                    barcodeWidth = (float)(countSize + (2 * leftMargin));
+
+                    leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
+                }
+
+
+                if (barcodeWidth < TestFooter && CetWidth < TestFooter)
+                {
+                    barcodeWidth = TestFooter;
+
+                    leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
+                }
+
+                footerFont = new System.Drawing.Font("Arial", 8, System.Drawing.GraphicsUnit.Point);
+
+                float TestHeader;
+                TestHeader = dcGfx.MeasureString(demoText, footerFont).Height / 72f * imageResolution;
+
+                if (barcodeHeight <= TestHeader + barcodeHeight)
+                {
+                    barcodeHeight = TestHeader + barcodeHeight;
+                }
+
+            }        
+
+
+            if (barcodeWidth < CetWidth)
+            {
+                barcodeWidth = CetWidth;
+
+                leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
+            }
+
+            if (barcodeWidth < dcGfx.MeasureString(bottomText.ToString(), captionFontBelow).Width / (float)72 * imageResolution)
+            {
+                barcodeWidth = dcGfx.MeasureString(bottomText.ToString(), captionFontBelow).Width / 72f * imageResolution;
+
+                leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
+            }
+
+            if (barcodeWidth < dcGfx.MeasureString(captionAbove.ToString(), baseFont).Width / (float)72 * imageResolution)
+            {
+                barcodeWidth = dcGfx.MeasureString(captionAbove.ToString(), baseFont).Width / 72f * imageResolution;
+
+                leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
+            }
+            
+
+            if (captionAbove != "")
+            {
+                // Captions add their own band. The top caption adds barScale plus captionSpacing,
+                // and the bottom caption adds its height plus padding.
+                barcodeHeight = barcodeHeight + barScale + captionSpacing;
+            }
+
+            if (bottomText != "")
+            {
+                barcodeHeight = barcodeHeight + bottomCaptionHeight + bottomPadding;
+            }
+
+            if (compositeWidth > barcodeWidth)
+            {
+                barcodeWidth = barcodeWidth + barcodeWidth - compositeWidth + (2 * leftMargin);
+            }
+
+            // The scratch graphics is released before the real bitmap is made.
+            dcGfx.Dispose();
+            dcGfx = null;
+
+
+            // Make the bitmap size fit the bar code                                 
+
+            Unit apiWidth = new Unit((double)barcodeWidth);
+            Unit apiHeight = new Unit((double)barcodeHeight);
+
+            // For 90 and 270 the control's Width and Height are swapped, because the finished
+            // image is turned a quarter turn before it is saved.
+            if (rotationDegrees == 0 || rotationDegrees == 180)
+            {
+                this.Width = apiWidth;
+                this.Height = apiHeight;
+                // The float sizes are truncated, so a fractional pixel of width or height is
+                // dropped.
+                barcodeImage = new Bitmap((int)barcodeWidth, (int)barcodeHeight);
+            }
+            else
+            {
+                this.Width = apiHeight;
+                this.Height = apiWidth;
+                barcodeImage = new Bitmap((int)barcodeHeight, (int)barcodeWidth);
+            }
+
+            // The bitmap is always allocated as barcodeWidth by barcodeHeight, unrotated;
+            // RotateFlip turns it for 90, 180 and 270 after painting.
+            barcodeImage = new Bitmap((int)barcodeWidth, (int)barcodeHeight);
+            
+            // The resolution is stored in the bitmap, so the saved file reports the dpi used for
+            // sizing.
+            barcodeImage.SetResolution((float)imageResolution, (float)imageResolution);
+            dcGfx = Graphics.FromImage(barcodeImage);
+
+            dcGfx.PageUnit = System.Drawing.GraphicsUnit.Pixel;
+            dcGfx.PageScale = (float)1;
+
+            // The background must differ from foreColor2 or the bars vanish. White becomes black,
+            // black becomes white, an unset colour becomes white, and any other match becomes
+            // black.
+            if (this.BackColor == foreColor2 && this.BackColor == Color.White)
+            {
+                this.BackColor = Color.Black;
+            }
+            else if (this.BackColor == foreColor2 && this.BackColor == Color.Black)
+            {
+                this.BackColor = Color.White;
+            }
+            else if (this.BackColor.IsEmpty)
+            {
+                this.BackColor = Color.White;
+            }
+            else if (this.BackColor == foreColor2)
+            {
+                this.BackColor = Color.Black;
+            }
+
+
+            dcGfx.Clear(this.BackColor);
+                                       
+
+
+            // Layout is run again on the final graphics, after the clear, because the scratch
+            // results were tied to the discarded bitmap.
+            LayoutElements(dcGfx, textFont, dataDigits.ToString());
+
+
+            if (captionAbove != "")
+            {
+                DrawTopText(dcGfx);
+            }
+
+
+            // Draw composite component with Linear Barcodes
+            if (applyEncodingOffset == true)
+            {
+                if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
+                {
+                    PDF417 PDF;
+                    PDF = null;
+
+                    string PDFdata;
+                    PDFdata = "";
+
+                    int PDFtype;
+                    PDFtype = 0;
+
+                    if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
+                    {
+                        PDFtype = 4;
+                    }
+                    else if (symbology == Symbologies.UPCe || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
+                    {
+                        PDFtype = 2;
+                    }
+                    else if (symbology == Symbologies.Ean8 || symbology == Symbologies.DatabarLimited)
+                    {
+                        PDFtype = 3;
+                    }
+
+                    // don't use more than 150 chars because of PDF417 limits
+                    string compositeText;
+                    compositeText = compositeData;
+                    if (compositeData.Length > 150)
+                    {
+                        compositeText = compositeData.Substring(0, 150);
+                    }
+
+                    if (applyTilde == true)
+                    {
+                        MicroPDF417 MPDF = new MicroPDF417();
+                    }
+
+                    CompositeBarcode CPDF = new CompositeBarcode(compositeText, PDFtype);
+                    PDFdata = CPDF.GetCompositeBarcode();
+
+                    // This second pass must pick the same composite type, placement and offsets as
+                    // the measuring pass above; if the two drift apart, the image is sized for one
+                    // layout and painted with another.
+                    float desY;
+
+                    if (symbology == Symbologies.OneD)
+                    {
+                        desY = (float)(leftMargin - (6 * barSegmentHeight));
+
+                        barScale = 0;
+                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                        
+                        hrTextGap = PDF.SymbolHeight * barSegmentHeight;
+                        barcodeHeight = barcodeHeight + (float)(hrTextGap + barSegmentHeight);
+
+                        // The composite is painted before the linear symbol, so where the two
+                        // overlap, the linear bars are drawn last.
+                        PDF.DrawPDF417Barcode(dcGfx);
+                    }
+                    else
+                    {
+                        float PDFPoint;
+                        PDFPoint = 0;
+
+                        if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean13)
+                        {
+                            PDFPoint = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
+                        }
+
+                        float PDFLeft;
+                        PDFLeft = 0;
+
+                        int PDFType;
+                        PDFType = 0;
+
+                        int desPDFS2;
+                        desPDFS2 = 0;
+
+                        float PDF417_Y;
+                        PDF417_Y = 0;
+
+
+                        if (symbology == Symbologies.UPCe)
+                        {
+                            PDFType = 2;
+                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            desPDFS2 = 50;
+                        }
+                        else if (symbology == Symbologies.Ean8)
+                        {
+                            PDFType = 3;
+                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            desPDFS2 = 66;
+                        }
+                        else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
+                        {
+                            PDFType = 4;
+                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            desPDFS2 = 94;
+                        }
+                        else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
+                        {
+                            PDFType = 2;
+
+                            PDFLeft = leftMargin;
+                            PDF417_Y = (float)barSegmentHeight;
+                        }
+                        else if (symbology == Symbologies.DatabarLimited)
+                        {
+                            PDFType = 3;
+
+                            PDFLeft = (float)(barcodeWidth - barSegmentHeight - leftMargin);
+                            PDF417_Y = (float)barSegmentHeight;
+                        }
+                        else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
+                        {
+                            CultureInfo myCI = new CultureInfo("en-US");
+
+                            if (databarData.Length > 1)
+                            {
+                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), myCI);
+                            }
+
+                            PDFType = 4;
+
+                            PDFLeft = barcodeWidth + barSegmentHeight - leftMargin;
+                            PDFLeft = PDFLeft - (float)2 * barSegmentHeight;
+                            PDF417_Y = (float)barSegmentHeight;
+
+                            myCI = null;
+                        }
+                        else if (symbology == Symbologies.DatabarExpanded)
+                        {
+                            PDFType = 4;
+                            PDFLeft = barSegmentHeight + leftMargin;
+                            PDF417_Y = (float)barSegmentHeight;
+                        }
+
+                        // End 1D specific bar heights
+
+                        // Start normal 2D barcodes
+                        float normal2D_Top;
+
+                        normal2D_Top = scaledQuietZoneHeight;
+
+                        if (captionAbove != "")
+                        {
+                            normal2D_Top = normal2D_Top + barScale + captionSpacing;
+                        }
+
+                        // End normal 2D barcodes
+
+
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), barSegmentHeight, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+
+                        if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
+                        {
+                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * barSegmentHeight;
+                        }
+                        else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
+                        {
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels += originX;
+                        }
+                        else if (symbology == Symbologies.Ean13)
+                        {
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * barSegmentHeight) - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels += originX;
+                        }
+                        else if (symbology == Symbologies.Ean8)
+                        {
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels += originX;
+
+                            float desDiff;
+
+                            // This must match the shift made in the measuring pass, or the guard
+                            // positions from LayoutElements no longer line up with the widened
+                            // image.
+                            desDiff = MC.SymbolWidth * barSegmentHeight - (float)((float)desPDFS2 * barSegmentHeight);
+
+                            barcodeWidth = barcodeWidth + desDiff;
+                            leftMargin = leftMargin + desDiff;
+                            MC.LeftMarginPixels += desDiff;
+
+                            layout.FirstGuardX = layout.FirstGuardX + desDiff;
+                            layout.MiddleX = layout.MiddleX + desDiff;
+                            layout.TextX = layout.TextX + desDiff;
+                            layout.CenterGuardX = layout.CenterGuardX + desDiff;
+                            layout.RightGuardX = layout.RightGuardX + desDiff;
+
+                        }
+
+                        if (hasSupplementTwo == true)
+                        {
+                            MC.LeftMarginPixels -= (scaledLeftMargin + (float)(20 * barSegmentHeight));
+                        }
+                        else  if (hasSupplementFive == true)
+                        {
+                            MC.LeftMarginPixels -= (scaledLeftMargin + (float)(47 * barSegmentHeight));
+                        }
+                        
+                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * barSegmentHeight + PDF417_Y);
+
+                        if (captionAbove != "")
+                        {
+                            DrawTopText(dcGfx);
+                        }
+                        
+                        // add the top margin for the halfheight linear barcodes because they are centered over UPC text
+
+                        if (showBottomText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        {
+                            MC.TopMarginPixels = MC.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+
+                            if (symbology == Symbologies.DatabarExpanded)
+                            {
+                                MC.TopMarginPixels = MC.TopMarginPixels + expandedStackHeight + measuredTextHeight;
+                                expandedStackHeight = 0;
+                            }
+                        }
+
+                        MC.PaintMicroPDF417(dcGfx);
+                        
+                        hrTextGap = MC.SymbolHeight * barSegmentHeight;
+
+                        // Start Paint aXCD                        
+                      
+                        if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
+                        {
+                            float FakeTopTick;
+                            FakeTopTick = scaledQuietZoneHeight + hrTextGap;
+
+                            float PDF417_Left;
+                            PDF417_Left = 0;                            
+
+                            if (captionAbove != "")
+                            {
+                                FakeTopTick = FakeTopTick + barScale + captionSpacing;
+                            }
+
+                            if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
+                            {
+                                FakeTopTick = FakeTopTick + measuredTextHeight + scaledModuleWidth;
+                            }
+
+                            if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
+                            {
+                                PDF417_Left = leftMargin + PDFPoint;
+                            }
+                            else if (symbology == Symbologies.Ean13)
+                            {
+                                if (showBottomText == true)
+                                {
+                                    PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                                }
+                                else
+                                {
+                                    PDF417_Left = leftMargin + barSegmentHeight;
+                                }
+                            }
+                            else
+                            {
+                                PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                            }
+
+                            PDF417_Left = PDF417_Left + originX;
+
+                            FakeTopTick = Convert.ToSingle(FakeTopTick + moduleSpacing);
+
+                            // Start paint UPC/EAN Center guard bars
+
+                            SolidBrush TickColor = new SolidBrush(this.ForeColor);
+
+
+                            // Two columns of one-module ticks, desPDFS2 modules apart, in three
+                            // rows of two modules each; the middle row moves out one module on
+                            // both sides. The three rows fill the six modules reserved in PDF417_Y
+                            // for UPC/EAN.
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2* barSegmentHeight));
+
+                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+
+                            dcGfx.FillRectangle(TickColor, PDF417_Left - barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor,  PDF417_Left + (desPDFS2 + 1) * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+
+                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+
+                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+                                                        
+                            TickColor.Dispose();
+                            TickColor = null;
+
+                        }
+
+                        hrTextGap = (float)(hrTextGap + PDF417_Y);
+
+                        // End Paint aXCD
+
+                    }
+
+                }
+            }
+
+            // Start paint UPCE UPCA EAN8 & EAN13 linear A and C guards               
+
+            if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe)
+            {
+                DrawLinearBarcode(dcGfx);
+            }
+
+            if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarExpanded)
+            {
+                DrawDatabar(dcGfx);
+            }
+                        
+            if (symbology == Symbologies.DatabarStacked)
+            {
+                DrawDatabarStacked(dcGfx);
+            }
+            
+            // Start paint Stacked Omni
+
+            if (symbology == Symbologies.DatabarStackedOmnidirectional)
+            {
+                DrawDatabarStackedOmni(dcGfx);
+            }
+
+
+            // Start paint PDF417
+
+            if (symbology == Symbologies.PDF417)
+            {
+
+                // start pdf 417
+
+                PDF417 Compacted;
+
+                Compacted = new PDF417((float)(scaledQuietZoneHeight), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417.PDF417Modes.Text, barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                Compacted.DrawPDF417Barcode(dcGfx);
+
+                // end pdf 417
+            }
+
+
+            // Start paint MPDF
+
+            if (symbology == Symbologies.MicroPDF417)
+            {
+                MicroPDF417 MC417;
+                MC417 = new MicroPDF417((float)(leftMargin + originX), (float)(scaledQuietZoneHeight + moduleSpacing), barSegmentHeight, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                MC417.PaintMicroPDF417(dcGfx);
+            }
+
+
+            // Start Draw text on Barcode
+
+
+            if (showBottomText == true)
+            {
+                this.DrawEncodedText(dcGfx, digitBuilder.ToString(), System.Drawing.GraphicsUnit.Pixel);
+
+            }
+
+
+            // Start Draw footer on Barcode
+
+            if (isDemo == true)
+            {
+                DrawDemoFooter(dcGfx);
+            }
+
+
+            // Start Draw bottom text on Barcode
+
+            if (bottomText != "")
+            {
+                DrawBottomText(dcGfx);
+            }
+
+            // Rotate Completed Image
+
+            if (rotationDegrees == 90)
+            {
+                // Any other angle leaves the image unrotated.
+                barcodeImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
+            }
+            else if (rotationDegrees == 180)
+            {
+                barcodeImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
+            }
+            else if (rotationDegrees == 270)
+            {
+                barcodeImage.RotateFlip(RotateFlipType.Rotate270FlipNone);
+            }
+
+
+            // The graphics is released before saving; the bitmap itself is kept in barcodeImage.
+            dcGfx.Dispose();
+            
+            // Write barcode to file
+            
+            try
+            {
+                if (imageFmt == ImageFormat.Jpeg)
+                {
+                    ImageCodecInfo[] Info = ImageCodecInfo.GetImageEncoders();
+                    {
+                        long Params;
+                        // Quality 100 is the highest JPEG setting.
+                        Params = 100;
+                        EncoderParameters EP = new EncoderParameters();
+                        EncoderParameter EPS = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Params);
+                        EP.Param[0] = EPS;
+                        barcodeImage.Save(FileNameAndPath, Info[1], EP);
+                    }
+                }
+                else
+                {
+                    // Only BMP output is reduced to one bit per pixel, and only when asked.
+                    if (imageFmt == ImageFormat.Bmp && this.OneBitPerPixelImage == true)
+                    {
+                        barcodeImage = ThresholdBitmap(barcodeImage);
+                    }
+
+                    barcodeImage.Save(FileNameAndPath, imageFmt);
+                }
+
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+        }
+
+        #endregion
+    }
+}

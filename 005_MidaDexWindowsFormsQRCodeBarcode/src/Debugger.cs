@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 
-namespace MidaDex.Windows.Forms.QRCodeBarcode.PropertyPage {
+namespace MidaDex {
     public class Debugger {
         /// <summary>
         /// Writes a report to PropertyPageError.txt in the application folder, replacing any

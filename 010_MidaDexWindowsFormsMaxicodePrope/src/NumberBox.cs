@@ -71,6 +71,30 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				this.KeyPress += new KeyPressEventHandler(CheckKey);
 			}
 
+			/// <summary>
+			/// The number in the box, or null while the text is not a number.
+			/// </summary>
+			public decimal? Value
+			{
+				get
+				{
+					decimal number;
+					if (decimal.TryParse(this.Text, out number)) return number;
+					return null;
+				}
+			}
+
+			/// <summary>
+			/// Raised whenever the text, and so Value, changes (the PDF417 page listens to it).
+			/// </summary>
+			public event MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.ValueChangedEventHandler ValueChanged;
+
+			protected override void OnTextChanged(EventArgs e)
+			{
+				base.OnTextChanged(e);
+				if (ValueChanged != null) ValueChanged(this, e);
+			}
+
 			//On destroying or finalization destroy the event listener.
 			~NumberBox()
 			{
@@ -99,32 +123,22 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				
 				//if the key code is a non displayable charecter then let it 'do the work.
 				//.i.e.: Control charecters
-				if((System.Windows.Forms.Keys)e.KeyChar == System.Windows.Forms.Keys.Back ||	// BACKSPACE
-					//if DELETE is pressed let it do the work
-					(System.Windows.Forms.Keys)e.KeyChar == System.Windows.Forms.Keys.Delete)
+				if((System.Windows.Forms.Keys)e.KeyChar == System.Windows.Forms.Keys.Back)	// BACKSPACE
 					return;	//Do not do any thing go back
+
+				//digits and the decimal point are allowed either way
+				if (((System.IComparable)e.KeyChar).CompareTo('0') < 0 || ((System.IComparable)e.KeyChar).CompareTo('9') > 0) flgAcceptKeyEntry = false;
+				if (e.KeyChar == '.' && this.Text.IndexOf('.') == -1) flgAcceptKeyEntry = true;
 
 				//if not positive then allow '-' sign
 				if(mAcceptPositiveNumberOnly == false)
 				{
 					// The minus key is accepted only once, because any '-' already in the text
-					// rejects another. Any other character outside '0'..'9' is marked for
-					// rejection.
-					if((System.Windows.Forms.Keys)e.KeyChar == System.Windows.Forms.Keys.Subtract)
+					// rejects another.
+					if(e.KeyChar == '-')
 					{
 						// - VE sign is already there in the textbox
-						if((this.Text.IndexOf("-") != -1) == true) flgAcceptKeyEntry = false;
-					}
-					else
-                        if (((System.IComparable)e.KeyChar).CompareTo('0') < 0 || ((System.IComparable)e.KeyChar).CompareTo('9') > 0) flgAcceptKeyEntry = false;
-
-					//It is allowed to have decimal point here.
-					if ((System.Windows.Forms.Keys)e.KeyChar == System.Windows.Forms.Keys.OemPeriod)
-					{
-                        if (tempString.IndexOf('.') == -1)
-                        {
-                            flgAcceptKeyEntry = true;
-                        }
+						flgAcceptKeyEntry = this.Text.IndexOf("-") == -1;
 					}
 				}
 
@@ -146,11 +160,6 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				//inputs and filter out the other charecters.
 				//In this section of the code all the unnecessary 
 				//charecters are filtered out.
-				if(mAcceptPositiveNumberOnly == false)
-				{
-					if((System.Windows.Forms.Keys)e.KeyChar == System.Windows.Forms.Keys.Subtract) flgAcceptKeyEntry = false;
-				}
-
                 // This is Text.Length minus the index of the first '.'. For "1.234" with 3 decimal
                 // places that is 5 - 1 = 4, which is >= 4, so the method returns early. With no
                 // '.', IndexOf gives -1, so the value becomes Length + 1. Any selection skips this

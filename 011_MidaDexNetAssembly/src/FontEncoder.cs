@@ -64,6 +64,7 @@ namespace MidaDex.NetAssembly
                 DataToFormat = this.ProcessTilde(DataToFormat);
             }
             string text = null;
+            this.codeBuffer = "";
             if (ReturnType == 0 | ReturnType == 2)
             {
                 // The first character decides the start set: a control character picks A,
@@ -72,6 +73,8 @@ namespace MidaDex.NetAssembly
                 // matters.
                 this.character = Strings.Left(DataToFormat, 1);
                 this.charCode = (int)Strings.AscW(this.character);
+                this.length = Strings.Len(DataToFormat);
+                this.startChar = "Ì";
                 if (this.charCode < 32)
                 {
                     this.startChar = "Ë";
@@ -80,8 +83,6 @@ namespace MidaDex.NetAssembly
                 {
                     this.startChar = "Ì";
                 }
-                // The length tested here is the value stored in the shared field, because
-                // this.length is only set for this input a few lines further down.
                 if ((this.length > 3) && Information.IsNumeric(Strings.Mid(DataToFormat, 1, 4)))
                 {
                     this.startChar = "Í";
@@ -106,9 +107,7 @@ namespace MidaDex.NetAssembly
                 {
                     this.currentSet = "C";
                 }
-                this.length = Strings.Len(DataToFormat);
-                // codeBuffer collects the symbol characters with set switches mixed in. It relies
-                // on having been emptied at the end of the previous call.
+                // codeBuffer collects the symbol characters with set switches mixed in.
                 for (this.position = 1; this.position <= this.length; this.position = this.position + 1)
                 {
                     this.charCode = (int)Strings.AscW(Strings.Mid(DataToFormat, this.position, 1));
@@ -173,7 +172,7 @@ namespace MidaDex.NetAssembly
                         // Together with the loop increment this consumes two digits.
                         this.position = this.position + 1;
                     }
-                    else if (this.position <= this.length && (Strings.AscW(Strings.Mid(DataToFormat, this.position, 1)) < 31L | (Operators.CompareString(this.currentSet, "A", false) == 0 && Strings.AscW(Strings.Mid(DataToFormat, this.position, 1)) > 32L && Strings.AscW(Strings.Mid(DataToFormat, this.position, 1)) < 96L)))
+                    else if (this.position <= this.length && (Strings.AscW(Strings.Mid(DataToFormat, this.position, 1)) < 32L | (Operators.CompareString(this.currentSet, "A", false) == 0 && Strings.AscW(Strings.Mid(DataToFormat, this.position, 1)) > 32L && Strings.AscW(Strings.Mid(DataToFormat, this.position, 1)) < 96L)))
                     {
                         if (Operators.CompareString(this.currentSet, "A", false) != 0)
                         {
@@ -1846,8 +1845,8 @@ namespace MidaDex.NetAssembly
 
         /// <summary>
         /// Code 11 with one check digit. Digits and "-" are kept, and "-" counts as 10. Weights go
-        /// 1, 2, 3 and so on from the right, mod 11. A result of 10 is appended as the two
-        /// characters "10".
+        /// 1 to 10 from the right, starting again at 1 after 10, mod 11. A result of 10 is
+        /// appended as "-".
         /// </summary>
         public string Code11(string DataToEncode)
         {
@@ -1873,10 +1872,10 @@ namespace MidaDex.NetAssembly
                     this.character = "10";
                 }
                 this.checkSum = checked((long)System.Math.Round(this.checkSum + Conversion.Val(this.character) * this.factor));
-                this.factor = checked(this.factor + 1);
+                this.factor = this.factor % 10 + 1;
             }
             this.checkDigit = checked((int)(this.checkSum % 11L));
-            string text = "(" + DataToEncode + Conversions.ToString(this.checkDigit) + ")";
+            string text = "(" + DataToEncode + (this.checkDigit == 10 ? "-" : Conversions.ToString(this.checkDigit)) + ")";
             return text;
         }
 

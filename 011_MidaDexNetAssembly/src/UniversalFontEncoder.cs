@@ -355,7 +355,7 @@ namespace MidaDex.NetAssembly
                     wi = wi + 1;
                 }
                 // chars
-                else if (wi <= wl & (Strings.AscW(Strings.Mid(wSC128_Data, wi, 1)) < 31 | Strings.StrComp(AccCurrSubset, "A") == 0 & (Strings.AscW(Strings.Mid(wSC128_Data, wi, 1)) > 32 & Strings.AscW(Strings.Mid(wSC128_Data, wi, 1)) < 96)))
+                else if (wi <= wl & (Strings.AscW(Strings.Mid(wSC128_Data, wi, 1)) < 32 | Strings.StrComp(AccCurrSubset, "A") == 0 & (Strings.AscW(Strings.Mid(wSC128_Data, wi, 1)) > 32 & Strings.AscW(Strings.Mid(wSC128_Data, wi, 1)) < 96)))
                 {
                     if (Strings.StrComp(AccCurrSubset, "A") != 0)
                     {

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using System.Globalization;
 using DemoForm;
 using System.Text;
+using MidaDex.MICRControl;
 
 namespace MidaDex.Windows.Forms.MICRControl
 {
@@ -410,6 +411,21 @@ namespace MidaDex.Windows.Forms.MICRControl
             gfx.Dispose();
             gfx = null;
 		}
+
+        /// <summary>
+        /// Colour changes mark the image stale, so the next paint draws in the new colours.
+        /// </summary>
+        protected override void OnForeColorChanged(EventArgs e)
+        {
+            GetNewBitmap = true;
+            base.OnForeColorChanged(e);
+        }
+
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            GetNewBitmap = true;
+            base.OnBackColorChanged(e);
+        }
        
 
         /// <summary>
@@ -512,8 +528,8 @@ namespace MidaDex.Windows.Forms.MICRControl
         /// <summary>
         /// Builds the export bitmap at a fixed 480 dpi, independent of the screen. Example with
         /// defaults and 26 characters: spacing 5, margins 48, height 96 + 60 = 156, width 1430 +
-        /// 130 + 96 = 1656. Empty data with a zero left margin gives width 0, which the Bitmap
-        /// constructor rejects.
+        /// 130 + 96 = 1656. Empty data with a zero left margin gets a width of 1 pixel, as the
+        /// Bitmap constructor rejects 0.
         /// </summary>
         private void CreateMICR_BMP()
         {
@@ -527,7 +543,7 @@ namespace MidaDex.Windows.Forms.MICRControl
             bmpsize = (int) (bmpsize * characterHeight);
             
             int bmpsize2 = 55 * UserData.Length + charSpacingPixels * UserData.Length + leftMarginPixels * 2;            
-            bmpsize2 = (int) (bmpsize2 * characterWidth);
+            bmpsize2 = Math.Max(1, (int) (bmpsize2 * characterWidth));
 
             if ((rotationAngle == RotationAngles.Zero_Degrees) || (rotationAngle == RotationAngles.One_Hundred_Eighty_Degrees))
             {

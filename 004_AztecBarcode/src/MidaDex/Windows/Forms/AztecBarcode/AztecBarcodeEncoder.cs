@@ -89,8 +89,8 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         Char buffernextchar = UserDataToEncode[i + 1];
                         if (j == '~' & buffernextchar == 'd')
                         {
-                            // This always takes three characters after "~d". A short tail throws
-                            // and is caught below, but only the bounds message keeps the tilde.
+                            // This always takes three characters after "~d". A short tail or a
+                            // non-number throws and is caught below, which keeps the tilde.
                             string buffertilde = UserDataToEncode.Substring(i + 2, (i + 4 + 1) - (i + 2));
                             int checkd = 0;
                             checkd = int.Parse(buffertilde);
@@ -110,10 +110,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     }
                     catch (Exception exc)
                     {
-                        if (exc.Message.Equals("Index was outside the bounds of the array."))
-                        {
-                            buffer += (Char)j;
-                        }
+                        buffer += (Char)j;
                     }
                 }
                 else
@@ -138,7 +135,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             bool oldapply = applyTilde;
             bool oldreader = readerIni;
             int oldecLevel = ecLevel;
-            string olddataToEncode = dataToEncode;
+            string olddataToEncode = UserData;
 
             // The input text is passed through appendDemo before encoding, and the result becomes
             // UserData, which EncodeMatrix reads.
@@ -336,18 +333,20 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     mybuilder.Append('\n');
                 }  //for (int i = 0; i < rows; i+= 4)
             }  //Try
-            catch (IndexOutOfRangeException)
+            catch (Exception)
             {
-                // State changed above (applyTilde, readerIni, ecLevel) is not restored on this
-                // path.
                 return ""; //This happens when we don't have enough data to encode
             }
+            finally
+            {
+                // The caller's data and settings come back on every path, so the control keeps
+                // drawing its own DataToEncode.
+                UserData = olddataToEncode;
 
-            dataToEncode = olddataToEncode;
-
-            applyTilde = oldapply;
-            readerIni = oldreader;
-            ecLevel = oldecLevel;
+                applyTilde = oldapply;
+                readerIni = oldreader;
+                ecLevel = oldecLevel;
+            }
 
             return mybuilder.ToString();
         } //End Font Encoding
@@ -408,7 +407,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         private int ncheck = 0;
         private int gfield = 0;
         private int ppoly = 0;
-        private int[] word = new int[1664];
+        private int[] word = new int[1665];
         //data pointers 
         private int xin = 0;
         private char[] sah = new char[50];
@@ -1260,7 +1259,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             int i, j, c;
             int n = 0;
-            int[] cc = new int[500];
+            int[] cc = new int[ncheck + 1];
 
             // Builds the log and antilog tables for GF(gfield) from ppoly; log[0] is never used
             // for a real product because prod returns 0 for zero factors.
@@ -1682,8 +1681,8 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             }
 
             int z;
-            // When no size fits tn is 0, and this returns an empty array; PlotSymbol then depends
-            // on rows and cols from the last FindSize.
+            // When no size fits tn is 0, and this returns an empty array, which EncodeMatrix
+            // treats as no symbol.
             bitmap = new int[tn];
             if (tn != 0 && fill != 0)
             {
@@ -1889,6 +1888,12 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             if (dataToEncode.Length > 0)
             {
                 int[] bitmap = AztecEncode(1, 0);
+                if (bitmap.Length == 0)
+                {
+                    rows = 0;
+                    cols = 0;
+                    return null;
+                }
                 int[][] bitmapToDraw = new int[rows][];
                 for (int i = 0; i < rows; i++)
                 {

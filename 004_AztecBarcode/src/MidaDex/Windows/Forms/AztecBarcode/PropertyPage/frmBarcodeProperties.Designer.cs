@@ -21,8 +21,8 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
             this.tpPositionAndValue = new System.Windows.Forms.TabPage();
             this.cmbAngle = new System.Windows.Forms.ComboBox();
             this.PictureBox1 = new System.Windows.Forms.PictureBox();
-            this.nbLeft = new MidaDex.Windows.Forms.AztecBarcode.NumberBox();
-            this.nbTop = new MidaDex.Windows.Forms.AztecBarcode.NumberBox();
+            this.nbLeft = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.nbTop = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
             this.lblTopUnits = new System.Windows.Forms.Label();
             this.lblLeftUnits = new System.Windows.Forms.Label();
             this.lblAngle = new System.Windows.Forms.Label();
@@ -31,9 +31,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
             this.lblDataToEncode = new System.Windows.Forms.Label();
             this.txDataToEncode = new System.Windows.Forms.TextBox();
             this.tbSize = new System.Windows.Forms.TabPage();
-            this.nbAztecXDim = new MidaDex.Windows.Forms.AztecBarcode.NumberBox();
-            this.nbAztecTopMargin = new MidaDex.Windows.Forms.AztecBarcode.NumberBox();
-            this.nbAztecLeftMargin = new MidaDex.Windows.Forms.AztecBarcode.NumberBox();
+            this.nbAztecXDim = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.nbAztecTopMargin = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.nbAztecLeftMargin = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
             this.lblAztecXDimUnits = new System.Windows.Forms.Label();
             this.lblAztecXDim = new System.Windows.Forms.Label();
             this.lblAztecLeftMarginUnits = new System.Windows.Forms.Label();
@@ -56,7 +56,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
             this.butBackgroundColor = new System.Windows.Forms.Button();
             this.butBarCodeColor = new System.Windows.Forms.Button();
             this.tpTopCaption = new System.Windows.Forms.TabPage();
-            this.nbUpperSpace = new MidaDex.Windows.Forms.AztecBarcode.NumberBox();
+            this.nbUpperSpace = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
             this.lblTopCaptionSpaceUnit = new System.Windows.Forms.Label();
             this.lblUpperCaptionColor = new System.Windows.Forms.Label();
             this.txtUpperCaption = new System.Windows.Forms.TextBox();
@@ -69,7 +69,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
             this.lblUpperCaptAlign = new System.Windows.Forms.Label();
             this.lblTopCaption = new System.Windows.Forms.Label();
             this.tpBottomCaption = new System.Windows.Forms.TabPage();
-            this.nbBottomSpace = new MidaDex.Windows.Forms.AztecBarcode.NumberBox();
+            this.nbBottomSpace = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
             this.lblBottomCaptionSpaceUnit = new System.Windows.Forms.Label();
             this.cmdCaptionFontBottom = new System.Windows.Forms.Button();
             this.lblBottomCaptFont = new System.Windows.Forms.Label();

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using NumberBox = MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox;
 
 
 namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
@@ -329,9 +330,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 				// reloaded.
 				this.nudAztecNumberOfSymbols.Value = mBarcode.NumberOfSymbols;
 				this.txAztecMessageAppend.Text = mBarcode.MessageAppend;
-				// The level is used directly as the list index. Item n has the text n + 5, so
-				// level 0 shows "5".
-				this.cmboAztecErrorCorrectionLevel.SelectedIndex = mBarcode.ErrorCorrectionLevel;
+				// The list holds the levels 5 to 95, so level 0 (automatic) and any level outside
+				// the list select nothing.
+				this.cmboAztecErrorCorrectionLevel.SelectedIndex = this.cmboAztecErrorCorrectionLevel.FindStringExact(mBarcode.ErrorCorrectionLevel.ToString());
 				// The case order must match the combo items Auto, Byte, Text, Numeric. An unlisted
 				// mode leaves the previous selection in place.
 				switch (mBarcode.EncodingMode)
@@ -615,9 +616,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 		{
 			mBarcode.NumberOfSymbols = (int)this.nudAztecNumberOfSymbols.Value;
 			mBarcode.ApplyTilde = this.ckAztecApplyTilde.Checked;
-			// The list index is stored as the level, the inverse of the load step. Index -1 is
-			// passed through when nothing is selected.
-			mBarcode.ErrorCorrectionLevel = this.cmboAztecErrorCorrectionLevel.SelectedIndex;
+			// The selected text is the level. With nothing selected, -1 is passed through and
+			// the barcode clamps it to 0 (automatic).
+			mBarcode.ErrorCorrectionLevel = this.cmboAztecErrorCorrectionLevel.SelectedIndex < 0 ? -1 : int.Parse(this.cmboAztecErrorCorrectionLevel.Text);
 			mBarcode.MessageAppend = this.txAztecMessageAppend.Text;
 			switch (this.cmboAztecEncodingMode.SelectedIndex)
 			{

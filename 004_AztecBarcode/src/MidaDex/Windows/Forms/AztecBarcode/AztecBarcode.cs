@@ -91,6 +91,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             }
             SetCaptionFont(grfx, dpi);
             CalculateCanvasSize(grfx);
+            RotateTheImage(grfx);
             if (fillBackColor && backgroundColor != Color.Transparent)
             {
                 using (SolidBrush back = new SolidBrush(backgroundColor))
@@ -98,7 +99,6 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     grfx.FillRectangle(back, mXOffset, mYOffset, CanvasSize.Width, CanvasSize.Height);
                 }
             }
-            RotateTheImage(grfx);
             PaintMatrixBarcode(grfx, theMatrix, false);
             if (captionAbove != "")
             {

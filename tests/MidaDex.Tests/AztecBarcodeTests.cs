@@ -214,7 +214,7 @@ namespace MidaDex.Tests
         {
             using (Form form = new Form())
             {
-                AztecBarcode bc = new AztecBarcode { DataToEncode = "Before", ErrorCorrectionLevel = 96 };
+                AztecBarcode bc = new AztecBarcode { DataToEncode = "Before", ErrorCorrectionLevel = 50 };
                 form.Controls.Add(bc);
                 form.Show();
                 string shownLevel = null;
@@ -227,16 +227,16 @@ namespace MidaDex.Tests
                     Application.Idle -= onIdle;
                     ComboBox level = (ComboBox)page.Controls.Find("cmboAztecErrorCorrectionLevel", true).Single();
                     shownLevel = level.Text;
-                    level.SelectedItem = "50";
+                    level.SelectedItem = "75";
                     page.Controls.Find("txDataToEncode", true).Single().Text = "After";
                     ((Button)page.Controls.Find("butOK", true).Single()).PerformClick();
                 };
                 Application.Idle += onIdle;
                 bc.ShowPropertiesDialogBox();
-                // Level 96 is not in the page's list (5 to 95), so nothing was selected.
-                Assert.Equal("", shownLevel);
+                // The list's text is the level (its index is the level less 5).
+                Assert.Equal("50", shownLevel);
                 Assert.Equal("After", bc.DataToEncode);
-                Assert.Equal(50, bc.ErrorCorrectionLevel);
+                Assert.Equal(75, bc.ErrorCorrectionLevel);
                 // libgdiplus records no metafile, so the page's preview and the EMF files are empty there.
                 string file = TempFile("emf");
                 Assert.Equal(Type.GetType("Mono.Runtime") == null, bc.SaveIndependentEMF(file));

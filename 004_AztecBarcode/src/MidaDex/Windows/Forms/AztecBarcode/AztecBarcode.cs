@@ -115,6 +115,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics grfx = e.Graphics;
+            System.Drawing.Drawing2D.Matrix saveTransform = grfx.Transform;
             if (PaintBarcode(grfx, grfx.DpiX, false))
             {
                 // The control takes the size of the symbol; at 90 and 270 degrees width and
@@ -124,7 +125,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 else
                     ClientSize = new Size((int)Math.Ceiling(CanvasSize.Height), (int)Math.Ceiling(CanvasSize.Width));
             }
-            grfx.ResetTransform();
+            grfx.Transform = saveTransform;
             base.OnPaint(e);
         }
 

@@ -21,6 +21,7 @@ namespace Example
             FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true };
             form.Controls.Add(panel);
             panel.Controls.Add(new MidaDex.Windows.Forms.MICRControl.MICRControl { DataToEncode = "C101C  A123456789A 123456C" });
+            panel.Controls.Add(new MidaDex.Windows.Forms.AztecBarcode.AztecBarcode { DataToEncode = "MidaDex Aztec 2026", CaptionBelow = "Aztec" });
             Application.Run(form);
         }
     }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using MidaDex;
+using MidaDex.NetStandard.MaxiCode.FontEncoder;
 
 namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 {

@@ -20,6 +20,7 @@ namespace Example
             Form form = new Form { Text = "MidaDex example", ClientSize = new Size(900, 640) };
             FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true };
             form.Controls.Add(panel);
+            panel.Controls.Add(new MidaDex.Windows.Forms.Maxicode.Maxicode { DataToEncode = "MidaDex MaxiCode sample", EncodingMode = MidaDex.NetStandard.MaxiCode.FontEncoder.EncodingModes.Mode2, ZipCode = "152382802", CountryCode = "840", ServiceClass = "001", CaptionBelow = "MaxiCode mode 2" });
             Application.Run(form);
         }
     }

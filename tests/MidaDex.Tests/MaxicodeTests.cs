@@ -65,6 +65,19 @@ namespace MidaDex.Tests
             return code;
         }
 
+        /// <summary>
+        /// What the control's OnPaint draws on a 300 dpi surface.
+        /// </summary>
+        static Bitmap Painted(Maxicode code)
+        {
+            var surface = new Bitmap(400, 400);
+            surface.SetResolution(300, 300);
+            using (Graphics g = Graphics.FromImage(surface))
+                typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(code, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 400, 400)) });
+            return surface;
+        }
+
         static Bitmap Save(Maxicode code)
         {
             string path = Path.Combine(Path.GetTempPath(), "maxicode-test.png");
@@ -81,7 +94,8 @@ namespace MidaDex.Tests
                 Maxicode code = Host(form, "MidaDex MaxiCode 123", EncodingModes.Mode4);
                 form.Show();
                 Application.DoEvents();
-                Assert.True(code.Width > 100 && code.Height > 90);
+                Assert.NotEqual(new Size(120, 120), code.Size); // OnPaint fitted the control to the symbol
+                Assert.Equal("MidaDex MaxiCode 123", Decode(Painted(code)).Text);
 
                 code.EncodingMode = EncodingModes.Mode2;
                 Application.DoEvents();
@@ -106,6 +120,145 @@ namespace MidaDex.Tests
                 Assert.Equal(6, six.Item1);
                 Assert.Equal("MidaDex MaxiCode 123", six.Item2);
             }
+        }
+
+        [Fact]
+        public void PaintOnGraphicsDrawsAtTheOffsetAndRotationOnAnyGraphics()
+        {
+            var code = new Maxicode { DataToEncode = "Printed page", RotationAngle = RotationAngles.Ninety_Degrees };
+            using (var page = new Bitmap(500, 500))
+            {
+                page.SetResolution(300, 300);
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    code.PaintOnGraphics(g, 120, 80);
+                }
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(119, 200).ToArgb());
+                page.RotateFlip(RotateFlipType.Rotate270FlipNone);
+                Assert.Equal("Printed page", Decode(page).Text);
+            }
+        }
+
+        [Fact]
+        public void PropertyPageOpensAndAppliedChangesReachTheControl()
+        {
+            using (var form = new Form())
+            {
+                Maxicode code = Host(form, "Before", EncodingModes.Mode4);
+                form.Show();
+                Application.DoEvents();
+                var timer = new Timer { Interval = 100 };
+                bool seen = false;
+                timer.Tick += (s, e) =>
+                {
+                    Form page = Application.OpenForms.OfType<frmBarcodeProperties>().FirstOrDefault(f => f.Visible);
+                    if (page == null) return;
+                    timer.Stop();
+                    seen = true;
+                    Find<TextBox>(page, "txDataToEncode").Text = "Set on the page";
+                    Find<ComboBox>(page, "cboMXEncodingMode").SelectedItem = "Mode5";
+                    Find<TextBox>(page, "nbLeft").Text = "1";
+                    Find<TextBox>(page, "txtUpperCaption").Text = "Top";
+                    Find<Button>(page, "butOK").PerformClick();
+                };
+                timer.Start();
+                code.ShowPropertiesDialogBox();
+                timer.Dispose();
+
+                Assert.True(seen);
+                Assert.Equal("Set on the page", code.DataToEncode);
+                Assert.Equal(EncodingModes.Mode5, code.EncodingMode);
+                Assert.Equal("Top", code.CaptionAbove);
+                Assert.Equal(38, code.Left); // 1 cm at 96 dpi
+            }
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        static int[] Message(string data, EncodingModes mode = EncodingModes.Mode4, bool tilde = false)
+        {
+            var encoder = new MaxiCodeEncoder();
+            encoder.Encode(data, mode, tilde, "12345", "840", "001");
+            // The message of modes 4 to 6: primary codewords 1-9, then the secondary from 20.
+            return encoder.Codewords.Skip(1).Take(9).Concat(encoder.Codewords.Skip(20)).ToArray();
+        }
+
+        [Fact]
+        public void PrimaryMessageCarriesPostalCodeCountryAndClassAndRejectsBadFields()
+        {
+            var code = new Maxicode { DataToEncode = "[)>\u001E01\u001D96TRACK", EncodingMode = EncodingModes.Mode2, ZipCode = "01234", CountryCode = "56", ServiceClass = "999" };
+            // Leading zeros survive through the length field; the reader puts the primary
+            // fields after the "[)>RS01GSyy" header.
+            Assert.Equal("[)>\u001E01\u001D96" + "01234" + GS + "056" + GS + "999" + GS + "TRACK", Decode(Save(code)).Text);
+
+            var encoder = new MaxiCodeEncoder();
+            foreach (var bad in new[]
+            {
+                Tuple.Create(EncodingModes.Mode2, "1234A", "840", "001"),
+                Tuple.Create(EncodingModes.Mode2, "1234567890", "840", "001"),
+                Tuple.Create(EncodingModes.Mode2, "", "840", "001"),
+                Tuple.Create(EncodingModes.Mode3, "AB_12", "840", "001"),
+                Tuple.Create(EncodingModes.Mode3, "TOOLONG", "840", "001"),
+                Tuple.Create(EncodingModes.Mode3, "B1050", "1000", "001"),
+                Tuple.Create(EncodingModes.Mode3, "B1050", "840", "x1"),
+            })
+                Assert.Throws<ArgumentException>(() => encoder.Encode("data", bad.Item1, false, bad.Item2, bad.Item3, bad.Item4));
+            // Modes 4 to 6 ignore the primary fields.
+            encoder.Encode("data", EncodingModes.Mode4, false, "bad", "bad", "bad");
+        }
+
+        [Fact]
+        public void CodeSetsShiftLatchAndLockAsTheRunsRequire()
+        {
+            Assert.Equal(new[] { 63, 1, 2, 3 }, Message("abc").Take(4));          // latch B
+            Assert.Equal(new[] { 1, 59, 2, 33 }, Message("Ab").Take(4));          // shift B, then pad
+            Assert.Equal(new[] { 63, 1, 2, 56, 3, 4, 5, 59, 6, 7 }, Message("abCDeFg").Take(10)); // two-shift A, shift A
+            Assert.Equal(new[] { 60, 60, 0, 1, 58, 33 }, Message("\u00C0\u00C1").Take(6)); // lock C, latch A before pad
+            int n = 123456789;
+            Assert.Equal(new[] { 31, (n >> 24) & 63, (n >> 18) & 63, (n >> 12) & 63, (n >> 6) & 63, n & 63 }, Message("123456789").Take(6));
+            Assert.Equal(new[] { 62, 9, 1 }, Message("~d009A", tilde: true).Take(3)); // tilde code, shift E
+
+            string mixed = "Mixed: abc ABCD xyz Q \u00E9t\u00E9 \u00C0\u00C1\u00C2 \u00A9\u0001 {tab\t} 1234567890123 End.";
+            var code = new Maxicode { DataToEncode = mixed };
+            Assert.Equal(mixed, Decode(Save(code)).Text);
+        }
+
+        [Fact]
+        public void DamagedSymbolsAreCorrectedInBothErrorCorrectionLevels()
+        {
+            foreach (EncodingModes mode in new[] { EncodingModes.Mode4, EncodingModes.Mode5 })
+            {
+                var code = new Maxicode { DataToEncode = "Error correction test " + mode, EncodingMode = mode };
+                Bitmap image = Save(code);
+                Assert.Contains(Enumerable.Range(60, 40).SelectMany(x => Enumerable.Range(12, 30).Select(y => image.GetPixel(x, y).R)), r => r < 128);
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    // About a dozen hexagons in the top band and in the bottom band wiped out.
+                    g.FillRectangle(Brushes.White, 60, 12, 40, 30);
+                    g.FillRectangle(Brushes.White, 200, 260, 40, 30);
+                    g.FillRectangle(Brushes.Black, 120, 270, 30, 20);
+                }
+                Assert.Equal("Error correction test " + mode, Decode(image).Text);
+            }
+        }
+
+        [Fact]
+        public void BadDataIsRejectedOnEveryPath()
+        {
+            Message(new string('a', 92));                                                 // latch B and 92 fill all 93
+            Assert.Throws<ArgumentException>(() => Message(new string('a', 93)));
+            Assert.Throws<ArgumentException>(() => Message(new string('A', 78), EncodingModes.Mode5));
+            Assert.Throws<ArgumentException>(() => Message(new string('A', 85), EncodingModes.Mode2));
+            Assert.Throws<ArgumentException>(() => Message("price \u20AC"));
+
+            var code = new Maxicode { DataToEncode = "price \u20AC" };
+            Assert.False(code.SaveImageAs(Path.Combine(Path.GetTempPath(), "maxicode-bad.png"), ImageFormat.Png));
+            Assert.Throws<ArgumentException>(() => code.IndependentEMF);
+            Painted(code); // OnPaint shows the reason instead of throwing
         }
     }
 }

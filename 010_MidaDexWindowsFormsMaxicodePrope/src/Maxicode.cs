@@ -445,7 +445,8 @@ namespace MidaDex.Windows.Forms.Maxicode
 
 			float topCaption, bottomCaption;
 			SizeF box = UnrotatedSize(grfx, dpi, out topCaption, out bottomCaption);
-			SizeF rotated = MeasureSymbol(grfx, dpi);
+			bool upright = _rotationAngle == RotationAngles.Zero_Degrees || _rotationAngle == RotationAngles.One_Hundred_Eighty_Degrees;
+			SizeF rotated = upright ? box : new SizeF(box.Height, box.Width);
 
 			GraphicsState saved = grfx.Save();
 			grfx.TranslateTransform(x, y);

@@ -22,6 +22,7 @@ namespace Example
             form.Controls.Add(panel);
             panel.Controls.Add(new MidaDex.Windows.Forms.MICRControl.MICRControl { DataToEncode = "C101C  A123456789A 123456C" });
             panel.Controls.Add(new MidaDex.Windows.Forms.AztecBarcode.AztecBarcode { DataToEncode = "MidaDex Aztec 2026", CaptionBelow = "Aztec" });
+            panel.Controls.Add(new MidaDex.Windows.Forms.Maxicode.Maxicode { DataToEncode = "MidaDex MaxiCode sample", EncodingMode = MidaDex.NetStandard.MaxiCode.FontEncoder.EncodingModes.Mode2, ZipCode = "152382802", CountryCode = "840", ServiceClass = "001", CaptionBelow = "MaxiCode mode 2" });
             Application.Run(form);
         }
     }

@@ -272,8 +272,6 @@ namespace MidaDex.Windows.Forms.Maxicode
 		{
 			get
 			{
-				if (Type.GetType("Mono.Runtime") != null)
-					return BuildBitmap(96f);
 				SizeF size = MeasureSymbol(null, 96f);
 				Graphics reference = this.CreateGraphics();
 				IntPtr hDC = reference.GetHdc();

@@ -107,10 +107,10 @@ namespace MidaDex.DataMatrixServerControl
                 // Delete old images in the directory
                 try
                 {
-                    // Every file in the folder of the last written image is a candidate, not only
-                    // files this control made.
+                    // Only the control's own files ("BC" + ...) in the folder of the last written
+                    // image are candidates.
                     string CatPath = System.IO.Path.GetDirectoryName(CatImageFilePath);
-                    System.String[] strFileNames = System.IO.Directory.GetFiles(CatPath);
+                    System.String[] strFileNames = System.IO.Directory.GetFiles(CatPath, "BC*");
 
                     int count = 0;
                     System.DateTime myDateTime = DateTime.Now;
@@ -125,7 +125,7 @@ namespace MidaDex.DataMatrixServerControl
                         fi = new System.IO.FileInfo(strFileNames[X]);
                         System.DateTime c = fi.CreationTime;
                         // Age is measured from the creation time. An ImageTimeToLive of 0 makes
-                        // every file in the folder eligible.
+                        // every such file in the folder eligible.
                         if ((myDateTime - c).TotalMinutes >= propImageTimeToLive)
                         {
                             System.IO.File.Delete(strFileNames[X]);
@@ -339,8 +339,8 @@ namespace MidaDex.DataMatrixServerControl
             // Layout in pixels, with each cell counts.TopMargin on a side. With a 3 px cell, 12
             // rows, 12 columns, LeftMargin 4 and ModuleWidth 4, the image is 36 + 8 = 44 px wide
             // and 44 px high before captions.
-            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.ModuleWidth * 2);
-            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.LeftMargin * 2);
+            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.ModuleWidth * 2);
+            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
 
             double HGapSpace = counts.TopMargin * bc.symbolInfo.NumCols();
             double VGapSpace = counts.TopMargin * bc.symbolInfo.NumRows();
@@ -381,17 +381,21 @@ namespace MidaDex.DataMatrixServerControl
                 }
             }
 
-            if (barcodeimgWidth < graph.MeasureString(propCaptionBelow.ToString(), propCaptionFontBelow).Width)
+            // Calculate the size of the captions; they are measured with the scaled fonts they
+            // are drawn with.
+            DoCaptionVariables(graph, System.Convert.ToSingle(propImageResolution));
+
+            if (barcodeimgWidth < graph.MeasureString(propCaptionBelow.ToString(), capBelowFont).Width)
             {
-                barcodeimgWidth = graph.MeasureString(propCaptionBelow.ToString(), propCaptionFontBelow).Width;
+                barcodeimgWidth = graph.MeasureString(propCaptionBelow.ToString(), capBelowFont).Width;
                 // Widening for a caption recentres the symbol. For a 60 px caption over a 36 px
                 // symbol, the margin becomes 12. Each check only grows the width, so the wider
                 // caption wins.
                 counts.LeftMargin = System.Convert.ToInt64((barcodeimgWidth - HGapSpace) / 2);
             }
-            if (barcodeimgWidth < graph.MeasureString(this.propCaptionAbove.ToString(), propCaptionFontAbove).Width)
+            if (barcodeimgWidth < graph.MeasureString(this.propCaptionAbove.ToString(), capAboveFont).Width)
             {
-                barcodeimgWidth = graph.MeasureString(this.propCaptionAbove.ToString(), propCaptionFontAbove).Width;
+                barcodeimgWidth = graph.MeasureString(this.propCaptionAbove.ToString(), capAboveFont).Width;
                 counts.LeftMargin = System.Convert.ToInt64((barcodeimgWidth - HGapSpace) / 2);
             }
 
@@ -401,9 +405,6 @@ namespace MidaDex.DataMatrixServerControl
             {
                 barcodeimgWidth += 1;
             }
-
-            // Calculate the size of the captions
-            DoCaptionVariables(graph, System.Convert.ToSingle(propImageResolution));
 
             if (this.propCaptionAbove != "")
             {
@@ -516,8 +517,8 @@ namespace MidaDex.DataMatrixServerControl
             counts.ApplyScale(CatresolutionCM);
             int[][] Mat = bc.EncodeSymbol();
 
-            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.ModuleWidth * 2);
-            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.LeftMargin * 2);
+            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.ModuleWidth * 2);
+            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
 
             double HGapSpace = counts.TopMargin * bc.symbolInfo.NumCols();
             double VGapSpace = counts.TopMargin * bc.symbolInfo.NumRows();
@@ -556,14 +557,18 @@ namespace MidaDex.DataMatrixServerControl
                 }
             }
 
-            if (barcodeimgWidth < graph.MeasureString(propCaptionBelow.ToString(), propCaptionFontBelow).Width)
+            // Calculate the size of the captions; they are measured with the scaled fonts they
+            // are drawn with.
+            DoCaptionVariables(graph, System.Convert.ToSingle(propImageResolution));
+
+            if (barcodeimgWidth < graph.MeasureString(propCaptionBelow.ToString(), capBelowFont).Width)
             {
-                barcodeimgWidth = graph.MeasureString(propCaptionBelow.ToString(), propCaptionFontBelow).Width;
+                barcodeimgWidth = graph.MeasureString(propCaptionBelow.ToString(), capBelowFont).Width;
                 counts.LeftMargin = System.Convert.ToInt64((barcodeimgWidth - HGapSpace) / 2);
             }
-            if (barcodeimgWidth < graph.MeasureString(this.propCaptionAbove.ToString(), propCaptionFontAbove).Width)
+            if (barcodeimgWidth < graph.MeasureString(this.propCaptionAbove.ToString(), capAboveFont).Width)
             {
-                barcodeimgWidth = graph.MeasureString(this.propCaptionAbove.ToString(), propCaptionFontAbove).Width;
+                barcodeimgWidth = graph.MeasureString(this.propCaptionAbove.ToString(), capAboveFont).Width;
                 counts.LeftMargin = System.Convert.ToInt64((barcodeimgWidth - HGapSpace) / 2);
             }
 
@@ -571,9 +576,6 @@ namespace MidaDex.DataMatrixServerControl
             {
                 barcodeimgWidth += 1;
             }
-
-            // Calculate the size of the captions
-            DoCaptionVariables(graph, System.Convert.ToSingle(propImageResolution));
 
             if (this.propCaptionAbove != "")
             {
@@ -927,19 +929,19 @@ namespace MidaDex.DataMatrixServerControl
                     {
                         // Default images go in a fixed subfolder of the application root; the
                         // matching URL prefix is in AddAttributesToRender.
-                        TempPath += "MidaDex\\";
+                        TempPath += "MidaDex" + System.IO.Path.DirectorySeparatorChar;
                     }
                     else
                     {
                         // ImageLocalPath is used as it stands. Its setter adds the trailing
-                        // backslash this concatenation needs.
+                        // separator this concatenation needs.
                         TempPath = propImageLocalPath;
                     }
                     CatuseTempFolder = false;
                 }
                 catch (System.Exception)
                 {
-                    TempPath = System.IO.Path.GetTempPath() + "\\";
+                    TempPath = System.IO.Path.GetTempPath() + System.IO.Path.DirectorySeparatorChar;
                     CatuseTempFolder = true;
                 }
                 sbUniqueID.Append(TempPath);
@@ -1113,9 +1115,9 @@ namespace MidaDex.DataMatrixServerControl
             {
                 // The value must be non-empty. Substring on an empty string throws
                 // ArgumentOutOfRangeException, and null throws NullReferenceException.
-                if (value.Substring(value.Length - 1, 1) != "\\")
+                if (value.Substring(value.Length - 1, 1) != System.IO.Path.DirectorySeparatorChar.ToString())
                 {
-                    propImageLocalPath = value + "\\";
+                    propImageLocalPath = value + System.IO.Path.DirectorySeparatorChar;
                 }
                 else
                 {

@@ -139,7 +139,12 @@ namespace MidaDex.DataMatrixServerControl
                     hints[EncodeHintType.DATA_MATRIX_DEFAULT_ENCODATION] = Encodation.BASE256;
                     break;
                 default:
-                    hints[EncodeHintType.DATA_MATRIX_COMPACT] = true;
+                    // ZXing's minimal encoder pads for the smallest symbol it finds, so with a
+                    // named size Auto stays with the annex P look-ahead from ASCII.
+                    if (size == PreferredFormats.Auto)
+                    {
+                        hints[EncodeHintType.DATA_MATRIX_COMPACT] = true;
+                    }
                     break;
             }
             try

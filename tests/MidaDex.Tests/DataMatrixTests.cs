@@ -1,0 +1,242 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Web.UI;
+using MidaDex.DataMatrixServerControl;
+using Xunit;
+using ZXing;
+
+namespace MidaDex.Tests
+{
+    public class DataMatrixTests
+    {
+        // The site's root for the in-process renders; Mono's HttpRuntime reads it from ".appPath".
+        static readonly string AppRoot;
+
+        static DataMatrixTests()
+        {
+            if (HttpRuntime.AppDomainAppPath == null)
+            {
+                string dir = Path.Combine(Path.GetTempPath(), "midadex-dm-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+                AppDomain.CurrentDomain.SetData(".appPath", dir);
+            }
+            AppRoot = HttpRuntime.AppDomainAppPath;
+            Directory.CreateDirectory(Path.Combine(AppRoot, "MidaDex"));
+        }
+
+        // ZXing's detector misses the default 2 px modules, so the image is enlarged 3 times first.
+        static string Decode(Bitmap image)
+        {
+            using (var large = new Bitmap(image.Width * 3, image.Height * 3))
+            {
+                using (var graph = Graphics.FromImage(large))
+                {
+                    graph.InterpolationMode = InterpolationMode.NearestNeighbor;
+                    graph.PixelOffsetMode = PixelOffsetMode.Half;
+                    graph.DrawImage(image, 0, 0, large.Width, large.Height);
+                }
+                var reader = new BarcodeReader();
+                reader.Options.PossibleFormats = new[] { BarcodeFormat.DATA_MATRIX };
+                reader.Options.TryHarder = true;
+                return reader.Decode(large)?.Text;
+            }
+        }
+
+        // Renders the control as a page would and returns the <img> tag.
+        static string Render(DataMatrixBarcode barcode)
+        {
+            var text = new StringWriter();
+            barcode.RenderControl(new HtmlTextWriter(text));
+            return text.ToString();
+        }
+
+        static string SrcFile(string tag)
+        {
+            string src = Regex.Match(tag, "src=\"([^\"]*)\"").Groups[1].Value;
+            return Path.Combine(AppRoot, src);
+        }
+
+        // The symbol's size in modules: the bounding box of the pure black pixels (the demo text is
+        // grey) divided by the cell size.
+        static Size SymbolModules(Bitmap image, int cell)
+        {
+            int left = image.Width, top = image.Height, right = -1, bottom = -1;
+            for (int y = 0; y < image.Height; y++)
+            {
+                for (int x = 0; x < image.Width; x++)
+                {
+                    if (image.GetPixel(x, y).ToArgb() == Color.Black.ToArgb())
+                    {
+                        left = Math.Min(left, x); right = Math.Max(right, x);
+                        top = Math.Min(top, y); bottom = Math.Max(bottom, y);
+                    }
+                }
+            }
+            return new Size((right - left + 1) / cell, (bottom - top + 1) / cell);
+        }
+
+        [Theory]
+        [InlineData(EncodingModes.Ascii, PreferredFormats.C20X20)]
+        [InlineData(EncodingModes.Auto, PreferredFormats.C20X20)]
+        [InlineData(EncodingModes.C40, PreferredFormats.C20X20)]
+        [InlineData(EncodingModes.Text, PreferredFormats.C20X20)]
+        [InlineData(EncodingModes.Base256, PreferredFormats.C20X20)]
+        [InlineData(EncodingModes.Ascii, PreferredFormats.C16X48)]
+        [InlineData(EncodingModes.Auto, PreferredFormats.C16X48)]
+        [InlineData(EncodingModes.C40, PreferredFormats.C16X48)]
+        [InlineData(EncodingModes.Text, PreferredFormats.C16X48)]
+        [InlineData(EncodingModes.Base256, PreferredFormats.C16X48)]
+        public void RenderedImageFileDecodesToTheData(EncodingModes mode, PreferredFormats format)
+        {
+            var barcode = new DataMatrixBarcode
+            {
+                ID = "dm1", DataToEncode = "MidaDex data 20 x 20", EncodingMode = mode, PreferredFormat = format,
+                // 3 px cells make the rectangle wider than the demo text, so a clipped symbol shows.
+                XDimensionCM = "0.1",
+            };
+            string tag = Render(barcode);
+
+            Assert.Matches("^<img src=\"MidaDex/BC[0-9]+\\.gif\" id=\"dm1\"", tag);
+            using (var image = new Bitmap(SrcFile(tag)))
+            {
+                Assert.Equal("MidaDex data 20 x 20", Decode(image));
+                Size expected = format == PreferredFormats.C20X20 ? new Size(20, 20) : new Size(48, 16);
+                Assert.Equal(expected, SymbolModules(image, 3));
+            }
+        }
+
+        [Theory]
+        [InlineData(ImageTypes.JPEG)]
+        [InlineData(ImageTypes.GIF)]
+        [InlineData(ImageTypes.BMP)]
+        [InlineData(ImageTypes.PNG)]
+        public void SaveImageAsWritesEachFormat(ImageTypes type)
+        {
+            ImageFormat[] formats = { ImageFormat.Jpeg, ImageFormat.Gif, ImageFormat.Bmp, ImageFormat.Png };
+            string file = Path.Combine(AppRoot, "saved." + type);
+            var barcode = new DataMatrixBarcode { DataToEncode = "Saved as " + type };
+
+            Assert.True(barcode.SaveImageAs(file, formats[(int)type]));
+            using (var image = new Bitmap(file))
+            {
+                Assert.Equal(formats[(int)type].Guid, image.RawFormat.Guid);
+                Assert.Equal("Saved as " + type, Decode(image));
+            }
+        }
+
+        [Fact]
+        public void StreamBitmapIsOneBitAndDecodes()
+        {
+            var barcode = new DataMatrixBarcode { DataToEncode = "Streamed" };
+            using (Bitmap image = barcode.GetBitmapImageForBinaryStream())
+            {
+                Assert.Equal(PixelFormat.Format1bppIndexed, image.PixelFormat);
+                Assert.Equal("Streamed", Decode(image));
+            }
+        }
+
+        [Fact]
+        public void DemoStripFollowsTheEvaluationFlag()
+        {
+            var barcode = new DataMatrixBarcode { DataToEncode = "12345" };
+            string file = Path.Combine(AppRoot, "demo.png");
+            Assert.True(barcode.SaveImageAs(file, ImageFormat.Png));
+
+            using (var image = new Bitmap(file))
+            {
+                // 10 x 10 modules of 2 px and 7 px margins make 34 px; the strip adds its text below.
+                Assert.True(barcode.IsDemo);
+                Assert.True(image.Height > 34);
+                bool grey = false;
+                for (int x = 0; x < image.Width; x++)
+                {
+                    for (int y = 34; y < image.Height; y++)
+                    {
+                        Color c = image.GetPixel(x, y);
+                        grey |= c.R == c.G && c.G == c.B && c.R < 200;
+                    }
+                }
+                Assert.True(grey);
+            }
+        }
+
+        [Fact]
+        public void DisposeDeletesOnlyItsOwnExpiredFiles()
+        {
+            // Mono takes a file's creation time from its write time when that is earlier.
+            string folder = Path.Combine(AppRoot, "MidaDex");
+            string oldOwn = Path.Combine(folder, "BC1old.gif");
+            string oldOther = Path.Combine(folder, "other.gif");
+            foreach (string file in new[] { oldOwn, oldOther })
+            {
+                File.WriteAllText(file, "");
+                File.SetLastWriteTime(file, DateTime.Now.AddMinutes(-10));
+            }
+            var barcode = new DataMatrixBarcode { DataToEncode = "Clean up" };
+            string fresh = SrcFile(Render(barcode));
+
+            barcode.Dispose();
+
+            Assert.False(File.Exists(oldOwn));
+            Assert.True(File.Exists(oldOther));
+            Assert.True(File.Exists(fresh));
+            Assert.Empty(Directory.GetFiles(AppRoot, "*BC*"));
+        }
+
+        [Fact]
+        public void AutoTakesTheSmallestSquareAndTooLongDataGrows()
+        {
+            var barcode = new DataMatrixBarcode { DataToEncode = "12345" };
+            using (var image = new Bitmap(SrcFile(Render(barcode))))
+            {
+                Assert.Equal(new Size(10, 10), SymbolModules(image, 2));
+            }
+
+            barcode.DataToEncode = "Longer than ten by ten holds";
+            barcode.PreferredFormat = PreferredFormats.C10X10;
+            using (var image = new Bitmap(SrcFile(Render(barcode))))
+            {
+                Assert.Equal("Longer than ten by ten holds", Decode(image));
+                Assert.Equal(new Size(20, 20), SymbolModules(image, 2));
+            }
+        }
+
+        [Fact]
+        public void EmptyDataRendersAnImageWithoutASymbol()
+        {
+            var barcode = new DataMatrixBarcode { DataToEncode = "" };
+            using (var image = new Bitmap(SrcFile(Render(barcode))))
+            {
+                Assert.Null(Decode(image));
+            }
+        }
+
+        [Fact]
+        public void TildeCodesBecomeCharacters()
+        {
+            var barcode = new DataMatrixBarcode { DataToEncode = "A~066C~0291", ApplyTilde = true };
+            using (var image = barcode.GetBitmapImageForBinaryStream())
+            {
+                Assert.Equal("ABC\u001d1", Decode(image));
+            }
+        }
+
+        [Fact]
+        public void LongCaptionIsMeasuredWithTheFontItIsDrawnWith()
+        {
+            string caption = "A caption much wider than the symbol";
+            var barcode = new DataMatrixBarcode { DataToEncode = "12345", CaptionBelow = caption };
+            using (var image = barcode.GetBitmapImageForBinaryStream())
+            using (var graph = Graphics.FromImage(new Bitmap(1, 1)))
+            using (var drawn = new Font("Times New Roman", 13, GraphicsUnit.Pixel))
+            {
+                // Size 10 is drawn 10 x 96 / 72 = 13 px high at 96 dpi.
+                Assert.True(image.Width >= graph.MeasureString(caption, drawn).Width);
+            }
+        }
+    }
+}

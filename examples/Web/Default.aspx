@@ -1,0 +1,25 @@
+<%@ Page Language="C#" %>
+<%@ Register Assembly="MidaDex" Namespace="MidaDex.DataMatrixServerControl" TagPrefix="dm" %>
+<script runat="server">
+    // Default.aspx?data=...&mode=C40&size=C12X36 tries other data, encodations and sizes.
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (Request.QueryString["data"] != null)
+            dataMatrix.DataToEncode = Request.QueryString["data"];
+        if (Request.QueryString["mode"] != null)
+            dataMatrix.EncodingMode = (EncodingModes)Enum.Parse(typeof(EncodingModes), Request.QueryString["mode"], true);
+        if (Request.QueryString["size"] != null)
+            dataMatrix.PreferredFormat = (PreferredFormats)Enum.Parse(typeof(PreferredFormats), Request.QueryString["size"], true);
+    }
+</script>
+<!DOCTYPE html>
+<html>
+<head>
+    <title>MidaDex server controls</title>
+</head>
+<body>
+    <h1>MidaDex server controls</h1>
+    <h2>Data Matrix</h2>
+    <dm:DataMatrixBarcode ID="dataMatrix" runat="server" DataToEncode="MidaDex Data Matrix 0123456789" />
+</body>
+</html>

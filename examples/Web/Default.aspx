@@ -21,5 +21,7 @@
     <h1>MidaDex server controls</h1>
     <h2>Data Matrix</h2>
     <dm:DataMatrixBarcode ID="dataMatrix" runat="server" DataToEncode="MidaDex Data Matrix 0123456789" />
+    <h3>Streamed by Stream.aspx</h3>
+    <img src="Stream.aspx?data=MidaDex+streamed" alt="Data Matrix streamed" />
 </body>
 </html>

@@ -45,8 +45,8 @@ namespace MidaDex.DataMatrixServerControl
         /// </summary>
         public string fallbackText = null;
         /// <summary>
-        /// When true, "~NNN" in the data is replaced by the character with decimal code NNN, by
-        /// the same rule as FontEncoder.ProcessTilde.
+        /// When true, "~NNN" in the data is replaced by the character with decimal code NNN (and
+        /// "~mNN" by a MOD10 digit): FontEncoder.ProcessTilde does it.
         /// </summary>
         public bool parseGs1Codes = false;
         /// <summary>

@@ -1130,7 +1130,7 @@ namespace MidaDex.NetAssembly
         /// length test uses the length read before the 6-digit pad. Any input that is not 7
         /// characters at that point is replaced by "0000000".
         /// </summary>
-        private string ExpandUPCe(string upcE)
+        internal string ExpandUPCe(string upcE)
         {
             this.length = Strings.Len(upcE);
             if (this.length == 6)

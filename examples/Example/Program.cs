@@ -20,6 +20,7 @@ namespace Example
             Form form = new Form { Text = "MidaDex example", ClientSize = new Size(900, 640) };
             FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true };
             form.Controls.Add(panel);
+            panel.Controls.Add(new MidaDex.Windows.Forms.LinearBarCode.Barcode { SymbologyID = MidaDex.Windows.Forms.LinearBarCode.Symbologies.Code128, DataToEncode = "MidaDex 128" });
             Application.Run(form);
         }
     }

@@ -189,7 +189,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             Size clientSize = new Size(0, 0);
             // For 90 and 270 degrees the control takes the barcode's height as its width and the
             // barcode's width as its height. The casts drop fractions.
-            if ((dd == RotationAngles.No_Rotation) || (dd == RotationAngles.One_Hundred_Eighty_Degrees))
+            if ((dd == RotationAngles.Zero_Degrees) || (dd == RotationAngles.One_Hundred_Eighty_Degrees))
             {
                 clientSize.Width = (int)dn.Width;
                 clientSize.Height = (int)dn.Height;
@@ -322,7 +322,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             // equivalent to
             // grfx.RotateTransform
 
-            if (dd == RotationAngles.No_Rotation)
+            if (dd == RotationAngles.Zero_Degrees)
             {
                 da = xOffset;
                 db = yOffset;
@@ -570,8 +570,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             catch (Exception)
             {
-                // Only printerDpi is reset here; resolutionDpi keeps whatever value it had.
+                // With no printer the resolution falls back to the same 600 dpi.
                 printerDpi = 600f;   // Set the most likely of hte theree defaults from a GDI+ printer
+                SetResolution(printerDpi);
             }
         }
 
@@ -627,7 +628,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 // Filled before the bars so the background does not cover them.
                 if (IsImageObject == true & de != Color.Transparent)
                 {
-                    if (dd == RotationAngles.No_Rotation)
+                    if (dd == RotationAngles.Zero_Degrees)
                     {
                         // Each case maps da and db back to the offsets given to PaintOnGraphics.
                         // For offsets (10, 20), every rotation places the fill at (10, 20). Width

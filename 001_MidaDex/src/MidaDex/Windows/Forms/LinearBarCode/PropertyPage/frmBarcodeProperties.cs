@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text;
 using System.Drawing.Drawing2D;
+using NumberBox = MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox;
 #pragma warning disable 618
 
 namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage

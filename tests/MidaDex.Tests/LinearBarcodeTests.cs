@@ -1,0 +1,265 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MidaDex.Windows.Forms.LinearBarCode;
+using Xunit;
+using ZXing;
+using ZXing.Common;
+
+namespace MidaDex.Tests
+{
+    public class LinearBarcodeTests
+    {
+        static Barcode NewBarcode(Symbologies symbology, string data)
+        {
+            return new Barcode { SymbologyID = symbology, DataToEncode = data, LeftMarginCM = 0.5f, Font = new Font("DejaVu Sans", 8f) };
+        }
+
+        static BarcodeFormat FormatOf(Symbologies symbology)
+        {
+            switch (symbology)
+            {
+                case Symbologies.Code39:
+                case Symbologies.Code39Ext: return BarcodeFormat.CODE_39;
+                case Symbologies.Code128: return BarcodeFormat.CODE_128;
+                case Symbologies.Codabar: return BarcodeFormat.CODABAR;
+                case Symbologies.Interleaved25: return BarcodeFormat.ITF;
+                case Symbologies.MSI: return BarcodeFormat.MSI;
+                case Symbologies.UPCa: return BarcodeFormat.UPC_A;
+                case Symbologies.UPCe: return BarcodeFormat.UPC_E;
+                case Symbologies.Ean13: return BarcodeFormat.EAN_13;
+                default: return BarcodeFormat.EAN_8;
+            }
+        }
+
+        /// <summary>
+        /// Decodes what draw() produces. The random DEMO mark (seeded with the second) may cover
+        /// the middle row of the bars and give no read or a misread, so a read other than the
+        /// expected text is retried in the next second.
+        /// </summary>
+        static string DecodeWithRetry(Symbologies symbology, Func<Bitmap> draw, string expected, bool msiCheck = false)
+        {
+            var reader = new BarcodeReader
+            {
+                AutoRotate = true,
+                Options = new DecodingOptions
+                {
+                    TryHarder = true,
+                    PossibleFormats = new[] { FormatOf(symbology) },
+                    UseCode39ExtendedMode = symbology == Symbologies.Code39Ext,
+                    AssumeMSICheckDigit = msiCheck,
+                },
+            };
+            string text = null;
+            for (int attempt = 0; attempt < 10; attempt++)
+            {
+                using (Bitmap bitmap = draw())
+                {
+                    Result result = reader.Decode(bitmap);
+                    text = result == null ? null : result.Text;
+                }
+                if (text == expected)
+                    break;
+                Thread.Sleep(1000);
+            }
+            return text;
+        }
+
+        static string SaveAndDecode(Barcode barcode, ImageFormat format, string expected, bool msiCheck = false)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "linear-" + Guid.NewGuid().ToString("N") + "." + format.ToString().ToLowerInvariant());
+            try
+            {
+                return DecodeWithRetry(barcode.SymbologyID, () =>
+                {
+                    Assert.True(barcode.SaveImageAs(path, format));
+                    using (var file = new Bitmap(path))
+                        return new Bitmap(file);
+                }, expected, msiCheck);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        static string ErrorMessage(Barcode barcode)
+        {
+            object holder = typeof(CalculateSizePaint).GetField("cw", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(barcode);
+            return (string)holder.GetType().GetMethod("a", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(holder, null);
+        }
+
+        public static readonly object[][] Symbols =
+        {
+            new object[] { Symbologies.Code39, "CODE 39-1", "CODE 39-1", "Png" },
+            new object[] { Symbologies.Code39Ext, "Code39 ext!", "Code39 ext!", "Bmp" },
+            new object[] { Symbologies.Code128, "MidaDex 128", "MidaDex 128", "Jpeg" },
+            new object[] { Symbologies.Codabar, "A40156B", "40156", "Gif" },
+            new object[] { Symbologies.Interleaved25, "12345678901231", "12345678901231", "Png" },
+            new object[] { Symbologies.MSI, "1234567", "1234567", "Bmp" },
+            new object[] { Symbologies.UPCa, "01234567890", "012345678905", "Jpeg" },
+            new object[] { Symbologies.UPCe, "0123456", "01234565", "Gif" },
+            new object[] { Symbologies.Ean13, "590123412345", "5901234123457", "Png" },
+            new object[] { Symbologies.Ean8, "9638507", "96385074", "Bmp" },
+        };
+
+        [Theory]
+        [MemberData(nameof(Symbols))]
+        public void SaveImageAsWritesEachSymbologyThatDecodesBack(Symbologies symbology, string data, string decoded, string format)
+        {
+            Barcode barcode = NewBarcode(symbology, data);
+            ImageFormat imageFormat = (ImageFormat)typeof(ImageFormat).GetProperty(format).GetValue(null);
+            Assert.Equal(decoded, SaveAndDecode(barcode, imageFormat, decoded));
+        }
+
+        [Fact]
+        public void FormHostingBarcodeDrawsEachSymbologyAndRefreshImageRepaints()
+        {
+            using (var form = new Form { ClientSize = new Size(900, 300) })
+            {
+                Barcode barcode = NewBarcode(Symbologies.Code39, "X");
+                form.Controls.Add(barcode);
+                form.Show();
+                foreach (object[] row in Symbols)
+                {
+                    barcode.SymbologyID = (Symbologies)row[0];
+                    barcode.DataToEncode = (string)row[1];
+                    Application.DoEvents();
+                    barcode.RefreshImage();
+                    string text = DecodeWithRetry(barcode.SymbologyID, () =>
+                    {
+                        barcode.Invalidate();
+                        Application.DoEvents();
+                        var bitmap = new Bitmap(barcode.Width, barcode.Height);
+                        barcode.DrawToBitmap(bitmap, new Rectangle(0, 0, barcode.Width, barcode.Height));
+                        return bitmap;
+                    }, (string)row[2]);
+                    Assert.Equal((string)row[2], text);
+                }
+            }
+        }
+
+        [Fact]
+        public void PaintOnGraphicsDrawsAtTheOffsetOnTheCallersSurface()
+        {
+            Barcode barcode = NewBarcode(Symbologies.Code128, "OFFSET 42");
+            string text = DecodeWithRetry(Symbologies.Code128, () =>
+            {
+                var bitmap = new Bitmap(900, 200);
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.White);
+                    barcode.PaintOnGraphics(g, 40, 30);
+                }
+                // Nothing left of the offset was painted.
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(20, 60).ToArgb());
+                return bitmap;
+            }, "OFFSET 42");
+            Assert.Equal("OFFSET 42", text);
+        }
+
+        [Fact]
+        public void MetafilesCannotBeSavedUnderMonoAndReportFalseEvenBeforeAnyPaint()
+        {
+            Barcode barcode = NewBarcode(Symbologies.Code39, "EMF");
+            string path = Path.Combine(Path.GetTempPath(), "linear.emf");
+            Assert.False(barcode.SaveMetafile(path));
+            Assert.False(barcode.SaveIndependentEMF(path));
+            Assert.NotEqual("", ErrorMessage(barcode));
+        }
+
+        [Fact]
+        public void PropertiesDialogOpensAndAppliesAChangeToTheControl()
+        {
+            Barcode barcode = NewBarcode(Symbologies.Code39, "BEFORE");
+            bool seen = false;
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form page = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "frmBarcodeProperties" && f.Visible);
+                if (page == null)
+                    return;
+                Application.Idle -= idle;
+                seen = true;
+                page.Controls.Find("txDataToEncode", true).Single().Text = "AFTER";
+                ((Button)page.Controls.Find("butOK", true).Single()).PerformClick();
+            };
+            Application.Idle += idle;
+            barcode.ShowPropertiesDialogBox();
+            Assert.True(seen);
+            Assert.Equal("AFTER", barcode.DataToEncode);
+            Assert.Equal(Symbologies.Code39, barcode.SymbologyID);
+        }
+
+        [Theory]
+        [InlineData(Symbologies.Code39, "ABC", "ABCX", false)]
+        [InlineData(Symbologies.Interleaved25, "1234567890123", "12345678901231", false)]
+        [InlineData(Symbologies.MSI, "1234", "12344", true)]
+        public void CheckCharacterIsAddedWhenAsked(Symbologies symbology, string data, string decoded, bool msiCheck)
+        {
+            Barcode barcode = NewBarcode(symbology, data);
+            barcode.CheckCharacter = true;
+            Assert.Equal(decoded, SaveAndDecode(barcode, ImageFormat.Png, decoded, msiCheck));
+        }
+
+        [Fact]
+        public void Code128AutoSwitchesToSetCForDigitRunsAndAppliesTilde()
+        {
+            Barcode auto = NewBarcode(Symbologies.Code128, "AB12345678");
+            Barcode setB = NewBarcode(Symbologies.Code128, "AB12345678");
+            setB.Code128Set = Code128CharacterSets.B;
+            Assert.Equal("AB12345678", SaveAndDecode(auto, ImageFormat.Png, "AB12345678"));
+            Assert.Equal("AB12345678", SaveAndDecode(setB, ImageFormat.Png, "AB12345678"));
+            // Eight digits in set C take four symbols (plus a code C switch) instead of eight.
+            Assert.True(auto.GetBitmapWidth() < setB.GetBitmapWidth());
+
+            Barcode setC = NewBarcode(Symbologies.Code128, "12345");
+            setC.Code128Set = Code128CharacterSets.C;
+            Assert.Equal("012345", SaveAndDecode(setC, ImageFormat.Png, "012345"));
+
+            Barcode tilde = NewBarcode(Symbologies.Code128, "~065BC~m03");
+            tilde.ApplyTilde = true;
+            Assert.Equal("ABC5", SaveAndDecode(tilde, ImageFormat.Png, "ABC5"));
+        }
+
+        [Theory]
+        [InlineData("123456", "0", "01234565")]
+        [InlineData("123456", "1", "11234562")]
+        [InlineData("01234578", "0", "01234572")]
+        public void UpcEExpandsToUpcAForItsCheckDigit(string data, string system, string decoded)
+        {
+            Barcode barcode = NewBarcode(Symbologies.UPCe, data);
+            barcode.UPCESystem = system;
+            Assert.Equal(decoded, SaveAndDecode(barcode, ImageFormat.Png, decoded));
+        }
+
+        [Theory]
+        [InlineData(Symbologies.Code39, "lower~", "Code 39")]
+        [InlineData(Symbologies.Ean13, "12AB", "EAN-13")]
+        [InlineData(Symbologies.Code128, "", "empty")]
+        [InlineData(Symbologies.Code93, "CODE93", "not supported")]
+        public void BadDataDrawsTheMessageInsteadOfBars(Symbologies symbology, string data, string message)
+        {
+            Barcode barcode = NewBarcode(symbology, data);
+            barcode.Code128Set = Code128CharacterSets.A;
+            Assert.True(barcode.SaveImageAs(Path.Combine(Path.GetTempPath(), "linear-bad.png"), ImageFormat.Png));
+            Assert.Contains(message, ErrorMessage(barcode));
+        }
+    }
+
+    static class BarcodeTestExtensions
+    {
+        public static int GetBitmapWidth(this Barcode barcode)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "linear-width.png");
+            barcode.SaveImageAs(path, ImageFormat.Png);
+            using (var bitmap = new Bitmap(path))
+                return bitmap.Width;
+        }
+    }
+}

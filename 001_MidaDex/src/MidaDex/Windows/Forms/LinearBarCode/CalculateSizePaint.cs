@@ -407,8 +407,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         }
 
         /// <summary>
-        /// Height of the text band under or over the bars; EAN and UPC keep half a line for
-        /// their longer guard bars even without text.
+        /// Height of the text band under or over the bars; the longer EAN and UPC guard bars
+        /// reach into it when the text is below.
         /// </summary>
         private float TextBandHeight()
         {
@@ -431,7 +431,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             if (encodedText == "")
             {
                 Font errorFont = new Font(Font.FontFamily, Font.Size, Font.Style, GraphicsUnit.Pixel);
-                SizeF errorSize = grfx.MeasureString(cw.a() == "" ? " " : cw.a(), errorFont);
+                // Measured as DrawErrorText lays it out: wrapped at the control's width.
+                SizeF errorSize = grfx.MeasureString(cw.a() == "" ? " " : cw.a(), errorFont, Math.Max(Width, 1));
                 errorFont.Dispose();
                 dn.Width = (float)Math.Ceiling(errorSize.Width) + 2;
                 dn.Height = (float)Math.Ceiling(errorSize.Height) + 2;

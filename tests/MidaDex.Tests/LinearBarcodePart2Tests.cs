@@ -1,13 +1,178 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using MidaDex.Windows.Forms.LinearBarCode;
 using Xunit;
+using ZXing;
+using ZXing.Common;
 
 namespace MidaDex.Tests
 {
     public class LinearBarcodePart2Tests
     {
+        /// <summary>
+        /// Width patterns in modules (NarrowToWideRatio 3), worked out by hand from the standards.
+        /// </summary>
+        static string Modules(string widths)
+        {
+            return widths.Replace('n', '1').Replace('w', '3');
+        }
+
+        /// <summary>
+        /// The nine symbologies: data, then the format ZXing reads it in, or else the elements
+        /// expected (module widths of bars and spaces, or the heights of postal bars).
+        /// </summary>
+        public static readonly object[][] Symbols =
+        {
+            new object[] { Symbologies.Code93, "CODE 93-X", BarcodeFormat.CODE_93, null },
+            new object[] { Symbologies.Code93Ext, "Code 93 ext!", BarcodeFormat.CODE_93, null },
+            new object[] { Symbologies.IntelligentMail, "0123456709498765432101234567891", BarcodeFormat.IMB, null },
+            // Start, 1, 2, -, 3, stop; each character but the stop is followed by a narrow space.
+            new object[] { Symbologies.Code11, "12-3", null, Modules("nnwwnn" + "wnnnwn" + "nwnnwn" + "nnwnnn" + "wwnnnn" + "nnwwn") },
+            // Start, 1 (wnnnw in the bars), 2 (nwnnw), stop; the spaces are narrow.
+            new object[] { Symbologies.Ind25, "12", null, Modules("wnwnnn" + "wnnnnnnnwn" + "nnwnnnnnwn" + "wnnnw") },
+            // Start (a 4-module bar), 1 and 2 over bar, space, bar, space, bar plus a space, stop.
+            new object[] { Symbologies.Mat25, "12", null, Modules("4nnnnn" + "wnnnwn" + "nwnnwn" + "4nnnn") },
+            // Start "_", A (bits 1000001 + parity 0), b (0100011 + 1), check 127 - 163 % 127 = 91 "[",
+            // stop "z" without its last space.
+            new object[] { Symbologies.Telepen, "Ab", null, "111111111133" + "11313133" + "3331111111" + "111113131111" + "33111111111" },
+            // Frame, 1 (00011), 2 (00101), 3 (00110), 4 (01001), 5 (01010), check 5, frame.
+            new object[] { Symbologies.Postnet, "12345", null, "f" + "hhhff" + "hhfhf" + "hhffh" + "hfhhf" + "hfhfh" + "hfhfh" + "f" },
+            // Planet inverts the digits: frame, 1, 2, 3, check 4 (10110), frame.
+            new object[] { Symbologies.Planet, "123", null, "f" + "fffhh" + "ffhfh" + "ffhhf" + "fhffh" + "f" },
+        };
+
+        static Barcode NewBarcode(Symbologies symbology, string data)
+        {
+            return new Barcode { SymbologyID = symbology, DataToEncode = data, ShowText = false, NarrowToWideRatio = 3f, XDimensionCM = 0.08f, LeftMarginCM = 0.5f };
+        }
+
+        /// <summary>
+        /// Reads a drawing: ZXing's text for the formats it knows, else the elements scanned on one
+        /// row. A random DEMO mark may cover the bars, so a read other than the expected one is
+        /// retried in the next second.
+        /// </summary>
+        static string Read(Func<Bitmap> draw, string data, object format, string elements)
+        {
+            var reader = new BarcodeReader { Options = new DecodingOptions { TryHarder = true } };
+            string text = null;
+            for (int attempt = 0; attempt < 10 && text != (elements ?? data); attempt++)
+            {
+                if (attempt > 0)
+                    Thread.Sleep(1000);
+                using (Bitmap bitmap = draw())
+                {
+                    if (format != null)
+                    {
+                        reader.Options.PossibleFormats = new[] { (BarcodeFormat)format };
+                        Result result = reader.Decode(bitmap);
+                        text = result == null ? null : result.Text;
+                    }
+                    else
+                        text = Scan(bitmap, elements.IndexOf('f') >= 0);
+                }
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The bars and spaces crossed by one row, as module counts, or for postal codes each
+        /// bar's height ('f' reaches the top of the tallest bar, 'h' not). The row runs just under
+        /// the top of the bars, or for postal codes along their bottom.
+        /// </summary>
+        static string Scan(Bitmap bitmap, bool postal)
+        {
+            Func<int, int, bool> dark = (x, y) => bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
+            int top = -1, bottom = -1;
+            for (int y = 0; y < bitmap.Height; y++)
+                for (int x = 0; x < bitmap.Width; x++)
+                    if (dark(x, y))
+                    {
+                        if (top < 0)
+                            top = y;
+                        bottom = y;
+                        break;
+                    }
+            int row = postal ? bottom - 1 : top + 2;
+            var runs = new List<int[]>();
+            for (int x = 0; x < bitmap.Width; x++)
+            {
+                bool d = dark(x, row);
+                if (runs.Count == 0 && !d)
+                    continue;
+                if (runs.Count > 0 && runs[runs.Count - 1][0] == (d ? 1 : 0))
+                    runs[runs.Count - 1][1]++;
+                else
+                    runs.Add(new[] { d ? 1 : 0, 1, x });
+            }
+            if (runs.Count > 0 && runs[runs.Count - 1][0] == 0)
+                runs.RemoveAt(runs.Count - 1);
+            var text = new StringBuilder();
+            int narrow = int.MaxValue;
+            foreach (int[] run in runs)
+                narrow = Math.Min(narrow, run[1]);
+            foreach (int[] run in runs)
+            {
+                if (!postal)
+                    text.Append((int)Math.Round(run[1] / (double)narrow));
+                else if (run[0] == 1)
+                    text.Append(dark(run[2] + run[1] / 2, top + 1) ? 'f' : 'h');
+            }
+            return text.ToString();
+        }
+
+        [Fact]
+        public void FormHostingBarcodeDrawsEachOfTheNine()
+        {
+            using (var form = new Form { ClientSize = new Size(900, 300) })
+            {
+                Barcode barcode = NewBarcode(Symbologies.Code39, "X");
+                form.Controls.Add(barcode);
+                form.Show();
+                foreach (object[] row in Symbols)
+                {
+                    barcode.SymbologyID = (Symbologies)row[0];
+                    barcode.DataToEncode = (string)row[1];
+                    string text = Read(() =>
+                    {
+                        barcode.Invalidate();
+                        Application.DoEvents();
+                        var bitmap = new Bitmap(barcode.Width, barcode.Height);
+                        barcode.DrawToBitmap(bitmap, new Rectangle(0, 0, barcode.Width, barcode.Height));
+                        return bitmap;
+                    }, (string)row[1], row[2], (string)row[3]);
+                    Assert.Equal((string)row[3] ?? (string)row[1], text);
+                }
+            }
+        }
+
+        [Theory]
+        [MemberData(nameof(Symbols))]
+        public void SaveImageAsWritesEachOfTheNine(Symbologies symbology, string data, object format, string elements)
+        {
+            Barcode barcode = NewBarcode(symbology, data);
+            string path = Path.Combine(Path.GetTempPath(), "linear2-" + symbology + ".png");
+            try
+            {
+                string text = Read(() =>
+                {
+                    Assert.True(barcode.SaveImageAs(path, ImageFormat.Png));
+                    using (var file = new Bitmap(path))
+                        return new Bitmap(file);
+                }, data, format, elements);
+                Assert.Equal(elements ?? data, text);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
         /// <summary>
         /// Calls the internal LinearEncoderPart2.Encode; returns its error, or null with the
         /// element strings and the encoded text.
@@ -37,25 +202,6 @@ namespace MidaDex.Tests
             }
             Assert.Equal('b', bars[bars.Length - 1]);
             return pattern;
-        }
-
-        [Fact]
-        public void SequencesMatchOnesWorkedOutByHand()
-        {
-            // Code 11 "12": start, 1, 2, [check 1x2 + 2x1 = 4], stop, a narrow space after each.
-            Assert.Equal("nnwwnn" + "wnnnwn" + "nwnnwn" + "nnwwn", Pattern(Symbologies.Code11, "12"));
-            Assert.Equal("nnwwnn" + "wnnnwn" + "nwnnwn" + "nnwnwn" + "nnwwn", Pattern(Symbologies.Code11, "12", true));
-            // Industrial 2 of 5 "1": widths in the bars only; Matrix 2 of 5 over bars and spaces.
-            Assert.Equal("wnwnnn" + "wnnnnnnnwn" + "wnnnw", Pattern(Symbologies.Ind25, "1"));
-            Assert.Equal("4nnnnn" + "wnnnwn" + "4nnnn", Pattern(Symbologies.Mat25, "1"));
-            // Postnet "1": frame, 1 = 00011, check 9 = 10100, frame; Planet inverts the digits.
-            Assert.Equal("fhhhfffhfhhf", Pattern(Symbologies.Postnet, "1").Replace("n", ""));
-            Assert.Equal("ffffhhhfhfff", Pattern(Symbologies.Planet, "1").Replace("n", ""));
-            // Telepen "A": start "_", A (bits 1000001, parity 0), check 127 - 65 = 62 ">", stop "z"
-            // less its last space.
-            Assert.Equal("111111111133" + "11313133" + "131111111311" + "33111111111", Pattern(Symbologies.Telepen, "A"));
-            // Code 93 "A": start, A, C = "A", K = 10x2 + 10 = 30 "U", stop and termination bar.
-            Assert.Equal("111141" + "211113" + "211113" + "221121" + "1111411", Pattern(Symbologies.Code93, "A"));
         }
 
         [Fact]

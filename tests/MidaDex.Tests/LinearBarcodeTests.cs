@@ -242,7 +242,7 @@ namespace MidaDex.Tests
         [InlineData(Symbologies.Code39, "lower~", "Code 39")]
         [InlineData(Symbologies.Ean13, "12AB", "EAN-13")]
         [InlineData(Symbologies.Code128, "", "empty")]
-        [InlineData(Symbologies.Code93, "CODE93", "not supported")]
+        [InlineData(Symbologies.IntelligentMail, "123", "tracking code")]
         public void BadDataDrawsTheMessageInsteadOfBars(Symbologies symbology, string data, string message)
         {
             Barcode barcode = NewBarcode(symbology, data);

@@ -246,7 +246,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     default:
                         // Code11, Code93, Code93Ext, Ind25, Mat25, Postnet, Planet, Telepen and
                         // IntelligentMail.
-                        message = "The " + ck.ToString() + " symbology is not supported by this version.";
+                        message = LinearEncoderPart2.Encode(ck, dataToEncode, cn, bars, pattern, encoded, hr);
                         break;
                 }
             }
@@ -375,12 +375,19 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         //******************************************************************************
         /// <summary>
         /// Width of one element: 'n' and '1' one module, 'w' NarrowToWideRatio modules (whole
-        /// pixels on pixel surfaces), '2'-'4' that many modules.
+        /// pixels on pixel surfaces), '2'-'4' that many modules. Postal bars, marked by height
+        /// ('f', 'h', 'F', 'A', 'D', 'T'), are one module wide.
         /// </summary>
         private float ElementWidth(char width)
         {
             switch (width)
             {
+                case 'f':
+                case 'h':
+                case 'F':
+                case 'A':
+                case 'D':
+                case 'T':
                 case 'n':
                     return xDimensionPixels;
                 case 'w':
@@ -654,6 +661,33 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// True for the EAN and UPC guard elements, and UPC-A's first and last digit, which reach
         /// down into the text band. Element counts: EAN-13 and UPC-A 59, EAN-8 43, UPC-E 33.
         /// </summary>
+        /// <summary>
+        /// Postal bar heights within the bar height: Postnet/Planet half bars ('h') are the lower
+        /// 40%; Intelligent Mail ascenders ('A') the upper and descenders ('D') the lower two
+        /// thirds, trackers ('T') the middle third.
+        /// </summary>
+        private static void PostalBar(char mark, ref float shift, ref float height)
+        {
+            switch (mark)
+            {
+                case 'h':
+                    shift = height * 0.6f;
+                    height *= 0.4f;
+                    break;
+                case 'A':
+                    height *= 2f / 3f;
+                    break;
+                case 'D':
+                    shift = height / 3f;
+                    height *= 2f / 3f;
+                    break;
+                case 'T':
+                    shift = height / 3f;
+                    height /= 3f;
+                    break;
+            }
+        }
+
         private bool IsGuardElement(int index, int count)
         {
             if (!ed || ee != HRTextPositions.Bottom)
@@ -696,7 +730,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     float height = barHeightPixels;
                     if (IsGuardElement(i, colours.Length))
                         height += ea / 2f;
-                    grfx.FillRectangle(barBrush, x, top, width, height);
+                    float shift = 0;
+                    PostalBar(widths[i], ref shift, ref height);
+                    grfx.FillRectangle(barBrush, x, top + shift, width, height);
                 }
                 x += width;
             }

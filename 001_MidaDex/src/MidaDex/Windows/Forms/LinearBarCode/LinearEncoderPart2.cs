@@ -201,7 +201,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             Append(bars, pattern, Code93Stop);
             encoded.Append(text.Replace('=', ' '));
-            hr.Append(data);
+            hr.Append(fullAscii ? data : data.ToUpperInvariant());
             return null;
         }
 
@@ -257,8 +257,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
 
         /// <summary>
         /// Industrial 2 of 5 puts the five widths of a digit in its bars, with narrow spaces;
-        /// Matrix 2 of 5 spreads them over bar, space, bar, space, bar and adds a narrow space.
-        /// The optional check is FontEncoder.MOD10.
+        /// Matrix 2 of 5 spreads them over bar, space, bar, space, bar and adds a narrow space;
+        /// its start and stop open with a 4-module bar. The optional check is FontEncoder.MOD10.
         /// </summary>
         static string TwoOf5(string data, bool matrix, bool checkCharacter, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {

@@ -256,18 +256,19 @@ namespace MidaDex.Tests
             Assert.NotNull(Encode(Symbologies.IntelligentMail, "05234567094987654321", false, out bars, out pattern, out encoded));
         }
 
-        [Fact]
-        public void BadDataIsRefused()
+        [Theory]
+        [InlineData(Symbologies.Code11, "12A")]
+        [InlineData(Symbologies.Code93, "A!B")]
+        [InlineData(Symbologies.Code93Ext, "é")]
+        [InlineData(Symbologies.Ind25, "12-3")]
+        [InlineData(Symbologies.Mat25, "")]
+        [InlineData(Symbologies.Postnet, "1234 5")]
+        [InlineData(Symbologies.Telepen, "\u0080")]
+        [InlineData(Symbologies.IntelligentMail, "0123456709498765432X")]
+        public void BadDataIsRefusedAndNothingIsWritten(Symbologies symbology, string data)
         {
             string bars, pattern, encoded;
-            Assert.NotNull(Encode(Symbologies.Code11, "12A", false, out bars, out pattern, out encoded));
-            Assert.NotNull(Encode(Symbologies.Code93, "A!B", false, out bars, out pattern, out encoded));
-            Assert.NotNull(Encode(Symbologies.Code93Ext, "é", false, out bars, out pattern, out encoded));
-            Assert.NotNull(Encode(Symbologies.Ind25, "12-3", false, out bars, out pattern, out encoded));
-            Assert.NotNull(Encode(Symbologies.Mat25, "", false, out bars, out pattern, out encoded));
-            Assert.NotNull(Encode(Symbologies.Postnet, "1234 5", false, out bars, out pattern, out encoded));
-            Assert.NotNull(Encode(Symbologies.Telepen, "\u0080", false, out bars, out pattern, out encoded));
-            Assert.NotNull(Encode(Symbologies.IntelligentMail, "0123456709498765432X", false, out bars, out pattern, out encoded));
+            Assert.NotNull(Encode(symbology, data, true, out bars, out pattern, out encoded));
             Assert.Equal("", bars + pattern + encoded);
         }
     }

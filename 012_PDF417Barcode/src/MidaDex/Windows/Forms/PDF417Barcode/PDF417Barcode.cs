@@ -377,15 +377,14 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 				SetBarcodeUnits();
 			}
 
-			//2. set image size correctly and fit to control
-			BarcodeSizeProcedure(grfx, paintDPI);
-
-
 			//build the columns needed to create the barcode
 			EncodePDF417();
 
 			//measure the captions
 			GetCaptionSizes(grfx);
+
+			//2. set image size correctly and fit to control
+			BarcodeSizeProcedure(grfx, paintDPI);
 
 			//create the overall barcode size surface
 			if (FillBackColor == true && _BackColor != Color.Transparent)
@@ -1650,6 +1649,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			// Inside this method DataToEncode is the parameter, which hides the property, so this
 			// assignment never touches the control's data.
 			DataToEncode = messageFormatter.FormatMessage(DataToEncode);
+			_dataToEncode = DataToEncode;
 			if (_applytilde == true)
 			{
 				_dataToEncode = GetTildeProcessedData();

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
+using NumberBox = MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox;
 namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
 {
     public class frmBarcodeProperties : System.Windows.Forms.Form
@@ -152,8 +153,8 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             this.PositionValueTabPage = new System.Windows.Forms.TabPage();
             this.cmbAngle = new System.Windows.Forms.ComboBox();
             this.previewPictureBox = new System.Windows.Forms.PictureBox();
-            this.nbLeft = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
-            this.nbTop = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
+            this.nbLeft = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.nbTop = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
             this.lblTopUnits = new System.Windows.Forms.Label();
             this.lblLeftUnits = new System.Windows.Forms.Label();
             this.lblAngle = new System.Windows.Forms.Label();
@@ -162,9 +163,9 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             this.lblDataToEncode = new System.Windows.Forms.Label();
             this.txDataToEncode = new System.Windows.Forms.TextBox();
             this.tpSize = new System.Windows.Forms.TabPage();
-            this.TopMarginBox = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
-            this.LeftMarginBox = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
-            this.XDimensionBox = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
+            this.TopMarginBox = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.LeftMarginBox = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.XDimensionBox = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
             this.LeftMarginUnitsLabel = new System.Windows.Forms.Label();
             this.TopMarginUnitsLabel = new System.Windows.Forms.Label();
             this.LeftMarginLabel = new System.Windows.Forms.Label();
@@ -175,10 +176,10 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             this.ApplyTildeLabel = new System.Windows.Forms.Label();
             this.TruncatedLabel = new System.Windows.Forms.Label();
             this.ApplyTildeCheckBox = new System.Windows.Forms.CheckBox();
-            this.nbXtoYRatio = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
-            this.nbECLevel = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
-            this.nbPDFRows = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
-            this.nbPDFColumns = new MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.NumberBox();
+            this.nbXtoYRatio = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.nbECLevel = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.nbPDFRows = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
+            this.nbPDFColumns = new MidaDex.Windows.Forms.Maxicode.PropertyPage.NumberBox();
             this.AutomaticModeNoteLabel = new System.Windows.Forms.Label();
             this.PdfColumnsLabel = new System.Windows.Forms.Label();
             this.XToYRatioLabel = new System.Windows.Forms.Label();

@@ -20,6 +20,7 @@ namespace Example
             Form form = new Form { Text = "MidaDex example", ClientSize = new Size(900, 640) };
             FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true };
             form.Controls.Add(panel);
+            panel.Controls.Add(new MidaDex.Windows.Forms.PDF417Barcode.PDF417Barcode { DataToEncode = "MidaDex PDF417 sample 0123456789", CaptionBelow = "PDF417" });
             Application.Run(form);
         }
     }

@@ -125,5 +125,227 @@ namespace MidaDex.Tests
 				Assert.Equal("turned " + angle, DecodeOnForm(c => { c.RotationAngle = angle; c.CaptionAbove = "Above"; c.CaptionBelow = "Below"; c.DataToEncode = "turned " + angle; }).Text);
 			}
 		}
+
+		[Fact]
+		public void SaveImageAsWritesEachFormatAndMetafilesReportFalseUnderMono()
+		{
+			Control417 control = NewControl();
+			control.DataToEncode = "saved image";
+			string dir = Path.Combine(Path.GetTempPath(), "pdf417-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			foreach (ImageFormat format in new[] { ImageFormat.Png, ImageFormat.Bmp, ImageFormat.Jpeg, ImageFormat.Gif })
+			{
+				string path = Path.Combine(dir, "symbol." + format);
+				Result r = Decode(() =>
+				{
+					Assert.True(control.SaveImageAs(path, format));
+					return new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
+				});
+				Assert.Equal("saved image", r.Text);
+			}
+			// libgdiplus records an EMF but cannot save it.
+			Assert.False(control.SaveMetafile(Path.Combine(dir, "symbol.emf")));
+			Assert.False(control.SaveIndependentEMF(Path.Combine(dir, "symbol96.emf")));
+			Directory.Delete(dir, true);
+		}
+
+		[Fact]
+		public void PaintOnGraphicsDrawsAtTheGivenOffsetAndLeavesTheRest()
+		{
+			Control417 control = NewControl();
+			control.DataToEncode = "painted at 30, 40";
+			Bitmap last = null;
+			Result r = Decode(() =>
+			{
+				last = new Bitmap(500, 300);
+				using (Graphics g = Graphics.FromImage(last))
+				{
+					g.Clear(Color.Gray);
+					control.PaintOnGraphics(g, 30, 40);
+				}
+				return (Bitmap)last.Clone();
+			});
+			Assert.Equal("painted at 30, 40", r.Text);
+			Assert.Equal(Color.Gray.ToArgb(), last.GetPixel(29, 39).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), last.GetPixel(30, 40).ToArgb());
+		}
+
+		/// <summary>
+		/// Draws a font string ("A" bar, "P" space, one line a row) as 2-pixel modules in 6-pixel rows.
+		/// </summary>
+		static Bitmap RenderFontString(string font)
+		{
+			string[] lines = font.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+			Bitmap bm = new Bitmap(lines[0].Length * 2 + 40, lines.Length * 6 + 40);
+			using (Graphics g = Graphics.FromImage(bm))
+			{
+				g.Clear(Color.White);
+				for (int row = 0; row < lines.Length; row++)
+				{
+					for (int x = 0; x < lines[row].Length; x++)
+					{
+						if (lines[row][x] == 'A')
+						{
+							g.FillRectangle(Brushes.Black, 20 + 2 * x, 20 + 6 * row, 2, 6);
+						}
+					}
+				}
+			}
+			return bm;
+		}
+
+		[Fact]
+		public void FontEncoderStringsDecodeBackWithTheirSettings()
+		{
+			Control417 control = NewControl();
+			control.DataToEncode = "the control's own data";
+			string font = control.FontEncoder("A~066C font", 4, 3, 0, false, PDF417Modes.Text, true);
+			string[] lines = font.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+			// 3 columns: 17 * 3 + 69 modules between the leading and trailing space.
+			Assert.All(lines, l => Assert.Matches("^ [AP]{120} $", l));
+			Result r = Decode(() => RenderFontString(font));
+			// The evaluation mark may put "DEMO" and a line break in front.
+			Assert.Matches("^(DEMO\r\n)?ABC font$", r.Text);
+			Assert.Equal("4", r.ResultMetadata[ResultMetadataType.ERROR_CORRECTION_LEVEL].ToString());
+
+			string macro = control.fontEncodeMacroPDF("part", 2, 0, 0, false, PDF417Modes.Binary, false, 12, 7, false);
+			Result m = Decode(() => RenderFontString(macro));
+			PDF417ResultMetadata fields = (PDF417ResultMetadata)m.ResultMetadata[ResultMetadataType.PDF417_EXTRA_METADATA];
+			Assert.Matches("^(DEMO\r\n)?part$", m.Text);
+			Assert.Equal(12, fields.SegmentIndex);
+			Assert.Equal("007", fields.FileId);
+			Assert.False(fields.IsLastSegment);
+			Assert.False(control.MacroPDFEnable);
+			Assert.Equal("the control's own data", control.DataToEncode);
+		}
+
+		[Fact]
+		public void PropertiesDialogAppliesItsChangesToTheControl()
+		{
+			using (Form form = new Form { ClientSize = new Size(600, 400) })
+			{
+				Control417 control = NewControl();
+				form.Controls.Add(control);
+				form.Show();
+				Application.DoEvents();
+				bool seen = false;
+				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 300 };
+				user.Tick += (s, e) =>
+				{
+					Form page = Application.OpenForms.OfType<frmBarcodeProperties>().FirstOrDefault(f => f.Visible);
+					if (page == null)
+					{
+						return;
+					}
+					user.Stop();
+					seen = true;
+					AllControls(page).First(c => c.Name == "txDataToEncode").Text = "set on the page";
+					AllControls(page).First(c => c.Name == "nbECLevel").Text = "5";
+					ClickInOpenForm<frmBarcodeProperties>("&OK");
+				};
+				user.Start();
+				control.ShowPropertiesDialogBox();
+				user.Dispose();
+				Assert.True(seen);
+				Assert.Equal("set on the page", control.DataToEncode);
+				Assert.Equal(5, control.PDFErrorCorrectionLevel);
+				Result r = Decode(() =>
+				{
+					Bitmap bm = new Bitmap(control.Width, control.Height);
+					control.DrawToBitmap(bm, new Rectangle(0, 0, bm.Width, bm.Height));
+					return bm;
+				});
+				Assert.Equal("set on the page", r.Text);
+			}
+		}
+
+		static int[] HighLevel(string data, Encoder417.PDF417Modes mode)
+		{
+			List<int> codewords = new List<int>();
+			Encoder417.HighLevelEncode(data, mode, codewords);
+			return codewords.ToArray();
+		}
+
+		[Fact]
+		public void CompactionSwitchesBetweenTextByteAndNumeric()
+		{
+			// ISO/IEC 15438 example: "PDF417" in text compaction, Alpha then Mixed, padded with 29.
+			Assert.Equal(new[] { 453, 178, 121, 239 }, HighLevel("PDF417", Encoder417.PDF417Modes.Text));
+			// Text, a byte latch for the two control bytes, then back to text.
+			Assert.Equal(new[] { 1, 63, 149, 901, 1, 2, 900, 156, 218, 299 }, HighLevel("ABCDE\u0001\u0002FGHIJ", Encoder417.PDF417Modes.Text));
+			// 13 digits switch to numeric compaction; 12 stay in text.
+			Assert.Equal(new[] { 810, 32, 902, 17, 110, 836, 811, 223 }, HighLevel("abc1234567890123", Encoder417.PDF417Modes.Text));
+			Assert.DoesNotContain(902, HighLevel("abc123456789012", Encoder417.PDF417Modes.Text));
+			// Numeric mode takes every digit run; Binary takes 6 bytes to 5 codewords after 924.
+			Assert.Equal(new[] { 810, 59, 902, 11 }, HighLevel("ab1", Encoder417.PDF417Modes.Numeric));
+			Assert.Equal(new[] { 924, 109, 326, 368, 127, 330 }, HighLevel("ABCDEF", Encoder417.PDF417Modes.Binary));
+			Assert.Equal(new[] { 901, 97, 98, 49 }, HighLevel("ab1", Encoder417.PDF417Modes.Binary));
+		}
+
+		[Fact]
+		public void ErrorCorrectionCodewordsFollowTheStandard()
+		{
+			// ISO/IEC 15438 example at level 1.
+			Assert.Equal(new[] { 452, 327, 657, 619 }, Encoder417.ErrorCorrection(new[] { 5, 453, 178, 121, 239 }, 1));
+			Assert.Equal(512, Encoder417.ErrorCorrection(new[] { 1 }, 8).Length);
+			// The automatic level follows the data codeword count.
+			Assert.Equal(2, Encoder417.RecommendedLevel(40));
+			Assert.Equal(3, Encoder417.RecommendedLevel(41));
+			Assert.Equal(5, Encoder417.RecommendedLevel(321));
+		}
+
+		static Encoder417 Encoded(string data, int columns, int rows)
+		{
+			Encoder417 p = new Encoder417 { Data = data, Columns = columns, Rows = rows };
+			p.Encode();
+			return p;
+		}
+
+		[Fact]
+		public void RowsAndColumnsFollowTheFixedOnesAndFillTheRest()
+		{
+			// 1 + 1 data codewords and 8 error correction: automatic gives 1 column of 10 rows, about 3:1.
+			Encoder417 auto = Encoded("x", 0, 0);
+			Assert.Equal(1, auto.ColumnCount);
+			Assert.Equal(10, auto.RowCount);
+			Assert.Equal(17 + 69, auto.SymbolWidth);
+			Encoder417 fixedColumns = Encoded("x", 4, 0);
+			Assert.Equal(3, fixedColumns.RowCount);
+			Assert.Equal(12, fixedColumns.Codewords.Length);
+			Encoder417 fixedRows = Encoded("x", 0, 5);
+			Assert.Equal(2, fixedRows.ColumnCount);
+			// Both fixed and too small: the rows grow.
+			Encoder417 grown = Encoded(new string('x', 100), 2, 3);
+			Assert.Equal(2, grown.ColumnCount);
+			Assert.True(grown.RowCount * 2 >= grown.Codewords.Length && grown.RowCount > 3);
+			// Truncated: no right row indicator, a one-module stop bar.
+			Encoder417 truncated = new Encoder417 { Data = "x", Columns = 1, Truncated = true };
+			truncated.Encode();
+			Assert.Equal(17 + 35, truncated.SymbolWidth);
+		}
+
+		[Fact]
+		public void MacroBlockFollowsThePadCodewords()
+		{
+			Assert.Equal(new[] { 928, 111, 103, 45, 922 }, Encoder417.MacroBlock(3, 45, true).ToArray());
+			Encoder417 p = new Encoder417 { Data = "segment", MacroPDF = true, MacroSegmentIndex = 3, MacroFileID = 45, Columns = 2 };
+			p.Encode();
+			Assert.Equal(new[] { 10, 828, 126, 364, 409, 900, 928, 111, 103, 45 }, p.Codewords.Take(10).ToArray());
+			Assert.Throws<ArgumentException>(() => Encoder417.MacroBlock(99999, 0, false));
+		}
+
+		[Fact]
+		public void BadDataIsRefusedAndTheControlShowsTheReason()
+		{
+			Assert.Throws<ArgumentException>(() => Encoded("\u4e2d", 0, 0));
+			Assert.Throws<ArgumentException>(() => Encoded(new string('x', 2000), 0, 0));
+			Assert.Throws<ArgumentException>(() => Encoded("x", 31, 0));
+			Assert.Throws<ArgumentException>(() => Encoded(new string('7', 800), 1, 0));
+
+			Control417 control = NewControl();
+			control.DataToEncode = "\u4e2d";
+			Assert.True(control.SaveImageAs(Path.Combine(Path.GetTempPath(), "pdf417-bad.png"), ImageFormat.Png));
+			Assert.Equal("", control.FontEncoder("\u4e2d", 2, 0, 0, false, PDF417Modes.Text, false));
+		}
 	}
 }

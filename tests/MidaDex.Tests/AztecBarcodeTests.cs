@@ -3,13 +3,11 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using MidaDex.Windows.Forms.AztecBarcode;
 using MidaDex.Windows.Forms.AztecBarcode.PropertyPage;
 using Xunit;
 using ZXing;
-using ZXing.Common;
 
 namespace MidaDex.Tests
 {
@@ -17,8 +15,7 @@ namespace MidaDex.Tests
     {
         static string Decode(Bitmap bmp)
         {
-            BarcodeReader reader = new BarcodeReader { Options = new DecodingOptions { TryHarder = true, PossibleFormats = new[] { BarcodeFormat.AZTEC } } };
-            Result r = reader.Decode(bmp);
+            Result r = TestSupport.ReaderFor(BarcodeFormat.AZTEC).Decode(bmp);
             return r == null ? null : r.Text;
         }
 
@@ -28,28 +25,17 @@ namespace MidaDex.Tests
         /// </summary>
         static string DecodeRetrying(Func<Bitmap> draw)
         {
-            string text = null;
-            for (int attempt = 0; attempt < 3 && text == null; attempt++)
+            return TestSupport.ReadRetryingEachSecond(() =>
             {
-                if (attempt > 0)
-                    Thread.Sleep(1010 - DateTime.Now.Millisecond);
                 using (Bitmap bmp = draw())
-                    text = Decode(bmp);
-            }
-            return text;
+                    return Decode(bmp);
+            }, text => text != null, 3);
         }
 
         static Bitmap DrawControl(AztecBarcode bc)
         {
             Application.DoEvents();
-            Bitmap bmp = new Bitmap(bc.Width, bc.Height);
-            bc.DrawToBitmap(bmp, new Rectangle(0, 0, bc.Width, bc.Height));
-            return bmp;
-        }
-
-        static string TempFile(string ext)
-        {
-            return Path.Combine(Path.GetTempPath(), "aztec-" + Guid.NewGuid().ToString("N") + "." + ext);
+            return TestSupport.Snapshot(bc);
         }
 
         /// <summary>
@@ -152,12 +138,8 @@ namespace MidaDex.Tests
             ImageFormat format = ext == "png" ? ImageFormat.Png : ext == "bmp" ? ImageFormat.Bmp : ext == "jpeg" ? ImageFormat.Jpeg : ImageFormat.Gif;
             using (AztecBarcode bc = new AztecBarcode { DataToEncode = "Saved as " + ext, OneBitPerPixelImage = true })
             {
-                string file = TempFile(ext);
-                string text = DecodeRetrying(() =>
-                {
-                    Assert.True(bc.SaveImageAs(file, format));
-                    return new Bitmap(new MemoryStream(File.ReadAllBytes(file)));
-                });
+                string file = TestSupport.TempFile("aztec-", ext);
+                string text = DecodeRetrying(() => TestSupport.SaveAndLoad(bc.SaveImageAs, file, format));
                 Assert.Equal("Saved as " + ext, text);
                 using (Image saved = Image.FromFile(file))
                 {
@@ -218,27 +200,20 @@ namespace MidaDex.Tests
                 form.Controls.Add(bc);
                 form.Show();
                 string shownLevel = null;
-                EventHandler onIdle = null;
-                onIdle = (s, e) =>
+                TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => bc.ShowPropertiesDialogBox(), page =>
                 {
-                    frmBarcodeProperties page = Application.OpenForms.OfType<frmBarcodeProperties>().FirstOrDefault(f => f.Visible);
-                    if (page == null)
-                        return;
-                    Application.Idle -= onIdle;
-                    ComboBox level = (ComboBox)page.Controls.Find("cmboAztecErrorCorrectionLevel", true).Single();
+                    ComboBox level = TestSupport.Find<ComboBox>(page, "cmboAztecErrorCorrectionLevel");
                     shownLevel = level.Text;
                     level.SelectedItem = "75";
-                    page.Controls.Find("txDataToEncode", true).Single().Text = "After";
-                    ((Button)page.Controls.Find("butOK", true).Single()).PerformClick();
-                };
-                Application.Idle += onIdle;
-                bc.ShowPropertiesDialogBox();
+                    TestSupport.Find<Control>(page, "txDataToEncode").Text = "After";
+                    TestSupport.Find<Button>(page, "butOK").PerformClick();
+                });
                 // The list's text is the level (its index is the level less 5).
                 Assert.Equal("50", shownLevel);
                 Assert.Equal("After", bc.DataToEncode);
                 Assert.Equal(75, bc.ErrorCorrectionLevel);
                 // libgdiplus records no metafile, so the page's preview and the EMF files are empty there.
-                string file = TempFile("emf");
+                string file = TestSupport.TempFile("aztec-", "emf");
                 Assert.Equal(Type.GetType("Mono.Runtime") == null, bc.SaveIndependentEMF(file));
                 File.Delete(file);
             }
@@ -254,12 +229,8 @@ namespace MidaDex.Tests
             string data = string.Concat(Enumerable.Range(0, length).Select(i => (char)(first + (i * 7919) % range)));
             using (AztecBarcode bc = new AztecBarcode { DataToEncode = data, ErrorCorrectionLevel = ecLevel })
             {
-                string file = TempFile("png");
-                string text = DecodeRetrying(() =>
-                {
-                    Assert.True(bc.SaveImageAs(file, ImageFormat.Png));
-                    return new Bitmap(new MemoryStream(File.ReadAllBytes(file)));
-                });
+                string file = TestSupport.TempFile("aztec-", "png");
+                string text = DecodeRetrying(() => TestSupport.SaveAndLoad(bc.SaveImageAs, file, ImageFormat.Png));
                 Assert.Equal(data, text);
                 File.Delete(file);
             }
@@ -288,7 +259,7 @@ namespace MidaDex.Tests
                 Application.DoEvents();
                 // Numeric mode keeps only digits, so nothing is left to encode.
                 Assert.Equal("", bc.FontEncoder("letters only", true, 0, false));
-                Assert.False(bc.SaveImageAs(TempFile("png"), ImageFormat.Png));
+                Assert.False(bc.SaveImageAs(TestSupport.TempFile("aztec-", "png"), ImageFormat.Png));
                 DrawControl(bc).Dispose();
 
                 // Too long for the largest symbol, after a symbol has been drawn.
@@ -296,7 +267,7 @@ namespace MidaDex.Tests
                 bc.DataToEncode = "12345";
                 DrawControl(bc).Dispose();
                 bc.DataToEncode = new string('X', 5000);
-                Assert.False(bc.SaveImageAs(TempFile("png"), ImageFormat.Png));
+                Assert.False(bc.SaveImageAs(TestSupport.TempFile("aztec-", "png"), ImageFormat.Png));
                 Assert.Equal("", bc.FontEncoder(bc.DataToEncode, true, 0, false));
                 DrawControl(bc).Dispose();
             }

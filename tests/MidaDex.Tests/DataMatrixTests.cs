@@ -39,10 +39,7 @@ namespace MidaDex.Tests
                     graph.PixelOffsetMode = PixelOffsetMode.Half;
                     graph.DrawImage(image, 0, 0, large.Width, large.Height);
                 }
-                var reader = new BarcodeReader();
-                reader.Options.PossibleFormats = new[] { BarcodeFormat.DATA_MATRIX };
-                reader.Options.TryHarder = true;
-                return reader.Decode(large)?.Text;
+                return TestSupport.ReaderFor(BarcodeFormat.DATA_MATRIX).Decode(large)?.Text;
             }
         }
 

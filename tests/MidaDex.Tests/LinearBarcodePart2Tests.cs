@@ -5,12 +5,10 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using MidaDex.Windows.Forms.LinearBarCode;
 using Xunit;
 using ZXing;
-using ZXing.Common;
 
 namespace MidaDex.Tests
 {
@@ -60,25 +58,16 @@ namespace MidaDex.Tests
         /// </summary>
         static string Read(Func<Bitmap> draw, string data, object format, string elements)
         {
-            var reader = new BarcodeReader { Options = new DecodingOptions { TryHarder = true } };
-            string text = null;
-            for (int attempt = 0; attempt < 10 && text != (elements ?? data); attempt++)
+            BarcodeReader reader = format == null ? null : TestSupport.ReaderFor((BarcodeFormat)format);
+            return TestSupport.ReadRetryingEachSecond(() =>
             {
-                if (attempt > 0)
-                    Thread.Sleep(1000);
                 using (Bitmap bitmap = draw())
                 {
-                    if (format != null)
-                    {
-                        reader.Options.PossibleFormats = new[] { (BarcodeFormat)format };
-                        Result result = reader.Decode(bitmap);
-                        text = result == null ? null : result.Text;
-                    }
-                    else
-                        text = Scan(bitmap, elements.IndexOf('f') >= 0);
+                    if (reader != null)
+                        return reader.Decode(bitmap)?.Text;
+                    return Scan(bitmap, elements.IndexOf('f') >= 0);
                 }
-            }
-            return text;
+            }, text => text == (elements ?? data), 10);
         }
 
         /// <summary>
@@ -143,9 +132,7 @@ namespace MidaDex.Tests
                     {
                         barcode.Invalidate();
                         Application.DoEvents();
-                        var bitmap = new Bitmap(barcode.Width, barcode.Height);
-                        barcode.DrawToBitmap(bitmap, new Rectangle(0, 0, barcode.Width, barcode.Height));
-                        return bitmap;
+                        return TestSupport.Snapshot(barcode);
                     }, (string)row[1], row[2], (string)row[3]);
                     Assert.Equal((string)row[3] ?? (string)row[1], text);
                 }
@@ -160,12 +147,7 @@ namespace MidaDex.Tests
             string path = Path.Combine(Path.GetTempPath(), "linear2-" + symbology + ".png");
             try
             {
-                string text = Read(() =>
-                {
-                    Assert.True(barcode.SaveImageAs(path, ImageFormat.Png));
-                    using (var file = new Bitmap(path))
-                        return new Bitmap(file);
-                }, data, format, elements);
+                string text = Read(() => TestSupport.SaveAndLoad(barcode.SaveImageAs, path, ImageFormat.Png), data, format, elements);
                 Assert.Equal(elements ?? data, text);
             }
             finally

@@ -4,12 +4,11 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using MidaDex.Windows.Forms.LinearBarCode;
+using MidaDex.Windows.Forms.LinearBarCode.PropertyPage;
 using Xunit;
 using ZXing;
-using ZXing.Common;
 
 namespace MidaDex.Tests
 {
@@ -44,43 +43,19 @@ namespace MidaDex.Tests
         /// </summary>
         static string DecodeWithRetry(Symbologies symbology, Func<Bitmap> draw, string expected, bool msiCheck = false)
         {
-            var reader = new BarcodeReader
-            {
-                AutoRotate = true,
-                Options = new DecodingOptions
-                {
-                    TryHarder = true,
-                    PossibleFormats = new[] { FormatOf(symbology) },
-                    UseCode39ExtendedMode = symbology == Symbologies.Code39Ext,
-                    AssumeMSICheckDigit = msiCheck,
-                },
-            };
-            string text = null;
-            for (int attempt = 0; attempt < 10; attempt++)
-            {
-                using (Bitmap bitmap = draw())
-                {
-                    Result result = reader.Decode(bitmap);
-                    text = result == null ? null : result.Text;
-                }
-                if (text == expected)
-                    break;
-                Thread.Sleep(1000);
-            }
-            return text;
+            BarcodeReader reader = TestSupport.ReaderFor(FormatOf(symbology));
+            reader.AutoRotate = true;
+            reader.Options.UseCode39ExtendedMode = symbology == Symbologies.Code39Ext;
+            reader.Options.AssumeMSICheckDigit = msiCheck;
+            return TestSupport.ReadRetryingEachSecond(() => TestSupport.DecodeDrawing(reader, draw)?.Text, text => text == expected, 10);
         }
 
         static string SaveAndDecode(Barcode barcode, ImageFormat format, string expected, bool msiCheck = false)
         {
-            string path = Path.Combine(Path.GetTempPath(), "linear-" + Guid.NewGuid().ToString("N") + "." + format.ToString().ToLowerInvariant());
+            string path = TestSupport.TempFile("linear-", format.ToString().ToLowerInvariant());
             try
             {
-                return DecodeWithRetry(barcode.SymbologyID, () =>
-                {
-                    Assert.True(barcode.SaveImageAs(path, format));
-                    using (var file = new Bitmap(path))
-                        return new Bitmap(file);
-                }, expected, msiCheck);
+                return DecodeWithRetry(barcode.SymbologyID, () => TestSupport.SaveAndLoad(barcode.SaveImageAs, path, format), expected, msiCheck);
             }
             finally
             {
@@ -135,9 +110,7 @@ namespace MidaDex.Tests
                     {
                         barcode.Invalidate();
                         Application.DoEvents();
-                        var bitmap = new Bitmap(barcode.Width, barcode.Height);
-                        barcode.DrawToBitmap(bitmap, new Rectangle(0, 0, barcode.Width, barcode.Height));
-                        return bitmap;
+                        return TestSupport.Snapshot(barcode);
                     }, (string)row[2]);
                     Assert.Equal((string)row[2], text);
                 }
@@ -177,20 +150,11 @@ namespace MidaDex.Tests
         public void PropertiesDialogOpensAndAppliesAChangeToTheControl()
         {
             Barcode barcode = NewBarcode(Symbologies.Code39, "BEFORE");
-            bool seen = false;
-            EventHandler idle = null;
-            idle = (s, e) =>
+            bool seen = TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => barcode.ShowPropertiesDialogBox(), page =>
             {
-                Form page = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "frmBarcodeProperties" && f.Visible);
-                if (page == null)
-                    return;
-                Application.Idle -= idle;
-                seen = true;
-                page.Controls.Find("txDataToEncode", true).Single().Text = "AFTER";
-                ((Button)page.Controls.Find("butOK", true).Single()).PerformClick();
-            };
-            Application.Idle += idle;
-            barcode.ShowPropertiesDialogBox();
+                TestSupport.Find<Control>(page, "txDataToEncode").Text = "AFTER";
+                TestSupport.Find<Button>(page, "butOK").PerformClick();
+            });
             Assert.True(seen);
             Assert.Equal("AFTER", barcode.DataToEncode);
             Assert.Equal(Symbologies.Code39, barcode.SymbologyID);

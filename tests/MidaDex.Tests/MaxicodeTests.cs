@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -24,10 +23,9 @@ namespace MidaDex.Tests
         /// </summary>
         static Result Decode(Bitmap image)
         {
-            var reader = new BarcodeReader { AutoRotate = false };
-            reader.Options.PossibleFormats = new List<BarcodeFormat> { BarcodeFormat.MAXICODE };
+            BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.MAXICODE);
+            reader.AutoRotate = false;
             reader.Options.PureBarcode = true;
-            reader.Options.TryHarder = true;
             return reader.Decode(image);
         }
 
@@ -80,10 +78,7 @@ namespace MidaDex.Tests
 
         static Bitmap Save(Maxicode code)
         {
-            string path = Path.Combine(Path.GetTempPath(), "maxicode-test.png");
-            Assert.True(code.SaveImageAs(path, ImageFormat.Png));
-            using (var file = new Bitmap(path))
-                return new Bitmap(file);
+            return TestSupport.SaveAndLoad(code.SaveImageAs, Path.Combine(Path.GetTempPath(), "maxicode-test.png"), ImageFormat.Png);
         }
 
         [Fact]
@@ -148,23 +143,14 @@ namespace MidaDex.Tests
                 Maxicode code = Host(form, "Before", EncodingModes.Mode4);
                 form.Show();
                 Application.DoEvents();
-                var timer = new Timer { Interval = 100 };
-                bool seen = false;
-                timer.Tick += (s, e) =>
+                bool seen = TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => code.ShowPropertiesDialogBox(), page =>
                 {
-                    Form page = Application.OpenForms.OfType<frmBarcodeProperties>().FirstOrDefault(f => f.Visible);
-                    if (page == null) return;
-                    timer.Stop();
-                    seen = true;
-                    Find<TextBox>(page, "txDataToEncode").Text = "Set on the page";
-                    Find<ComboBox>(page, "cboMXEncodingMode").SelectedItem = "Mode5";
-                    Find<TextBox>(page, "nbLeft").Text = "1";
-                    Find<TextBox>(page, "txtUpperCaption").Text = "Top";
-                    Find<Button>(page, "butOK").PerformClick();
-                };
-                timer.Start();
-                code.ShowPropertiesDialogBox();
-                timer.Dispose();
+                    TestSupport.Find<TextBox>(page, "txDataToEncode").Text = "Set on the page";
+                    TestSupport.Find<ComboBox>(page, "cboMXEncodingMode").SelectedItem = "Mode5";
+                    TestSupport.Find<TextBox>(page, "nbLeft").Text = "1";
+                    TestSupport.Find<TextBox>(page, "txtUpperCaption").Text = "Top";
+                    TestSupport.Find<Button>(page, "butOK").PerformClick();
+                });
 
                 Assert.True(seen);
                 Assert.Equal("Set on the page", code.DataToEncode);
@@ -172,11 +158,6 @@ namespace MidaDex.Tests
                 Assert.Equal("Top", code.CaptionAbove);
                 Assert.Equal(38, code.Left); // 1 cm at 96 dpi
             }
-        }
-
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
         }
 
         static int[] Message(string data, EncodingModes mode = EncodingModes.Mode4, bool tilde = false)

@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DemoForm;
 using MidaDex.MICRControl;
 using Xunit;
 using Micr = MidaDex.Windows.Forms.MICRControl.MICRControl;
@@ -22,16 +21,7 @@ namespace MidaDex.Tests
         /// </summary>
         static Micr NewControl(string data)
         {
-            Timer closer = new Timer { Interval = 100 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (frmDemo notice in Application.OpenForms.OfType<frmDemo>().ToList())
-                    notice.Controls.OfType<Button>().Single(b => b.Text == "&Close").PerformClick();
-            };
-            closer.Start();
-            Micr micr = new Micr();
-            closer.Stop();
-            closer.Dispose();
+            Micr micr = TestSupport.ConstructClosingEvaluationNotice(() => new Micr());
             micr.DataToEncode = data;
             return micr;
         }
@@ -65,7 +55,7 @@ namespace MidaDex.Tests
             Application.DoEvents();
             try
             {
-                Bitmap shot = Shot(micr);
+                Bitmap shot = TestSupport.Snapshot(micr);
                 string shown = Shown(micr, data);
                 // 96 dpi: a 0.1 in margin is 9.6 px and the pitch 0.125 in is 12 px.
                 for (int i = 0; i < data.Length; i++)
@@ -250,11 +240,11 @@ namespace MidaDex.Tests
                 // Each colour change alone must reach the next paint and the image.
                 micr.ForeColor = Color.Red;
                 Application.DoEvents();
-                foreach (Bitmap b in new[] { Shot(micr), Image(micr) })
+                foreach (Bitmap b in new[] { TestSupport.Snapshot(micr), Image(micr) })
                     Assert.Contains(Enumerable.Range(0, b.Width), x => b.GetPixel(x, b.Height / 2).ToArgb() == Color.Red.ToArgb());
                 micr.BackColor = Color.Yellow;
                 Application.DoEvents();
-                foreach (Bitmap b in new[] { Shot(micr), Image(micr) })
+                foreach (Bitmap b in new[] { TestSupport.Snapshot(micr), Image(micr) })
                     Assert.Equal(Color.Yellow.ToArgb(), b.GetPixel(1, 1).ToArgb());
             }
             finally
@@ -263,20 +253,13 @@ namespace MidaDex.Tests
             }
         }
 
-        static Bitmap Shot(Control control)
-        {
-            Bitmap shot = new Bitmap(control.Width, control.Height);
-            control.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
-            return shot;
-        }
-
         [Fact]
         public void EmptyDataWithNoMarginStillGivesAnImage()
         {
             Micr micr = NewControl("");
             micr.LeftMargin = 0;
             Assert.Equal(60 + 2 * Margin, micr.MICRImage.Height);
-            string path = Path.Combine(Path.GetTempPath(), "micr-" + Guid.NewGuid() + ".png");
+            string path = TestSupport.TempFile("micr-", "png");
             Assert.True(micr.SaveBitmapImage(path, ImageFormat.Png));
             File.Delete(path);
         }

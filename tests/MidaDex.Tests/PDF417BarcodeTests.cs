@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using MidaDex.Windows.Forms.PDF417Barcode;
 using MidaDex.Windows.Forms.PDF417Barcode.PropertyPage;
@@ -24,36 +23,7 @@ namespace MidaDex.Tests
 		/// </summary>
 		static Control417 NewControl()
 		{
-			System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
-			closer.Tick += (s, e) => ClickInOpenForm<DemoForm.frmDemo>("&Close");
-			closer.Start();
-			Control417 control = new Control417();
-			closer.Stop();
-			closer.Dispose();
-			return control;
-		}
-
-		static void ClickInOpenForm<T>(string buttonText) where T : Form
-		{
-			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-			{
-				if (f is T && f.Visible)
-				{
-					AllControls(f).OfType<Button>().First(b => b.Text == buttonText).PerformClick();
-				}
-			}
-		}
-
-		static IEnumerable<Control> AllControls(Control parent)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				yield return c;
-				foreach (Control child in AllControls(c))
-				{
-					yield return child;
-				}
-			}
+			return TestSupport.ConstructClosingEvaluationNotice(() => new Control417());
 		}
 
 		/// <summary>
@@ -62,22 +32,9 @@ namespace MidaDex.Tests
 		/// </summary>
 		static Result Decode(Func<Bitmap> render)
 		{
-			BarcodeReader reader = new BarcodeReader { AutoRotate = true };
-			reader.Options.PossibleFormats = new List<BarcodeFormat> { BarcodeFormat.PDF_417 };
-			reader.Options.TryHarder = true;
-			for (int attempt = 0; attempt < 6; attempt++)
-			{
-				using (Bitmap bm = render())
-				{
-					Result r = reader.Decode(bm);
-					if (r != null)
-					{
-						return r;
-					}
-				}
-				Thread.Sleep(1010 - DateTime.Now.Millisecond);
-			}
-			return null;
+			BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.PDF_417);
+			reader.AutoRotate = true;
+			return TestSupport.ReadRetryingEachSecond(() => TestSupport.DecodeDrawing(reader, render), r => r != null, 6);
 		}
 
 		static Result DecodeOnForm(Action<Control417> setUp)
@@ -89,12 +46,7 @@ namespace MidaDex.Tests
 				setUp(control);
 				form.Show();
 				Application.DoEvents();
-				return Decode(() =>
-				{
-					Bitmap bm = new Bitmap(control.Width, control.Height);
-					control.DrawToBitmap(bm, new Rectangle(0, 0, bm.Width, bm.Height));
-					return bm;
-				});
+				return Decode(() => TestSupport.Snapshot(control));
 			}
 		}
 
@@ -136,11 +88,7 @@ namespace MidaDex.Tests
 			foreach (ImageFormat format in new[] { ImageFormat.Png, ImageFormat.Bmp, ImageFormat.Jpeg, ImageFormat.Gif })
 			{
 				string path = Path.Combine(dir, "symbol." + format);
-				Result r = Decode(() =>
-				{
-					Assert.True(control.SaveImageAs(path, format));
-					return new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
-				});
+				Result r = Decode(() => TestSupport.SaveAndLoad(control.SaveImageAs, path, format));
 				Assert.Equal("saved image", r.Text);
 			}
 			// libgdiplus records an EMF but cannot save it.
@@ -228,33 +176,16 @@ namespace MidaDex.Tests
 				form.Controls.Add(control);
 				form.Show();
 				Application.DoEvents();
-				bool seen = false;
-				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 300 };
-				user.Tick += (s, e) =>
+				bool seen = TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => control.ShowPropertiesDialogBox(), page =>
 				{
-					Form page = Application.OpenForms.OfType<frmBarcodeProperties>().FirstOrDefault(f => f.Visible);
-					if (page == null)
-					{
-						return;
-					}
-					user.Stop();
-					seen = true;
-					AllControls(page).First(c => c.Name == "txDataToEncode").Text = "set on the page";
-					AllControls(page).First(c => c.Name == "nbECLevel").Text = "5";
-					ClickInOpenForm<frmBarcodeProperties>("&OK");
-				};
-				user.Start();
-				control.ShowPropertiesDialogBox();
-				user.Dispose();
+					TestSupport.Find<Control>(page, "txDataToEncode").Text = "set on the page";
+					TestSupport.Find<Control>(page, "nbECLevel").Text = "5";
+					TestSupport.Find<Button>(page, "butOK").PerformClick();
+				});
 				Assert.True(seen);
 				Assert.Equal("set on the page", control.DataToEncode);
 				Assert.Equal(5, control.PDFErrorCorrectionLevel);
-				Result r = Decode(() =>
-				{
-					Bitmap bm = new Bitmap(control.Width, control.Height);
-					control.DrawToBitmap(bm, new Rectangle(0, 0, bm.Width, bm.Height));
-					return bm;
-				});
+				Result r = Decode(() => TestSupport.Snapshot(control));
 				Assert.Equal("set on the page", r.Text);
 			}
 		}

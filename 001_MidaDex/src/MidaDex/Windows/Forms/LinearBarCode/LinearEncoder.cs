@@ -121,9 +121,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         }
 
         /// <summary>
-        /// Appends module widths, alternating bar and space from firstColour.
+        /// Appends element widths (modules, or 'n' and 'w'), alternating bar and space from
+        /// firstColour.
         /// </summary>
-        private static void AppendModules(string widths, char firstColour, StringBuilder bars, StringBuilder pattern)
+        internal static void AppendModules(string widths, char firstColour, StringBuilder bars, StringBuilder pattern)
         {
             char colour = firstColour;
             foreach (char width in widths)

@@ -117,18 +117,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             return symbology.ToString() + " is not supported";
         }
 
-        /// <summary>
-        /// Appends elements alternately bar and space, starting with a bar.
-        /// </summary>
-        static void Append(StringBuilder bars, StringBuilder pattern, string widths)
-        {
-            for (int i = 0; i < widths.Length; i++)
-            {
-                bars.Append(i % 2 == 0 ? 'b' : 'w');
-                pattern.Append(widths[i]);
-            }
-        }
-
         static string FirstNotIn(string data, string allowed)
         {
             foreach (char c in data)
@@ -153,12 +141,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 return error;
             }
             string text = checkCharacter ? new FontEncoder().Code11(data).Trim('(', ')') : data;
-            Append(bars, pattern, Code11StartStop + "n");
+            LinearEncoder.AppendModules(Code11StartStop + "n", 'b', bars, pattern);
             foreach (char c in text)
             {
-                Append(bars, pattern, Code11Widths[Code11Set.IndexOf(c)] + "n");
+                LinearEncoder.AppendModules(Code11Widths[Code11Set.IndexOf(c)] + "n", 'b', bars, pattern);
             }
-            Append(bars, pattern, Code11StartStop);
+            LinearEncoder.AppendModules(Code11StartStop, 'b', bars, pattern);
             encoded.Append(text);
             hr.Append(data);
             return null;
@@ -194,12 +182,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             string text = new FontEncoder().Code93(source.ToString());
             text = text.Substring(1, text.Length - 2);
-            Append(bars, pattern, Code93Start);
+            LinearEncoder.AppendModules(Code93Start, 'b', bars, pattern);
             foreach (char c in text)
             {
-                Append(bars, pattern, Code93Widths[Code93Values.IndexOf(c)]);
+                LinearEncoder.AppendModules(Code93Widths[Code93Values.IndexOf(c)], 'b', bars, pattern);
             }
-            Append(bars, pattern, Code93Stop);
+            LinearEncoder.AppendModules(Code93Stop, 'b', bars, pattern);
             encoded.Append(text.Replace('=', ' '));
             hr.Append(fullAscii ? data : data.ToUpperInvariant());
             return null;
@@ -268,23 +256,23 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 return error;
             }
             string text = checkCharacter ? data + new FontEncoder().MOD10(data) : data;
-            Append(bars, pattern, matrix ? "4nnnnn" : "wnwnnn");
+            LinearEncoder.AppendModules(matrix ? "4nnnnn" : "wnwnnn", 'b', bars, pattern);
             foreach (char c in text)
             {
                 string widths = TwoOfFive[c - '0'];
                 if (matrix)
                 {
-                    Append(bars, pattern, widths + "n");
+                    LinearEncoder.AppendModules(widths + "n", 'b', bars, pattern);
                 }
                 else
                 {
                     foreach (char w in widths)
                     {
-                        Append(bars, pattern, w + "n");
+                        LinearEncoder.AppendModules(w + "n", 'b', bars, pattern);
                     }
                 }
             }
-            Append(bars, pattern, matrix ? "4nnnn" : "wnnnw");
+            LinearEncoder.AppendModules(matrix ? "4nnnn" : "wnnnw", 'b', bars, pattern);
             encoded.Append(text);
             hr.Append(data);
             return null;
@@ -344,12 +332,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             int check = (127 - sum % 127) % 127;
             string text = data + (char)check;
-            Append(bars, pattern, TelepenWidths('_'));
+            LinearEncoder.AppendModules(TelepenWidths('_'), 'b', bars, pattern);
             foreach (char c in text)
             {
-                Append(bars, pattern, TelepenWidths(c));
+                LinearEncoder.AppendModules(TelepenWidths(c), 'b', bars, pattern);
             }
-            Append(bars, pattern, TelepenWidths('z'));
+            LinearEncoder.AppendModules(TelepenWidths('z'), 'b', bars, pattern);
 
             // The stop character's last narrow space falls in the quiet zone.
             bars.Length--;

@@ -42,9 +42,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         private static readonly string[] UpcESystem0Parities = { "EEEOOO", "EEOEOO", "EEOOEO", "EEOOOE", "EOEEOO", "EOOEEO", "EOOOEE", "EOEOEO", "EOEOOE", "EOOEOE" };
 
         /// <summary>
-        /// Code 39 Extended: each ASCII code 0-127 as one or two Code 39 characters.
+        /// Code 39 Extended: each ASCII code 0-127 as one or two Code 39 characters. Code 93 full
+        /// ASCII uses the same table.
         /// </summary>
-        private static readonly string[] Code39ExtendedMap = BuildCode39ExtendedMap();
+        internal static readonly string[] Code39ExtendedMap = BuildCode39ExtendedMap();
 
         internal LinearEncoder(bool checkCharacter, bool checkCharacterInText, bool applyTilde, Code128CharacterSets code128Set, string upceSystem)
         {

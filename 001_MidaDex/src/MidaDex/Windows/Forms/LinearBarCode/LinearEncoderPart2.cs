@@ -194,53 +194,17 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         }
 
         /// <summary>
-        /// The Code 93 characters of one ASCII character, with the shifts written ! ($), # (%),
-        /// &amp; (/) and @ (+).
+        /// The Code 93 characters of one ASCII character: Code 93 shares the full ASCII table of
+        /// Code 39 Extended, with the shifts $ % / + written ! # &amp; @.
         /// </summary>
         static string Code93FullAscii(char c)
         {
-            int v = c;
-            if (v == ' ' || v == '-' || v == '.' || (v >= '0' && v <= '9') || (v >= 'A' && v <= 'Z'))
+            string code39 = LinearEncoder.Code39ExtendedMap[c];
+            if (code39.Length == 1)
             {
-                return c.ToString();
+                return code39;
             }
-            if (v == 0)
-            {
-                return "#U";
-            }
-            if (v <= 26)
-            {
-                return "!" + (char)(v + 64);
-            }
-            if (v <= 31)
-            {
-                return "#" + (char)(v + 38);
-            }
-            if (v <= ':')
-            {
-                return "&" + (char)(v + 32);
-            }
-            if (v <= '?')
-            {
-                return "#" + (char)(v + 11);
-            }
-            if (v == '@')
-            {
-                return "#V";
-            }
-            if (v <= '_')
-            {
-                return "#" + (char)(v - 16);
-            }
-            if (v == '`')
-            {
-                return "#W";
-            }
-            if (v <= 'z')
-            {
-                return "@" + (char)(v - 32);
-            }
-            return "#" + (char)(v - 43);
+            return "!#&@"["$%/+".IndexOf(code39[0])] + code39.Substring(1);
         }
 
         /// <summary>

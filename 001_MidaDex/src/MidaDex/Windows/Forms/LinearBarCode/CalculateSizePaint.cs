@@ -10,18 +10,14 @@ using System.Windows.Forms;
 namespace MidaDex.Windows.Forms.LinearBarCode
 {
     /// <summary>
-    /// Holds the values of one encoding run (the "main encode function" state): the data after
-    /// tilde processing and the check character text. h() clears them before each run.
+    /// The "main encode function" state that BarcodeGraphicsForms renews and clears with h()
+    /// before each run. The encoders keep their working values in their own objects, so there is
+    /// nothing here to clear.
     /// </summary>
     internal class a
     {
-        internal string processedData = "";
-        internal string checkText = "";
-
         internal void h()
         {
-            processedData = "";
-            checkText = "";
         }
     }
 
@@ -240,8 +236,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     case Symbologies.Ean8:
                         LinearEncoder encoder = new LinearEncoder(cn, checkCharacterInText, applyTilde, code128Set, upceSystem);
                         message = encoder.Encode(ck, dataToEncode, bars, pattern, encoded, hr);
-                        dz.processedData = encoder.processedData;
-                        dz.checkText = encoder.checkText;
                         break;
                     default:
                         // Code11, Code93, Code93Ext, Ind25, Mat25, Postnet, Planet, Telepen and

@@ -21,9 +21,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         private readonly Code128CharacterSets code128Set;
         private readonly string upceSystem;
 
-        /// <summary>The data after tilde processing, and the check character text.</summary>
-        internal string processedData = "";
-        internal string checkText = "";
+        /// <summary>The check character text of the current run.</summary>
+        private string checkText = "";
 
         private const string Code39Characters = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
         private const string CodabarCharacters = "0123456789-$:/.+ABCD";
@@ -61,7 +60,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// </summary>
         internal string Encode(Symbologies symbology, string data, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
-            processedData = data;
             switch (symbology)
             {
                 case Symbologies.Code39:
@@ -249,7 +247,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             FontEncoder fontEncoder = new FontEncoder();
             UniversalFontEncoder universal = new UniversalFontEncoder();
             string text = applyTilde ? fontEncoder.ProcessTilde(data) : data;
-            processedData = text;
             if (text.Length == 0)
                 return "The data to encode is empty.";
             string letters;
@@ -279,7 +276,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                         return "Code 128 set C encodes only digits.";
                     if (text.Length % 2 == 1)
                         text = "0" + text;
-                    processedData = text;
                     letters = universal.MidaDex_Uni_C128c(text);
                     break;
                 default:

@@ -652,10 +652,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         // Bars
         //******************************************************************************
         /// <summary>
-        /// True for the EAN and UPC guard elements, and UPC-A's first and last digit, which reach
-        /// down into the text band. Element counts: EAN-13 and UPC-A 59, EAN-8 43, UPC-E 33.
-        /// </summary>
-        /// <summary>
         /// Postal bar heights within the bar height: Postnet/Planet half bars ('h') are the lower
         /// 40%; Intelligent Mail ascenders ('A') the upper and descenders ('D') the lower two
         /// thirds, trackers ('T') the middle third.
@@ -682,6 +678,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
         }
 
+        /// <summary>
+        /// True for the EAN and UPC guard elements, and UPC-A's first and last digit, which reach
+        /// down into the text band. Element counts: EAN-13 and UPC-A 59, EAN-8 43, UPC-E 33.
+        /// </summary>
         private bool IsGuardElement(int index, int count)
         {
             if (!ed || ee != HRTextPositions.Bottom)

@@ -216,7 +216,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         {
             source.Append(dataToEncode);
             string message;
-            if (dataToEncode == null || dataToEncode.Length == 0)
+            if (dataToEncode.Length == 0)
             {
                 message = "The data to encode is empty.";
             }

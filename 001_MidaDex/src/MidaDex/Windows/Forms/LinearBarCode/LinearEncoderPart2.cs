@@ -92,10 +92,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// </summary>
         internal static string Encode(Symbologies symbology, string data, bool checkCharacter, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
-            if (data == null)
-            {
-                data = "";
-            }
             switch (symbology)
             {
                 case Symbologies.Code11:

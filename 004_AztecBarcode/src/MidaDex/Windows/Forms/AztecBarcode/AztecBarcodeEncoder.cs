@@ -171,6 +171,11 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             try
             {
                 int[][] buffer = EncodeMatrix();
+                if (buffer == null)
+                {
+                    // Nothing is left to encode, or the data is too long for the largest symbol.
+                    return "";
+                }
                 // Pix has one extra row, but columns past row rows stay all zero, so the 4-row
                 // groups below can read beyond the symbol's last row without new allocations.
                 int[][] Pix = new int[rows + 1][];
@@ -333,7 +338,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     mybuilder.Append('\n');
                 }  //for (int i = 0; i < rows; i+= 4)
             }  //Try
-            catch (Exception)
+            catch (IndexOutOfRangeException)
             {
                 return ""; //This happens when we don't have enough data to encode
             }

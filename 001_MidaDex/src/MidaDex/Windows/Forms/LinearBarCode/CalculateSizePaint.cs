@@ -10,18 +10,14 @@ using System.Windows.Forms;
 namespace MidaDex.Windows.Forms.LinearBarCode
 {
     /// <summary>
-    /// Holds the values of one encoding run (the "main encode function" state): the data after
-    /// tilde processing and the check character text. h() clears them before each run.
+    /// The "main encode function" state that BarcodeGraphicsForms renews and clears with h()
+    /// before each run. The encoders keep their working values in their own objects, so there is
+    /// nothing here to clear.
     /// </summary>
     internal class a
     {
-        internal string processedData = "";
-        internal string checkText = "";
-
         internal void h()
         {
-            processedData = "";
-            checkText = "";
         }
     }
 
@@ -220,7 +216,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         {
             source.Append(dataToEncode);
             string message;
-            if (dataToEncode == null || dataToEncode.Length == 0)
+            if (dataToEncode.Length == 0)
             {
                 message = "The data to encode is empty.";
             }
@@ -240,8 +236,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     case Symbologies.Ean8:
                         LinearEncoder encoder = new LinearEncoder(cn, checkCharacterInText, applyTilde, code128Set, upceSystem);
                         message = encoder.Encode(ck, dataToEncode, bars, pattern, encoded, hr);
-                        dz.processedData = encoder.processedData;
-                        dz.checkText = encoder.checkText;
                         break;
                     default:
                         // Code11, Code93, Code93Ext, Ind25, Mat25, Postnet, Planet, Telepen and
@@ -658,10 +652,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         // Bars
         //******************************************************************************
         /// <summary>
-        /// True for the EAN and UPC guard elements, and UPC-A's first and last digit, which reach
-        /// down into the text band. Element counts: EAN-13 and UPC-A 59, EAN-8 43, UPC-E 33.
-        /// </summary>
-        /// <summary>
         /// Postal bar heights within the bar height: Postnet/Planet half bars ('h') are the lower
         /// 40%; Intelligent Mail ascenders ('A') the upper and descenders ('D') the lower two
         /// thirds, trackers ('T') the middle third.
@@ -688,6 +678,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
         }
 
+        /// <summary>
+        /// True for the EAN and UPC guard elements, and UPC-A's first and last digit, which reach
+        /// down into the text band. Element counts: EAN-13 and UPC-A 59, EAN-8 43, UPC-E 33.
+        /// </summary>
         private bool IsGuardElement(int index, int count)
         {
             if (!ed || ee != HRTextPositions.Bottom)

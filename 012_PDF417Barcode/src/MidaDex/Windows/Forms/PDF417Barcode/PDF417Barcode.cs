@@ -32,7 +32,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 	{
 		#region "Private Members"
 
-		private MessageFormatter messageFormatter = new MessageFormatter();
+		private MidaDex.Windows.Forms.AztecBarcode.AppendDemo messageFormatter = new MidaDex.Windows.Forms.AztecBarcode.AppendDemo();
 
 		private Metafile picture;
 		private Metafile independant_picture;
@@ -1648,7 +1648,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			_applytilde = ApplyTilde;
 			// Inside this method DataToEncode is the parameter, which hides the property, so this
 			// assignment never touches the control's data.
-			DataToEncode = messageFormatter.FormatMessage(DataToEncode);
+			DataToEncode = messageFormatter.appendDemo(DataToEncode);
 			_dataToEncode = DataToEncode;
 			if (_applytilde == true)
 			{

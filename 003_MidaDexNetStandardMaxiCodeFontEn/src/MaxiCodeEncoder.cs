@@ -153,7 +153,7 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 			if (data == null)
 				data = "";
 			if (applyTilde)
-				data = ProcessTilde(data);
+				data = MidaDex.Windows.Forms.AztecBarcode.AztecBarcodeEncoder.ProcessTilde(data);
 
 			int modeNumber = (int)mode + 2;
 			bool structured = mode == EncodingModes.Mode2 || mode == EncodingModes.Mode3;
@@ -412,30 +412,6 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 			return 58 + to;
 		}
 		#endregion
-
-		/// <summary>
-		/// Replaces "~dNNN" with the character whose code is NNN (at most 255); any other tilde
-		/// stays as it is.
-		/// </summary>
-		private static string ProcessTilde(string data)
-		{
-			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
-			for (int i = 0; i < data.Length; i++)
-			{
-				int code;
-				if (data[i] == '~' && i + 4 < data.Length && data[i + 1] == 'd'
-					&& int.TryParse(data.Substring(i + 2, 3), out code))
-				{
-					buffer.Append((char)Math.Min(code, 255));
-					i += 4;
-				}
-				else
-				{
-					buffer.Append(data[i]);
-				}
-			}
-			return buffer.ToString();
-		}
 
 		/// <summary>
 		/// Reed-Solomon check words over GF(64) with the field polynomial x^6 + x + 1 (67) and

@@ -70,7 +70,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         /// Turns "~dNNN" into the character with code NNN, capped at 255, e.g. "~d065" gives 'A'.
         /// Any other tilde is kept as is.
         /// </summary>
-        private String ProcessTilde(String UserDataToEncode)
+        internal static String ProcessTilde(String UserDataToEncode)
         {
             int i;
             int j = 0;

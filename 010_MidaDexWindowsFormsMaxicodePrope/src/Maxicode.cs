@@ -263,12 +263,10 @@ namespace MidaDex.Windows.Forms.Maxicode
 		}
 
 		/// <summary>
-		/// The barcode at 96 dpi, as a vector Metafile on Windows. Mono's libgdiplus plays
-		/// recorded metafiles back empty, so there it is a Bitmap. Throws on data the symbology
-		/// rejects.
+		/// The barcode at 96 dpi as a Metafile. Throws on data the symbology rejects.
 		/// </summary>
-		[Description("Control generated image of the barcode at 96 dpi (Windows Enhanced Metafile where the platform plays one back).")]
-		public Image IndependentEMF
+		[Description("Control generated Windows Enhanced Metafile of the barcode at 96 dpi.")]
+		public Metafile IndependentEMF
 		{
 			get
 			{

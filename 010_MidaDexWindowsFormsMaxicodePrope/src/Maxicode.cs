@@ -279,7 +279,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 				using (Graphics g = Graphics.FromImage(emf))
 				{
 					g.PageUnit = GraphicsUnit.Pixel;
-					DrawBarcode(g, 0, 0, 96f, true);
+					DrawBarcode(g, 0, 0, 96f);
 				}
 				return emf;
 			}
@@ -293,7 +293,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 			grfx.PageUnit = GraphicsUnit.Pixel;
 			try
 			{
-				SizeF size = DrawBarcode(grfx, 0, 0, grfx.DpiX, true);
+				SizeF size = DrawBarcode(grfx, 0, 0, grfx.DpiX);
 				Size fit = new Size((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height));
 				if (this.ClientSize != fit)
 					this.ClientSize = fit;
@@ -318,7 +318,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 		{
 			GraphicsUnit saveUnit = grfx.PageUnit;
 			grfx.PageUnit = GraphicsUnit.Pixel;
-			DrawBarcode(grfx, xOffset, yOffset, grfx.DpiX, true);
+			DrawBarcode(grfx, xOffset, yOffset, grfx.DpiX);
 			grfx.PageUnit = saveUnit;
 		}
 
@@ -366,7 +366,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 			{
 				g.PageUnit = GraphicsUnit.Pixel;
 				g.Clear(Color.Transparent);
-				DrawBarcode(g, 0, 0, dpi, true);
+				DrawBarcode(g, 0, 0, dpi);
 			}
 			return bmp;
 		}
@@ -435,7 +435,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 		/// Encodes the data and draws background, captions, hexagons and bullseye at (x, y) in
 		/// pixels, rotated as set. Returns the size drawn. Throws ArgumentException on bad data.
 		/// </summary>
-		private SizeF DrawBarcode(Graphics grfx, float x, float y, float dpi, bool fillBack)
+		private SizeF DrawBarcode(Graphics grfx, float x, float y, float dpi)
 		{
 			encoder.Encode(_dataToEncode, _encodingMode, _applyTilde, _zipCode, _countryCode, _serviceClass);
 
@@ -462,7 +462,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 				grfx.RotateTransform(270f);
 			}
 
-			if (fillBack && BackColor != Color.Transparent)
+			if (BackColor != Color.Transparent)
 			{
 				using (SolidBrush back = new SolidBrush(BackColor))
 					grfx.FillRectangle(back, 0, 0, box.Width, box.Height);

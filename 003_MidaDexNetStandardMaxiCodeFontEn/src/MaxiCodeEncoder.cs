@@ -135,15 +135,6 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 		}
 
 		/// <summary>
-		/// True where the grid place holds a module at all; false inside the bullseye area and at
-		/// the missing last place of odd rows.
-		/// </summary>
-		public static bool IsModule(int row, int column)
-		{
-			return ModuleMap[row * Columns + column] != Unused;
-		}
-
-		/// <summary>
 		/// Encodes data in the given mode. Modes 2 and 3 put the postal code, country and class
 		/// of service in the primary message and data in the secondary message; modes 4, 5 and 6
 		/// spread data over both. With applyTilde, "~dNNN" stands for the character with code NNN.

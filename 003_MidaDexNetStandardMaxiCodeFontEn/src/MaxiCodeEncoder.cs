@@ -154,7 +154,8 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 			// Message characters: 84 in the secondary message for modes 2 and 3, otherwise 9 in
 			// the primary message followed by the secondary message's data.
 			int messageLength = structured ? secondaryData : 9 + secondaryData;
-			List<int> message = EncodeText(data);
+			int endSet;
+			List<int> message = EncodeText(data, out endSet);
 			if (message.Count > messageLength)
 				throw new ArgumentException("Data too long for MaxiCode " + mode + ": " + message.Count + " codewords, at most " + messageLength + ".");
 			// Code sets A and B pad with value 33; after a lock in C, D or E a latch to A comes first.
@@ -264,16 +265,11 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 
 		#region "Text to codewords"
 		/// <summary>
-		/// Code set in force after the last EncodeText call.
-		/// </summary>
-		private int endSet = SetA;
-
-		/// <summary>
 		/// Turns text into codeword values. It starts in code set A, uses the numeric shift for
 		/// runs of nine digits, shifts for a character or three and latches (or locks, for sets C
-		/// to E) for longer runs.
+		/// to E) for longer runs. endSet is the code set in force at the end.
 		/// </summary>
-		private List<int> EncodeText(string text)
+		private static List<int> EncodeText(string text, out int endSet)
 		{
 			List<int> output = new List<int>();
 			int set = SetA;

@@ -491,7 +491,6 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 				brush.Dispose();
 				return "";
 			}
-			symbol.ForeColor = _ForeColor;
 			symbol.LeftMarginPixels = m_PDFLeftOffset + leftMarginPixels + (float)Math.Floor((contentWidth - SymbolWidthPixels()) / 2);
 			symbol.TopMarginPixels = m_PDFTopOffset + topMarginPixels;
 			symbol.DrawPDF417Barcode(grfx);

@@ -499,7 +499,8 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 
 		/// <summary>
 		/// The evaluation banner: about 40% of paints (the draw is seeded with the clock second) put
-		/// "DEMO" on a background-coloured box in the middle of the symbol.
+		/// "DEMO" on a background-coloured box in the middle of the symbol, sized for the resolution
+		/// SetBarcodeUnits last set (dpi is not read).
 		/// </summary>
 		internal void PaintOverlay(Graphics grfx, float dpi)
 		{
@@ -508,11 +509,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			{
 				return;
 			}
-			if (dpi <= 0)
-			{
-				dpi = 96f;
-			}
-			Font font = new Font(DemoFont.FontFamily, Math.Max(1f, xDimensionCM * 130f * dpi / 72f), DemoFont.Style, GraphicsUnit.Pixel);
+			Font font = new Font(DemoFont.FontFamily, Math.Max(1f, xDimensionCM * 130f * paintDpi / 72f), DemoFont.Style, GraphicsUnit.Pixel);
 			SizeF size = grfx.MeasureString("DEMO", font);
 			float x = m_PDFLeftOffset + (m_SymbolSize.GetWidth() - size.Width) / 2;
 			float y = m_PDFTopOffset + topMarginPixels + (SymbolHeightPixels() - size.Height) / 2;

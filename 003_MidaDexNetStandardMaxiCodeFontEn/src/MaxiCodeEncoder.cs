@@ -135,15 +135,6 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 		}
 
 		/// <summary>
-		/// True where the grid place holds a module at all; false inside the bullseye area and at
-		/// the missing last place of odd rows.
-		/// </summary>
-		public static bool IsModule(int row, int column)
-		{
-			return ModuleMap[row * Columns + column] != Unused;
-		}
-
-		/// <summary>
 		/// Encodes data in the given mode. Modes 2 and 3 put the postal code, country and class
 		/// of service in the primary message and data in the secondary message; modes 4, 5 and 6
 		/// spread data over both. With applyTilde, "~dNNN" stands for the character with code NNN.
@@ -153,7 +144,7 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 			if (data == null)
 				data = "";
 			if (applyTilde)
-				data = ProcessTilde(data);
+				data = MidaDex.Windows.Forms.AztecBarcode.AztecBarcodeEncoder.ProcessTilde(data);
 
 			int modeNumber = (int)mode + 2;
 			bool structured = mode == EncodingModes.Mode2 || mode == EncodingModes.Mode3;
@@ -163,7 +154,8 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 			// Message characters: 84 in the secondary message for modes 2 and 3, otherwise 9 in
 			// the primary message followed by the secondary message's data.
 			int messageLength = structured ? secondaryData : 9 + secondaryData;
-			List<int> message = EncodeText(data);
+			int endSet;
+			List<int> message = EncodeText(data, out endSet);
 			if (message.Count > messageLength)
 				throw new ArgumentException("Data too long for MaxiCode " + mode + ": " + message.Count + " codewords, at most " + messageLength + ".");
 			// Code sets A and B pad with value 33; after a lock in C, D or E a latch to A comes first.
@@ -273,16 +265,11 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 
 		#region "Text to codewords"
 		/// <summary>
-		/// Code set in force after the last EncodeText call.
-		/// </summary>
-		private int endSet = SetA;
-
-		/// <summary>
 		/// Turns text into codeword values. It starts in code set A, uses the numeric shift for
 		/// runs of nine digits, shifts for a character or three and latches (or locks, for sets C
-		/// to E) for longer runs.
+		/// to E) for longer runs. endSet is the code set in force at the end.
 		/// </summary>
-		private List<int> EncodeText(string text)
+		private static List<int> EncodeText(string text, out int endSet)
 		{
 			List<int> output = new List<int>();
 			int set = SetA;
@@ -412,30 +399,6 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 			return 58 + to;
 		}
 		#endregion
-
-		/// <summary>
-		/// Replaces "~dNNN" with the character whose code is NNN (at most 255); any other tilde
-		/// stays as it is.
-		/// </summary>
-		private static string ProcessTilde(string data)
-		{
-			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
-			for (int i = 0; i < data.Length; i++)
-			{
-				int code;
-				if (data[i] == '~' && i + 4 < data.Length && data[i + 1] == 'd'
-					&& int.TryParse(data.Substring(i + 2, 3), out code))
-				{
-					buffer.Append((char)Math.Min(code, 255));
-					i += 4;
-				}
-				else
-				{
-					buffer.Append(data[i]);
-				}
-			}
-			return buffer.ToString();
-		}
 
 		/// <summary>
 		/// Reed-Solomon check words over GF(64) with the field polynomial x^6 + x + 1 (67) and

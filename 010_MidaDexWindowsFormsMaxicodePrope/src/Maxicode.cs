@@ -201,23 +201,23 @@ namespace MidaDex.Windows.Forms.Maxicode
 		}
 
 		/// <summary>
-		/// Font for the top caption; null restores the default.
+		/// Font for the top caption.
 		/// </summary>
 		[Description("The font of the caption above the barcode.")]
 		public Font CaptionFontAbove
 		{
 			get { return _captionFontAbove; }
-			set { _captionFontAbove = value ?? new Font("Arial", 8f); Changed(); }
+			set { _captionFontAbove = value; Changed(); }
 		}
 
 		/// <summary>
-		/// Font for the bottom caption; null restores the default.
+		/// Font for the bottom caption.
 		/// </summary>
 		[Description("The font of the caption below the barcode.")]
 		public Font CaptionFontBelow
 		{
 			get { return _captionFontBelow; }
-			set { _captionFontBelow = value ?? new Font("Arial", 8f); Changed(); }
+			set { _captionFontBelow = value; Changed(); }
 		}
 
 		[Description("The amount of space, in CM, between the bottom of the top caption and the top of the barcode.")]
@@ -263,12 +263,10 @@ namespace MidaDex.Windows.Forms.Maxicode
 		}
 
 		/// <summary>
-		/// The barcode at 96 dpi, as a vector Metafile on Windows. Mono's libgdiplus plays
-		/// recorded metafiles back empty, so there it is a Bitmap. Throws on data the symbology
-		/// rejects.
+		/// The barcode at 96 dpi as a Metafile. Throws on data the symbology rejects.
 		/// </summary>
-		[Description("Control generated image of the barcode at 96 dpi (Windows Enhanced Metafile where the platform plays one back).")]
-		public Image IndependentEMF
+		[Description("Control generated Windows Enhanced Metafile of the barcode at 96 dpi.")]
+		public Metafile IndependentEMF
 		{
 			get
 			{
@@ -281,7 +279,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 				using (Graphics g = Graphics.FromImage(emf))
 				{
 					g.PageUnit = GraphicsUnit.Pixel;
-					DrawBarcode(g, 0, 0, 96f, true);
+					DrawBarcode(g, 0, 0, 96f);
 				}
 				return emf;
 			}
@@ -295,7 +293,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 			grfx.PageUnit = GraphicsUnit.Pixel;
 			try
 			{
-				SizeF size = DrawBarcode(grfx, 0, 0, grfx.DpiX, true);
+				SizeF size = DrawBarcode(grfx, 0, 0, grfx.DpiX);
 				Size fit = new Size((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height));
 				if (this.ClientSize != fit)
 					this.ClientSize = fit;
@@ -320,7 +318,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 		{
 			GraphicsUnit saveUnit = grfx.PageUnit;
 			grfx.PageUnit = GraphicsUnit.Pixel;
-			DrawBarcode(grfx, xOffset, yOffset, grfx.DpiX, true);
+			DrawBarcode(grfx, xOffset, yOffset, grfx.DpiX);
 			grfx.PageUnit = saveUnit;
 		}
 
@@ -368,7 +366,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 			{
 				g.PageUnit = GraphicsUnit.Pixel;
 				g.Clear(Color.Transparent);
-				DrawBarcode(g, 0, 0, dpi, true);
+				DrawBarcode(g, 0, 0, dpi);
 			}
 			return bmp;
 		}
@@ -437,7 +435,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 		/// Encodes the data and draws background, captions, hexagons and bullseye at (x, y) in
 		/// pixels, rotated as set. Returns the size drawn. Throws ArgumentException on bad data.
 		/// </summary>
-		private SizeF DrawBarcode(Graphics grfx, float x, float y, float dpi, bool fillBack)
+		private SizeF DrawBarcode(Graphics grfx, float x, float y, float dpi)
 		{
 			encoder.Encode(_dataToEncode, _encodingMode, _applyTilde, _zipCode, _countryCode, _serviceClass);
 
@@ -464,7 +462,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 				grfx.RotateTransform(270f);
 			}
 
-			if (fillBack && BackColor != Color.Transparent)
+			if (BackColor != Color.Transparent)
 			{
 				using (SolidBrush back = new SolidBrush(BackColor))
 					grfx.FillRectangle(back, 0, 0, box.Width, box.Height);

@@ -201,23 +201,23 @@ namespace MidaDex.Windows.Forms.Maxicode
 		}
 
 		/// <summary>
-		/// Font for the top caption.
+		/// Font for the top caption; null restores the default.
 		/// </summary>
 		[Description("The font of the caption above the barcode.")]
 		public Font CaptionFontAbove
 		{
 			get { return _captionFontAbove; }
-			set { _captionFontAbove = value; Changed(); }
+			set { _captionFontAbove = value ?? new Font("Arial", 8f); Changed(); }
 		}
 
 		/// <summary>
-		/// Font for the bottom caption.
+		/// Font for the bottom caption; null restores the default.
 		/// </summary>
 		[Description("The font of the caption below the barcode.")]
 		public Font CaptionFontBelow
 		{
 			get { return _captionFontBelow; }
-			set { _captionFontBelow = value; Changed(); }
+			set { _captionFontBelow = value ?? new Font("Arial", 8f); Changed(); }
 		}
 
 		[Description("The amount of space, in CM, between the bottom of the top caption and the top of the barcode.")]

@@ -213,9 +213,16 @@ namespace MidaDex
 		/// </summary>
 		public void DrawPDF417Barcode(Graphics grfx)
 		{
-			float rowHeight = (float)(ModulePixels * XtoYRatio);
+			PaintRows(grfx, Modules, leftMarginPixels, topMarginPixels, ModulePixels, (float)(ModulePixels * XtoYRatio), ForeColor);
+		}
+
+		/// <summary>
+		/// Paints the bars of the rows of modules from (leftMarginPixels, topMarginPixels); MicroPDF417 paints with it too.
+		/// </summary>
+		internal static void PaintRows(Graphics grfx, bool[][] Modules, float leftMarginPixels, float topMarginPixels, float ModulePixels, float rowHeight, Color ForeColor)
+		{
 			SolidBrush barBrush = new SolidBrush(ForeColor);
-			for (int row = 0; row < RowCount; row++)
+			for (int row = 0; row < Modules.Length; row++)
 			{
 				bool[] line = Modules[row];
 				int x = 0;
@@ -522,7 +529,7 @@ namespace MidaDex
 		/// <summary>
 		/// "0" and "1" characters, eight to a byte, first bit highest; other characters are skipped.
 		/// </summary>
-		static byte[] BitsToBytes(string bits)
+		internal static byte[] BitsToBytes(string bits)
 		{
 			List<byte> bytes = new List<byte>();
 			int value = 0;
@@ -734,7 +741,14 @@ namespace MidaDex
 		/// </summary>
 		internal static int[] ErrorCorrection(IList<int> data, int level)
 		{
-			int k = 2 << level;
+			return ErrorCorrectionCodewords(data, 2 << level);
+		}
+
+		/// <summary>
+		/// k error-correction codewords with the same generator; MicroPDF417 gives k by symbol size.
+		/// </summary>
+		internal static int[] ErrorCorrectionCodewords(IList<int> data, int k)
+		{
 			// Generator coefficients, lowest power first, the leading 1 left out.
 			int[] g = new int[k + 1];
 			g[0] = 1;
@@ -807,7 +821,7 @@ namespace MidaDex
 			return result;
 		}
 
-		static void AddPattern(List<bool> line, int pattern, int width)
+		internal static void AddPattern(List<bool> line, int pattern, int width)
 		{
 			for (int bit = width - 1; bit >= 0; bit--)
 			{

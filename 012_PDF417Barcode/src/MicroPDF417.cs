@@ -94,7 +94,7 @@ namespace MidaDex
 
 		#region "Results of Encode"
 		/// <summary>
-		/// Codewords in reading order: data, pad (900), then error correction.
+		/// Codewords in reading order: data (text led by its 900 latch), pad (900), then error correction.
 		/// </summary>
 		internal int[] Codewords = new int[0];
 		internal int RowCount = 0;
@@ -261,6 +261,11 @@ namespace MidaDex
 			{
 				PDF417.PDF417Modes mode = Mode == MicroPDF417_CompactionModes.Binary ? PDF417.PDF417Modes.Binary : Mode == MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Text;
 				PDF417.HighLevelEncode(text, mode, data);
+				// A MicroPDF417 symbol starts in byte compaction (ISO/IEC 24728, 5.4.3), so text needs its latch.
+				if (data.Count > 0 && data[0] < PDF417.TextLatch)
+				{
+					data.Insert(0, PDF417.TextLatch);
+				}
 			}
 
 			int size = ChooseSize(data.Count, Columns);

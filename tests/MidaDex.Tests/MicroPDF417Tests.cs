@@ -1,0 +1,113 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+using Xunit;
+using Modes = MidaDex.MicroPDF417.MicroPDF417_CompactionModes;
+
+namespace MidaDex.Tests
+{
+	/// <summary>
+	/// ZXing.Net reads no MicroPDF417, so the symbol is checked against an example worked out by hand
+	/// from ISO/IEC 24728.
+	/// </summary>
+	public class MicroPDF417Tests
+	{
+		static MicroPDF417 Symbol(string data, int columns, Modes mode = Modes.Auto, bool isComposite = false)
+		{
+			return new MicroPDF417(0, 0, 1, 2, data, Color.Black, Color.White, columns, mode, isComposite, false);
+		}
+
+		/// <summary>
+		/// The modules of one painted row, read back from the pixels: '1' for a bar.
+		/// </summary>
+		static string PaintedRow(Bitmap bitmap, float left, float top, int modulePixels, int modules)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int m = 0; m < modules; m++)
+			{
+				Color c = bitmap.GetPixel((int)left + m * modulePixels + modulePixels / 2, (int)top);
+				sb.Append(c.R < 128 ? '1' : '0');
+			}
+			return sb.ToString();
+		}
+
+		[Fact]
+		public void OneColumnSymbolMatchesTheHandWorkedExample()
+		{
+			// "ABC123" in text compaction: latch 900 (a symbol starts in byte compaction), then the
+			// Alpha values A B C = 0 1 2, ml = 28, then Mixed 1 2 3 and pad 29: 0*30+1 = 1,
+			// 2*30+28 = 88, 1*30+2 = 32, 3*30+29 = 119. Five data codewords; in one column the
+			// 1 x 11 size holds 11 - 7 = 4, so 1 x 14 with 7 error-correction codewords, the two
+			// places left padded with 900.
+			using (Bitmap bitmap = new Bitmap(120, 120))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(Color.White);
+				MicroPDF417 symbol = new MicroPDF417(5, 3, 2f, 3, "ABC123", Color.Black, Color.White, 1, Modes.Auto, false, false);
+				symbol.MicroPDFGraphics = g;
+				symbol.PaintMicroPDF417();
+
+				Assert.Equal(1, symbol.ColumnCount);
+				Assert.Equal(14, symbol.RowCount);
+				Assert.Equal(38, symbol.SymbolWidth);
+				Assert.Equal(42, symbol.SymbolHeight);
+				Assert.Equal(new[] { 900, 1, 88, 32, 119, 900, 900 }, symbol.Codewords.Take(7).ToArray());
+				// The error correction makes the codeword polynomial vanish at 3^1 ... 3^7 over GF(929).
+				Assert.Equal(14, symbol.Codewords.Length);
+				for (int j = 1; j <= 7; j++)
+				{
+					int root = 1;
+					for (int i = 0; i < j; i++)
+					{
+						root = root * 3 % 929;
+					}
+					long value = 0;
+					foreach (int c in symbol.Codewords)
+					{
+						value = (value * root + c) % 929;
+					}
+					Assert.Equal(0, value);
+				}
+				// 1 x 14 starts at row address pattern 8 (3,1,3,1,1,1) on both sides and cluster 3:
+				// codeword 900 of cluster 3 between them, then the one-module stop bar. Row 2 takes
+				// pattern 9 (3,2,2,1,1,1) and cluster 6, where codeword 1 is 11101010111111000.
+				Assert.Equal("1110111010" + "10111111010110000" + "1110111010" + "1", PaintedRow(bitmap, 5, 3, 2, 38));
+				Assert.Equal("1110011010" + "11101010111111000" + "1110011010" + "1", PaintedRow(bitmap, 5, 3 + 6, 2, 38));
+				Assert.Equal("0", PaintedRow(bitmap, 5, 3 + 14 * 6, 2, 1));
+			}
+		}
+
+		[Fact]
+		public void SizeFollowsTheColumnsOrTheLeastAreaAndTooMuchDataIsRefused()
+		{
+			// Automatic: of the sizes that hold five data codewords the 4 x 4 one (99 x 4 modules) is the smallest.
+			MicroPDF417 auto = Symbol("ABC123", 0);
+			Assert.Equal(4, auto.ColumnCount);
+			Assert.Equal(4, auto.RowCount);
+			Assert.Equal(99, auto.SymbolWidth);
+			// 4 x 4 starts at cluster 3 with left pattern 47 (2,1,1,2,3,1), centre 19 (1,2,3,1,2,1) after
+			// the second column and right 43 (2,1,1,2,1,3): 900, 1 | 88, 32.
+			Assert.Equal("1101001110" + "10111111010110000" + "11111101010111000" + "1001110110" + "11101001100000100" + "11110101110011100" + "1101001000" + "1",
+				string.Concat(auto.Modules[0].Select(bar => bar ? '1' : '0')));
+			// Three columns put a centre row address pattern after the first: 10 + 17 + 10 + 34 + 10 + 1.
+			MicroPDF417 three = Symbol("ABC123", 3);
+			Assert.Equal(6, three.RowCount);
+			Assert.Equal(82, three.SymbolWidth);
+			// 44 rows of 4 columns, 50 of them error correction, hold 126 data codewords at most.
+			Assert.Equal(44, Symbol(new string('7', 330), 0, Modes.Numeric).RowCount);
+			Assert.Throws<ArgumentException>(() => Symbol(new string('x', 300), 0));
+			Assert.Throws<ArgumentException>(() => Symbol(new string('x', 50), 1));
+			Assert.Throws<ArgumentException>(() => Symbol("x", 5));
+		}
+
+		[Fact]
+		public void CompactionModesAndCompositeDataLeadTheCodewords()
+		{
+			Assert.Equal(new[] { 901, 65, 66 }, Symbol("AB", 1, Modes.Binary).Codewords.Take(3).ToArray());
+			Assert.Equal(new[] { 900, 810, 902, 11 }, Symbol("a1", 1, Modes.Numeric).Codewords.Take(4).ToArray());
+			// A composite component: the bit string in bytes after the 920 linkage flag.
+			Assert.Equal(new[] { 920, 901, 65, 128 }, Symbol("010000011", 2, Modes.Binary, true).Codewords.Take(4).ToArray());
+		}
+	}
+}

@@ -36,7 +36,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				string tempString = "DEMO";
 				Font tempFont = null;
 
-				SolidBrush DemoBrush = new SolidBrush(backgroundColor);
+				SolidBrush DemoBrush = new SolidBrush(BackColor);
 
 				StringFormat stringFormat = StringFormat.GenericTypographic;
 
@@ -359,15 +359,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 								string dataBegin = this.UserData.Substring(0, iBegin);
 								string numbers = "";
 								bool containsNumbers = true;
-								for (int j = iBegin; j >= 0; j--)
+								// j counts from 1: the character looked at is j - 1.
+								for (int j = iBegin; j > 0; j--)
 								{
-										// When j is below 3 this index is negative and throws, so
-										// the catch writes a literal '~'.
-										if (currentChar[j - 3] == '~')
+										// The digits of a ~ddd escape before are no data: they
+										// are skipped.
+										if (j >= 4 && currentChar[j - 4] == '~')
 										{
 											j = j - 3;
 										}
-										if (char.IsDigit(currentChar.ToString(), j))
+										if (char.IsDigit(dataBegin, j - 1))
 										{
 											if (numbers.Length >= Mlength)
 											{
@@ -430,8 +431,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// <summary>
 		/// Builds three outputs for Code 128: the start character, the encoded data stream and the
 		/// check character. The data stream uses the control's internal symbol characters, and
-		/// HRText gains the caption text. In Auto mode with applyTilde set, UserData itself is
-		/// rewritten: '(' becomes "~"+FNC_1 and ')' is removed.
+		/// HRText gains the caption text. In Auto mode with applyTilde set, UserData is reworked
+		/// for the encoding ('(' becomes "~"+FNC_1 and ')' is removed); the caller puts the
+		/// user's data back afterwards.
 		/// </summary>
 		private void EncodeCode128(StringBuilder UserCheckDigit, StringBuilder UserStartChar, StringBuilder UserDataEncoded)
 		{

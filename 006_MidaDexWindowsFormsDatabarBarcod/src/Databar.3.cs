@@ -23,7 +23,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			BarcodeHeightWidth.Height = topMarginPixels * 2f;
 			if (showText)
 				BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + hrMarginPixels;
-			if (symbology == Symbologies.Code128A)
+			if (symbology == Symbologies.Code128)
 			{
 				//NOTE: Be sure to account for extra "startAPattern" and "stopPattern"
 				//Be sure to add for CODE128A character and CODE128C encoded double digit start pattern
@@ -58,7 +58,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				else if (blnUPCEANSupplement5)
 					BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + supSeparationPixels + 47f * XDimensionPixels;
 				BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + barHeightPixels;
-				if (showTextLocation == HRTextPositions.AboveBarcode && showText)
+				if (showTextLocation == HRTextPositions.Top && showText)
 					BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + HRTextFontHeight * 0.5f;
 			}
 			else if (symbology == Symbologies.Ean8)
@@ -71,7 +71,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				else if (blnUPCEANSupplement5)
                     BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + supSeparationPixels + 47f * XDimensionPixels;
 				BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + barHeightPixels;
-				if (showTextLocation == HRTextPositions.AboveBarcode && showText)
+				if (showTextLocation == HRTextPositions.Top && showText)
 					BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + HRTextFontHeight * 0.5f;
 			}
 			else if (symbology == Symbologies.UPCe)
@@ -89,7 +89,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				else if (blnUPCEANSupplement5 == true)
 					BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + supSeparationPixels + 47f * XDimensionPixels;
 				BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + barHeightPixels;
-				if (showTextLocation == HRTextPositions.AboveBarcode && showText)
+				if (showTextLocation == HRTextPositions.Top && showText)
 					BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + HRTextFontHeight * 0.5f;
 			}
 			else if (symbology == Symbologies.UPCa)
@@ -103,7 +103,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				else if (blnUPCEANSupplement5)
 					BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + supSeparationPixels + 47f * XDimensionPixels;
 				BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + barHeightPixels;
-				if (showTextLocation == HRTextPositions.AboveBarcode && showText)
+				if (showTextLocation == HRTextPositions.Top && showText)
 					BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + HRTextFontHeight * 0.5f;
 			}
 			else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarExpanded || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
@@ -334,7 +334,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				topMarginPlusCaptionSpacing += compositeHeightPixels;
 
 			//Make room to draw text if showTextLocation is above and text is being displayed
-			if (showText && showTextLocation == HRTextPositions.AboveBarcode)
+			if (showText && showTextLocation == HRTextPositions.Top)
 			{
 				topMarginPlusCaptionSpacing += HRTextFontHeight + hrMarginPixels;
 				// Expanded also reserves holdHRFontHeight, which is set while the size is
@@ -915,7 +915,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				postBarWidthYPosition += captionTopSpacePixels + CaptionTextFontHeightAbove;
 			if (isComposite)
 				postBarWidthYPosition += compositeHeightPixels + XDimensionPixels;
-			if (showText && showTextLocation == HRTextPositions.AboveBarcode)
+			if (showText && showTextLocation == HRTextPositions.Top)
 				postBarWidthYPosition += HRTextFontHeight + hrMarginPixels;
 
 			for (int i = 0; i <= topBarPattern.Length - 1; i++)

@@ -1034,7 +1034,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     return;
 
                 case RotationAngles.Two_Hundred_Seventy_Degrees:
-                    grfx.TranslateTransform(0, BarcodeHeightWidth.Height);
+                    // 270° turns the width upwards, so the shift down is the width.
+                    grfx.TranslateTransform(0, BarcodeHeightWidth.Width);
                     grfx.RotateTransform(270);
                     return;
 
@@ -1054,7 +1055,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 // Fallback font, so text measurement never runs with a null Font.
                 Font = new Font("Arial", 10, GraphicsUnit.Pixel);
             }
-            if (UserResolution == DPI_Resolution.Printer)
+            if (UserResolution == Resolutions.Printer)
             {
                 try
                 {

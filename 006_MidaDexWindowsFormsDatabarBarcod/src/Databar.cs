@@ -31,6 +31,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			blnUPCEANSupplement2 = false;
 			blnUPCEANSupplement5 = false;
 			DataErrors.Clear();
+			// The bitmap paths draw on a Graphics of their own, disposed at the end.
+			Graphics callerGraphics = grfx;
 
 			// A transparent background is never cleared, so anything already on the target shows
 			// through.
@@ -118,11 +120,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					PDF417_FormatOnCode = PDF417.PDF417Modes.Numeric;
 				pdf417Obj = new PDF417(topMargin + mYOffset, (leftMarginPixels + mXOffset), UserDataVerified, applyTilde, PDF417_FormatOnCode, XDimensionPixels, pdf_XtoYRatio, truncatePDF417, ForeColor, BackColor, false, lclPDF417_ECLevel, numberOfPDF417Columns);
 				pdf417Obj.PDFGraphics = grfx;
-				// On pixel units the PDF417 width is truncated to whole pixels.
+				// On pixel units the PDF417 width is truncated to whole pixels. SymbolWidth
+				// counts modules.
 				if (grfx.PageUnit == GraphicsUnit.Pixel)
-					BarcodeHeightWidth.Width = (int)pdf417Obj.SymbolWidth + 2 * leftMarginPixels;
+					BarcodeHeightWidth.Width = (int)(pdf417Obj.SymbolWidth * XDimensionPixels) + 2 * leftMarginPixels;
 				else
-					BarcodeHeightWidth.Width = pdf417Obj.SymbolWidth + 2 * leftMarginPixels;
+					BarcodeHeightWidth.Width = pdf417Obj.SymbolWidth * XDimensionPixels + 2 * leftMarginPixels;
 				barHeightPixels = pdf417Obj.SymbolHeight * XDimensionPixels;
 				BarcodeHeightWidth.Height= BarcodeHeightWidth.Height + pdf417Obj.SymbolHeight * XDimensionPixels + topMarginPixels * 2;
 				if (captionBelow != "")
@@ -279,13 +282,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						BarcodeHeightWidth.Height += (compositeObj.SymbolHeight * XDimensionPixels + composLeft);
 						// For bitmap images
 						if (IsBitmapImageObject) {
-							// The Graphics passed in is disposed here and replaced by one on a new
-							// bitmap of the final size. All drawing after this point goes to the
-							// bitmap.
+							// The Graphics passed in is replaced by one on a new bitmap of the
+							// final size (the caller disposes its own). All drawing after this
+							// point goes to the bitmap.
 							bmpPicture = new Bitmap((int)BarcodeHeightWidth.Width, (int)BarcodeHeightWidth.Height);
 							bmpPicture.SetResolution(dpi, dpi);
 							grfx.ResetTransform();
-							grfx.Dispose();
 							grfx = null;
 							grfx = Graphics.FromImage(bmpPicture);
 							grfx.PageUnit = GraphicsUnit.Pixel;
@@ -295,7 +297,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						// The metafile background is filled in rotated coordinates. For 90 and 270
 						// degrees, width and height trade places and the offsets are swapped.
 						if (IsMetafileImageObject && BackColor != Color.Transparent) {
-							if(enuRotationAngle== RotationAngles.None)
+							if(enuRotationAngle== RotationAngles.Zero_Degrees)
 								grfx.FillRectangle((new SolidBrush(BackColor)), mXOffset, mYOffset, BarcodeHeightWidth.Width, BarcodeHeightWidth.Height);
 							else if (enuRotationAngle ==RotationAngles.One_Hundred_Eighty_Degrees)
 								grfx.FillRectangle((new SolidBrush(BackColor)), -mXOffset, -mYOffset, BarcodeHeightWidth.Width, BarcodeHeightWidth.Height);
@@ -399,7 +401,6 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 							bmpPicture = new Bitmap((int)BarcodeHeightWidth.Width, (int)BarcodeHeightWidth.Height);
 							bmpPicture.SetResolution(dpi, dpi);
 							grfx.ResetTransform();
-							grfx.Dispose();
 							grfx = null;
 							grfx = Graphics.FromImage(bmpPicture);
 							grfx.PageUnit = GraphicsUnit.Pixel;
@@ -408,7 +409,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						}
 						pdf417Obj.PDFGraphics = grfx;
 						if (IsMetafileImageObject && BackColor != Color.Transparent) {
-							if (enuRotationAngle == RotationAngles.None)
+							if (enuRotationAngle == RotationAngles.Zero_Degrees)
 								grfx.FillRectangle((new SolidBrush(BackColor)), mXOffset, mYOffset, BarcodeHeightWidth.Width, BarcodeHeightWidth.Height);
 							else if (enuRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
 								grfx.FillRectangle((new SolidBrush(BackColor)), -mXOffset, -mYOffset, BarcodeHeightWidth.Width, BarcodeHeightWidth.Height);
@@ -437,7 +438,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			else { //regular barcode
 				// we'll check if composite symbologies are not composite but it is lineal barcode
 					if (IsMetafileImageObject && BackColor != Color.Transparent) {
-						if (enuRotationAngle == RotationAngles.None)
+						if (enuRotationAngle == RotationAngles.Zero_Degrees)
 							grfx.FillRectangle((new SolidBrush(BackColor)), mXOffset, mYOffset, BarcodeHeightWidth.Width, BarcodeHeightWidth.Height);
 						else if (enuRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
 							grfx.FillRectangle((new SolidBrush(BackColor)), -mXOffset, -mYOffset, BarcodeHeightWidth.Width, BarcodeHeightWidth.Height);
@@ -451,7 +452,6 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						bmpPicture = new Bitmap((int)BarcodeHeightWidth.Width, (int)BarcodeHeightWidth.Height);
 						bmpPicture.SetResolution(dpi, dpi);
 						grfx.ResetTransform();
-						grfx.Dispose();
 						grfx = null;
 						grfx = Graphics.FromImage(bmpPicture);
 						grfx.PageUnit = GraphicsUnit.Pixel;
@@ -510,6 +510,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				SizeControlArea(grfx);
 			}
 			if (IsBitmapImageObject) {
+				grfx.Dispose();
+				grfx = callerGraphics;
 				// Rotation is applied last, after all drawing, so bitmap contents are laid out
 				// unrotated.
 				if (enuRotationAngle == RotationAngles.Ninety_Degrees) {
@@ -522,7 +524,20 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			}
 			} else {
 				// draw error
+				if (IsBitmapImageObject) {
+					// The image to save holds the error text, never an earlier symbol.
+					SizeF errorSize = grfx.MeasureString(DataErrors.ErrorDescription, textFont);
+					if (bmpPicture != null)
+						bmpPicture.Dispose();
+					bmpPicture = new Bitmap((int)errorSize.Width + 1, (int)errorSize.Height + 1);
+					bmpPicture.SetResolution(dpi, dpi);
+					grfx = Graphics.FromImage(bmpPicture);
+					grfx.PageUnit = GraphicsUnit.Pixel;
+					grfx.Clear(BackColor);
+				}
 				DrawErrorText(grfx, DataErrors.ErrorDescription);
+				if (grfx != callerGraphics)
+					grfx.Dispose();
 			}
 			// clear
 			textFont = null;
@@ -564,6 +579,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			StringBuilder TrailingChars = new StringBuilder();
 			StringBuilder HRText = new StringBuilder();
 			this.HRText = new StringBuilder();
+			// EncodeCode128 and EncodeUPCE rework UserData as they go; the user's data is put
+			// back after encoding, so each paint starts from it.
+			string dataAsSet = UserData;
 			switch (symbology) {
 				case Symbologies.Code128:
 					char tempChar = ' ';
@@ -594,6 +612,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					EncodeUPCA(HRText, UserDataEncoded);
 					break;
 			}
+			UserData = dataAsSet;
 			//code to insert all the codes
 			UserDataEncoded.Insert(0, LeadingChars.ToString());
 			//Adding all the trailing characters such as check digit and stop bar

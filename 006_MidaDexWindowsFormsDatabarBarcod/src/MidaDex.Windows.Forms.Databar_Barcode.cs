@@ -162,7 +162,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                         // Only pixels with HSL lightness above 0.5 are set. All others keep index
                         // 0, which every pixel of the new bitmap starts with.
                         if (t > 0.5)
-                            SetIndexedPixel(x, y, d_data, true);
+                            MidaDex.Windows.Forms.MICRControl.MICRControl.SetIndexedPixel(x, y, d_data, true);
                     }
                 }
             }
@@ -715,43 +715,57 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             Right = UserData.Substring(6, 5);
 
             // Left holds manufacturer digits 1-5 and Right holds product digits 6-10. The tests
-            // are tried in this order and the first match wins. For 0 12000 00345, Left ends in
-            // "000", so the result is "0" + "12" + "345" + "0" = "0123450".
-            if (Left.Substring(2, 3) == "000" || Left.Substring(2, 3) == "100" ||
-                Left.Substring(2, 3) == "200")
+            // are tried in this order and the first match wins; each also needs the product
+            // digits its zeros stand for. For 0 12000 00345, Left ends in "000", so the result is
+            // "0" + "12" + "345" + "0" = "0123450".
+            if ((Left.Substring(2, 3) == "000" || Left.Substring(2, 3) == "100" ||
+                Left.Substring(2, 3) == "200") && Right.Substring(0, 2) == "00")
             {
                 UserDataEncoded.Append(UserData.Substring(0, 1));
                 UserDataEncoded.Append(Left.Substring(0, 2));
                 UserDataEncoded.Append(Right.Substring(2, 3));
                 UserDataEncoded.Append(Left.Substring(2, 1));
             }
-            else if (Left.Substring(2, 3) == "300" || Left.Substring(2, 3) == "400" ||
+            else if ((Left.Substring(2, 3) == "300" || Left.Substring(2, 3) == "400" ||
                      Left.Substring(2, 3) == "500" ||
                      Left.Substring(2, 3) == "600" || Left.Substring(2, 3) == "700" ||
-                     Left.Substring(2, 3) == "800" || Left.Substring(2, 3) == "900")
+                     Left.Substring(2, 3) == "800" || Left.Substring(2, 3) == "900") &&
+                     Right.Substring(0, 3) == "000")
             {
                 UserDataEncoded.Append(UserData.Substring(0, 1));
                 UserDataEncoded.Append(Left.Substring(0, 3));
                 UserDataEncoded.Append(Right.Substring(3, 2));
                 UserDataEncoded.Append("3");
             }
-            else if (Left.Substring(3, 2) == "10" || Left.Substring(3, 2) == "20" ||
+            else if ((Left.Substring(3, 2) == "10" || Left.Substring(3, 2) == "20" ||
                      Left.Substring(3, 2) == "30" ||
                      Left.Substring(3, 2) == "40" || Left.Substring(3, 2) == "50" ||
                      Left.Substring(3, 2) == "60" ||
                      Left.Substring(3, 2) == "70" || Left.Substring(3, 2) == "80" ||
-                     Left.Substring(3, 2) == "90")
+                     Left.Substring(3, 2) == "90") &&
+                     Right.Substring(0, 4) == "0000")
             {
                 UserDataEncoded.Append(UserData.Substring(0, 1));
                 UserDataEncoded.Append(Left.Substring(0, 4));
                 UserDataEncoded.Append(Right.Substring(4, 1));
                 UserDataEncoded.Append("4");
             }
-            else if (Left.Substring(4, 1) != "0")
+            else if (Left.Substring(4, 1) != "0" && Right.Substring(0, 4) == "0000" &&
+                     Right[4] >= '5')
             {
                 UserDataEncoded.Append(UserData.Substring(0, 1));
                 UserDataEncoded.Append(Left);
                 UserDataEncoded.Append(Right.Substring(4, 1));
+            }
+            else
+            {
+                // No zero-suppression rule fits this number, so it has no UPC-E form.
+                UserCheckDigit.Remove(0, UserCheckDigit.Length);
+                blnUPCEANSupplement5 = false;
+                blnUPCEANSupplement2 = false;
+                UPCEANSupplement = "";
+                DataErrors.ErrorDescription = "This UPC number cannot be compressed to UPCE";
+                return;
             }
             // For UPC-E the human-readable text is the 7-character compressed form, number system
             // included. The check digit is not part of it.

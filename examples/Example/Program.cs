@@ -24,6 +24,7 @@ namespace Example
             panel.Controls.Add(new MidaDex.Windows.Forms.AztecBarcode.AztecBarcode { DataToEncode = "MidaDex Aztec 2026", CaptionBelow = "Aztec" });
             panel.Controls.Add(new MidaDex.Windows.Forms.Maxicode.Maxicode { DataToEncode = "MidaDex MaxiCode sample", EncodingMode = MidaDex.NetStandard.MaxiCode.FontEncoder.EncodingModes.Mode2, ZipCode = "152382802", CountryCode = "840", ServiceClass = "001", CaptionBelow = "MaxiCode mode 2" });
             panel.Controls.Add(new MidaDex.Windows.Forms.LinearBarCode.Barcode { SymbologyID = MidaDex.Windows.Forms.LinearBarCode.Symbologies.Code128, DataToEncode = "MidaDex 128" });
+            panel.Controls.Add(new MidaDex.Windows.Forms.Databar_Barcode.Databar { SymbologyID = MidaDex.Windows.Forms.Databar_Barcode.Databar.Symbologies.Ean13, DataToEncode = "590123412345", CaptionBelow = "EAN-13" });
             panel.Controls.Add(new MidaDex.Windows.Forms.PDF417Barcode.PDF417Barcode { DataToEncode = "MidaDex PDF417 sample 0123456789", CaptionBelow = "PDF417" });
             Application.Run(form);
         }

@@ -657,7 +657,7 @@ namespace MidaDex.Windows.Forms.MICRControl
         /// Bit 7 of each byte is the leftmost pixel. For example, x = 10 lands in byte 1 under mask
         /// 0x80 &gt;&gt; 2 = 0x20.
         /// </summary>
-        protected void SetIndexedPixel(int x, int y, BitmapData bmd, bool pixel)
+        protected internal static void SetIndexedPixel(int x, int y, BitmapData bmd, bool pixel)
         {
             int position = y * bmd.Stride + (x >> 3);
             Byte bitMap = Marshal.ReadByte(bmd.Scan0, position);

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
+using MidaDex.Windows.Forms.Databar_Barcode;
 using Xunit;
 using Modes = MidaDex.MicroPDF417.MicroPDF417_CompactionModes;
 
@@ -75,6 +77,58 @@ namespace MidaDex.Tests
 				Assert.Equal("1110111010" + "10111111010110000" + "1110111010" + "1", PaintedRow(bitmap, 5, 3, 2, 38));
 				Assert.Equal("1110011010" + "11101010111111000" + "1110011010" + "1", PaintedRow(bitmap, 5, 3 + 6, 2, 38));
 				Assert.Equal("0", PaintedRow(bitmap, 5, 3 + 14 * 6, 2, 1));
+			}
+		}
+
+		/// <summary>
+		/// Rows 0 and 1 of the first symbol on the bitmap, read at the module width of its first bar,
+		/// which is three modules wide in the row address pattern 8 that a 1 x 14 symbol starts with.
+		/// </summary>
+		static string FirstRows(Bitmap bitmap, double xToY)
+		{
+			for (int y = 0; y < bitmap.Height; y++)
+			{
+				for (int x = 0; x < bitmap.Width; x++)
+				{
+					if (bitmap.GetPixel(x, y).R >= 128)
+					{
+						continue;
+					}
+					int run = 0;
+					while (bitmap.GetPixel(x + run, y).R < 128)
+					{
+						run++;
+					}
+					int module = run / 3;
+					return PaintedRow(bitmap, x, y, module, 38) + " " + PaintedRow(bitmap, x, y + (int)(module * xToY), module, 38);
+				}
+			}
+			return "";
+		}
+
+		[Fact]
+		public void FormHostingDatabarDrawsTheHandWorkedSymbol()
+		{
+			string expected = "1110111010" + "10111111010110000" + "1110111010" + "1" + " " + "1110011010" + "11101010111111000" + "1110011010" + "1";
+			using (Form form = new Form { ClientSize = new Size(600, 500) })
+			{
+				Databar control = new Databar();
+				form.Controls.Add(control);
+				control.SymbologyID = Databar.Symbologies.MicroPDF417;
+				control.PDFMode = Modes.Auto;
+				control.PDFColumns = 1;
+				control.XtoYRatio = 3;
+				control.XDimensionCM = 0.06f;
+				control.DataToEncode = "ABC123";
+				form.Show();
+				Application.DoEvents();
+				// A random DEMO mark may cover the first rows: read again in the next second.
+				string rows = TestSupport.ReadRetryingEachSecond(() =>
+				{
+					using (Bitmap bitmap = TestSupport.Snapshot(control))
+						return FirstRows(bitmap, 3);
+				}, r => r == expected, 6);
+				Assert.Equal(expected, rows);
 			}
 		}
 

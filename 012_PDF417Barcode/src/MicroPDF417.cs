@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Text;
 
 namespace MidaDex
 {
@@ -9,7 +10,7 @@ namespace MidaDex
 	/// each row framed by 10-module row address patterns (left, right, and a centre one for 3 and 4
 	/// columns) and a one-module stop bar. Compaction, Reed-Solomon error correction and the cluster
 	/// tables are those of the PDF417 encoder. The DataBar controls draw their MicroPDF417 symbols and
-	/// their composite components with it.
+	/// their CC-A and CC-B composite components with it.
 	/// </summary>
 	/// <remarks>SymbolWidth and SymbolHeight are in modules; a row is XtoYRatio modules high (the
 	/// standard asks 2 or more). The quiet zone (1 module at least) is the caller's margin. Data that
@@ -49,6 +50,21 @@ namespace MidaDex
 			{ 4, 10, 16, 15, 15, 15, 6 }, { 4, 12, 18, 25, 25, 25, 0 }, { 4, 15, 21, 37, 37, 37, 0 },
 			{ 4, 20, 26, 1, 17, 33, 0 }, { 4, 26, 32, 1, 9, 17, 0 }, { 4, 32, 38, 21, 29, 37, 6 },
 			{ 4, 38, 44, 15, 31, 47, 6 }, { 4, 44, 50, 1, 25, 49, 0 }
+		};
+
+		/// <summary>
+		/// The 17 CC-A sizes of ISO/IEC 24723 (2 to 4 columns), laid out as Sizes. A 3-column CC-A
+		/// has no left row address pattern.
+		/// </summary>
+		static readonly int[,] CCASizes = new int[,]
+		{
+			{ 2, 5, 4, 39, 0, 19, 6 }, { 2, 6, 4, 1, 0, 33, 0 }, { 2, 7, 5, 32, 0, 12, 3 },
+			{ 2, 8, 5, 8, 0, 40, 3 }, { 2, 9, 6, 14, 0, 46, 3 }, { 2, 10, 6, 43, 0, 23, 0 },
+			{ 2, 12, 7, 20, 0, 52, 3 },
+			{ 3, 4, 4, 11, 43, 23, 3 }, { 3, 5, 5, 1, 33, 13, 0 }, { 3, 6, 6, 5, 37, 17, 3 },
+			{ 3, 7, 7, 15, 47, 27, 6 }, { 3, 8, 7, 21, 1, 33, 6 },
+			{ 4, 3, 4, 40, 20, 52, 0 }, { 4, 4, 5, 43, 23, 3, 0 }, { 4, 5, 6, 46, 26, 6, 0 },
+			{ 4, 6, 7, 34, 14, 46, 0 }, { 4, 7, 8, 29, 9, 41, 3 }
 		};
 
 		/// <summary>
@@ -117,7 +133,8 @@ namespace MidaDex
 		/// </summary>
 		/// <param name="columns">1 to 4 data columns, or 0 for the smallest size that holds the data.</param>
 		/// <param name="isComposite">The data is a string of '0' and '1' bits (a GS1 composite
-		/// component), encoded in byte compaction after the 920 linkage codeword.</param>
+		/// component, ISO/IEC 24723): a CC-A when the bits fill a CC-A size of these columns exactly,
+		/// else a CC-B, the bits in byte compaction after the 920 linkage codeword.</param>
 		public MicroPDF417(float left, float top, float xDimensionPixels, double xToYRatio, string data, Color foreColor, Color backColor, int columns, MicroPDF417_CompactionModes mode, bool isComposite, bool applyTilde)
 		{
 			leftMarginPixels = left;
@@ -252,7 +269,15 @@ namespace MidaDex
 			}
 
 			List<int> data = new List<int>();
-			if (IsComposite)
+			int[,] sizes = Sizes;
+			int size = -1;
+			if (IsComposite && (size = CCASize(text, Columns)) >= 0)
+			{
+				// CC-A: the bits straight in base 928, with no mode codeword.
+				sizes = CCASizes;
+				Base928(text, data);
+			}
+			else if (IsComposite)
 			{
 				data.Add(PDF417.CompositeLinkFlag);
 				PDF417.EncodeBytes(PDF417.BitsToBytes(text), data);
@@ -268,10 +293,13 @@ namespace MidaDex
 				}
 			}
 
-			int size = ChooseSize(data.Count, Columns);
-			int cols = Sizes[size, 0];
-			int rows = Sizes[size, 1];
-			int ecCount = Sizes[size, 2];
+			if (sizes == Sizes)
+			{
+				size = ChooseSize(data.Count, Columns);
+			}
+			int cols = sizes[size, 0];
+			int rows = sizes[size, 1];
+			int ecCount = sizes[size, 2];
 			while (data.Count < cols * rows - ecCount)
 			{
 				data.Add(PDF417.TextLatch);
@@ -281,7 +309,7 @@ namespace MidaDex
 			Codewords = data.ToArray();
 			RowCount = rows;
 			ColumnCount = cols;
-			Modules = LayRows(Codewords, size);
+			Modules = LayRows(Codewords, sizes, size);
 		}
 
 		/// <summary>
@@ -315,6 +343,63 @@ namespace MidaDex
 		}
 
 		/// <summary>
+		/// The CC-A size (index in CCASizes) of that many columns whose data codewords hold exactly
+		/// the bits of the composite data, as CC-A padding leaves them; -1 for none (then CC-B).
+		/// Each 7 codewords hold 69 bits, and a last group of n codewords 10 n - 1.
+		/// </summary>
+		internal static int CCASize(string bits, int columns)
+		{
+			int count = Bits(bits).Length;
+			for (int i = 0; i < CCASizes.GetLength(0); i++)
+			{
+				int n = CCASizes[i, 0] * CCASizes[i, 1] - CCASizes[i, 2];
+				if (CCASizes[i, 0] == columns && count == 69 * (n / 7) + (n % 7 == 0 ? 0 : 10 * (n % 7) - 1))
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		static string Bits(string text)
+		{
+			StringBuilder bits = new StringBuilder();
+			foreach (char c in text)
+			{
+				if (c == '0' || c == '1')
+				{
+					bits.Append(c);
+				}
+			}
+			return bits.ToString();
+		}
+
+		/// <summary>
+		/// Each group of 69 bits (the last may be shorter: n bits) as a number written in 7 (n / 10 + 1)
+		/// base-928 codewords, highest first.
+		/// </summary>
+		static void Base928(string text, List<int> output)
+		{
+			string bits = Bits(text);
+			for (int start = 0; start < bits.Length; start += 69)
+			{
+				int count = Math.Min(69, bits.Length - start);
+				int[] digits = new int[count / 10 + 1];
+				for (int b = start; b < start + count; b++)
+				{
+					int carry = bits[b] - '0';
+					for (int j = digits.Length - 1; j >= 0; j--)
+					{
+						int v = digits[j] * 2 + carry;
+						digits[j] = v % 928;
+						carry = v / 928;
+					}
+				}
+				output.AddRange(digits);
+			}
+		}
+
+		/// <summary>
 		/// Modules in a row: row address patterns of 10, codewords of 17 and the stop bar.
 		/// </summary>
 		static int RowWidth(int cols)
@@ -326,27 +411,30 @@ namespace MidaDex
 		/// Lays the codewords out row by row: left pattern, the data columns with the centre pattern
 		/// after the first (3 columns) or second (4 columns), right pattern and stop bar. From one row
 		/// to the next the row address patterns step on (52 is followed by 1) and the cluster turns
-		/// 0, 3, 6.
+		/// 0, 3, 6. A 3-column CC-A row starts with its first codeword.
 		/// </summary>
-		static bool[][] LayRows(int[] codewords, int size)
+		static bool[][] LayRows(int[] codewords, int[,] table, int size)
 		{
-			int cols = Sizes[size, 0];
-			int rows = Sizes[size, 1];
+			int cols = table[size, 0];
+			int rows = table[size, 1];
 			bool[][] result = new bool[rows][];
 			for (int r = 0; r < rows; r++)
 			{
-				int cluster = (Sizes[size, 6] / 3 + r) % 3;
+				int cluster = (table[size, 6] / 3 + r) % 3;
 				List<bool> line = new List<bool>();
-				AddWidths(line, SideRAP[(Sizes[size, 3] - 1 + r) % 52]);
+				if (table == Sizes || cols != 3)
+				{
+					AddWidths(line, SideRAP[(table[size, 3] - 1 + r) % 52]);
+				}
 				for (int c = 0; c < cols; c++)
 				{
 					if ((cols == 3 && c == 1) || (cols == 4 && c == 2))
 					{
-						AddWidths(line, CentreRAP[(Sizes[size, 4] - 1 + r) % 52]);
+						AddWidths(line, CentreRAP[(table[size, 4] - 1 + r) % 52]);
 					}
 					PDF417.AddPattern(line, PDF417Patterns.Clusters[cluster][codewords[r * cols + c]], 17);
 				}
-				AddWidths(line, SideRAP[(Sizes[size, 5] - 1 + r) % 52]);
+				AddWidths(line, SideRAP[(table[size, 5] - 1 + r) % 52]);
 				line.Add(true);
 				result[r] = line.ToArray();
 			}

@@ -143,7 +143,7 @@ namespace MidaDex.Tests
 			// 4 x 4 starts at cluster 3 with left pattern 47 (2,1,1,2,3,1), centre 19 (1,2,3,1,2,1) after
 			// the second column and right 43 (2,1,1,2,1,3): 900, 1 | 88, 32.
 			Assert.Equal("1101001110" + "10111111010110000" + "11111101010111000" + "1001110110" + "11101001100000100" + "11110101110011100" + "1101001000" + "1",
-				string.Concat(auto.Modules[0].Select(bar => bar ? '1' : '0')));
+				Row(auto, 0));
 			// Three columns put a centre row address pattern after the first: 10 + 17 + 10 + 34 + 10 + 1.
 			MicroPDF417 three = Symbol("ABC123", 3);
 			Assert.Equal(6, three.RowCount);
@@ -155,12 +155,39 @@ namespace MidaDex.Tests
 			Assert.Throws<ArgumentException>(() => Symbol("x", 5));
 		}
 
+		static string Row(MicroPDF417 symbol, int row)
+		{
+			return string.Concat(symbol.Modules[row].Select(bar => bar ? '1' : '0'));
+		}
+
+		[Fact]
+		public void CompositeBitsThatFillACCASizeMakeACCAComponent()
+		{
+			// 78 bits, the CC-A capacity of 8 data codewords (ISO/IEC 24723): the first 69 bits hold 1,
+			// 7 base-928 codewords 0 0 0 0 0 0 1; the last 9 bits hold 3, one codeword. No 920, no latch.
+			string bits = new string('0', 68) + "1" + "000000011";
+			MicroPDF417 two = Symbol(bits, 2, Modes.Binary, true);
+			Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1, 3 }, two.Codewords.Take(8).ToArray());
+			// 2 columns: 6 rows and 4 error-correction codewords, left pattern 1 (2,2,1,3,1,1), right
+			// 33 (3,2,1,1,2,1), cluster 0, where codeword 0 is 11101010111000000.
+			Assert.Equal(12, two.Codewords.Length);
+			Assert.Equal(6, two.RowCount);
+			Assert.Equal("1100100010" + "11101010111000000" + "11101010111000000" + "1110010110" + "1", Row(two, 0));
+			// 3 columns: 4 rows, cluster 3, no left pattern; centre 43 (1,1,1,2,2,3) after the first
+			// column, right 23 (3,1,1,2,2,1).
+			MicroPDF417 three = Symbol(bits, 3, Modes.Binary, true);
+			Assert.Equal(4, three.RowCount);
+			Assert.Equal(72, three.SymbolWidth);
+			Assert.Equal("11111010101100000" + "1010011000" + "11111010101100000" + "11111010101100000" + "1110100110" + "1", Row(three, 0));
+		}
+
 		[Fact]
 		public void CompactionModesAndCompositeDataLeadTheCodewords()
 		{
 			Assert.Equal(new[] { 901, 65, 66 }, Symbol("AB", 1, Modes.Binary).Codewords.Take(3).ToArray());
 			Assert.Equal(new[] { 900, 810, 902, 11 }, Symbol("a1", 1, Modes.Numeric).Codewords.Take(4).ToArray());
-			// A composite component: the bit string in bytes after the 920 linkage flag.
+			// A composite component that fills no CC-A size is a CC-B: the bit string in bytes after
+			// the 920 linkage flag.
 			Assert.Equal(new[] { 920, 901, 65, 128 }, Symbol("010000011", 2, Modes.Binary, true).Codewords.Take(4).ToArray());
 		}
 	}

@@ -110,7 +110,8 @@ namespace MidaDex
 
 		#region "Results of Encode"
 		/// <summary>
-		/// Codewords in reading order: data (text led by its 900 latch), pad (900), then error correction.
+		/// Codewords in reading order: data (text led by its 900 latch; a CC-B led by 920; a CC-A the
+		/// bits in base 928), pad (900), then error correction.
 		/// </summary>
 		internal int[] Codewords = new int[0];
 		internal int RowCount = 0;

@@ -76,24 +76,51 @@ namespace MidaDex.Tests
             }
         }
 
-        [Fact]
-        public void PaintOnGraphicsDrawsTheLineAtTheOffset()
+        /// <summary>
+        /// Paints the control on a white page of the given resolution and returns the page.
+        /// </summary>
+        static Bitmap PaintedPage(Micr micr, int width, int height, float dpi, float xOffset, float yOffset)
         {
-            Micr micr = NewControl("0123");
-            Bitmap page = new Bitmap(200, 80);
+            Bitmap page = new Bitmap(width, height);
+            page.SetResolution(dpi, dpi);
             using (Graphics g = Graphics.FromImage(page))
             {
                 g.Clear(Color.White);
                 g.PageUnit = GraphicsUnit.Inch;
-                micr.PaintOnGraphics(g, 50, 30);
+                micr.PaintOnGraphics(g, xOffset, yOffset);
                 Assert.Equal(GraphicsUnit.Inch, g.PageUnit);
             }
+            return page;
+        }
+
+        /// <summary>Average distance in pixels between the left edges of the glyphs of a line of 0s.</summary>
+        static double ZeroPitch(Bitmap page, int zeros)
+        {
+            var starts = Enumerable.Range(0, page.Width)
+                .Where(x => CountDark(page, new Rectangle(x, 0, 1, page.Height)) > 0
+                         && (x == 0 || CountDark(page, new Rectangle(x - 1, 0, 1, page.Height)) == 0))
+                .ToArray();
+            Assert.Equal(zeros, starts.Length);
+            return (starts[zeros - 1] - starts[0]) / (double)(zeros - 1);
+        }
+
+        [Fact]
+        public void PaintOnGraphicsDrawsTheLineAtTheOffsetAtAnEighthInchPitchAtAnyResolution()
+        {
+            Micr micr = NewControl("0123");
+            Bitmap page = PaintedPage(micr, 200, 80, 96, 50, 30);
             // The line starts after the offset plus the 0.1 in margin and spans four 12 px cells.
             Assert.Equal(0, CountDark(page, new Rectangle(0, 0, 59, 80)));
             Assert.Equal(0, CountDark(page, new Rectangle(0, 0, 200, 39)));
             Assert.Equal(0, CountDark(page, new Rectangle(60 + 4 * 12, 0, 200 - 108, 80)));
             for (int i = 0; i < 4; i++)
                 Assert.True(CountDark(page, new Rectangle(60 + 12 * i, 39, 11, 14)) > 0);
+
+            // On a 600 dpi printer page the pitch is 0.125 in, 75 px, and the 96 dpi paint after it
+            // is 12 px again.
+            micr.DataToEncode = "0000000000";
+            Assert.InRange(ZeroPitch(PaintedPage(micr, 900, 200, 600, 0, 0), 10), 74, 76);
+            Assert.InRange(ZeroPitch(PaintedPage(micr, 200, 40, 96, 0, 0), 10), 11.8, 12.2);
         }
 
         [Fact]

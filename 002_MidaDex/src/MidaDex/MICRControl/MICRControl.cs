@@ -65,7 +65,7 @@ public class MicrFont
     private const float CellHeightIN = 60f / 480f;
     private const float GlyphHeightUnits = 9f;
     /// <summary>
-    /// GetMICRBitmap is given no resolution, so the screen image is drawn at 96 dpi.
+    /// Resolution of the screen image when the constructor is given none.
     /// </summary>
     private const float ScreenDpi = 96f;
     /// <summary>
@@ -104,22 +104,37 @@ public class MicrFont
     private RotateFlipType rotation;
     private PrintCharacterIntensities intensity;
     private Bitmap micrBitmap;
+    private float dpiX;
+    private float dpiY;
 
     /// <summary>
-    /// charSpacingPixels is the gap between cells in pixels of the surface drawn on.
+    /// charSpacingPixels is the gap between cells in pixels of the surface drawn on, and dpiX and
+    /// dpiY are that surface's resolution, which GetMICRBitmap builds its image at.
     /// </summary>
-    public MicrFont(Color fore, Color back, int charSpacingPixels, RotateFlipType rot, PrintCharacterIntensities intensity)
+    public MicrFont(Color fore, Color back, int charSpacingPixels, RotateFlipType rot, PrintCharacterIntensities intensity,
+                    float dpiX = ScreenDpi, float dpiY = ScreenDpi)
     {
         this.foreColor = fore;
         this.backColor = back;
         this.charSpacingPixels = charSpacingPixels;
         this.rotation = rot;
         this.intensity = intensity;
+        this.dpiX = dpiX;
+        this.dpiY = dpiY;
     }
 
     /// <summary>
-    /// Returns the screen image, margins included, at 96 dpi and rotated. Unless rebuild is set,
-    /// the image built before is returned. Returns null when the image would have no area.
+    /// True when GetMICRBitmap's image is built for a surface of this resolution.
+    /// </summary>
+    internal bool IsFor(float dpiX, float dpiY)
+    {
+        return this.dpiX == dpiX && this.dpiY == dpiY;
+    }
+
+    /// <summary>
+    /// Returns the image, margins included, at the resolution given to the constructor and
+    /// rotated, so that it is drawn pixel for pixel on that surface. Unless rebuild is set, the
+    /// image built before is returned. Returns null when the image would have no area.
     /// </summary>
     public Bitmap GetMICRBitmap(string text, float leftMarginIN, float topMarginIN, bool rebuild)
     {
@@ -135,8 +150,12 @@ public class MicrFont
                 cells++;
             }
         }
-        int width = (int)Math.Round(2 * leftMarginIN * ScreenDpi + cells * (CellWidthIN * ScreenDpi + charSpacingPixels));
-        int height = (int)Math.Round((2 * topMarginIN + CellHeightIN) * ScreenDpi);
+        // Along a quarter turn the line runs on the surface's Y axis, so the resolutions swap.
+        bool quarterTurn = rotation == RotateFlipType.Rotate90FlipNone || rotation == RotateFlipType.Rotate270FlipNone;
+        float dpiAlong = quarterTurn ? dpiY : dpiX;
+        float dpiAcross = quarterTurn ? dpiX : dpiY;
+        int width = (int)Math.Round(2 * leftMarginIN * dpiAlong + cells * (CellWidthIN * dpiAlong + charSpacingPixels));
+        int height = (int)Math.Round((2 * topMarginIN + CellHeightIN) * dpiAcross);
         if (micrBitmap != null)
         {
             micrBitmap.Dispose();
@@ -147,15 +166,16 @@ public class MicrFont
             return null;
         }
         Bitmap bmp = new Bitmap(width, height);
-        bmp.SetResolution(ScreenDpi, ScreenDpi);
+        bmp.SetResolution(dpiAlong, dpiAcross);
         using (Graphics g = Graphics.FromImage(bmp))
         {
             g.Clear(backColor);
             g.SmoothingMode = SmoothingMode.HighQuality;
             g.PixelOffsetMode = PixelOffsetMode.HighQuality;
-            DrawSymbols(text, g, leftMarginIN * ScreenDpi, topMarginIN * ScreenDpi, ScreenDpi, ScreenDpi);
+            DrawSymbols(text, g, leftMarginIN * dpiAlong, topMarginIN * dpiAcross, dpiAlong, dpiAcross);
         }
         bmp.RotateFlip(rotation);
+        bmp.SetResolution(dpiX, dpiY);
         micrBitmap = bmp;
         return micrBitmap;
     }

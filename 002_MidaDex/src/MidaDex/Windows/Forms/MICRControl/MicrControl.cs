@@ -374,9 +374,11 @@ namespace MidaDex.Windows.Forms.MICRControl
                 charSpacingPixels = (int)(characterSpacing * gfx.DpiY);
             }
 
-            if (GetNewBitmap || FontToDraw== null)
+            // A font made for another resolution (a printer's after the screen, or the screen's
+            // after a printout) is made again, so the pitch is right on every surface.
+            if (GetNewBitmap || FontToDraw== null || !FontToDraw.IsFor(gfx.DpiX, gfx.DpiY))
             {
-                FontToDraw = new MicrFont(this.ForeColor, this.BackColor, charSpacingPixels, toDraw, printIntensity);
+                FontToDraw = new MicrFont(this.ForeColor, this.BackColor, charSpacingPixels, toDraw, printIntensity, gfx.DpiX, gfx.DpiY);
             }
             // Auto-sizing overwrites charSpacingPixels with its 96 dpi value, but MicrFont has
             // already taken the value computed above.

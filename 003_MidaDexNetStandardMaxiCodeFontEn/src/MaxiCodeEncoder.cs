@@ -23,12 +23,11 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 		public const int Columns = 30;
 
 		/// <summary>
-		/// Values in the grid tables below. 0 and above is a bit number: codeword bit/6, with bit
-		/// 0 of each codeword its most significant (value 32).
+		/// Value in the grid table below of a place that is always dark. 0 and above is a bit
+		/// number: codeword bit/6, with bit 0 of each codeword its most significant (value 32);
+		/// -1 is always light and -3 is no module (the bullseye's area and the odd rows' last place).
 		/// </summary>
-		public const int FixedLight = -1;
 		public const int FixedDark = -2;
-		public const int Unused = -3;
 
 		#region "Code sets"
 		// Characters of code sets A to E, 64 values each (ISO/IEC 16023 table 2). Special values
@@ -115,16 +114,7 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 		};
 		#endregion
 
-		private int[] codewords = new int[144];
 		private bool[,] modules = new bool[Rows, Columns];
-
-		/// <summary>
-		/// The 144 codewords of the last Encode call, primary message first.
-		/// </summary>
-		public int[] Codewords
-		{
-			get { return codewords; }
-		}
 
 		/// <summary>
 		/// Dark modules of the last Encode call, [row, column]. The bullseye is not part of it.
@@ -141,8 +131,6 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 		/// </summary>
 		public void Encode(string data, EncodingModes mode, bool applyTilde, string zipCode, string countryCode, string serviceClass)
 		{
-			if (data == null)
-				data = "";
 			if (applyTilde)
 				data = MidaDex.Windows.Forms.AztecBarcode.AztecBarcodeEncoder.ProcessTilde(data);
 
@@ -186,7 +174,6 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 			ReedSolomon.AddCheckWords(cw, 20, secondaryData / 2, secondaryCheck / 2, 2);
 			ReedSolomon.AddCheckWords(cw, 21, secondaryData / 2, secondaryCheck / 2, 2);
 
-			codewords = cw;
 			modules = new bool[Rows, Columns];
 			for (int r = 0; r < Rows; r++)
 			{
@@ -208,7 +195,6 @@ namespace MidaDex.NetStandard.MaxiCode.FontEncoder
 		/// </summary>
 		private static void SetPrimaryMessage(int[] cw, int modeNumber, string zipCode, string countryCode, string serviceClass)
 		{
-			zipCode = zipCode == null ? "" : zipCode;
 			long postal = 0;
 			if (modeNumber == 2)
 			{

@@ -532,13 +532,15 @@ namespace MidaDex.Windows.Forms.Maxicode
 				float by = top + radius + 16f * rowPitch;
 				SmoothingMode saveMode = grfx.SmoothingMode;
 				grfx.SmoothingMode = SmoothingMode.AntiAlias;
-				// Six circles filled alternately leave the light rings and the centre unpainted.
+				// Six circles filled alternately leave the light rings and the centre unpainted. As
+				// ISO/IEC 16023 gives them, the outer dark ring is 9 hexagon widths across, the light
+				// centre as tall as a hexagon (radius w / sqrt 3), and the edges between equally spaced.
 				using (GraphicsPath rings = new GraphicsPath(FillMode.Alternate))
 				{
-					float ring = 0.72f * w;
+					float ring = (4.5f * w - radius) / 5f;
 					for (int k = 0; k < 6; k++)
 					{
-						float rr = 4.1f * w - k * ring;
+						float rr = 4.5f * w - k * ring;
 						rings.AddEllipse(bx - rr, by - rr, 2 * rr, 2 * rr);
 					}
 					grfx.FillPath(bar, rings);

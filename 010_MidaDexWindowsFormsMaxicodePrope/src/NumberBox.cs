@@ -25,8 +25,8 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			private int mNumberOfDecimalPlaces;
 
 			/// <summary>
-			/// When true, the whole minus-sign and decimal-point branch in CheckKey is skipped.
-			/// Digits then get no range check from that branch.
+			/// When true, CheckKey rejects the minus sign like any other character that is not a
+			/// digit; digits and one decimal point are accepted either way.
 			/// </summary>
 			public bool positiveNumbersOnly
 			{

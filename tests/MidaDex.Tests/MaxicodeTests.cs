@@ -30,12 +30,9 @@ namespace MidaDex.Tests
         }
 
         /// <summary>
-        /// ZXing.Net's decoder accepts modes 2 to 5 only. For a mode 6 symbol this reads the
-        /// codewords with ZXing's own grid sampler and module map, checks every Reed-Solomon block
-        /// with ZXing's decoder and reads the message as ZXing reads mode 4 (same layout).
-        /// Returns the mode and the message.
+        /// The 144 codewords of a MaxiCode image, read with ZXing's own grid sampler and module map.
         /// </summary>
-        static Tuple<int, string> DecodeMode6(Bitmap image)
+        static byte[] ReadCodewords(Bitmap image)
         {
             Assembly zx = typeof(BarcodeReader).Assembly;
             BitMatrix black = new HybridBinarizer(new BitmapLuminanceSource(image)).BlackMatrix;
@@ -43,7 +40,18 @@ namespace MidaDex.Tests
                 .GetMethod("extractPureBits", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { black });
             Type parserType = zx.GetType("ZXing.Maxicode.Internal.BitMatrixParser");
             object parser = Activator.CreateInstance(parserType, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { bits }, null);
-            byte[] cw = (byte[])parserType.GetMethod("readCodewords", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(parser, null);
+            return (byte[])parserType.GetMethod("readCodewords", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(parser, null);
+        }
+
+        /// <summary>
+        /// ZXing.Net's decoder accepts modes 2 to 5 only. For a mode 6 symbol this reads the
+        /// codewords, checks every Reed-Solomon block with ZXing's decoder and reads the message as
+        /// ZXing reads mode 4 (same layout). Returns the mode and the message.
+        /// </summary>
+        static Tuple<int, string> DecodeMode6(Bitmap image)
+        {
+            Assembly zx = typeof(BarcodeReader).Assembly;
+            byte[] cw = ReadCodewords(image);
 
             var rs = new ZXing.Common.ReedSolomon.ReedSolomonDecoder(ZXing.Common.ReedSolomon.GenericGF.MAXICODE_FIELD_64);
             Assert.True(rs.decode(cw.Take(20).Select(b => (int)b).ToArray(), 10));
@@ -160,12 +168,20 @@ namespace MidaDex.Tests
             }
         }
 
-        static int[] Message(string data, EncodingModes mode = EncodingModes.Mode4, bool tilde = false)
+        /// <summary>
+        /// The message codewords of the mode 4 symbol the control saves: primary codewords 1-9,
+        /// then the secondary message from codeword 20.
+        /// </summary>
+        static int[] Message(string data, bool tilde = false)
         {
-            var encoder = new MaxiCodeEncoder();
-            encoder.Encode(data, mode, tilde, "12345", "840", "001");
-            // The message of modes 4 to 6: primary codewords 1-9, then the secondary from 20.
-            return encoder.Codewords.Skip(1).Take(9).Concat(encoder.Codewords.Skip(20)).ToArray();
+            var code = new Maxicode { DataToEncode = data, ApplyTilde = tilde };
+            byte[] cw = ReadCodewords(Save(code));
+            return cw.Skip(1).Take(9).Concat(cw.Skip(20)).Select(b => (int)b).ToArray();
+        }
+
+        static void Rejected(string data, EncodingModes mode)
+        {
+            Assert.Throws<ArgumentException>(() => new MaxiCodeEncoder().Encode(data, mode, false, "12345", "840", "001"));
         }
 
         [Fact]
@@ -189,7 +205,8 @@ namespace MidaDex.Tests
             })
                 Assert.Throws<ArgumentException>(() => encoder.Encode("data", bad.Item1, false, bad.Item2, bad.Item3, bad.Item4));
             // Modes 4 to 6 ignore the primary fields.
-            encoder.Encode("data", EncodingModes.Mode4, false, "bad", "bad", "bad");
+            code = new Maxicode { DataToEncode = "data", EncodingMode = EncodingModes.Mode4, ZipCode = "bad", CountryCode = "bad", ServiceClass = "bad" };
+            Assert.Equal("data", Decode(Save(code)).Text);
         }
 
         [Fact]
@@ -206,6 +223,24 @@ namespace MidaDex.Tests
             string mixed = "Mixed: abc ABCD xyz Q \u00E9t\u00E9 \u00C0\u00C1\u00C2 \u00A9\u0001 {tab\t} 1234567890123 End.";
             var code = new Maxicode { DataToEncode = mixed };
             Assert.Equal(mixed, Decode(Save(code)).Text);
+        }
+
+        [Fact]
+        public void BullseyeRingsHaveTheStandardsDiameters()
+        {
+            // 300 dpi: a hexagon is w = 0.088 cm wide, and the quiet zone one w. The bullseye sits
+            // 14.5 w from the grid's left edge, on the centre of row 16.
+            Bitmap image = Save(new Maxicode { DataToEncode = "Bullseye" });
+            double w = 300 * 0.088 / 2.54, cx = 15.5 * w, cy = w + w / Math.Sqrt(3) + 16 * w * Math.Sqrt(3) / 2;
+            var edges = Enumerable.Range(1, (int)(5 * w))
+                .Where(d => (image.GetPixel((int)cx - d, (int)cy).R < 128) != (image.GetPixel((int)cx - d + 1, (int)cy).R < 128))
+                .ToArray();
+            // ISO/IEC 16023: the outer dark ring is 9 w across, the light centre a hexagon's height
+            // (2 w / sqrt 3), and the six edges equally spaced between.
+            double centre = w / Math.Sqrt(3), step = (4.5 * w - centre) / 5;
+            Assert.Equal(6, edges.Length);
+            for (int k = 0; k < 6; k++)
+                Assert.InRange(edges[k], centre + k * step - 1.5, centre + k * step + 1.5);
         }
 
         [Fact]
@@ -230,16 +265,22 @@ namespace MidaDex.Tests
         [Fact]
         public void BadDataIsRejectedOnEveryPath()
         {
-            Message(new string('a', 92));                                                 // latch B and 92 fill all 93
-            Assert.Throws<ArgumentException>(() => Message(new string('a', 93)));
-            Assert.Throws<ArgumentException>(() => Message(new string('A', 78), EncodingModes.Mode5));
-            Assert.Throws<ArgumentException>(() => Message(new string('A', 85), EncodingModes.Mode2));
-            Assert.Throws<ArgumentException>(() => Message("price \u20AC"));
+            // Latch B and 92 characters fill all 93 message codewords (set B's a is 1).
+            Assert.Equal(new[] { 63 }.Concat(Enumerable.Repeat(1, 92)), Message(new string('a', 92)).Take(93));
+            Rejected(new string('a', 93), EncodingModes.Mode4);
+            Rejected(new string('A', 78), EncodingModes.Mode5);
+            Rejected(new string('A', 85), EncodingModes.Mode2);
+            Rejected("price \u20AC", EncodingModes.Mode4);
 
             var code = new Maxicode { DataToEncode = "price \u20AC" };
             Assert.False(code.SaveImageAs(Path.Combine(Path.GetTempPath(), "maxicode-bad.png"), ImageFormat.Png));
             Assert.Throws<ArgumentException>(() => code.IndependentEMF);
-            Painted(code); // OnPaint shows the reason instead of throwing
+            // OnPaint shows the reason as text instead of throwing, and no symbol.
+            using (Bitmap shown = Painted(code))
+            {
+                Assert.Null(Decode(shown));
+                Assert.Contains(Enumerable.Range(0, code.Width * 20).Select(i => shown.GetPixel(i % code.Width, i / code.Width)), p => p.A > 128 && p.R < 128);
+            }
         }
     }
 }

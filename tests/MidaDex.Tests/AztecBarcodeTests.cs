@@ -222,10 +222,9 @@ namespace MidaDex.Tests
         [Theory]
         [InlineData(1890, 0, '!', 94)]
         [InlineData(31, 99, 'A', 26)]
-        [InlineData(300, 75, 'A', 26)]
         public void LargestSymbolAndHighErrorCorrectionEncode(int length, int ecLevel, char first, int range)
         {
-            // 1890 bytes take all 32 layers; the others need more check words than 500.
+            // 1890 bytes take all 32 layers; 31 letters at 99 % need more check words than 500.
             string data = string.Concat(Enumerable.Range(0, length).Select(i => (char)(first + (i * 7919) % range)));
             using (AztecBarcode bc = new AztecBarcode { DataToEncode = data, ErrorCorrectionLevel = ecLevel })
             {
@@ -248,6 +247,18 @@ namespace MidaDex.Tests
             Assert.Equal(data, FontEncodedText(data, false, EncodingModes.Auto));
         }
 
+        /// <summary>
+        /// The control shows the error text in its top left corner and no symbol.
+        /// </summary>
+        static void ShowsErrorTextOnly(AztecBarcode bc)
+        {
+            using (Bitmap shot = DrawControl(bc))
+            {
+                Assert.Null(Decode(shot));
+                Assert.Contains(Enumerable.Range(0, shot.Width * 10).Select(i => shot.GetPixel(i % shot.Width, i / shot.Width)), p => p.R < 128);
+            }
+        }
+
         [Fact]
         public void BadDataGivesNoSymbol()
         {
@@ -260,16 +271,16 @@ namespace MidaDex.Tests
                 // Numeric mode keeps only digits, so nothing is left to encode.
                 Assert.Equal("", bc.FontEncoder("letters only", true, 0, false));
                 Assert.False(bc.SaveImageAs(TestSupport.TempFile("aztec-", "png"), ImageFormat.Png));
-                DrawControl(bc).Dispose();
+                ShowsErrorTextOnly(bc);
 
                 // Too long for the largest symbol, after a symbol has been drawn.
                 bc.EncodingMode = EncodingModes.Auto;
                 bc.DataToEncode = "12345";
-                DrawControl(bc).Dispose();
+                Assert.Equal("12345", DecodeRetrying(() => DrawControl(bc)));
                 bc.DataToEncode = new string('X', 5000);
                 Assert.False(bc.SaveImageAs(TestSupport.TempFile("aztec-", "png"), ImageFormat.Png));
                 Assert.Equal("", bc.FontEncoder(bc.DataToEncode, true, 0, false));
-                DrawControl(bc).Dispose();
+                ShowsErrorTextOnly(bc);
             }
         }
     }

@@ -95,25 +95,19 @@ namespace MidaDex.Tests
         }
 
         [Fact]
-        public void Code128AfterAFailedCallStartsClean()
+        public void Code128StartsEachCallClean()
         {
             FontEncoder encoder = new FontEncoder();
-            // On a fresh instance "µAB" used to throw with "AB" left in the buffer; 104+33·1+34·2=205, 205%103=102 → Ê.
+            // Start A 103+HT 73 ('i')·1+'A'33·2=242, 242%103=36 → 'D'.
+            Assert.Equal("ËiADÎ", encoder.Code128("\tA"));
+            // µ (181) has no Code 128 value and picks no start, so B applies, not the A of the call
+            // before: 104+33·1+34·2=205, 205%103=102 → Ê(102+100). µ used to throw with "AB" left
+            // in the buffer.
             Assert.Equal("ÌABÊÎ", encoder.Code128("µAB"));
             // Empty input is the failing call left (no first character).
             Assert.Throws<ArgumentException>(() => encoder.Code128(""));
             // Start B 104+'C'35·1+'D'36·2=211, 211%103=5 → '%'(5+32).
             Assert.Equal("ÌCD%Î", encoder.Code128("CD"));
-        }
-
-        [Fact]
-        public void Code128StartCharacterIsNotCarriedOver()
-        {
-            FontEncoder encoder = new FontEncoder();
-            // Start A 103+HT 73 ('i')·1+'A'33·2=242, 242%103=36 → 'D'.
-            Assert.Equal("ËiADÎ", encoder.Code128("\tA"));
-            // µ (181) has no Code 128 value and picks no start, so B applies: 104+33·1+34·2=205, 205%103=102 → Ê(102+100).
-            Assert.Equal("ÌABÊÎ", encoder.Code128("µAB"));
         }
     }
 }

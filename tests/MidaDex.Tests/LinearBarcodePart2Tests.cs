@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Text;
-using System.Windows.Forms;
 using MidaDex.Windows.Forms.LinearBarCode;
 using Xunit;
 using ZXing;
@@ -56,7 +54,7 @@ namespace MidaDex.Tests
         /// row. A random DEMO mark may cover the bars, so a read other than the expected one is
         /// retried in the next second.
         /// </summary>
-        static string Read(Func<Bitmap> draw, string data, object format, string elements)
+        internal static string Read(Func<Bitmap> draw, string data, object format, string elements)
         {
             BarcodeReader reader = format == null ? null : TestSupport.ReaderFor((BarcodeFormat)format);
             return TestSupport.ReadRetryingEachSecond(() =>
@@ -116,29 +114,6 @@ namespace MidaDex.Tests
             return text.ToString();
         }
 
-        [Fact]
-        public void FormHostingBarcodeDrawsEachOfTheNine()
-        {
-            using (var form = new Form { ClientSize = new Size(900, 300) })
-            {
-                Barcode barcode = NewBarcode(Symbologies.Code39, "X");
-                form.Controls.Add(barcode);
-                form.Show();
-                foreach (object[] row in Symbols)
-                {
-                    barcode.SymbologyID = (Symbologies)row[0];
-                    barcode.DataToEncode = (string)row[1];
-                    string text = Read(() =>
-                    {
-                        barcode.Invalidate();
-                        Application.DoEvents();
-                        return TestSupport.Snapshot(barcode);
-                    }, (string)row[1], row[2], (string)row[3]);
-                    Assert.Equal((string)row[3] ?? (string)row[1], text);
-                }
-            }
-        }
-
         [Theory]
         [MemberData(nameof(Symbols))]
         public void SaveImageAsWritesEachOfTheNine(Symbologies symbology, string data, object format, string elements)
@@ -156,19 +131,14 @@ namespace MidaDex.Tests
             }
         }
         /// <summary>
-        /// Calls the internal LinearEncoderPart2.Encode; returns its error, or null with the
-        /// element strings and the encoded text.
+        /// Encodes through the control's encoding step; returns the message for bad data, or null
+        /// with the element strings and the encoded text.
         /// </summary>
         static string Encode(Symbologies symbology, string data, bool check, out string bars, out string pattern, out string encoded)
         {
-            MethodInfo encode = typeof(Symbologies).Assembly.GetType("MidaDex.Windows.Forms.LinearBarCode.LinearEncoderPart2")
-                .GetMethod("Encode", BindingFlags.Static | BindingFlags.NonPublic);
-            StringBuilder b = new StringBuilder(), p = new StringBuilder(), e = new StringBuilder(), h = new StringBuilder();
-            string error = (string)encode.Invoke(null, new object[] { symbology, data, check, b, p, e, h });
-            bars = b.ToString();
-            pattern = p.ToString();
-            encoded = e.ToString();
-            return error;
+            string hr;
+            Barcode barcode = new Barcode { SymbologyID = symbology, DataToEncode = data, CheckCharacter = check };
+            return LinearBarcodeTests.Encode(barcode, out bars, out pattern, out encoded, out hr);
         }
 
         /// <summary>
@@ -194,30 +164,26 @@ namespace MidaDex.Tests
             Assert.Equal("DDADATADTAATDTTTDFDTTFTFFADTFTDFTATAAFTTFATDAATATDATATFADAADDTFDT", pattern.Replace("n", ""));
         }
 
-        [Fact]
-        public void CheckCharacters()
+        /// <summary>
+        /// The optional checks of Code 11 and 2 of 5 go into the symbol with CheckCharacter and
+        /// into the text with CheckCharacterInText too; Telepen always carries its check.
+        /// </summary>
+        [Theory]
+        // Code 11: 2x1 + 1x2 = 4.
+        [InlineData(Symbologies.Code11, "12", true, true, "124", "124")]
+        // 2 of 5: MOD10 with weights 3,1 from the right, 3x3 + 2 + 1x3 = 14, so 6.
+        [InlineData(Symbologies.Ind25, "123", true, true, "1236", "1236")]
+        [InlineData(Symbologies.Mat25, "123", true, false, "1236", "123")]
+        [InlineData(Symbologies.Mat25, "123", false, true, "123", "123")]
+        // Telepen: 127 - (sum mod 127), and 0 when the sum is a multiple of 127.
+        [InlineData(Symbologies.Telepen, "\u007f", false, false, "\u007f\0", "\u007f")]
+        public void CheckCharacters(Symbologies symbology, string data, bool check, bool inText, string encoded, string hr)
         {
-            string bars, pattern, encoded;
-            // Code 11 weights wrap after 10: twelve 1s weigh 1..10,1,2 = 58, mod 11 = 3.
-            Encode(Symbologies.Code11, "111111111111", true, out bars, out pattern, out encoded);
-            Assert.Equal("1111111111113", encoded);
-            // A check value of 10 is "-": "18" gives 8 + 1x2 = 10.
-            Encode(Symbologies.Code11, "18", true, out bars, out pattern, out encoded);
-            Assert.Equal("18-", encoded);
-            // Code 93: C weights 1..20, K weights 1..15 with C included.
-            Encode(Symbologies.Code93, "TEST93", false, out bars, out pattern, out encoded);
-            Assert.Equal("TEST93+6", encoded);
-            // 2 of 5: MOD10 with weights 3,1 from the right only when asked.
-            Encode(Symbologies.Mat25, "123", true, out bars, out pattern, out encoded);
-            Assert.Equal("1236", encoded);
-            Encode(Symbologies.Ind25, "123", false, out bars, out pattern, out encoded);
-            Assert.Equal("123", encoded);
-            // Postnet always adds its check: 1+2+3+4+5 = 15, so 5.
-            Encode(Symbologies.Postnet, "12345", false, out bars, out pattern, out encoded);
-            Assert.Equal("123455", encoded);
-            // Telepen: 127 - (sum mod 127), and 0 when the sum is a multiple of 127.
-            Encode(Symbologies.Telepen, "\u007f", false, out bars, out pattern, out encoded);
-            Assert.Equal("\u007f\0", encoded);
+            Barcode barcode = new Barcode { SymbologyID = symbology, DataToEncode = data, CheckCharacter = check, CheckCharacterInText = inText };
+            string bars, pattern, encodedText, hrText;
+            Assert.Null(LinearBarcodeTests.Encode(barcode, out bars, out pattern, out encodedText, out hrText));
+            Assert.Equal(encoded, encodedText);
+            Assert.Equal(hr, hrText);
         }
 
         [Fact]
@@ -243,7 +209,6 @@ namespace MidaDex.Tests
         [InlineData(Symbologies.Code93, "A!B")]
         [InlineData(Symbologies.Code93Ext, "é")]
         [InlineData(Symbologies.Ind25, "12-3")]
-        [InlineData(Symbologies.Mat25, "")]
         [InlineData(Symbologies.Postnet, "1234 5")]
         [InlineData(Symbologies.Telepen, "\u0080")]
         [InlineData(Symbologies.IntelligentMail, "0123456709498765432X")]

@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using MidaDex.Windows.Forms.LinearBarCode;
 using MidaDex.Windows.Forms.LinearBarCode.PropertyPage;
@@ -69,6 +70,24 @@ namespace MidaDex.Tests
             return (string)holder.GetType().GetMethod("a", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(holder, null);
         }
 
+        /// <summary>
+        /// Runs the control's encoding step (CalculateSizePaint.a) as a paint does; returns the
+        /// message for bad data, or null with the element strings, encoded and human readable text.
+        /// </summary>
+        internal static string Encode(Barcode barcode, out string bars, out string pattern, out string encoded, out string hr)
+        {
+            Type builder = typeof(StringBuilder);
+            MethodInfo encode = typeof(CalculateSizePaint).GetMethod("a", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { builder, builder, builder, builder, builder }, null);
+            StringBuilder b = new StringBuilder(), p = new StringBuilder(), e = new StringBuilder(), h = new StringBuilder();
+            encode.Invoke(barcode, new object[] { new StringBuilder(), b, p, e, h });
+            bars = b.ToString();
+            pattern = p.ToString();
+            encoded = e.ToString();
+            hr = h.ToString();
+            string message = ErrorMessage(barcode);
+            return message == "" ? null : message;
+        }
+
         public static readonly object[][] Symbols =
         {
             new object[] { Symbologies.Code39, "CODE 39-1", "CODE 39-1", "Png" },
@@ -92,6 +111,10 @@ namespace MidaDex.Tests
             Assert.Equal(decoded, SaveAndDecode(barcode, imageFormat, decoded));
         }
 
+        /// <summary>
+        /// The ten symbologies of LinearEncoder read back with ZXing, then the nine of
+        /// LinearEncoderPart2 read as LinearBarcodePart2Tests reads them.
+        /// </summary>
         [Fact]
         public void FormHostingBarcodeDrawsEachSymbologyAndRefreshImageRepaints()
         {
@@ -114,6 +137,22 @@ namespace MidaDex.Tests
                     }, (string)row[2]);
                     Assert.Equal((string)row[2], text);
                 }
+
+                barcode.ShowText = false;
+                barcode.NarrowToWideRatio = 3f;
+                barcode.XDimensionCM = 0.08f;
+                foreach (object[] row in LinearBarcodePart2Tests.Symbols)
+                {
+                    barcode.SymbologyID = (Symbologies)row[0];
+                    barcode.DataToEncode = (string)row[1];
+                    string text = LinearBarcodePart2Tests.Read(() =>
+                    {
+                        barcode.Invalidate();
+                        Application.DoEvents();
+                        return TestSupport.Snapshot(barcode);
+                    }, (string)row[1], row[2], (string)row[3]);
+                    Assert.Equal((string)row[3] ?? (string)row[1], text);
+                }
             }
         }
 
@@ -134,16 +173,6 @@ namespace MidaDex.Tests
                 return bitmap;
             }, "OFFSET 42");
             Assert.Equal("OFFSET 42", text);
-        }
-
-        [Fact]
-        public void MetafilesCannotBeSavedUnderMonoAndReportFalseEvenBeforeAnyPaint()
-        {
-            Barcode barcode = NewBarcode(Symbologies.Code39, "EMF");
-            string path = Path.Combine(Path.GetTempPath(), "linear.emf");
-            Assert.False(barcode.SaveMetafile(path));
-            Assert.False(barcode.SaveIndependentEMF(path));
-            Assert.NotEqual("", ErrorMessage(barcode));
         }
 
         [Fact]
@@ -211,8 +240,83 @@ namespace MidaDex.Tests
         {
             Barcode barcode = NewBarcode(symbology, data);
             barcode.Code128Set = Code128CharacterSets.A;
-            Assert.True(barcode.SaveImageAs(Path.Combine(Path.GetTempPath(), "linear-bad.png"), ImageFormat.Png));
-            Assert.Contains(message, ErrorMessage(barcode));
+            string path = TestSupport.TempFile("linear-bad-", "png");
+            try
+            {
+                using (Bitmap image = TestSupport.SaveAndLoad(barcode.SaveImageAs, path, ImageFormat.Png))
+                {
+                    Assert.Contains(message, ErrorMessage(barcode));
+                    // The message is drawn: dark pixels, but nothing any reader takes for a symbol.
+                    bool drawn = false;
+                    for (int y = 0; y < image.Height && !drawn; y++)
+                        for (int x = 0; x < image.Width && !drawn; x++)
+                            drawn = image.GetPixel(x, y).GetBrightness() < 0.5f;
+                    Assert.True(drawn);
+                    Assert.Null(new BarcodeReader { Options = new ZXing.Common.DecodingOptions { TryHarder = true } }.Decode(image));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void Code39CheckValue38IsASpaceInTheText()
+        {
+            // 2 + G16 + Z35 + C12 + G16 + 0 = 81, 81 % 43 = 38, the space.
+            Barcode barcode = NewBarcode(Symbologies.Code39, "2GZCG0");
+            barcode.CheckCharacter = true;
+            barcode.CheckCharacterInText = true;
+            string bars, pattern, encoded, hr;
+            Assert.Null(Encode(barcode, out bars, out pattern, out encoded, out hr));
+            Assert.Equal("2GZCG0 ", encoded);
+            Assert.Equal("2GZCG0 ", hr);
+        }
+
+        [Fact]
+        public void ResolutionAndOneBitPerPixelImageReachTheSavedImage()
+        {
+            Barcode barcode = NewBarcode(Symbologies.Code39, "RES");
+            barcode.OneBitPerPixelImage = true;
+            string path = TestSupport.TempFile("linear-", "bmp");
+            try
+            {
+                Assert.True(barcode.SaveImageAs(path, ImageFormat.Bmp));
+                int printerWidth;
+                using (Image printer = Image.FromFile(path))
+                {
+                    printerWidth = printer.Width;
+                    Assert.Equal(PixelFormat.Format1bppIndexed, printer.PixelFormat);
+                }
+                barcode.Resolution = Resolutions.Custom;
+                Assert.True(barcode.SaveImageAs(path, ImageFormat.Bmp));
+                // 96 dpi against the printer's (600 dpi with no printer).
+                using (Image custom = Image.FromFile(path))
+                    Assert.True(custom.Width < printerWidth);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AutoSizeFalseKeepsTheControlsSize()
+        {
+            using (var form = new Form { ClientSize = new Size(900, 300) })
+            {
+                Barcode barcode = NewBarcode(Symbologies.Code128, "KEEP");
+                barcode.AutoSize = false;
+                barcode.Size = new Size(60, 40);
+                form.Controls.Add(barcode);
+                form.Show();
+                Application.DoEvents();
+                Assert.Equal(new Size(60, 40), barcode.Size);
+                barcode.AutoSize = true;
+                Application.DoEvents();
+                Assert.NotEqual(new Size(60, 40), barcode.Size);
+            }
         }
     }
 

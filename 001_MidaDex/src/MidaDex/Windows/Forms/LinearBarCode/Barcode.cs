@@ -79,7 +79,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
         }
 
-        [Description("Adds the check character where it is optional (Code 39, Codabar, Interleaved 2 of 5, MSI).")]
+        [Description("Adds the check character where it is optional (Code 39, Codabar, Interleaved 2 of 5, MSI, Code 11, Industrial and Matrix 2 of 5).")]
         public bool CheckCharacter
         {
             get { return cn; }
@@ -411,6 +411,56 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             {
                 de = value;
                 base.BackColor = value;
+                Changed();
+            }
+        }
+
+        [Description("Sizes the control to the barcode on each paint.")]
+        public override bool AutoSize
+        {
+            get { return autoSize; }
+            set
+            {
+                autoSize = value;
+                Changed();
+            }
+        }
+
+        [Description("Determines what value to use for resolution.  Screen = Display Resolution, Printer = Default Printer Resolution, Custom = 96 dpi.")]
+        public Resolutions Resolution
+        {
+            get { return resolutionMode; }
+            set
+            {
+                resolutionMode = value;
+                // -1 makes GetResolution work the resolution out again for the new mode.
+                SetResolution(-1);
+                Changed();
+            }
+        }
+
+        /// <summary>
+        /// The printer whose resolution is used when Resolution is Printer; empty for the default
+        /// printer.
+        /// </summary>
+        public string ResolutionPrinterToUse
+        {
+            get { return printerName; }
+            set
+            {
+                printerName = value;
+                SetResolution(-1);
+                Changed();
+            }
+        }
+
+        [Description("Converts a RGB image to 1 bit-per-pixel monochrome bitmap.")]
+        public bool OneBitPerPixelImage
+        {
+            get { return dc; }
+            set
+            {
+                dc = value;
                 Changed();
             }
         }

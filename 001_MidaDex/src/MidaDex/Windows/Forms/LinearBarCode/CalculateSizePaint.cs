@@ -240,7 +240,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     default:
                         // Code11, Code93, Code93Ext, Ind25, Mat25, Postnet, Planet, Telepen and
                         // IntelligentMail.
-                        message = LinearEncoderPart2.Encode(ck, dataToEncode, cn, bars, pattern, encoded, hr);
+                        LinearEncoderPart2 encoderPart2 = new LinearEncoderPart2(cn, checkCharacterInText);
+                        message = encoderPart2.Encode(ck, dataToEncode, bars, pattern, encoded, hr);
                         break;
                 }
             }
@@ -285,14 +286,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             int pixelSize = (int)(source.SizeInPoints * 96f / 72f * scale);
             if (pixelSize < 1)
                 pixelSize = 1;
-            try
-            {
-                return new Font(source.FontFamily, pixelSize, source.Style, GraphicsUnit.Pixel);
-            }
-            catch
-            {
-                return new Font("Arial", pixelSize, GraphicsUnit.Pixel);
-            }
+            return new Font(source.FontFamily, pixelSize, source.Style, GraphicsUnit.Pixel);
         }
 
         /// <summary>
@@ -345,14 +339,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 return;
             }
             float pixelSize = Font.SizeInPoints / 72f * resolution;
-            try
-            {
-                eb = new Font(Font.FontFamily, pixelSize, Font.Style, GraphicsUnit.Pixel);
-            }
-            catch
-            {
-                eb = new Font("Arial", pixelSize, GraphicsUnit.Pixel);
-            }
+            eb = new Font(Font.FontFamily, pixelSize, Font.Style, GraphicsUnit.Pixel);
             ea = (int)Math.Round(eb.GetHeight(resolution));
         }
 

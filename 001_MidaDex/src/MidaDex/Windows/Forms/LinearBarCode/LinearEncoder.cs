@@ -80,10 +80,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     return Ean13(data, true, bars, pattern, encoded, hr);
                 case Symbologies.Ean8:
                     return Ean8(data, bars, pattern, encoded, hr);
-                case Symbologies.UPCe:
+                default:
+                    // UPCe, the last of the ten that CalculateSizePaint sends here.
                     return UpcE(data, bars, pattern, encoded, hr);
             }
-            return "The " + symbology.ToString() + " symbology is not supported by this version.";
         }
 
         //******************************************************************************
@@ -134,7 +134,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
         }
 
-        private static bool AllIn(string data, string allowed)
+        internal static bool AllIn(string data, string allowed)
         {
             foreach (char c in data)
             {
@@ -144,7 +144,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             return true;
         }
 
-        private static bool AllDigits(string data)
+        internal static bool AllDigits(string data)
         {
             foreach (char c in data)
             {
@@ -167,8 +167,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 return "Code 39 encodes only 0-9, A-Z, space and - . $ / + %.";
             string letters = new UniversalFontEncoder().MidaDex_Uni_C39(data, 2, checkCharacter);
             AppendLetters(letters, true, bars, pattern);
+            // The font encoder writes the space (value 38) as its glyph "=".
             if (checkCharacter)
-                checkText = new FontEncoder().Code39Mod43(data, 2);
+                checkText = new FontEncoder().Code39Mod43(data, 2).Replace('=', ' ');
             encoded.Append(data + checkText);
             hr.Append(readable);
             if (checkCharacterInText)

@@ -13,23 +13,29 @@ namespace MidaDex.Windows.Forms.LinearBarCode
     /// 'h' half for Postnet and Planet; 'F' full, 'A' ascender, 'D' descender and 'T' tracker
     /// for Intelligent Mail.
     /// </summary>
-    internal static class LinearEncoderPart2
+    internal class LinearEncoderPart2
     {
+        private readonly bool checkCharacter;
+        private readonly bool checkCharacterInText;
+
+        /// <summary>The check character text of the current run.</summary>
+        private string checkText = "";
+
         /// <summary>
         /// Code 93 values 0 to 46 in the notation of FontEncoder.Code93: "=" is the space and
         /// ! # &amp; @ are the shifts ($) (%) (/) (+).
         /// </summary>
-        const string Code93Values = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-.=$/+%!#&@";
+        private const string Code93Values = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-.=$/+%!#&@";
 
         /// <summary>
         /// The 43 data characters of plain Code 93.
         /// </summary>
-        const string Code93Set = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
+        private const string Code93Set = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
 
         /// <summary>
         /// Module widths (bar, space, bar, space, bar, space) of Code 93 values 0 to 46.
         /// </summary>
-        static readonly string[] Code93Widths =
+        private static readonly string[] Code93Widths =
         {
             "131112", "111213", "111312", "111411", "121113", "121212", "121311", "111114", "131211", "141111",
             "211113", "211212", "211311", "221112", "221211", "231111", "112113", "112212", "112311", "122112",
@@ -38,39 +44,39 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             "112131", "113121", "211131", "121221", "312111", "311121", "122211",
         };
 
-        const string Code93Start = "111141";
+        private const string Code93Start = "111141";
 
         /// <summary>
         /// The stop character followed by the termination bar.
         /// </summary>
-        const string Code93Stop = "1111411";
+        private const string Code93Stop = "1111411";
 
-        const string Code11Set = "0123456789-";
+        private const string Code11Set = "0123456789-";
 
         /// <summary>
         /// Code 11 widths (bar, space, bar, space, bar) of 0 to 9 and "-".
         /// </summary>
-        static readonly string[] Code11Widths = { "nnnnw", "wnnnw", "nwnnw", "wwnnn", "nnwnw", "wnwnn", "nwwnn", "nnnww", "wnnwn", "wnnnn", "nnwnn" };
+        private static readonly string[] Code11Widths = { "nnnnw", "wnnnw", "nwnnw", "wwnnn", "nnwnw", "wnwnn", "nwwnn", "nnnww", "wnnwn", "wnnnn", "nnwnn" };
 
-        const string Code11StartStop = "nnwwn";
+        private const string Code11StartStop = "nnwwn";
 
         /// <summary>
         /// The five elements of digits 0 to 9 in the 2 of 5 codes, two of them wide.
         /// </summary>
-        static readonly string[] TwoOfFive = { "nnwwn", "wnnnw", "nwnnw", "wwnnn", "nnwnw", "wnwnn", "nwwnn", "nnnww", "wnnwn", "nwnwn" };
+        private static readonly string[] TwoOfFive = { "nnwwn", "wnnnw", "nwnnw", "wwnnn", "nnwnw", "wnwnn", "nwwnn", "nnnww", "wnnwn", "nwnwn" };
 
         /// <summary>
         /// Bar heights of the postal font glyphs that UniversalFontEncoder writes for Postnet and
         /// Planet: j to m hold two bars, n and o one.
         /// </summary>
-        const string PostalGlyphs = "jklmno";
-        static readonly string[] PostalGlyphHeights = { "hh", "hf", "fh", "ff", "f", "h" };
+        private const string PostalGlyphs = "jklmno";
+        private static readonly string[] PostalGlyphHeights = { "hh", "hf", "fh", "ff", "f", "h" };
 
         /// <summary>
         /// Intelligent Mail bar-to-character map, bar 1 to 65: the character (A to J) and bit
         /// (0 to 12) that extend the bar downwards, then those that extend it upwards.
         /// </summary>
-        static readonly string[] IntelligentMailBars =
+        private static readonly string[] IntelligentMailBars =
         {
             "H2E3", "B10A0", "J12C8", "F5G11", "I9D1", "A1F12", "C5B8", "E4J11", "G3I10", "D9H6",
             "F11B4", "I5C12", "J10A2", "H1G7", "D6E9", "A3I6", "G4C7", "B1J9", "H10F2", "E0D8",
@@ -81,108 +87,102 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             "E7H5", "A12B11", "C9J0", "G8F3", "D10I2",
         };
 
-        static ushort[] fiveOfThirteen;
-        static ushort[] twoOfThirteen;
+        private static ushort[] fiveOfThirteen;
+        private static ushort[] twoOfThirteen;
+
+        internal LinearEncoderPart2(bool checkCharacter, bool checkCharacterInText)
+        {
+            this.checkCharacter = checkCharacter;
+            this.checkCharacterInText = checkCharacterInText;
+        }
 
         /// <summary>
-        /// Encodes "data" in the given symbology. Returns null on success, or a message for data the
-        /// symbology can't hold, and then writes nothing. Checks that the standard requires (Code 93
-        /// C and K, Postnet and Planet, Telepen, the Intelligent Mail CRC) are always added;
-        /// "checkCharacter" adds the optional ones of Code 11, Industrial and Matrix 2 of 5.
+        /// Encodes data; returns null on success or the message for bad data, and then writes
+        /// nothing. Checks that the standard requires (Code 93 C and K, Postnet and Planet,
+        /// Telepen, the Intelligent Mail CRC) are always added; CheckCharacter adds the optional
+        /// ones of Code 11, Industrial and Matrix 2 of 5.
         /// </summary>
-        internal static string Encode(Symbologies symbology, string data, bool checkCharacter, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        internal string Encode(Symbologies symbology, string data, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
             switch (symbology)
             {
                 case Symbologies.Code11:
-                    return Code11(data, checkCharacter, bars, pattern, encoded, hr);
+                    return Code11(data, bars, pattern, encoded, hr);
                 case Symbologies.Code93:
                 case Symbologies.Code93Ext:
                     return Code93(data, symbology == Symbologies.Code93Ext, bars, pattern, encoded, hr);
                 case Symbologies.Ind25:
                 case Symbologies.Mat25:
-                    return TwoOf5(data, symbology == Symbologies.Mat25, checkCharacter, bars, pattern, encoded, hr);
+                    return TwoOf5(data, symbology == Symbologies.Mat25, bars, pattern, encoded, hr);
                 case Symbologies.Postnet:
                 case Symbologies.Planet:
                     return Postal(data, symbology == Symbologies.Planet, bars, pattern, encoded, hr);
                 case Symbologies.Telepen:
                     return Telepen(data, bars, pattern, encoded, hr);
-                case Symbologies.IntelligentMail:
+                default:
+                    // IntelligentMail, the last of the nine that CalculateSizePaint sends here.
                     return IntelligentMail(data, bars, pattern, encoded, hr);
             }
-            return symbology.ToString() + " is not supported";
         }
 
-        static string FirstNotIn(string data, string allowed)
-        {
-            foreach (char c in data)
-            {
-                if (allowed.IndexOf(c) < 0)
-                {
-                    return "Invalid character '" + c + "'";
-                }
-            }
-            return data.Length == 0 ? "No data to encode" : null;
-        }
-
+        //******************************************************************************
+        // Code 11
+        //******************************************************************************
         /// <summary>
-        /// Code 11: start, characters, the C check from FontEncoder.Code11 when asked, stop, each
-        /// character followed by a narrow space.
+        /// Code 11: start, characters, the C check from FontEncoder.Code11 when CheckCharacter is
+        /// set, stop, each character followed by a narrow space.
         /// </summary>
-        static string Code11(string data, bool checkCharacter, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        private string Code11(string data, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
-            string error = FirstNotIn(data, Code11Set);
-            if (error != null)
-            {
-                return error;
-            }
-            string text = checkCharacter ? new FontEncoder().Code11(data).Trim('(', ')') : data;
+            if (!LinearEncoder.AllIn(data, Code11Set))
+                return "Code 11 encodes only digits and -.";
+            if (checkCharacter)
+                checkText = new FontEncoder().Code11(data).Trim('(', ')').Substring(data.Length);
+            string text = data + checkText;
             LinearEncoder.AppendModules(Code11StartStop + "n", 'b', bars, pattern);
             foreach (char c in text)
-            {
                 LinearEncoder.AppendModules(Code11Widths[Code11Set.IndexOf(c)] + "n", 'b', bars, pattern);
-            }
             LinearEncoder.AppendModules(Code11StartStop, 'b', bars, pattern);
             encoded.Append(text);
             hr.Append(data);
+            if (checkCharacterInText)
+                hr.Append(checkText);
             return null;
         }
 
+        //******************************************************************************
+        // Code 93
+        //******************************************************************************
         /// <summary>
         /// Code 93 with its C and K checks from FontEncoder.Code93. Full ASCII maps each character
         /// to one or two Code 93 characters first. Plain Code 93 takes lower case as upper case,
         /// as FontEncoder does.
         /// </summary>
-        static string Code93(string data, bool fullAscii, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        private static string Code93(string data, bool fullAscii, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
-            StringBuilder source = new StringBuilder();
+            string source;
             if (fullAscii)
             {
+                StringBuilder mapped = new StringBuilder();
                 foreach (char c in data)
                 {
                     if (c > 127)
-                    {
-                        return "Invalid character '" + c + "'";
-                    }
-                    source.Append(Code93FullAscii(c));
+                        return "Code 93 Extended encodes only ASCII characters (0-127).";
+                    mapped.Append(Code93FullAscii(c));
                 }
+                source = mapped.ToString();
             }
             else
             {
-                source.Append(data.ToUpperInvariant());
+                source = data.ToUpperInvariant();
+                if (!LinearEncoder.AllIn(source, Code93Set))
+                    return "Code 93 encodes only 0-9, A-Z, space and - . $ / + %.";
             }
-            string error = FirstNotIn(source.ToString(), fullAscii ? Code93Set + "!#&@" : Code93Set);
-            if (error != null)
-            {
-                return error;
-            }
-            string text = new FontEncoder().Code93(source.ToString());
+            string text = new FontEncoder().Code93(source);
             text = text.Substring(1, text.Length - 2);
             LinearEncoder.AppendModules(Code93Start, 'b', bars, pattern);
             foreach (char c in text)
-            {
                 LinearEncoder.AppendModules(Code93Widths[Code93Values.IndexOf(c)], 'b', bars, pattern);
-            }
             LinearEncoder.AppendModules(Code93Stop, 'b', bars, pattern);
             encoded.Append(text.Replace('=', ' '));
             hr.Append(fullAscii ? data : data.ToUpperInvariant());
@@ -193,29 +193,30 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// The Code 93 characters of one ASCII character: Code 93 shares the full ASCII table of
         /// Code 39 Extended, with the shifts $ % / + written ! # &amp; @.
         /// </summary>
-        static string Code93FullAscii(char c)
+        private static string Code93FullAscii(char c)
         {
             string code39 = LinearEncoder.Code39ExtendedMap[c];
             if (code39.Length == 1)
-            {
                 return code39;
-            }
             return "!#&@"["$%/+".IndexOf(code39[0])] + code39.Substring(1);
         }
 
+        //******************************************************************************
+        // Industrial and Matrix 2 of 5
+        //******************************************************************************
         /// <summary>
         /// Industrial 2 of 5 puts the five widths of a digit in its bars, with narrow spaces;
         /// Matrix 2 of 5 spreads them over bar, space, bar, space, bar and adds a narrow space;
-        /// its start and stop open with a 4-module bar. The optional check is FontEncoder.MOD10.
+        /// its start and stop open with a 4-module bar. The check added when CheckCharacter is set
+        /// is FontEncoder.MOD10.
         /// </summary>
-        static string TwoOf5(string data, bool matrix, bool checkCharacter, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        private string TwoOf5(string data, bool matrix, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
-            string error = FirstNotIn(data, "0123456789");
-            if (error != null)
-            {
-                return error;
-            }
-            string text = checkCharacter ? data + new FontEncoder().MOD10(data) : data;
+            if (!LinearEncoder.AllDigits(data))
+                return (matrix ? "Matrix 2 of 5 encodes only digits." : "Industrial 2 of 5 encodes only digits.");
+            if (checkCharacter)
+                checkText = new FontEncoder().MOD10(data).ToString();
+            string text = data + checkText;
             LinearEncoder.AppendModules(matrix ? "4nnnnn" : "wnwnnn", 'b', bars, pattern);
             foreach (char c in text)
             {
@@ -227,28 +228,28 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 else
                 {
                     foreach (char w in widths)
-                    {
                         LinearEncoder.AppendModules(w + "n", 'b', bars, pattern);
-                    }
                 }
             }
             LinearEncoder.AppendModules(matrix ? "4nnnn" : "wnnnw", 'b', bars, pattern);
             encoded.Append(text);
             hr.Append(data);
+            if (checkCharacterInText)
+                hr.Append(checkText);
             return null;
         }
 
+        //******************************************************************************
+        // Postnet and Planet
+        //******************************************************************************
         /// <summary>
         /// Postnet and Planet from the glyphs of UniversalFontEncoder (frame bar, five bars a digit,
         /// the check digit, frame bar); the check digit comes from FontEncoder.Postnet.
         /// </summary>
-        static string Postal(string data, bool planet, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        private static string Postal(string data, bool planet, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
-            string error = FirstNotIn(data, "0123456789");
-            if (error != null)
-            {
-                return error;
-            }
+            if (!LinearEncoder.AllDigits(data))
+                return (planet ? "Planet encodes only digits." : "Postnet encodes only digits.");
             UniversalFontEncoder fonts = new UniversalFontEncoder();
             string glyphs = planet ? fonts.MidaDex_Uni_Planet(data, true) : fonts.MidaDex_Uni_Postnet(data, true);
             bool first = true;
@@ -271,32 +272,27 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             return null;
         }
 
+        //******************************************************************************
+        // Telepen
+        //******************************************************************************
         /// <summary>
         /// Telepen (full ASCII): start "_", the characters, the check 127 - (sum mod 127) (0 for
         /// 127), stop "z".
         /// </summary>
-        static string Telepen(string data, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        private static string Telepen(string data, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
             int sum = 0;
             foreach (char c in data)
             {
                 if (c > 127)
-                {
-                    return "Invalid character '" + c + "'";
-                }
+                    return "Telepen encodes only ASCII characters (0-127).";
                 sum += c;
-            }
-            if (data.Length == 0)
-            {
-                return "No data to encode";
             }
             int check = (127 - sum % 127) % 127;
             string text = data + (char)check;
             LinearEncoder.AppendModules(TelepenWidths('_'), 'b', bars, pattern);
             foreach (char c in text)
-            {
                 LinearEncoder.AppendModules(TelepenWidths(c), 'b', bars, pattern);
-            }
             LinearEncoder.AppendModules(TelepenWidths('z'), 'b', bars, pattern);
 
             // The stop character's last narrow space falls in the quiet zone.
@@ -313,14 +309,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// with ones before the next 0 is wide bar, wide space for one 1, otherwise narrow bar,
         /// wide space at each end with narrow pairs between.
         /// </summary>
-        static string TelepenWidths(char c)
+        private static string TelepenWidths(char c)
         {
             int value = c;
             int ones = 0;
             for (int i = 0; i < 7; i++)
-            {
                 ones += (value >> i) & 1;
-            }
             value |= (ones & 1) << 7;
             StringBuilder widths = new StringBuilder();
             int bit = 0;
@@ -340,15 +334,11 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 {
                     int next = bit + 1;
                     while (((value >> next) & 1) == 1)
-                    {
                         next++;
-                    }
                     int run = next - bit - 1;
                     widths.Append(run == 1 ? "33" : "13");
                     for (int i = 2; i < run; i++)
-                    {
                         widths.Append("11");
-                    }
                     widths.Append(run == 1 ? "" : "13");
                     bit = next + 1;
                 }
@@ -356,26 +346,22 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             return widths.ToString();
         }
 
+        //******************************************************************************
+        // Intelligent Mail
+        //******************************************************************************
         /// <summary>
         /// USPS Intelligent Mail: a 20-digit tracking code (second digit 0 to 4) and a routing code
         /// of 0, 5, 9 or 11 digits, given as one string of digits.
         /// </summary>
-        static string IntelligentMail(string data, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        private static string IntelligentMail(string data, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
-            string error = FirstNotIn(data, "0123456789");
-            if (error != null)
-            {
-                return error;
-            }
+            if (!LinearEncoder.AllDigits(data))
+                return "Intelligent Mail encodes only digits.";
             int routingLength = data.Length - 20;
             if (routingLength != 0 && routingLength != 5 && routingLength != 9 && routingLength != 11)
-            {
-                return "Intelligent Mail needs a 20-digit tracking code and a routing code of 0, 5, 9 or 11 digits";
-            }
+                return "Intelligent Mail needs a 20-digit tracking code and a routing code of 0, 5, 9 or 11 digits.";
             if (data[1] > '4')
-            {
-                return "The second digit of the tracking code must be 0 to 4";
-            }
+                return "The second digit of the tracking code must be 0 to 4.";
 
             // The routing code plus 1, 100001 or 1000100001 (by its length) starts the value.
             long routing = routingLength == 0 ? 0 : long.Parse(data.Substring(20));
@@ -410,9 +396,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             codewords[0] = (value[11] << 8) | value[12];
             codewords[9] *= 2;
             if ((crc & 0x400) != 0)
-            {
                 codewords[0] += 659;
-            }
 
             if (fiveOfThirteen == null)
             {
@@ -424,9 +408,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             {
                 characters[i] = codewords[i] < 1287 ? fiveOfThirteen[codewords[i]] : twoOfThirteen[codewords[i] - 1287];
                 if ((crc & (1 << i)) != 0)
-                {
                     characters[i] = ~characters[i] & 0x1FFF;
-                }
             }
 
             for (int i = 0; i < 65; i++)
@@ -451,7 +433,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// <summary>
         /// Whether the bit named like "H2" (character H, bit 2) is set.
         /// </summary>
-        static bool CharacterBit(int[] characters, string name)
+        private static bool CharacterBit(int[] characters, string name)
         {
             return ((characters[name[0] - 'A'] >> int.Parse(name.Substring(1))) & 1) == 1;
         }
@@ -459,7 +441,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// <summary>
         /// value = value * digit.Base + digit.Number, on a big-endian number.
         /// </summary>
-        static void MultiplyAdd(byte[] value, NumberRecordType digit)
+        private static void MultiplyAdd(byte[] value, NumberRecordType digit)
         {
             int carry = digit.Number;
             for (int i = value.Length - 1; i >= 0; i--)
@@ -473,7 +455,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// <summary>
         /// Divides a big-endian number by digit.Base and leaves the remainder in digit.Number.
         /// </summary>
-        static void DivideInto(byte[] value, ref NumberRecordType digit)
+        private static void DivideInto(byte[] value, ref NumberRecordType digit)
         {
             int remainder = 0;
             for (int i = 0; i < value.Length; i++)
@@ -489,7 +471,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// The 11-bit frame check sequence (generator 0xF35, preset 0x7FF) of the low 102 bits,
         /// most significant first.
         /// </summary>
-        static int Crc11(byte[] value)
+        private static int Crc11(byte[] value)
         {
             int crc = 0x7FF;
             for (int bit = 101; bit >= 0; bit--)
@@ -498,9 +480,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 bool feedback = (((crc >> 10) ^ data) & 1) == 1;
                 crc = (crc << 1) & 0x7FF;
                 if (feedback)
-                {
                     crc ^= 0xF35;
-                }
             }
             return crc;
         }
@@ -509,7 +489,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// The table of 13-bit characters with n bits set: each character is followed by its
         /// bit-reversal, and characters equal to their reversal fill the table from the end.
         /// </summary>
-        static ushort[] NOfThirteen(int n, int size)
+        private static ushort[] NOfThirteen(int n, int size)
         {
             ushort[] table = new ushort[size];
             int lower = 0;
@@ -524,9 +504,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     reverse |= ((count >> i) & 1) << (12 - i);
                 }
                 if (bits != n || reverse < count)
-                {
                     continue;
-                }
                 if (reverse == count)
                 {
                     table[upper--] = (ushort)count;

@@ -426,7 +426,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
         }
 
-        [Description("Determines what value to use for resolution.  Screen = Display Resolution, Printer = Default Printer Resolution, Custom = 96 dpi.")]
+        [Description("Resolution the images are drawn at: Printer (the printer's), Screen (the display's) or Custom (96 dpi).")]
         public Resolutions Resolution
         {
             get { return resolutionMode; }
@@ -439,10 +439,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
         }
 
-        /// <summary>
-        /// The printer whose resolution is used when Resolution is Printer; empty for the default
-        /// printer.
-        /// </summary>
+        [Description("The printer whose resolution is used when Resolution is Printer; empty for the default printer.")]
         public string ResolutionPrinterToUse
         {
             get { return printerName; }
@@ -454,7 +451,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
         }
 
-        [Description("Converts a RGB image to 1 bit-per-pixel monochrome bitmap.")]
+        [Description("Saves BMP images with 1 bit per pixel.")]
         public bool OneBitPerPixelImage
         {
             get { return dc; }

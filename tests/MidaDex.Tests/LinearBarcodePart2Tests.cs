@@ -130,6 +130,7 @@ namespace MidaDex.Tests
                 File.Delete(path);
             }
         }
+
         /// <summary>
         /// Encodes through the control's encoding step; returns the message for bad data, or null
         /// with the element strings and the encoded text.

@@ -240,42 +240,14 @@ namespace MidaDex
 
 		#region "Tilde"
 		/// <summary>
-		/// "~ddd" with ddd from 000 to 255 becomes the character of that code: "A~009B" is "A", tab,
-		/// "B". A tilde not followed by such a number stays.
+		/// "~ddd" becomes the character of code ddd and "~mNN" a MOD10 digit, by the rules of
+		/// FontEncoder.ProcessTilde, which the linear and Data Matrix controls use too: "A~009B" is
+		/// "A", tab, "B". A code above 255 is then refused by the encoder.
 		/// </summary>
 		internal static string ProcessTilde(string data)
 		{
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < data.Length; i++)
-			{
-				int code;
-				if (data[i] == '~' && IsDigits(data, i + 1, 3) && (code = int.Parse(data.Substring(i + 1, 3))) <= 255)
-				{
-					sb.Append((char)code);
-					i += 3;
-				}
-				else
-				{
-					sb.Append(data[i]);
-				}
-			}
-			return sb.ToString();
-		}
-
-		static bool IsDigits(string s, int start, int count)
-		{
-			if (start + count > s.Length)
-			{
-				return false;
-			}
-			for (int i = start; i < start + count; i++)
-			{
-				if (s[i] < '0' || s[i] > '9')
-				{
-					return false;
-				}
-			}
-			return true;
+			// FontEncoder gives null for empty data.
+			return new MidaDex.NetAssembly.FontEncoder().ProcessTilde(data) ?? "";
 		}
 		#endregion
 
@@ -360,9 +332,9 @@ namespace MidaDex
 		}
 
 		/// <summary>
-		/// Columns (1 to 30) and rows (3 to 90) for total codewords. Zero means automatic. With both
-		/// fixed and too small, rows grow. Automatic columns give a symbol about three times as wide
-		/// as high.
+		/// Columns (1 to 30) and rows (3 to 90) for total codewords, at most 928 codewords in all
+		/// (rows x columns). Zero means automatic. With both fixed and too small, rows grow. Automatic
+		/// columns give a symbol about three times as wide as high.
 		/// </summary>
 		void ChooseSize(int total, out int cols, out int rows)
 		{
@@ -378,7 +350,7 @@ namespace MidaDex
 				for (int c = 1; c <= 30; c++)
 				{
 					int r = Math.Max(3, (total + c - 1) / c);
-					if (r > 90)
+					if (r > 90 || r * c > 928)
 					{
 						continue;
 					}
@@ -401,9 +373,13 @@ namespace MidaDex
 				rows = Math.Max(3, Math.Max(rows, (total + cols - 1) / cols));
 			}
 			rows = Math.Max(3, rows);
-			if (cols > 30 || rows > 90)
+			if (cols < 1 || cols > 30 || rows > 90)
 			{
 				throw new ArgumentException("The data does not fit in " + (Columns == 0 ? "30" : Columns.ToString()) + " columns and 90 rows.");
+			}
+			if (rows * cols > 928)
+			{
+				throw new ArgumentException("A PDF417 symbol holds 928 codewords at most; " + cols + " columns and " + rows + " rows make " + rows * cols + ".");
 			}
 		}
 		#endregion

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
@@ -77,21 +78,14 @@ namespace MidaDex.Tests
         }
 
         [Theory]
-        [InlineData(EncodingModes.Ascii, PreferredFormats.C20X20)]
-        [InlineData(EncodingModes.Auto, PreferredFormats.C20X20)]
-        [InlineData(EncodingModes.C40, PreferredFormats.C20X20)]
-        [InlineData(EncodingModes.Text, PreferredFormats.C20X20)]
-        [InlineData(EncodingModes.Base256, PreferredFormats.C20X20)]
-        [InlineData(EncodingModes.Ascii, PreferredFormats.C16X48)]
-        [InlineData(EncodingModes.Auto, PreferredFormats.C16X48)]
-        [InlineData(EncodingModes.C40, PreferredFormats.C16X48)]
-        [InlineData(EncodingModes.Text, PreferredFormats.C16X48)]
-        [InlineData(EncodingModes.Base256, PreferredFormats.C16X48)]
-        public void RenderedImageFileDecodesToTheData(EncodingModes mode, PreferredFormats format)
+        [InlineData(PreferredFormats.C20X20, 20, 20)]
+        [InlineData(PreferredFormats.C16X48, 48, 16)]
+        [InlineData(PreferredFormats.C144X144, 144, 144)]
+        public void RenderedImageFileDecodesToTheData(PreferredFormats format, int columns, int rows)
         {
             var barcode = new DataMatrixBarcode
             {
-                ID = "dm1", DataToEncode = "MidaDex data 20 x 20", EncodingMode = mode, PreferredFormat = format,
+                ID = "dm1", DataToEncode = "MidaDex data 20 x 20", PreferredFormat = format,
                 // 3 px cells make the rectangle wider than the demo text, so a clipped symbol shows.
                 XDimensionCM = "0.1",
             };
@@ -100,10 +94,41 @@ namespace MidaDex.Tests
             Assert.Matches("^<img src=\"MidaDex/BC[0-9]+\\.gif\" id=\"dm1\"", tag);
             using (var image = new Bitmap(SrcFile(tag)))
             {
-                Assert.Equal("MidaDex data 20 x 20", Decode(image));
-                Size expected = format == PreferredFormats.C20X20 ? new Size(20, 20) : new Size(48, 16);
-                Assert.Equal(expected, SymbolModules(image, 3));
+                // ZXing's reader does not read 144 x 144 symbols (zxing/zxing#261), so that one is
+                // only measured.
+                if (format != PreferredFormats.C144X144)
+                {
+                    Assert.Equal("MidaDex data 20 x 20", Decode(image));
+                }
+                Assert.Equal(new Size(columns, rows), SymbolModules(image, 3));
             }
+        }
+
+        // The same data and size in each named encodation: the symbols all decode back, and no
+        // two are alike, since each mode starts the data with other codewords.
+        [Fact]
+        public void NamedEncodingModeChangesTheCodewords()
+        {
+            EncodingModes[] modes = { EncodingModes.Ascii, EncodingModes.C40, EncodingModes.Text, EncodingModes.Base256 };
+            var symbols = new System.Collections.Generic.List<string>();
+            foreach (EncodingModes mode in modes)
+            {
+                var barcode = new DataMatrixBarcode { DataToEncode = "MidaDex data", EncodingMode = mode, PreferredFormat = PreferredFormats.C20X20 };
+                using (Bitmap image = barcode.GetBitmapImageForBinaryStream())
+                {
+                    Assert.Equal("MidaDex data", Decode(image));
+                    var pixels = new System.Text.StringBuilder();
+                    for (int y = 0; y < image.Height; y++)
+                    {
+                        for (int x = 0; x < image.Width; x++)
+                        {
+                            pixels.Append(image.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0');
+                        }
+                    }
+                    symbols.Add(pixels.ToString());
+                }
+            }
+            Assert.Equal(modes.Length, symbols.Distinct().Count());
         }
 
         [Theory]
@@ -162,29 +187,6 @@ namespace MidaDex.Tests
         }
 
         [Fact]
-        public void DisposeDeletesOnlyItsOwnExpiredFiles()
-        {
-            // Mono takes a file's creation time from its write time when that is earlier.
-            string folder = Path.Combine(AppRoot, "MidaDex");
-            string oldOwn = Path.Combine(folder, "BC1old.gif");
-            string oldOther = Path.Combine(folder, "other.gif");
-            foreach (string file in new[] { oldOwn, oldOther })
-            {
-                File.WriteAllText(file, "");
-                File.SetLastWriteTime(file, DateTime.Now.AddMinutes(-10));
-            }
-            var barcode = new DataMatrixBarcode { DataToEncode = "Clean up" };
-            string fresh = SrcFile(Render(barcode));
-
-            barcode.Dispose();
-
-            Assert.False(File.Exists(oldOwn));
-            Assert.True(File.Exists(oldOther));
-            Assert.True(File.Exists(fresh));
-            Assert.Empty(Directory.GetFiles(AppRoot, "*BC*"));
-        }
-
-        [Fact]
         public void AutoTakesTheSmallestSquareAndTooLongDataGrows()
         {
             var barcode = new DataMatrixBarcode { DataToEncode = "12345" };
@@ -205,7 +207,8 @@ namespace MidaDex.Tests
         [Fact]
         public void EmptyDataRendersAnImageWithoutASymbol()
         {
-            var barcode = new DataMatrixBarcode { DataToEncode = "" };
+            // The tilde pass must hand the encoder empty data, not null.
+            var barcode = new DataMatrixBarcode { DataToEncode = "", ApplyTilde = true };
             using (var image = new Bitmap(SrcFile(Render(barcode))))
             {
                 Assert.Null(Decode(image));

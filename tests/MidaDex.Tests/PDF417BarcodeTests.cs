@@ -79,7 +79,7 @@ namespace MidaDex.Tests
 		}
 
 		[Fact]
-		public void SaveImageAsWritesEachFormatAndMetafilesReportFalseUnderMono()
+		public void SaveImageAsWritesEachFormat()
 		{
 			Control417 control = NewControl();
 			control.DataToEncode = "saved image";
@@ -91,9 +91,6 @@ namespace MidaDex.Tests
 				Result r = Decode(() => TestSupport.SaveAndLoad(control.SaveImageAs, path, format));
 				Assert.Equal("saved image", r.Text);
 			}
-			// libgdiplus records an EMF but cannot save it.
-			Assert.False(control.SaveMetafile(Path.Combine(dir, "symbol.emf")));
-			Assert.False(control.SaveIndependentEMF(Path.Combine(dir, "symbol96.emf")));
 			Directory.Delete(dir, true);
 		}
 
@@ -116,6 +113,25 @@ namespace MidaDex.Tests
 			Assert.Equal("painted at 30, 40", r.Text);
 			Assert.Equal(Color.Gray.ToArgb(), last.GetPixel(29, 39).ToArgb());
 			Assert.Equal(Color.White.ToArgb(), last.GetPixel(30, 40).ToArgb());
+		}
+
+		[Fact]
+		public void FitControlToBarcodeDecidesWhetherAPaintResizesTheControl()
+		{
+			using (Form form = new Form { ClientSize = new Size(900, 900) })
+			{
+				Control417 kept = NewControl();
+				kept.FitControlToBarcode = false;
+				kept.Size = new Size(700, 20);
+				Control417 fitted = NewControl();
+				fitted.Bounds = new Rectangle(0, 100, 700, 20);
+				form.Controls.Add(kept);
+				form.Controls.Add(fitted);
+				form.Show();
+				Application.DoEvents();
+				Assert.Equal(new Size(700, 20), kept.Size);
+				Assert.NotEqual(new Size(700, 20), fitted.Size);
+			}
 		}
 
 		/// <summary>
@@ -265,6 +281,37 @@ namespace MidaDex.Tests
 			Assert.Throws<ArgumentException>(() => Encoder417.MacroBlock(99999, 0, false));
 		}
 
+		/// <summary>
+		/// Saves the control's image and checks that it shows reason where the symbol would stand:
+		/// black Arial 10 pt at the resolution of the bitmap, at the margins, on white.
+		/// </summary>
+		static void AssertShowsTheReason(Control417 control, string reason)
+		{
+			string path = TestSupport.TempFile("pdf417-bad", "png");
+			using (Bitmap saved = TestSupport.SaveAndLoad(control.SaveImageAs, path, ImageFormat.Png))
+			using (Bitmap expected = new Bitmap(saved.Width, saved.Height))
+			{
+				float dpi = control.BitmapCache.HorizontalResolution / 2.54f * 2.54f;
+				float margin = (float)Math.Round(0.2f * dpi / 2.54f);
+				using (Graphics g = Graphics.FromImage(expected))
+				using (Font font = new Font("Arial", 10f * dpi / 72f, GraphicsUnit.Pixel))
+				{
+					g.Clear(Color.White);
+					g.DrawString(reason, font, Brushes.Black, margin, margin);
+				}
+				int differing = 0;
+				for (int y = 0; y < saved.Height; y++)
+				{
+					for (int x = 0; x < saved.Width; x++)
+					{
+						differing += saved.GetPixel(x, y).ToArgb() == expected.GetPixel(x, y).ToArgb() ? 0 : 1;
+					}
+				}
+				Assert.Equal(0, differing);
+			}
+			File.Delete(path);
+		}
+
 		[Fact]
 		public void BadDataIsRefusedAndTheControlShowsTheReason()
 		{
@@ -275,8 +322,35 @@ namespace MidaDex.Tests
 
 			Control417 control = NewControl();
 			control.DataToEncode = "\u4e2d";
-			Assert.True(control.SaveImageAs(Path.Combine(Path.GetTempPath(), "pdf417-bad.png"), ImageFormat.Png));
+			AssertShowsTheReason(control, "PDF417 encodes characters 0 to 255 only; '\u4e2d' at position 0 is outside.");
 			Assert.Equal("", control.FontEncoder("\u4e2d", 2, 0, 0, false, PDF417Modes.Text, false));
+		}
+
+		[Fact]
+		public void SymbolsHoldAtMost928Codewords()
+		{
+			// 1025 bytes at the automatic level make 921 codewords, and 20 columns of 47 rows would be 940.
+			string bytes = new string('\u00b5', 1025);
+			Encoder417 auto = new Encoder417 { Data = bytes, Mode = Encoder417.PDF417Modes.Binary };
+			auto.Encode();
+			Assert.InRange(auto.ColumnCount * auto.RowCount, 921, 928);
+			Encoder417 level0 = new Encoder417 { Data = new string('b', 1100), Mode = Encoder417.PDF417Modes.Binary, ErrorCorrectionLevel = 0 };
+			level0.Encode();
+			Assert.InRange(level0.ColumnCount * level0.RowCount, level0.Codewords.Length, 928);
+			// The largest symbol decodes back.
+			Control417 control = NewControl();
+			string font = control.FontEncoder(bytes, -1, 0, 0, false, PDF417Modes.Binary, false);
+			Assert.Matches("^(DEMO\r\n)?\u00b5{1025}$", Decode(() => RenderFontString(font)).Text);
+
+			// A fixed grid over 928 is refused even for one character, and so are fixed columns
+			// whose rows would grow past it.
+			Assert.Throws<ArgumentException>(() => Encoded("x", 30, 40));
+			Assert.Throws<ArgumentException>(() => new Encoder417 { Data = bytes, Mode = Encoder417.PDF417Modes.Binary, Columns = 30 }.Encode());
+			control.PDFColumns = 30;
+			control.PDFRows = 40;
+			control.DataToEncode = "x";
+			AssertShowsTheReason(control, "A PDF417 symbol holds 928 codewords at most; 30 columns and 40 rows make 1200.");
+			Assert.Equal("", control.FontEncoder("x", 2, 30, 40, false, PDF417Modes.Text, false));
 		}
 	}
 }

@@ -107,10 +107,10 @@ namespace MidaDex.DataMatrixServerControl
                 // Delete old images in the directory
                 try
                 {
-                    // Only the control's own files ("BC" + ...) in the folder of the last written
-                    // image are candidates.
+                    // Every file in the folder of the last written image is a candidate, not only
+                    // files this control made.
                     string CatPath = System.IO.Path.GetDirectoryName(CatImageFilePath);
-                    System.String[] strFileNames = System.IO.Directory.GetFiles(CatPath, "BC*");
+                    System.String[] strFileNames = System.IO.Directory.GetFiles(CatPath);
 
                     int count = 0;
                     System.DateTime myDateTime = DateTime.Now;
@@ -125,7 +125,7 @@ namespace MidaDex.DataMatrixServerControl
                         fi = new System.IO.FileInfo(strFileNames[X]);
                         System.DateTime c = fi.CreationTime;
                         // Age is measured from the creation time. An ImageTimeToLive of 0 makes
-                        // every such file in the folder eligible.
+                        // every file in the folder eligible.
                         if ((myDateTime - c).TotalMinutes >= propImageTimeToLive)
                         {
                             System.IO.File.Delete(strFileNames[X]);

@@ -75,7 +75,8 @@ namespace MidaDex.DataMatrixServerControl
             string data = fallbackText ?? "";
             if (parseGs1Codes)
             {
-                data = new MidaDex.NetAssembly.FontEncoder().ProcessTilde(data);
+                // ProcessTilde gives null for empty data.
+                data = new MidaDex.NetAssembly.FontEncoder().ProcessTilde(data) ?? "";
             }
 
             BitMatrix bits = null;

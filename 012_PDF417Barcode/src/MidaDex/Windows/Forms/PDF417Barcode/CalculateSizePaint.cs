@@ -279,7 +279,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 
 		#region "Encoding"
 		/// <summary>
-		/// DataToEncode with "~ddd" (000 to 255) turned into the character of that code.
+		/// DataToEncode with its tilde codes expanded (see PDF417.ProcessTilde).
 		/// </summary>
 		internal string GetTildeProcessedData()
 		{
@@ -560,20 +560,8 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			grfx.PageScale = 1f;
 			grfx.Clear(_BackColor == Color.Transparent ? Color.White : _BackColor);
 
-			RotateTheImage(grfx);
-			m_PDFLeftOffset = m_LeftOffsetRotation;
-			m_PDFTopOffset = m_TopOffsetRotation;
-			if (_captionAbove != "")
-			{
-				CreateTopCaptionImage(grfx);
-				m_PDFTopOffset += m_TopCaptionHeight + m_TopCaptionSpace;
-			}
-			PaintPDF417(grfx);
-			if (_captionBelow != "")
-			{
-				CreateBottomCaptionImage(grfx);
-			}
-			PaintOverlay(grfx, resolution);
+			// The control's own paint sequence, at the bitmap's resolution and its origin.
+			((PDF417Barcode)this).PaintOnGraphics(grfx, 0f, 0f);
 			grfx.Dispose();
 
 			m_LeftOffset = saveLeft;

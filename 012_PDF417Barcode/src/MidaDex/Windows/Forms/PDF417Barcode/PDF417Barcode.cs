@@ -1607,10 +1607,13 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			grfx.PageScale = 1f;
 
 			// The private paint clears the whole surface here, so no separate back fill is needed.
-			// The client size is then fitted to the painted symbol.
+			// With FitControlToBarcode the client size is then fitted to the painted symbol.
 			PaintOnGraphics(grfx, grfx.DpiX, FitToBarcodeEnabled, false);
 
-			UpdateClientSize(grfx);
+			if (FitToBarcodeEnabled)
+			{
+				UpdateClientSize(grfx);
+			}
 			grfx.Dispose();
 			grfx = null;
 		}

@@ -482,14 +482,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 								break;
 
 							case Code128CharacterSets.B:
-								if (dataArr[i - 1] < ' ')
+								if (i < this.UserData.Length && dataArr[i] < ' ' && dataArr[i] > 0)
 								{
 									UserDataEncoded.Append('É');
 									UserDataEncoded.Append((char)(dataArr[i - 1] + 96));
-									// This reads the already-built output at index i, not the next
-									// input character, and it consumes two inputs per pass through
-									// the i++.
-									UserDataEncoded.Append((char)(UserDataEncoded[i] + 96));
+									// A second control character in a row goes into the same
+									// switch to set A; the i++ consumes it.
+									UserDataEncoded.Append((char)(dataArr[i] + 96));
 									UserDataEncoded.Append('È');
 									i++;
 								}
@@ -1115,14 +1114,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				{
 					string tString = UserDataEncoded.ToString().Substring(i, 1);
 					int tempNum = 0;
-					if (Char.IsLower(UserDataEncoded.ToString(), i) && propCode128CharSet == Code128CharacterSets.A)
-					{
-						tempNum = findChar(strcurrent128, tString.ToUpper());
-					}
-					else
-					{
-						tempNum = findChar(strcurrent128, UserDataEncoded.ToString().Substring(i, 1));
-					}
+					// Each character is counted as encoded: in set A the lower-case ones are
+					// control codes.
+					tempNum = findChar(strcurrent128, UserDataEncoded.ToString().Substring(i, 1));
 					y += tempNum * x;
 					++x;
 				}

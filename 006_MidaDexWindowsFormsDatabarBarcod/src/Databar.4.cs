@@ -489,7 +489,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     yCoordForSupp += CaptionTextFontHeightAbove + captionTopSpacePixels;
                 }
 
-                if (showTextLocation == HRTextPositions.Bottom)
+                // Text above the bars moves the supplement bars down one more text line.
+                if (showTextLocation == HRTextPositions.Top)
                 {
                     yCoordForSupp += hrMarginPixels + HRTextFontHeight;
                 }

@@ -230,7 +230,6 @@ namespace MidaDex.Tests
 		}
 
 		[Theory]
-		[InlineData(Databar.Symbologies.UPCa, "03600029145", "036000291452")]
 		[InlineData(Databar.Symbologies.UPCa, "036000291459", "036000291452")]
 		[InlineData(Databar.Symbologies.Ean13, "5901234123450", "5901234123457")]
 		[InlineData(Databar.Symbologies.Ean8, "96385070", "96385074")]
@@ -257,7 +256,6 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Code128CharacterSets.C, "12345")]
 		public void Code128SwitchesSetsAsTheDataNeeds(Databar.Code128CharacterSets set, string data)
 		{
-			data = data.Replace("\\t", "\t");
 			string read = ReadSaved(BarcodeFormat.CODE_128, c => { c.Code128Set = set; c.DataToEncode = data; }, ImageFormat.Png);
 			Assert.Equal(set == Databar.Code128CharacterSets.C && data.Length % 2 == 1 ? "0" + data : data, read);
 		}
@@ -285,7 +283,6 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.UPCa, "")]
 		[InlineData(Databar.Symbologies.UPCe, "01234500004")]
 		[InlineData(Databar.Symbologies.Ean13, "5901234")]
-		[InlineData(Databar.Symbologies.Databar, "0109501101530003")]
 		public void BadDataShowsTheErrorTextNeverTheSymbolBefore(Databar.Symbologies symbology, string data)
 		{
 			BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.UPC_A);

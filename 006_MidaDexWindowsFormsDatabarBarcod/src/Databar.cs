@@ -94,13 +94,21 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				if (captionAbove != "")
 					topMargin = topMargin + CaptionTextFontHeightAbove + captionTopSpacePixels;
 				BarcodeHeightWidth.Height += topMargin;
-				mpdfObj = new MicroPDF417(leftMarginPixels + mXOffset, topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, UserDataVerified, ForeColor, BackColor, numberOfPDF417Columns, compactionMode, false, applyTilde);
-				BarcodeHeightWidth.Width = mpdfObj.SymbolWidth * XDimensionPixels + 2 * leftMarginPixels;
-				BarcodeHeightWidth.Height += mpdfObj.SymbolHeight * XDimensionPixels + topMarginPixels;
-				barHeightPixels = mpdfObj.SymbolHeight * XDimensionPixels;
-				if (captionBelow != "")
-					BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + CaptionTextFontHeightBelow + captionBottomSpacePixels;
-				mpdfObj.MicroPDFGraphics = grfx;
+				try {
+					mpdfObj = new MicroPDF417(leftMarginPixels + mXOffset, topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, UserDataVerified, ForeColor, BackColor, numberOfPDF417Columns, compactionMode, false, applyTilde);
+				} catch (ArgumentException ex) {
+					// Data that fits no symbol goes the control's bad-data path.
+					DataErrors.ErrorDescription = ex.Message;
+					UserDataVerified = "";
+				}
+				if (mpdfObj != null) {
+					BarcodeHeightWidth.Width = mpdfObj.SymbolWidth * XDimensionPixels + 2 * leftMarginPixels;
+					BarcodeHeightWidth.Height += mpdfObj.SymbolHeight * XDimensionPixels + topMarginPixels;
+					barHeightPixels = mpdfObj.SymbolHeight * XDimensionPixels;
+					if (captionBelow != "")
+						BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + CaptionTextFontHeightBelow + captionBottomSpacePixels;
+					mpdfObj.MicroPDFGraphics = grfx;
+				}
 			// check for PDF417
 			} else if (symbology == Symbologies.PDF417) {
 				UserDataVerified = UserData;
@@ -118,18 +126,25 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					PDF417_FormatOnCode = PDF417.PDF417Modes.Text;
 				else if (compactionMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric)
 					PDF417_FormatOnCode = PDF417.PDF417Modes.Numeric;
-				pdf417Obj = new PDF417(topMargin + mYOffset, (leftMarginPixels + mXOffset), UserDataVerified, applyTilde, PDF417_FormatOnCode, XDimensionPixels, pdf_XtoYRatio, truncatePDF417, ForeColor, BackColor, false, lclPDF417_ECLevel, numberOfPDF417Columns);
-				pdf417Obj.PDFGraphics = grfx;
-				// On pixel units the PDF417 width is truncated to whole pixels. SymbolWidth
-				// counts modules.
-				if (grfx.PageUnit == GraphicsUnit.Pixel)
-					BarcodeHeightWidth.Width = (int)(pdf417Obj.SymbolWidth * XDimensionPixels) + 2 * leftMarginPixels;
-				else
-					BarcodeHeightWidth.Width = pdf417Obj.SymbolWidth * XDimensionPixels + 2 * leftMarginPixels;
-				barHeightPixels = pdf417Obj.SymbolHeight * XDimensionPixels;
-				BarcodeHeightWidth.Height= BarcodeHeightWidth.Height + pdf417Obj.SymbolHeight * XDimensionPixels + topMarginPixels * 2;
-				if (captionBelow != "")
-					BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + CaptionTextFontHeightBelow + captionBottomSpacePixels;
+				try {
+					pdf417Obj = new PDF417(topMargin + mYOffset, (leftMarginPixels + mXOffset), UserDataVerified, applyTilde, PDF417_FormatOnCode, XDimensionPixels, pdf_XtoYRatio, truncatePDF417, ForeColor, BackColor, false, lclPDF417_ECLevel, numberOfPDF417Columns);
+				} catch (ArgumentException ex) {
+					DataErrors.ErrorDescription = ex.Message;
+					UserDataVerified = "";
+				}
+				if (pdf417Obj != null) {
+					pdf417Obj.PDFGraphics = grfx;
+					// On pixel units the PDF417 width is truncated to whole pixels. SymbolWidth
+					// counts modules.
+					if (grfx.PageUnit == GraphicsUnit.Pixel)
+						BarcodeHeightWidth.Width = (int)(pdf417Obj.SymbolWidth * XDimensionPixels) + 2 * leftMarginPixels;
+					else
+						BarcodeHeightWidth.Width = pdf417Obj.SymbolWidth * XDimensionPixels + 2 * leftMarginPixels;
+					barHeightPixels = pdf417Obj.SymbolHeight * XDimensionPixels;
+					BarcodeHeightWidth.Height= BarcodeHeightWidth.Height + pdf417Obj.SymbolHeight * XDimensionPixels + topMarginPixels * 2;
+					if (captionBelow != "")
+						BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + CaptionTextFontHeightBelow + captionBottomSpacePixels;
+				}
 			}
 			if (Databar_Linear_DataBarWidths != "" || UserDataVerified != "") {
 				// if it composite

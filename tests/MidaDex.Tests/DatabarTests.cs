@@ -283,8 +283,11 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.UPCa, "")]
 		[InlineData(Databar.Symbologies.UPCe, "01234500004")]
 		[InlineData(Databar.Symbologies.Ean13, "5901234")]
-		public void BadDataShowsTheErrorTextNeverTheSymbolBefore(Databar.Symbologies symbology, string data)
+		[InlineData(Databar.Symbologies.MicroPDF417, "x", 400)]
+		[InlineData(Databar.Symbologies.PDF417, "x", 2000)]
+		public void BadDataShowsTheErrorTextNeverTheSymbolBefore(Databar.Symbologies symbology, string data, int repeat = 1)
 		{
+			data = string.Concat(Enumerable.Repeat(data, repeat));
 			BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.UPC_A);
 			reader.Options.PossibleFormats = null;
 			using (Form form = new Form { ClientSize = new Size(1000, 400) })

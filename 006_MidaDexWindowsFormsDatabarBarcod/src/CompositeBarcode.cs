@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace MidaDex.Windows.Forms.Databar_Barcode
 {
-    public class CompositeBarcode
+    public partial class CompositeBarcode
     {
         #region Private Constants
 

@@ -36,7 +36,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				string tempString = "DEMO";
 				Font tempFont = null;
 
-				SolidBrush DemoBrush = new SolidBrush(backgroundColor);
+				SolidBrush DemoBrush = new SolidBrush(BackColor);
 
 				StringFormat stringFormat = StringFormat.GenericTypographic;
 
@@ -359,15 +359,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 								string dataBegin = this.UserData.Substring(0, iBegin);
 								string numbers = "";
 								bool containsNumbers = true;
-								for (int j = iBegin; j >= 0; j--)
+								// j counts from 1: the character looked at is j - 1.
+								for (int j = iBegin; j > 0; j--)
 								{
-										// When j is below 3 this index is negative and throws, so
-										// the catch writes a literal '~'.
-										if (currentChar[j - 3] == '~')
+										// The digits of a ~ddd escape before are no data: they
+										// are skipped.
+										if (j >= 4 && currentChar[j - 4] == '~')
 										{
 											j = j - 3;
 										}
-										if (char.IsDigit(currentChar.ToString(), j))
+										if (char.IsDigit(dataBegin, j - 1))
 										{
 											if (numbers.Length >= Mlength)
 											{
@@ -430,8 +431,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// <summary>
 		/// Builds three outputs for Code 128: the start character, the encoded data stream and the
 		/// check character. The data stream uses the control's internal symbol characters, and
-		/// HRText gains the caption text. In Auto mode with applyTilde set, UserData itself is
-		/// rewritten: '(' becomes "~"+FNC_1 and ')' is removed.
+		/// HRText gains the caption text. In Auto mode with applyTilde set, UserData is reworked
+		/// for the encoding ('(' becomes "~"+FNC_1 and ')' is removed); the caller puts the
+		/// user's data back afterwards.
 		/// </summary>
 		private void EncodeCode128(StringBuilder UserCheckDigit, StringBuilder UserStartChar, StringBuilder UserDataEncoded)
 		{
@@ -480,14 +482,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 								break;
 
 							case Code128CharacterSets.B:
-								if (dataArr[i - 1] < ' ')
+								if (i < this.UserData.Length && dataArr[i] < ' ' && dataArr[i] > 0)
 								{
 									UserDataEncoded.Append('É');
 									UserDataEncoded.Append((char)(dataArr[i - 1] + 96));
-									// This reads the already-built output at index i, not the next
-									// input character, and it consumes two inputs per pass through
-									// the i++.
-									UserDataEncoded.Append((char)(UserDataEncoded[i] + 96));
+									// A second control character in a row goes into the same
+									// switch to set A; the i++ consumes it.
+									UserDataEncoded.Append((char)(dataArr[i] + 96));
 									UserDataEncoded.Append('È');
 									i++;
 								}
@@ -1113,14 +1114,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				{
 					string tString = UserDataEncoded.ToString().Substring(i, 1);
 					int tempNum = 0;
-					if (Char.IsLower(UserDataEncoded.ToString(), i) && propCode128CharSet == Code128CharacterSets.A)
-					{
-						tempNum = findChar(strcurrent128, tString.ToUpper());
-					}
-					else
-					{
-						tempNum = findChar(strcurrent128, UserDataEncoded.ToString().Substring(i, 1));
-					}
+					// Each character is counted as encoded: in set A the lower-case ones are
+					// control codes.
+					tempNum = findChar(strcurrent128, UserDataEncoded.ToString().Substring(i, 1));
 					y += tempNum * x;
 					++x;
 				}

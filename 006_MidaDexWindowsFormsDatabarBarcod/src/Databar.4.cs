@@ -489,7 +489,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     yCoordForSupp += CaptionTextFontHeightAbove + captionTopSpacePixels;
                 }
 
-                if (showTextLocation == HRTextPositions.Bottom)
+                // Text above the bars moves the supplement bars down one more text line.
+                if (showTextLocation == HRTextPositions.Top)
                 {
                     yCoordForSupp += hrMarginPixels + HRTextFontHeight;
                 }
@@ -1034,7 +1035,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     return;
 
                 case RotationAngles.Two_Hundred_Seventy_Degrees:
-                    grfx.TranslateTransform(0, BarcodeHeightWidth.Height);
+                    // 270° turns the width upwards, so the shift down is the width.
+                    grfx.TranslateTransform(0, BarcodeHeightWidth.Width);
                     grfx.RotateTransform(270);
                     return;
 
@@ -1054,7 +1056,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 // Fallback font, so text measurement never runs with a null Font.
                 Font = new Font("Arial", 10, GraphicsUnit.Pixel);
             }
-            if (UserResolution == DPI_Resolution.Printer)
+            if (UserResolution == Resolutions.Printer)
             {
                 try
                 {

@@ -37,7 +37,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// <summary>
 		/// The 89 Limited check characters (14 element widths, 18 modules each), by checksum value.
 		/// </summary>
-		private static readonly string[] limitedCheckCharacters = {
+		internal static readonly string[] limitedCheckCharacters = {
 			"11111111113311", "11111111123211", "11111111133111", "11111112113211", "11111112123111", "11111113113111",
 			"11111211113211", "11111211123111", "11111212113111", "11111311113111", "11121111113211", "11121111123111",
 			"11121112113111", "11121211113111", "11131111113111", "12111111113211", "12111111123111", "12111112113111",

@@ -4,6 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing.Imaging;  
 using System.Text;
+using MidaDex.Windows.Forms.Databar_Barcode;
 
 namespace MidaDex.DatabarServerControl
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using MidaDex.Windows.Forms.Databar_Barcode;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
@@ -81,6 +82,7 @@ namespace MidaDex.DatabarServerControl
                 // Every DataBar form works on the normalised input; Limited and Expanded are
                 // encoded by their own routines.
                 dataDigits = NormalizeInput(inputData);
+                if (dataDigits == "") return SavePlaceholder(FileNameAndPath, imageFmt);
 
                 switch (symbology)
                 {
@@ -113,6 +115,9 @@ namespace MidaDex.DatabarServerControl
                 // PDF417 and MicroPDF417 take the raw input.
                 dataDigits = inputData;
             }            
+
+            // Data that could not be encoded is saved as the placeholder with its message.
+            if (dataDigits == "") return SavePlaceholder(FileNameAndPath, imageFmt);
 
             // The first pass lays the symbol out on a 1000 × 1000 scratch bitmap only to learn its
             // size; the real bitmap is made once barcodeWidth and barcodeHeight are known.

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using MidaDex.Windows.Forms.Databar_Barcode;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Web;
@@ -164,7 +165,7 @@ namespace MidaDex.DatabarServerControl
                 emptyFormat = (StringFormat)StringFormat.GenericTypographic.Clone();
                 emptyFormat.Alignment = StringAlignment.Center;
                 emptyFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
-                emptyGraphics.DrawString(errorSink.Message, textFont, new SolidBrush(Color.White), new RectangleF(0, 0, 195, 48), emptyFormat);
+                emptyGraphics.DrawString(errorSink.Message, textFont, new SolidBrush(Color.Black), new RectangleF(0, 0, 195, 48), emptyFormat);
                 emptyGraphics.Dispose();
                 emptyGraphics = null;
                 return (Bitmap)emptyBitmap;

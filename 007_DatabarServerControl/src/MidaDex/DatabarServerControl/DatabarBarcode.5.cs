@@ -38,7 +38,7 @@ using System.Security.Permissions;
                 StringFormat format = StringFormat.GenericTypographic;
                 // A single line is left-aligned for more than two rows or top text, and centred
                 // otherwise.
-                if (rowCount > 2 || hrTextPosition == HRTextPositions.Top)
+                if (expandedRowCount > 2 || hrTextPosition == HRTextPositions.Top)
                 {
                     format.Alignment = StringAlignment.Near;
                 }
@@ -424,7 +424,7 @@ using System.Security.Permissions;
             g.TextContrast = 6;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-            SizeF size = g.MeasureString(captionAbove, primaryFont);
+            SizeF size = g.MeasureString(captionAbove, baseFont);
             float sglWidth = size.Width;
             // The brush starts in BackColor and is recoloured to the caption colour before use.
             // TextContrast is not restored afterwards.
@@ -434,7 +434,7 @@ using System.Security.Permissions;
             format.Alignment = captionTopAlignment;
             format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             Brush1.Color = captionTopColor;
-            g.DrawString(captionAbove, primaryFont, Brush1, rect, format);
+            g.DrawString(captionAbove, baseFont, Brush1, rect, format);
             Brush1.Dispose();
             Brush1 = null;
             g.SmoothingMode = objSMode;
@@ -451,8 +451,6 @@ using System.Security.Permissions;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
             SolidBrush Brush1 = new SolidBrush(BackColor);
 
-            // digitBuilder must be non-null here. ParseUpcAData sets it to null on invalid input,
-            // and then this call throws.
             measuredTextHeight = g.MeasureString(digitBuilder.ToString(), textFont).Height;
             float sglY = moduleSpacing;
             sglY = sglY + scaledQuietZoneHeight;
@@ -548,7 +546,7 @@ using System.Security.Permissions;
             format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             format.Alignment = bottomTextAlignment;
             Brush1.Color = bottomTextColor;
-            g.DrawString(bottomText, bottomTextFont, Brush1, rect, format);
+            g.DrawString(bottomText, captionFontBelow, Brush1, rect, format);
             Brush1.Dispose();
             Brush1 = null;
             g.SmoothingMode = objSMode;
@@ -668,7 +666,7 @@ using System.Security.Permissions;
                 if (!Char.IsNumber(inputData, i))
                 {
                     dataDigits = "";
-                    digitBuilder = null;
+                    digitBuilder.Length = 0;
                     checkDigit = "";
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
@@ -686,7 +684,7 @@ using System.Security.Permissions;
                 if (inputData.Length < 11 || inputData.Length > 17)
                 {
                     dataDigits = "";
-                    digitBuilder = null;
+                    digitBuilder.Length = 0;
                     checkDigit = "";
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
@@ -733,7 +731,7 @@ using System.Security.Permissions;
                 else if (inputData.Length == 15)
                 {
                     dataDigits = "";
-                    digitBuilder = null;
+                    digitBuilder.Length = 0;
                     checkDigit = "";
                     hasSupplementTwo = false;
                     hasSupplementFive = false;

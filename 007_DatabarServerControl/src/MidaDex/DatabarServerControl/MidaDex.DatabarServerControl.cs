@@ -1287,14 +1287,14 @@ namespace MidaDex.DatabarServerControl
 			{
 				return imageLocalPath;
 			}
-			// A trailing backslash is added when missing, so file names can be appended directly.
+			// A trailing directory separator is added when missing, so file names can be appended directly.
 			// An empty string throws ArgumentOutOfRangeException from Substring, and null throws
 			// as well.
 			set
 			{
-				if (value.Substring(value.Length - 1, 1) != "\\")
+				if (value.Substring(value.Length - 1, 1) != System.IO.Path.DirectorySeparatorChar.ToString())
 				{
-					imageLocalPath = value + "\\";
+					imageLocalPath = value + System.IO.Path.DirectorySeparatorChar;
 				}
 				else
 				{

@@ -104,12 +104,26 @@ namespace MidaDex.DataMatrixServerControl
         {
             if (propImageAutoDelete && !propStreamImage)
             {
+                deleteExpiredFiles(CatImageFilePath, propImageConcurrentDeletions, propImageTimeToLive);
+            }
+
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// Deletes old images in the directory of imageFilePath, at most concurrentDeletions of
+        /// them, those older than timeToLive minutes. The DataBar server control cleans up through
+        /// it too.
+        /// </summary>
+        internal static void deleteExpiredFiles(string imageFilePath, int propImageConcurrentDeletions, int propImageTimeToLive)
+        {
+            {
                 // Delete old images in the directory
                 try
                 {
                     // Only the control's own files ("BC" + ...) in the folder of the last written
                     // image are candidates.
-                    string CatPath = System.IO.Path.GetDirectoryName(CatImageFilePath);
+                    string CatPath = System.IO.Path.GetDirectoryName(imageFilePath);
                     System.String[] strFileNames = System.IO.Directory.GetFiles(CatPath, "BC*");
 
                     int count = 0;
@@ -140,8 +154,6 @@ namespace MidaDex.DataMatrixServerControl
                     // because permissions are set too tightly
                 }
             }
-
-            base.Dispose();
         }
 
         /// <summary>
@@ -914,6 +926,19 @@ namespace MidaDex.DataMatrixServerControl
 
         private string prepareDiskFile()
         {
+            string path = prepareDiskFile(propImageFileName, propAllowCustomPaths, propImageLocalPath, CatImageType, out CatuseTempFolder);
+            propImageFileName = System.IO.Path.GetFileName(path);
+            return path;
+        }
+
+        /// <summary>
+        /// The path for the image file propImageFileName: in the application's MidaDex folder, in
+        /// propImageLocalPath, or outside a hosted application in the temp folder (CatuseTempFolder).
+        /// A name that is taken is replaced by a new one. The DataBar server control saves through
+        /// it too.
+        /// </summary>
+        internal static string prepareDiskFile(string propImageFileName, bool propAllowCustomPaths, string propImageLocalPath, ImageTypes CatImageType, out bool CatuseTempFolder)
+        {
             System.Text.StringBuilder sbUniqueID = null;
             string TempPath = "";
             bool flag = true;
@@ -952,7 +977,7 @@ namespace MidaDex.DataMatrixServerControl
                 if (System.IO.File.Exists(sbUniqueID.ToString()))
                 {
                     flag = true;
-                    generateUniqueFileName();
+                    propImageFileName = generateUniqueFileName(CatImageType);
                 }
                 else
                 {
@@ -969,6 +994,17 @@ namespace MidaDex.DataMatrixServerControl
         /// </summary>
         /// <returns>Unique ID</returns>
         private string generateUniqueFileName()
+        {
+            // Stores the name as a side effect; prepareDiskFile reads it from this field.
+            propImageFileName = generateUniqueFileName(CatImageType);
+            return propImageFileName;
+        }
+
+        /// <summary>
+        /// "BC" + day + ticks + a random number + the extension of CatImageType. The DataBar
+        /// server control names its files through it too.
+        /// </summary>
+        internal static string generateUniqueFileName(ImageTypes CatImageType)
         {
             System.Text.StringBuilder sbUniqueName = new System.Text.StringBuilder(256);
             sbUniqueName.Append("BC");
@@ -1002,8 +1038,6 @@ namespace MidaDex.DataMatrixServerControl
                 sbUniqueName.Append(".png");
             }
 
-            // Stores the name as a side effect; prepareDiskFile reads it from this field.
-            propImageFileName = sbUniqueName.ToString();
             return sbUniqueName.ToString();
         }
 

@@ -454,7 +454,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				{
 					// The index j advances faster than k inside the finder branches. This stops
 					// reads past the end of the pattern.
-					if (j > WideNarrowPattern.Length)
+					if (j >= WideNarrowPattern.Length)
 						break;
 					x = int.Parse(WideNarrowPattern.Substring(j, 1));
 					// Modules 19 to 33 and 63 to 77 are handled by whole elements and not module
@@ -556,7 +556,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						{
 							if (k > 4)
 							{
-								if (markDark && k < (intCheckPosition - 4) && k < 3 + 15 + 1 && k > 3 + 15 + 15 && k < 3 + 15 + 15 + 15 + 1 && k > 3 + 15 + 15 + 15)
+								if (markDark && k < (intCheckPosition - 4) && (k < 3 + 15 + 1 || k > 3 + 15 + 15) && (k < 63 || k >= 63 + 15))
 								{
 									aBrush.Color = ForeColor;
 

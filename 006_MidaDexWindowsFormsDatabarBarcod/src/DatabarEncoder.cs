@@ -334,10 +334,18 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// </summary>
 		public static string GetDatabarBarWidths(string verified, out bool specialCaseStackedOmni)
 		{
+			return GetDatabarBarWidths(verified, false, out specialCaseStackedOmni);
+		}
+
+		/// <summary>
+		/// As above; linked sets the linkage flag of a symbol that carries a 2D composite component.
+		/// </summary>
+		public static string GetDatabarBarWidths(string verified, bool linked, out bool specialCaseStackedOmni)
+		{
 			specialCaseStackedOmni = false;
 			if (verified.Length != 14 || !IsDigits(verified))
 				return "-1";
-			long value = long.Parse(verified.Substring(0, 13));
+			long value = long.Parse(verified.Substring(0, 13)) + (linked ? 10000000000000L : 0);
 			long left = value / 4537077, right = value % 4537077;
 			long[] characters = { left / 1597, left % 1597, right / 1597, right % 1597 };
 			string[] widths = new string[4];
@@ -378,9 +386,17 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// </summary>
 		public static string GetDatabarLimitedBarWidths(string verified)
 		{
+			return GetDatabarLimitedBarWidths(verified, false);
+		}
+
+		/// <summary>
+		/// As above; linked sets the linkage flag of a symbol that carries a 2D composite component.
+		/// </summary>
+		public static string GetDatabarLimitedBarWidths(string verified, bool linked)
+		{
 			if (verified.Length != 14 || !IsDigits(verified) || verified[0] > '1')
 				return "-1";
-			long value = long.Parse(verified.Substring(0, 13));
+			long value = long.Parse(verified.Substring(0, 13)) + (linked ? 2015133531096L : 0);
 			string leftWidths = LimitedCharacter(value / 2013571), rightWidths = LimitedCharacter(value % 2013571);
 			long checksum = (WeightedSum(leftWidths, 1, 89) + WeightedSum(rightWidths, 20, 89)) % 89;
 			return "11" + leftWidths + limitedCheckCharacters[checksum] + rightWidths + "11";
@@ -409,9 +425,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			if (verified.Length < 16 || !verified.StartsWith("01"))
 				return "00";
 			string rest = verified.Substring(16);
-			if (verified[2] != '9' || rest.Length < 10 || rest[0] != '3')
+			if (verified[2] != '9' || rest.Length < 5 || rest[0] != '3')
 				return "1";
-			int weight = IsDigits(rest.Substring(4, 6)) ? int.Parse(rest.Substring(4, 6)) : -1;
+			int weight = rest.Length >= 10 && IsDigits(rest.Substring(4, 6)) ? int.Parse(rest.Substring(4, 6)) : -1;
 			string ai = rest.Substring(0, 4);
 			if (rest.Length == 10 && ai == "3103" && weight <= 32767)
 				return "0100";
@@ -436,9 +452,17 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// </summary>
 		public static string GetDatabarExpandedBarWidths(string verified, int segmentsPerRow, out int numFinderPatterns)
 		{
+			return GetDatabarExpandedBarWidths(verified, segmentsPerRow, false, out numFinderPatterns);
+		}
+
+		/// <summary>
+		/// As above; linked sets the linkage flag of a symbol that carries a 2D composite component.
+		/// </summary>
+		public static string GetDatabarExpandedBarWidths(string verified, int segmentsPerRow, bool linked, out int numFinderPatterns)
+		{
 			numFinderPatterns = 0;
 			string method = GetEncodationMethod(verified);
-			StringBuilder bits = new StringBuilder("0" + method);
+			StringBuilder bits = new StringBuilder((linked ? "1" : "0") + method);
 			bool variableLength = method == "1" || method == "00" || method == "01100" || method == "01101";
 			if (variableLength)
 				bits.Append("00");

@@ -58,7 +58,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         /// <summary>
         /// Order matters. The method prefix and compressed field set GeneralPurposeData, which the
         /// compaction then reads. The prefix length feeds the bit budget for a trailing digit, and
-        /// the final padding brings the total to a multiple of 8.
+        /// the final padding brings the total to a CC-A size or else to a multiple of 8.
         /// </summary>
         public string GetCompositeBarcode()
         {   //Calling functions and building compaction and encodes additional bits in each portion
@@ -74,8 +74,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             //Do the General Purpose Compaction routine
             MethodAndCompactedData.Append(DoGeneralPurposeCompaction(MethodAndCompactedData.Length));
 
-            //Pad Data to Encode
-            MethodAndCompactedData.Append(PadDataToEncodeCCB(MethodAndCompactedData.ToString()));
+            //Pad Data to Encode: to the next CC-A size when the bits fit a CC-A of these columns
+            //(167 bits, 197 with 4 columns), else to whole bytes for CC-B or CC-C
+            if (NumberColumns >= 2 && NumberColumns <= 4 && MethodAndCompactedData.Length <= (NumberColumns == 4 ? 197 : 167))
+                MethodAndCompactedData.Append(PadDataToEncode(MethodAndCompactedData.ToString()));
+            else
+                MethodAndCompactedData.Append(PadDataToEncodeCCB(MethodAndCompactedData.ToString()));
                         
             return MethodAndCompactedData.ToString();
 
@@ -886,8 +890,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 string AlphaLetter = "";
                 int TempDigit;
 
-                // Gathers every digit into one number and keeps only the last upper-case letter
-                // found. Other characters are dropped.
+                // The number is the digits before the first upper-case letter: three at most, as
+                // method 11 is chosen only for a letter in the first four places.
                 for (int i = 0; i <= GetData.Length - 1; i++)
                 {
                     if (Char.IsNumber(GetData, i))
@@ -897,6 +901,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     else if (Char.IsUpper(GetData, i))
                     {
                         AlphaLetter = GetData.Substring(i, 1);
+                        break;
                     }
                 }
 

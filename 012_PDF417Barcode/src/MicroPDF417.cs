@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Text;
 
 namespace MidaDex
 {
@@ -252,6 +253,11 @@ namespace MidaDex
 			}
 
 			List<int> data = new List<int>();
+			if (IsComposite && Columns >= 2 && Columns <= 4 && CountBits(text) <= (Columns == 4 ? 197 : 167))
+			{
+				EncodeCCA(text);
+				return;
+			}
 			if (IsComposite)
 			{
 				data.Add(PDF417.CompositeLinkFlag);
@@ -346,6 +352,115 @@ namespace MidaDex
 				result[r] = line.ToArray();
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// The CC-A sizes of ISO/IEC 24723: data columns, rows, data codewords, error-correction
+		/// codewords, the left, centre and right row address patterns of the first row and its cluster.
+		/// </summary>
+		static readonly int[,] CCASizes = new int[,]
+		{
+			{ 2, 5, 6, 4, 39, 0, 19, 6 }, { 2, 6, 8, 4, 1, 0, 33, 0 }, { 2, 7, 9, 5, 32, 0, 12, 3 },
+			{ 2, 8, 11, 5, 8, 0, 40, 3 }, { 2, 9, 12, 6, 14, 0, 46, 3 }, { 2, 10, 14, 6, 43, 0, 23, 0 },
+			{ 2, 12, 17, 7, 20, 0, 52, 3 },
+			{ 3, 4, 8, 4, 11, 43, 23, 3 }, { 3, 5, 10, 5, 1, 33, 13, 0 }, { 3, 6, 12, 6, 5, 37, 17, 3 },
+			{ 3, 7, 14, 7, 15, 47, 27, 6 }, { 3, 8, 17, 7, 21, 1, 33, 6 },
+			{ 4, 3, 8, 4, 40, 20, 52, 0 }, { 4, 4, 11, 5, 43, 23, 3, 0 }, { 4, 5, 14, 6, 46, 26, 6, 0 },
+			{ 4, 6, 17, 7, 34, 14, 46, 0 }, { 4, 7, 20, 8, 29, 9, 41, 3 }
+		};
+
+		static int CountBits(string bits)
+		{
+			int count = 0;
+			foreach (char c in bits)
+			{
+				if (c == '0' || c == '1')
+				{
+					count++;
+				}
+			}
+			return count;
+		}
+
+		/// <summary>
+		/// A CC-A composite component (ISO/IEC 24723): the bit string, already padded to the size by
+		/// the caller (else with zeros), goes into the data codewords in base 928 with no mode latch:
+		/// each 69 bits become 7 codewords and a last group of n bits n / 10 + 1. Then the
+		/// error-correction codewords and the rows: the three-column size has no left row address pattern.
+		/// </summary>
+		void EncodeCCA(string text)
+		{
+			StringBuilder bits = new StringBuilder();
+			foreach (char c in text)
+			{
+				if (c == '0' || c == '1')
+				{
+					bits.Append(c);
+				}
+			}
+			int size = 0;
+			while (CCASizes[size, 0] != Columns || Base928Count(bits.Length) > CCASizes[size, 2])
+			{
+				size++;
+			}
+			while (Base928Count(bits.Length + 1) <= CCASizes[size, 2])
+			{
+				bits.Append('0');
+			}
+
+			List<int> data = new List<int>();
+			for (int start = 0; start < bits.Length; start += 69)
+			{
+				int n = Math.Min(69, bits.Length - start);
+				int[] group = new int[n / 10 + 1];
+				for (int b = start; b < start + n; b++)
+				{
+					int carry = bits[b] - '0';
+					for (int j = group.Length - 1; j >= 0; j--)
+					{
+						int v = group[j] * 2 + carry;
+						group[j] = v % 928;
+						carry = v / 928;
+					}
+				}
+				data.AddRange(group);
+			}
+			data.AddRange(PDF417.ErrorCorrectionCodewords(data, CCASizes[size, 3]));
+
+			int cols = CCASizes[size, 0];
+			int rows = CCASizes[size, 1];
+			Codewords = data.ToArray();
+			RowCount = rows;
+			ColumnCount = cols;
+			Modules = new bool[rows][];
+			for (int r = 0; r < rows; r++)
+			{
+				int cluster = (CCASizes[size, 7] / 3 + r) % 3;
+				List<bool> line = new List<bool>();
+				if (cols != 3)
+				{
+					AddWidths(line, SideRAP[(CCASizes[size, 4] - 1 + r) % 52]);
+				}
+				for (int c = 0; c < cols; c++)
+				{
+					if ((cols == 3 && c == 1) || (cols == 4 && c == 2))
+					{
+						AddWidths(line, CentreRAP[(CCASizes[size, 5] - 1 + r) % 52]);
+					}
+					PDF417.AddPattern(line, PDF417Patterns.Clusters[cluster][Codewords[r * cols + c]], 17);
+				}
+				AddWidths(line, SideRAP[(CCASizes[size, 6] - 1 + r) % 52]);
+				line.Add(true);
+				Modules[r] = line.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// Codewords that n bits take in base 928: 7 for each 69 bits, n / 10 + 1 for the rest.
+		/// </summary>
+		static int Base928Count(int n)
+		{
+			return n / 69 * 7 + (n % 69 == 0 ? 0 : n % 69 / 10 + 1);
 		}
 
 		/// <summary>

@@ -567,20 +567,31 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         }
 
         /// <summary>
-        /// Rounds the bit string up to a whole number of bytes. Example: length 45 gives 48, so 3
-        /// padding bits. When the last compaction was numeric, those 3 bits are zeros.
+        /// Pads the bit string to the next CC-B size of the columns (ISO/IEC 24723: the bytes that
+        /// the MicroPDF417 sizes past the CC-A capacity hold after the 920 and byte latch
+        /// codewords), past those or with other columns to a whole number of bytes. Example:
+        /// length 45 with 1 column gives 48, so 3 padding bits; when the last compaction was
+        /// numeric, those 3 bits are zeros.
         /// </summary>
         private string PadDataToEncodeCCB(string dataToEncode)
         {
             int PaddedLength = 0;
             StringBuilder myBuilder = new StringBuilder();
+            int[] CCBSizes = NumberColumns == 2 ? new int[] { 208, 256, 296, 336 } : NumberColumns == 3 ? new int[] { 208, 304, 416, 536, 648, 768 } : NumberColumns == 4 ? new int[] { 208, 264, 352, 496, 672, 840, 1016, 1184 } : new int[0];
 
-            // Already byte-aligned, so nothing is added.
-            if (dataToEncode.Length % 8 == 0)
+            foreach (int Size in CCBSizes)
+            {
+                if (PaddedLength == 0 && dataToEncode.Length <= Size)
+                {
+                    PaddedLength = Size;
+                }
+            }
+            // Already byte-aligned past the CC-B sizes, so nothing is added.
+            if (PaddedLength == 0 && dataToEncode.Length % 8 == 0)
             {
                 return "";
             }
-            else
+            else if (PaddedLength == 0)
             {
                 PaddedLength = dataToEncode.Length + (8 - (dataToEncode.Length % 8));
             }

@@ -106,8 +106,9 @@ namespace MidaDex.Tests
 		{
 			Assert.Equal(new[] { 901, 65, 66 }, Symbol("AB", 1, Modes.Binary).Codewords.Take(3).ToArray());
 			Assert.Equal(new[] { 900, 810, 902, 11 }, Symbol("a1", 1, Modes.Numeric).Codewords.Take(4).ToArray());
-			// A composite component: the bit string in bytes after the 920 linkage flag.
-			Assert.Equal(new[] { 920, 901, 65, 128 }, Symbol("010000011", 2, Modes.Binary, true).Codewords.Take(4).ToArray());
+			// A composite component: the bit string in bytes after the 920 linkage flag (2 to 4 columns
+			// make a CC-A of so few bits, CompositeTests).
+			Assert.Equal(new[] { 920, 901, 65, 128 }, Symbol("010000011", 1, Modes.Binary, true).Codewords.Take(4).ToArray());
 		}
 	}
 }

@@ -1,0 +1,117 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using MidaDex.Windows.Forms.Databar_Barcode;
+using Xunit;
+
+namespace MidaDex.Tests
+{
+	/// <summary>
+	/// GS1 composite components (ISO/IEC 24723) as the DataBar control builds them: CompositeBarcode's
+	/// bit string in a MicroPDF417 (CC-A, CC-B) or a PDF417 (CC-C). Pairs of digits in numeric
+	/// compaction take 7 bits, 11 * first + second + 8; "0123456789" gives 0001001 0100001 0111001
+	/// 1010001 1101001 and "99" 1110100.
+	/// </summary>
+	public class CompositeTests
+	{
+		const string Digits = "0001001" + "0100001" + "0111001" + "1010001" + "1101001";
+
+		/// <summary>
+		/// The component as Databar draws it above a linear symbol of the given columns.
+		/// </summary>
+		static MicroPDF417 Component(string compositeData, int columns)
+		{
+			string bits = new CompositeBarcode(compositeData, columns).GetCompositeBarcode();
+			return new MicroPDF417(0, 0, 1, 2, bits, Color.Black, Color.White, columns, MicroPDF417.MicroPDF417_CompactionModes.Binary, true, false);
+		}
+
+		static string Row(bool[] modules)
+		{
+			return new string(modules.Select(m => m ? '1' : '0').ToArray());
+		}
+
+		/// <summary>
+		/// CC-A over EAN-13 or UPC-A (4 columns), "(21)12": method 0, numeric "21" "12" (15 bits),
+		/// then the pad to the 78 bits of 8 codewords: the 0000 latch, 00100 eleven times, 0010.
+		/// The first 69 bits make 7 base-928 codewords, the last 9 bits one; 4 error-correction
+		/// codewords; 3 rows; row address patterns 40, 20 and 52 in cluster 0.
+		/// </summary>
+		[Fact]
+		public void CcaMatchesTheStandardForItsData()
+		{
+			Assert.Equal("0" + "0011111" + "0010101" + "0000" + string.Concat(Enumerable.Repeat("00100", 11)) + "0010", new CompositeBarcode("(21)12", 4).GetCompositeBarcode());
+			MicroPDF417 cca = Component("(21)12", 4);
+			Assert.Equal(new[] { 112, 474, 603, 111, 469, 678, 708, 66, 762, 560, 923, 339 }, cca.Codewords);
+			Assert.Equal(3, cca.RowCount);
+			Assert.Equal(4, cca.ColumnCount);
+			Assert.Equal(99, cca.SymbolWidth);
+			Assert.Equal("110110111011010000100000110111011101110011101001110100110000101101110001010000100000100011011000101", Row(cca.Modules[0]));
+			Assert.Equal("110110110011110001011000110110000101110010001001100100111000010011000101111010010100000011001000101", Row(cca.Modules[1]));
+			Assert.Equal("110110100010000001010111100111011110010111001001100110110000111110100101111110001001101011101000101", Row(cca.Modules[2]));
+		}
+
+		/// <summary>
+		/// CC-B over UPC-E or DataBar Stacked (2 columns), "(99)" and 50 digits: 1 + 26 * 7 = 183
+		/// bits, past the 167 of a CC-A, so padded to the 208 bits (26 bytes) of the 2 x 17
+		/// MicroPDF417: 0000, 00100 four times, 0. Then 920, 901 (26 is no multiple of 6), four
+		/// groups of 6 bytes in 5 base-900 codewords, two bytes as they are, 10 error-correction
+		/// codewords.
+		/// </summary>
+		[Fact]
+		public void CcbMatchesTheStandardForItsData()
+		{
+			string data = "(99)" + string.Concat(Enumerable.Repeat("0123456789", 5));
+			Assert.Equal("0" + "1110100" + string.Concat(Enumerable.Repeat(Digits, 5)) + "0000" + "00100001000010000100" + "0", new CompositeBarcode(data, 2).GetCompositeBarcode());
+			MicroPDF417 ccb = Component(data, 2);
+			Assert.Equal(new[] { 920, 901, 194, 465, 639, 506, 10, 135, 253, 379, 705, 419, 87, 815, 356, 392, 878, 243, 233, 475, 248, 820, 33, 8, 676, 160, 569, 268, 694, 216, 925, 834, 614, 523 }, ccb.Codewords);
+			Assert.Equal(17, ccb.RowCount);
+			Assert.Equal(2, ccb.ColumnCount);
+		}
+
+		/// <summary>
+		/// CC-C over a GS1-128 of 266 modules: (266 - 52) / 17 = 12 columns. "(99)" and 60 digits
+		/// take 218 bits; 3 rows of 12 hold 36 codewords, less the length descriptor, 920, the
+		/// latch and 8 error-correction codewords (level 2) leave 25 for 30 bytes, so the pad fills
+		/// 240 bits: 0000, 00100 three times, 001. 30 bytes latch with 924.
+		/// </summary>
+		[Fact]
+		public void CccMatchesTheStandardForItsData()
+		{
+			string bits = "0" + "1110100" + string.Concat(Enumerable.Repeat(Digits, 6)) + "0000" + "001000010000100" + "001";
+			PDF417 ccc = new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Level_2, 12);
+			Assert.Equal(new[] { 28, 920, 924, 194, 465, 639, 506, 10, 135, 253, 379, 705, 419, 87, 815, 356, 392, 878, 243, 233, 475, 248, 853, 19, 399, 319, 873, 77, 273, 225, 411, 130, 527, 838, 743, 257 }, ccc.Codewords);
+			Assert.Equal(3, ccc.RowCount);
+			Assert.Equal(12, ccc.ColumnCount);
+		}
+
+		/// <summary>
+		/// A CC-A holds 167 bits with 2 and 3 columns and 197 with 4; a bit more makes a CC-B (920
+		/// first). "(99)" with 44 digits takes 162 bits, with 46 169, with 54 197 and with 56 204.
+		/// </summary>
+		[Theory]
+		[InlineData(2, 44, 12, false)]
+		[InlineData(2, 46, 17, true)]
+		[InlineData(3, 44, 8, false)]
+		[InlineData(3, 46, 15, true)]
+		[InlineData(4, 54, 7, false)]
+		[InlineData(4, 56, 10, true)]
+		public void CcaUntilItsCapacityThenCcb(int columns, int digits, int rows, bool ccb)
+		{
+			MicroPDF417 component = Component("(99)" + string.Concat(Enumerable.Repeat("0123456789", 6)).Substring(0, digits), columns);
+			Assert.Equal(rows, component.RowCount);
+			Assert.Equal(ccb, component.Codewords[0] == 920);
+		}
+
+		/// <summary>
+		/// AI 90 with a letter in its first places goes by encodation method 11: the number before
+		/// the letter (here 1) and the letter, not all the digits of the field (11 here, past an int).
+		/// 1 with A, which is not in the short table, takes the long form 11111, 10 bits, 5 bits.
+		/// </summary>
+		[Fact]
+		public void Ai90WithMoreThanNineDigitsEncodesTheNumberBeforeTheLetter()
+		{
+			string bits = new CompositeBarcode("(90)1A2345678901", 4).GetCompositeBarcode();
+			Assert.StartsWith("11" + "11" + "0" + "11111" + "0000000001" + "00000", bits);
+		}
+	}
+}

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Text;
+using System.Windows.Forms;
 using MidaDex.Windows.Forms.Databar_Barcode;
 using Xunit;
+using ZXing;
 
 namespace MidaDex.Tests
 {
@@ -28,6 +32,91 @@ namespace MidaDex.Tests
 		static string Row(bool[] modules)
 		{
 			return new string(modules.Select(m => m ? '1' : '0').ToArray());
+		}
+
+		/// <summary>
+		/// Each pixel row of the bitmap as modules of xPixels ('1' dark), from the first dark pixel.
+		/// </summary>
+		static List<string> PixelRowsAsModules(Bitmap bitmap, int xPixels)
+		{
+			List<string> rows = new List<string>();
+			for (int y = 0; y < bitmap.Height; y++)
+			{
+				StringBuilder row = new StringBuilder();
+				int x = 0;
+				while (x < bitmap.Width && bitmap.GetPixel(x, y).GetBrightness() >= 0.5f)
+					x++;
+				while (x < bitmap.Width)
+				{
+					bool dark = bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
+					int run = 0;
+					while (x < bitmap.Width && (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) == dark)
+					{
+						x++;
+						run++;
+					}
+					row.Append(dark ? '1' : '0', (int)Math.Round((double)run / xPixels));
+				}
+				rows.Add(row.ToString());
+			}
+			return rows;
+		}
+
+		/// <summary>
+		/// A Databar on a shown form with a composite component from compositeData: what ZXing reads
+		/// of the linear part, and whether every row of the component (expected, by the same
+		/// encoders) stands in the drawing. A random DEMO mark can spoil one draw, so a draw that
+		/// fails either is tried again in the next second.
+		/// </summary>
+		static Tuple<string, bool> DrawOnForm(Databar.Symbologies symbology, string data, string compositeData, BarcodeFormat format, Func<string, bool[][]> expected)
+		{
+			using (Form form = new Form { ClientSize = new Size(1000, 800) })
+			{
+				Databar control = new Databar();
+				form.Controls.Add(control);
+				control.XDimensionCM = 0.08f;
+				control.SymbologyID = symbology;
+				control.DataToEncode = data;
+				control.IsComposite = true;
+				control.CompositeData = compositeData;
+				// GS1-128: "(" … ")" marks an application identifier, FNC1 before it.
+				control.ApplyTilde = symbology == Databar.Symbologies.Code128;
+				form.Show();
+				Application.DoEvents();
+				BarcodeReader reader = TestSupport.ReaderFor(format);
+				reader.Options.AssumeGS1 = symbology == Databar.Symbologies.Code128;
+				string[] rows = expected(new CompositeBarcode(compositeData, 4).GetCompositeBarcode()).Select(Row).ToArray();
+				return TestSupport.ReadRetryingEachSecond(() =>
+				{
+					using (Bitmap bitmap = TestSupport.Snapshot(control))
+					{
+						Result result = reader.Decode(bitmap);
+						List<string> drawn = PixelRowsAsModules(bitmap, 3);
+						return Tuple.Create(result == null ? null : result.Text, rows.All(r => drawn.Any(d => d.Contains(r))));
+					}
+				}, r => r.Item1 != null && r.Item2, 6);
+			}
+		}
+
+		/// <summary>
+		/// The job: a form hosting Databar draws each linear symbol with its composite component
+		/// (CC-A or CC-B in the host's columns, CC-C over Code 128) from CompositeData, and the
+		/// linear part still reads.
+		/// </summary>
+		[Theory]
+		[InlineData(Databar.Symbologies.UPCa, "03600029145", BarcodeFormat.UPC_A, "036000291452", 4)]
+		[InlineData(Databar.Symbologies.Ean13, "590123412345", BarcodeFormat.EAN_13, "5901234123457", 4)]
+		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128, "]C10103312345678903", 0)]
+		public void FormDrawsEachLinearSymbolWithItsCompositeComponent(Databar.Symbologies symbology, string data, BarcodeFormat format, string read, int columns)
+		{
+			foreach (string compositeData in new[] { "(21)12", "(99)" + string.Concat(Enumerable.Repeat("0123456789", 5)) })
+			{
+				Tuple<string, bool> drawn = DrawOnForm(symbology, data, compositeData, format, bits => columns == 0
+					? new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Automatic, 0).Modules
+					: Component(compositeData, columns).Modules);
+				Assert.Equal(read, drawn.Item1);
+				Assert.True(drawn.Item2, compositeData);
+			}
 		}
 
 		/// <summary>

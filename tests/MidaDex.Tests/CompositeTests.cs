@@ -119,6 +119,89 @@ namespace MidaDex.Tests
 			}
 		}
 
+		static bool Dark(Bitmap bitmap, int x, int y)
+		{
+			return x >= 0 && x < bitmap.Width && bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
+		}
+
+		/// <summary>
+		/// count modules of xPixels of pixel row y from x0, read at their centres ('1' dark).
+		/// </summary>
+		static string ModulesAt(Bitmap bitmap, int y, int x0, int count, int xPixels)
+		{
+			return new string(Enumerable.Range(0, count).Select(i => Dark(bitmap, x0 + i * xPixels + xPixels / 2, y) ? '1' : '0').ToArray());
+		}
+
+		/// <summary>
+		/// The separator rows a Databar draws between the composite component and the linear symbol,
+		/// read 2 modules either side of the linear bars, from the bottom up; null until the linear
+		/// part reads (a random DEMO mark can spoil one draw).
+		/// </summary>
+		static Tuple<string, string[]> SeparatorOnForm(Databar.Symbologies symbology, string data, BarcodeFormat format, int separatorRows, int rowModules)
+		{
+			using (Form form = new Form { ClientSize = new Size(1000, 800) })
+			{
+				Databar control = new Databar();
+				form.Controls.Add(control);
+				control.XDimensionCM = 0.08f;
+				control.ShowText = false;
+				control.SymbologyID = symbology;
+				control.DataToEncode = data;
+				control.ApplyTilde = symbology == Databar.Symbologies.Code128;
+				control.IsComposite = true;
+				control.CompositeData = "(21)12";
+				form.Show();
+				Application.DoEvents();
+				BarcodeReader reader = TestSupport.ReaderFor(format);
+				return TestSupport.ReadRetryingEachSecond(() =>
+				{
+					using (Bitmap bitmap = TestSupport.Snapshot(control))
+					{
+						Result result = reader.Decode(bitmap);
+						if (result == null)
+							return null;
+						int y = (int)result.ResultPoints[0].Y;
+						int x0 = Enumerable.Range(0, bitmap.Width).First(x => Dark(bitmap, x, y)) - 2 * 3;
+						int x1 = Enumerable.Range(0, bitmap.Width).Last(x => Dark(bitmap, x, y)) + 2 * 3;
+						int count = (x1 - x0 + 1) / 3;
+						string linear = ModulesAt(bitmap, y, x0, count, 3);
+						while (ModulesAt(bitmap, y - 1, x0, count, 3) == linear)
+							y--;
+						return Tuple.Create(linear, Enumerable.Range(0, separatorRows).Select(r => ModulesAt(bitmap, y - 2 - r * rowModules * 3, x0, count, 3)).ToArray());
+					}
+				}, r => r != null, 6);
+			}
+		}
+
+		/// <summary>
+		/// The separator patterns of ISO/IEC 24723 between the component and the linear symbol.
+		/// UPC/EAN: three rows 2X high, a module over the first and the last guard bar, the middle
+		/// row one module further out. GS1-128: one row 1X high, the complement of the bars.
+		/// </summary>
+		[Theory]
+		[InlineData(Databar.Symbologies.UPCa, "03600029145", BarcodeFormat.UPC_A)]
+		[InlineData(Databar.Symbologies.Ean13, "590123412345", BarcodeFormat.EAN_13)]
+		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128)]
+		public void SeparatorPatternBetweenComponentAndLinearSymbol(Databar.Symbologies symbology, string data, BarcodeFormat format)
+		{
+			bool upcEan = symbology != Databar.Symbologies.Code128;
+			Tuple<string, string[]> drawn = SeparatorOnForm(symbology, data, format, upcEan ? 3 : 1, upcEan ? 2 : 1);
+			Assert.NotNull(drawn);
+			string linear = drawn.Item1;
+			Assert.Equal(linear.Length - 4, linear.Substring(2).TrimEnd('0').Length);
+			if (upcEan)
+			{
+				string guards = "001" + new string('0', linear.Length - 6) + "100";
+				string outside = "01" + new string('0', linear.Length - 4) + "10";
+				Assert.Equal(new[] { guards, outside, guards }, drawn.Item2);
+			}
+			else
+			{
+				string complement = "00" + new string(linear.Substring(2, linear.Length - 4).Select(m => m == '1' ? '0' : '1').ToArray()) + "00";
+				Assert.Equal(complement, drawn.Item2[0]);
+			}
+		}
+
 		/// <summary>
 		/// CC-A over EAN-13 or UPC-A (4 columns), "(21)12": method 0, numeric "21" "12" (15 bits),
 		/// then the pad to the 78 bits of 8 codewords: the 0000 latch, 00100 eleven times, 0010.

@@ -241,7 +241,7 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
-		/// CC-C over a GS1-128 of 266 modules: (266 - 52) / 17 = 12 columns. "(99)" and 60 digits
+		/// CC-C of 12 columns, as wide as a GS1-128 of 266 modules takes. "(99)" and 60 digits
 		/// take 218 bits; 3 rows of 12 hold 36 codewords, less the length descriptor, 920, the
 		/// latch and 8 error-correction codewords (level 2) leave 25 for 30 bytes, so the pad fills
 		/// 240 bits: 0000, 00100 three times, 001. 30 bytes latch with 924.

@@ -567,6 +567,35 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         }
 
         /// <summary>
+        /// Bits of the CC-A sizes, then of the CC-B sizes, of 2, 3 and 4 columns (ISO/IEC 24723).
+        /// </summary>
+        private static readonly int[][] CompositeSizes = new int[][]
+        {
+            new int[] { 59, 78, 88, 108, 118, 138, 167, 208, 256, 296, 336 },
+            new int[] { 78, 98, 118, 138, 167, 208, 304, 416, 536, 648, 768 },
+            new int[] { 78, 108, 138, 167, 197, 208, 264, 352, 496, 672, 840, 1016, 1184 }
+        };
+
+        /// <summary>
+        /// The bits of the smallest CC-A or CC-B of the columns that holds length bits; 0 past them
+        /// or with other columns.
+        /// </summary>
+        private int SymbolBits(int length)
+        {
+            if (NumberColumns >= 2 && NumberColumns <= 4)
+            {
+                foreach (int Size in CompositeSizes[NumberColumns - 2])
+                {
+                    if (length <= Size)
+                    {
+                        return Size;
+                    }
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
         /// Pads the bit string to the next CC-B size of the columns (ISO/IEC 24723: the bytes that
         /// the MicroPDF417 sizes past the CC-A capacity hold after the 920 and byte latch
         /// codewords), past those or with other columns to a whole number of bytes. Example:
@@ -577,15 +606,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         {
             int PaddedLength = 0;
             StringBuilder myBuilder = new StringBuilder();
-            int[] CCBSizes = NumberColumns == 2 ? new int[] { 208, 256, 296, 336 } : NumberColumns == 3 ? new int[] { 208, 304, 416, 536, 648, 768 } : NumberColumns == 4 ? new int[] { 208, 264, 352, 496, 672, 840, 1016, 1184 } : new int[0];
-
-            foreach (int Size in CCBSizes)
-            {
-                if (PaddedLength == 0 && dataToEncode.Length <= Size)
-                {
-                    PaddedLength = Size;
-                }
-            }
+            PaddedLength = SymbolBits(dataToEncode.Length);
             // Already byte-aligned past the CC-B sizes, so nothing is added.
             if (PaddedLength == 0 && dataToEncode.Length % 8 == 0)
             {
@@ -650,30 +671,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             string Encode = "";
 
-            //Encodation method 10
+            //Encodation method 10, for data that starts with AI 10, 11 or 17 (the compressed field
+            //takes nothing from further on)
             if ((UserDataToEncode.IndexOf("10") == 0) || (UserDataToEncode.IndexOf("11") == 0) || (UserDataToEncode.IndexOf("17") == 0))
             {
                 Encode = "10";
-            }
-            else
-            {
-                int IndexOfTenOrEleven = UserDataToEncode.IndexOf("11");
-                int IndexOfTenOrTen = UserDataToEncode.IndexOf("10");
-
-                if ((IndexOfTenOrEleven < IndexOfTenOrTen) && (IndexOfTenOrEleven >= 0))
-                {
-                    Encode = "10";
-                }
-                else
-                {
-                    IndexOfTenOrEleven = UserDataToEncode.IndexOf("17");
-                    IndexOfTenOrTen = UserDataToEncode.IndexOf("10");
-
-                    if ((IndexOfTenOrEleven < IndexOfTenOrTen) && (IndexOfTenOrEleven >= 0))
-                    {
-                        Encode = "10";
-                    }
-                }
             }
 
             //Encodation Method 11
@@ -837,6 +839,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                         {
                             string TempData = UserDataToEncode.Substring(EightIndex + 2); //Unicode
                             GeneralPurposeData = TempData;
+                        }
+                        else if (UserDataToEncode.Length >= 8)
+                        {
+                            // No lot number follows the date: an FNC1 says so (ISO/IEC 24723 5.3.1).
+                            GeneralPurposeData = (Char)FNC_1 + UserDataToEncode.Substring(8);
                         }
                     }
                     else if (UserDataToEncode.IndexOf("10") == 0)
@@ -1019,12 +1026,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             do
             {
-                // Lowers PowerCalc until 2^(PowerCalc-1) no longer exceeds input+1, which sets the
-                // bit count. Callers PadLeft to a fixed width because the result is only as wide
-                // as the value needs.
+                // Lowers PowerCalc until 2^(PowerCalc-1) is below input+1, which sets the bit
+                // count (127 takes 7 bits, 128 eight). Callers PadLeft to a fixed width because the
+                // result is only as wide as the value needs.
                 PowerCalc--;
 
-            }while (ConvVal < Math.Pow(2,(PowerCalc - 1)));
+            }while (ConvVal <= Math.Pow(2,(PowerCalc - 1)));
 
             string Binary = "";
 
@@ -1098,21 +1105,18 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             CurrentCompaction = 2;
                         }
 
-                        // A lone last digit is sized to the remaining capacity. With 7 or more
-                        // bits it is paired with FNC1: 11*d + 10 + 8. With 4 to 6 bits it is
-                        // written as d+1 at its natural width. Otherwise it uses the same FNC1
-                        // pair through DoNumericEncoding.
+                        // A lone last digit is sized to the room left in the smallest CC-A or
+                        // CC-B that holds the bits so far. With 7 or more bits it is paired with
+                        // FNC1: 11*d + 10 + 8. With 4 to 6 bits it is written as d+1 in 4 bits.
+                        // Otherwise it uses the same FNC1 pair through DoNumericEncoding.
                         if ((i == GeneralPurposeData.Length - 1) && Char.IsNumber(GeneralPurpose[i]))
                         {   //Maximum Allowable Bits Exception
 
-                            int NumRows;
                             int MaxSymbolBits;
                             int BitsAvailable;
                             int ValueToEncode;
 
-                            NumRows = NumberOfRows(LengthOfEncodingMethodAndCompressed + GeneralPurposeCompactedData.Length);
-
-                            MaxSymbolBits = (MaxSymbolBytes(NumRows) * 8);
+                            MaxSymbolBits = SymbolBits(LengthOfEncodingMethodAndCompressed + GeneralPurposeCompactedData.Length);
                             BitsAvailable = MaxSymbolBits - (LengthOfEncodingMethodAndCompressed + GeneralPurposeCompactedData.Length);
 
                             ValueToEncode = 0;
@@ -1134,7 +1138,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                                 BinValue = ConvertToBinary(ValueToEncode);
 
-                                GeneralPurposeCompactedData.Append(BinValue);
+                                GeneralPurposeCompactedData.Append(BinValue.PadLeft(4, '0'));
                             }
                             else
                             {
@@ -1151,9 +1155,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 //Alpha Compaction
                 if (CurrentCompaction == 2)
                 {
+                    // FNC1 also latches back to numeric (ISO/IEC 24723 Table 6 and 7).
                     if (GeneralPurpose[i] == (Char)FNC_1)
                     {
                         GeneralPurposeCompactedData.Append("01111");
+                        CurrentCompaction = 1;
                     }
                     else
                     {
@@ -1250,6 +1256,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     if(GeneralPurpose[i] == (Char)FNC_1)
                     {
                         GeneralPurposeCompactedData.Append("01111");
+                        CurrentCompaction = 1;
                     }
                     else 
                     { 

@@ -10,7 +10,7 @@ namespace MidaDex
 	/// each row framed by 10-module row address patterns (left, right, and a centre one for 3 and 4
 	/// columns) and a one-module stop bar. Compaction, Reed-Solomon error correction and the cluster
 	/// tables are those of the PDF417 encoder. The DataBar controls draw their MicroPDF417 symbols and
-	/// their composite components with it.
+	/// their CC-A and CC-B composite components with it.
 	/// </summary>
 	/// <remarks>SymbolWidth and SymbolHeight are in modules; a row is XtoYRatio modules high (the
 	/// standard asks 2 or more). The quiet zone (1 module at least) is the caller's margin. Data that
@@ -50,6 +50,21 @@ namespace MidaDex
 			{ 4, 10, 16, 15, 15, 15, 6 }, { 4, 12, 18, 25, 25, 25, 0 }, { 4, 15, 21, 37, 37, 37, 0 },
 			{ 4, 20, 26, 1, 17, 33, 0 }, { 4, 26, 32, 1, 9, 17, 0 }, { 4, 32, 38, 21, 29, 37, 6 },
 			{ 4, 38, 44, 15, 31, 47, 6 }, { 4, 44, 50, 1, 25, 49, 0 }
+		};
+
+		/// <summary>
+		/// The 17 CC-A sizes of ISO/IEC 24723 (2 to 4 columns), laid out as Sizes. A 3-column CC-A
+		/// has no left row address pattern.
+		/// </summary>
+		static readonly int[,] CCASizes = new int[,]
+		{
+			{ 2, 5, 4, 39, 0, 19, 6 }, { 2, 6, 4, 1, 0, 33, 0 }, { 2, 7, 5, 32, 0, 12, 3 },
+			{ 2, 8, 5, 8, 0, 40, 3 }, { 2, 9, 6, 14, 0, 46, 3 }, { 2, 10, 6, 43, 0, 23, 0 },
+			{ 2, 12, 7, 20, 0, 52, 3 },
+			{ 3, 4, 4, 11, 43, 23, 3 }, { 3, 5, 5, 1, 33, 13, 0 }, { 3, 6, 6, 5, 37, 17, 3 },
+			{ 3, 7, 7, 15, 47, 27, 6 }, { 3, 8, 7, 21, 1, 33, 6 },
+			{ 4, 3, 4, 40, 20, 52, 0 }, { 4, 4, 5, 43, 23, 3, 0 }, { 4, 5, 6, 46, 26, 6, 0 },
+			{ 4, 6, 7, 34, 14, 46, 0 }, { 4, 7, 8, 29, 9, 41, 3 }
 		};
 
 		/// <summary>
@@ -95,7 +110,8 @@ namespace MidaDex
 
 		#region "Results of Encode"
 		/// <summary>
-		/// Codewords in reading order: data (text led by its 900 latch), pad (900), then error correction.
+		/// Codewords in reading order: data (text led by its 900 latch; a CC-B led by 920; a CC-A the
+		/// bits in base 928), pad (900), then error correction.
 		/// </summary>
 		internal int[] Codewords = new int[0];
 		internal int RowCount = 0;
@@ -118,7 +134,8 @@ namespace MidaDex
 		/// </summary>
 		/// <param name="columns">1 to 4 data columns, or 0 for the smallest size that holds the data.</param>
 		/// <param name="isComposite">The data is a string of '0' and '1' bits (a GS1 composite
-		/// component), encoded in byte compaction after the 920 linkage codeword.</param>
+		/// component, ISO/IEC 24723): a CC-A when the bits fill a CC-A size of these columns exactly,
+		/// else a CC-B, the bits in byte compaction after the 920 linkage codeword.</param>
 		public MicroPDF417(float left, float top, float xDimensionPixels, double xToYRatio, string data, Color foreColor, Color backColor, int columns, MicroPDF417_CompactionModes mode, bool isComposite, bool applyTilde)
 		{
 			leftMarginPixels = left;
@@ -253,12 +270,15 @@ namespace MidaDex
 			}
 
 			List<int> data = new List<int>();
-			if (IsComposite && Columns >= 2 && Columns <= 4 && CountBits(text) <= (Columns == 4 ? 197 : 167))
+			int[,] sizes = Sizes;
+			int size = -1;
+			if (IsComposite && (size = CCASize(text, Columns)) >= 0)
 			{
-				EncodeCCA(text);
-				return;
+				// CC-A: the bits straight in base 928, with no mode codeword.
+				sizes = CCASizes;
+				Base928(text, data);
 			}
-			if (IsComposite)
+			else if (IsComposite)
 			{
 				data.Add(PDF417.CompositeLinkFlag);
 				PDF417.EncodeBytes(PDF417.BitsToBytes(text), data);
@@ -274,10 +294,13 @@ namespace MidaDex
 				}
 			}
 
-			int size = ChooseSize(data.Count, Columns);
-			int cols = Sizes[size, 0];
-			int rows = Sizes[size, 1];
-			int ecCount = Sizes[size, 2];
+			if (sizes == Sizes)
+			{
+				size = ChooseSize(data.Count, Columns);
+			}
+			int cols = sizes[size, 0];
+			int rows = sizes[size, 1];
+			int ecCount = sizes[size, 2];
 			while (data.Count < cols * rows - ecCount)
 			{
 				data.Add(PDF417.TextLatch);
@@ -287,7 +310,7 @@ namespace MidaDex
 			Codewords = data.ToArray();
 			RowCount = rows;
 			ColumnCount = cols;
-			Modules = LayRows(Codewords, size);
+			Modules = LayRows(Codewords, sizes, size);
 		}
 
 		/// <summary>
@@ -321,6 +344,63 @@ namespace MidaDex
 		}
 
 		/// <summary>
+		/// The CC-A size (index in CCASizes) of that many columns whose data codewords hold exactly
+		/// the bits of the composite data, as CC-A padding leaves them; -1 for none (then CC-B).
+		/// Each 7 codewords hold 69 bits, and a last group of n codewords 10 n - 1.
+		/// </summary>
+		internal static int CCASize(string bits, int columns)
+		{
+			int count = Bits(bits).Length;
+			for (int i = 0; i < CCASizes.GetLength(0); i++)
+			{
+				int n = CCASizes[i, 0] * CCASizes[i, 1] - CCASizes[i, 2];
+				if (CCASizes[i, 0] == columns && count == 69 * (n / 7) + (n % 7 == 0 ? 0 : 10 * (n % 7) - 1))
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		static string Bits(string text)
+		{
+			StringBuilder bits = new StringBuilder();
+			foreach (char c in text)
+			{
+				if (c == '0' || c == '1')
+				{
+					bits.Append(c);
+				}
+			}
+			return bits.ToString();
+		}
+
+		/// <summary>
+		/// Each group of 69 bits (the last may be shorter: n bits) as a number written in 7 (n / 10 + 1)
+		/// base-928 codewords, highest first.
+		/// </summary>
+		static void Base928(string text, List<int> output)
+		{
+			string bits = Bits(text);
+			for (int start = 0; start < bits.Length; start += 69)
+			{
+				int count = Math.Min(69, bits.Length - start);
+				int[] digits = new int[count / 10 + 1];
+				for (int b = start; b < start + count; b++)
+				{
+					int carry = bits[b] - '0';
+					for (int j = digits.Length - 1; j >= 0; j--)
+					{
+						int v = digits[j] * 2 + carry;
+						digits[j] = v % 928;
+						carry = v / 928;
+					}
+				}
+				output.AddRange(digits);
+			}
+		}
+
+		/// <summary>
 		/// Modules in a row: row address patterns of 10, codewords of 17 and the stop bar.
 		/// </summary>
 		static int RowWidth(int cols)
@@ -332,140 +412,34 @@ namespace MidaDex
 		/// Lays the codewords out row by row: left pattern, the data columns with the centre pattern
 		/// after the first (3 columns) or second (4 columns), right pattern and stop bar. From one row
 		/// to the next the row address patterns step on (52 is followed by 1) and the cluster turns
-		/// 0, 3, 6.
+		/// 0, 3, 6. A 3-column CC-A row starts with its first codeword.
 		/// </summary>
-		static bool[][] LayRows(int[] codewords, int size)
+		static bool[][] LayRows(int[] codewords, int[,] table, int size)
 		{
-			int cols = Sizes[size, 0];
-			int rows = Sizes[size, 1];
+			int cols = table[size, 0];
+			int rows = table[size, 1];
 			bool[][] result = new bool[rows][];
 			for (int r = 0; r < rows; r++)
 			{
-				int cluster = (Sizes[size, 6] / 3 + r) % 3;
+				int cluster = (table[size, 6] / 3 + r) % 3;
 				List<bool> line = new List<bool>();
-				AddWidths(line, SideRAP[(Sizes[size, 3] - 1 + r) % 52]);
+				if (table == Sizes || cols != 3)
+				{
+					AddWidths(line, SideRAP[(table[size, 3] - 1 + r) % 52]);
+				}
 				for (int c = 0; c < cols; c++)
 				{
 					if ((cols == 3 && c == 1) || (cols == 4 && c == 2))
 					{
-						AddWidths(line, CentreRAP[(Sizes[size, 4] - 1 + r) % 52]);
+						AddWidths(line, CentreRAP[(table[size, 4] - 1 + r) % 52]);
 					}
 					PDF417.AddPattern(line, PDF417Patterns.Clusters[cluster][codewords[r * cols + c]], 17);
 				}
-				AddWidths(line, SideRAP[(Sizes[size, 5] - 1 + r) % 52]);
+				AddWidths(line, SideRAP[(table[size, 5] - 1 + r) % 52]);
 				line.Add(true);
 				result[r] = line.ToArray();
 			}
 			return result;
-		}
-
-		/// <summary>
-		/// The CC-A sizes of ISO/IEC 24723: data columns, rows, data codewords, error-correction
-		/// codewords, the left, centre and right row address patterns of the first row and its cluster.
-		/// </summary>
-		static readonly int[,] CCASizes = new int[,]
-		{
-			{ 2, 5, 6, 4, 39, 0, 19, 6 }, { 2, 6, 8, 4, 1, 0, 33, 0 }, { 2, 7, 9, 5, 32, 0, 12, 3 },
-			{ 2, 8, 11, 5, 8, 0, 40, 3 }, { 2, 9, 12, 6, 14, 0, 46, 3 }, { 2, 10, 14, 6, 43, 0, 23, 0 },
-			{ 2, 12, 17, 7, 20, 0, 52, 3 },
-			{ 3, 4, 8, 4, 11, 43, 23, 3 }, { 3, 5, 10, 5, 1, 33, 13, 0 }, { 3, 6, 12, 6, 5, 37, 17, 3 },
-			{ 3, 7, 14, 7, 15, 47, 27, 6 }, { 3, 8, 17, 7, 21, 1, 33, 6 },
-			{ 4, 3, 8, 4, 40, 20, 52, 0 }, { 4, 4, 11, 5, 43, 23, 3, 0 }, { 4, 5, 14, 6, 46, 26, 6, 0 },
-			{ 4, 6, 17, 7, 34, 14, 46, 0 }, { 4, 7, 20, 8, 29, 9, 41, 3 }
-		};
-
-		static int CountBits(string bits)
-		{
-			int count = 0;
-			foreach (char c in bits)
-			{
-				if (c == '0' || c == '1')
-				{
-					count++;
-				}
-			}
-			return count;
-		}
-
-		/// <summary>
-		/// A CC-A composite component (ISO/IEC 24723): the bit string, already padded to the size by
-		/// the caller (else with zeros), goes into the data codewords in base 928 with no mode latch:
-		/// each 69 bits become 7 codewords and a last group of n bits n / 10 + 1. Then the
-		/// error-correction codewords and the rows: the three-column size has no left row address pattern.
-		/// </summary>
-		void EncodeCCA(string text)
-		{
-			StringBuilder bits = new StringBuilder();
-			foreach (char c in text)
-			{
-				if (c == '0' || c == '1')
-				{
-					bits.Append(c);
-				}
-			}
-			int size = 0;
-			while (CCASizes[size, 0] != Columns || Base928Count(bits.Length) > CCASizes[size, 2])
-			{
-				size++;
-			}
-			while (Base928Count(bits.Length + 1) <= CCASizes[size, 2])
-			{
-				bits.Append('0');
-			}
-
-			List<int> data = new List<int>();
-			for (int start = 0; start < bits.Length; start += 69)
-			{
-				int n = Math.Min(69, bits.Length - start);
-				int[] group = new int[n / 10 + 1];
-				for (int b = start; b < start + n; b++)
-				{
-					int carry = bits[b] - '0';
-					for (int j = group.Length - 1; j >= 0; j--)
-					{
-						int v = group[j] * 2 + carry;
-						group[j] = v % 928;
-						carry = v / 928;
-					}
-				}
-				data.AddRange(group);
-			}
-			data.AddRange(PDF417.ErrorCorrectionCodewords(data, CCASizes[size, 3]));
-
-			int cols = CCASizes[size, 0];
-			int rows = CCASizes[size, 1];
-			Codewords = data.ToArray();
-			RowCount = rows;
-			ColumnCount = cols;
-			Modules = new bool[rows][];
-			for (int r = 0; r < rows; r++)
-			{
-				int cluster = (CCASizes[size, 7] / 3 + r) % 3;
-				List<bool> line = new List<bool>();
-				if (cols != 3)
-				{
-					AddWidths(line, SideRAP[(CCASizes[size, 4] - 1 + r) % 52]);
-				}
-				for (int c = 0; c < cols; c++)
-				{
-					if ((cols == 3 && c == 1) || (cols == 4 && c == 2))
-					{
-						AddWidths(line, CentreRAP[(CCASizes[size, 5] - 1 + r) % 52]);
-					}
-					PDF417.AddPattern(line, PDF417Patterns.Clusters[cluster][Codewords[r * cols + c]], 17);
-				}
-				AddWidths(line, SideRAP[(CCASizes[size, 6] - 1 + r) % 52]);
-				line.Add(true);
-				Modules[r] = line.ToArray();
-			}
-		}
-
-		/// <summary>
-		/// Codewords that n bits take in base 928: 7 for each 69 bits, n / 10 + 1 for the rest.
-		/// </summary>
-		static int Base928Count(int n)
-		{
-			return n / 69 * 7 + (n % 69 == 0 ? 0 : n % 69 / 10 + 1);
 		}
 
 		/// <summary>

@@ -354,7 +354,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				for (int i = 0; i <= WideNarrowPattern.Length - 1; i++)
 					intCheckPosition += int.Parse(WideNarrowPattern.Substring(i, 1));
 
-				// These composite separator loops walk every module. The first 4 and last 4
+				// This composite separator loop walks every module. The first 4 and last 4
 				// modules are always left light, and only modules of dark elements in between are
 				// filled.
 				int j = 0, x = 0;
@@ -369,7 +369,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						if (k > 4)
 						{
 
-							if (markDark && k < (intCheckPosition - 4))
+							if (markDark && k <= (intCheckPosition - 4))
 							{
 								aBrush.Color = this.ForeColor;
 
@@ -385,7 +385,6 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			}
 			else if (isComposite && this.symbology == Symbologies.DatabarExpanded)
 			{
-				int intCheckPosition = 0;
                 int seg = this.expandedStackedSegments;
                 if ((seg & 1) == 1)
                     seg++;
@@ -403,175 +402,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 {
                     userDataForCurrentLoop = Databar_START_STOP_PATTERN + WideNarrowPattern.Substring(0, charsToBreakAt) + Databar_START_STOP_PATTERN;
                 }
-                //Loop through the encoded values, seperate the bit values, and draw the correct bars
-                //in compliance with Databar Barcodes Standard
-                
-                for (int i = 0; i <= userDataForCurrentLoop.Length - 1; i++)
-                    intCheckPosition += int.Parse(userDataForCurrentLoop.Substring(i, 1));
-
-                int j = 0, x = 0;
-				bool markDark = true;
-				XCoordForBar = leftMarginPixels + mXOffset;
-				int k = 1;
-				while (k <= intCheckPosition)
-				{
-                    x = int.Parse(userDataForCurrentLoop.Substring(j, 1));//Loop through each character and draw it's module in proportion
-					for (int y = 1; y <= x; y++)
-					{
-						if (k > 4)
-						{
-
-							if (markDark && k < (intCheckPosition - 4))
-							{
-								aBrush.Color = this.ForeColor;
-
-                                grfx.FillRectangle(aBrush, this.XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, this.XDimensionPixels, this.XDimensionPixels);
-							}
-						}
-                        k += 1;
-						XCoordForBar += XDimensionPixels;
-					}
-					j += 1;
-					markDark = !markDark;
-				}
+                // The finder patterns of the row start at module 19 and every 49 modules on.
+                DrawDatabarCompositeSeparator(grfx, aBrush, userDataForCurrentLoop, topMarginPlusCaptionSpacing, 19, 49);
 				// The X position is reset because the bars are drawn from the left margin again
 				// after the separator.
 				XCoordForBar = leftMarginPixels + mXOffset;
 			}
-			else if (isComposite && symbology == Symbologies.Databar)
+			else if (isComposite && (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated))
 			{
-				int intCheckPosition = 0;
-				//Loop through the encoded values, seperate the bit values, and draw the correct bars
-				//in compliance with Databar Barcodes Standard
-				for (int i = 0; i <= WideNarrowPattern.Length - 1; i++)
-					intCheckPosition += int.Parse(WideNarrowPattern.Substring(i, 1));
-
-				int j = 0, x = 0;
-				bool markDark = true;
-				XCoordForBar = leftMarginPixels + mXOffset;
-				int k = 1;
-				while (k <= intCheckPosition)
-				{
-					// The index j advances faster than k inside the finder branches. This stops
-					// reads past the end of the pattern.
-					if (j >= WideNarrowPattern.Length)
-						break;
-					x = int.Parse(WideNarrowPattern.Substring(j, 1));
-					// Modules 19 to 33 and 63 to 77 are handled by whole elements and not module
-					// by module, and k then skips 15 at once.
-					if (k >= 3 + 15 + 1 && k < 3 + 15 + 15 + 1)
-					{
-						markDark = true;
-						for (int y = 1; y <= x; y++)
-						{
-							if (markDark)
-							{
-								aBrush.Color = ForeColor;
-
-								grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, XDimensionPixels, XDimensionPixels);
-							}
-							markDark = !markDark;
-							
-							XCoordForBar += XDimensionPixels;
-						}
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-						XCoordForBar += XDimensionPixels * x;
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-
-						markDark = true;
-						for (int y = 1; y <= x; y++)
-						{
-							if (markDark)
-							{
-								aBrush.Color = ForeColor;
-
-
-								grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, XDimensionPixels, XDimensionPixels);
-								
-								
-							}
-							markDark = !markDark;
-							XCoordForBar += XDimensionPixels;
-						}
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-						XCoordForBar += XDimensionPixels * x;
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-						markDark = true;
-						for (int y = 1; y <= x; y++)
-						{
-							if (markDark)
-							{
-								aBrush.Color = ForeColor;
-								grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, XDimensionPixels, XDimensionPixels);
-							}
-							markDark = !markDark;
-							XCoordForBar += XDimensionPixels;
-						}
-						k += 15;
-					}
-					else if (k >= 63 && k < 63 + 15)
-					{
-						XCoordForBar += XDimensionPixels * x;
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-						markDark = true;
-						for (int y = 1; y <= x; y++)
-						{
-							if (markDark)
-							{
-								aBrush.Color = ForeColor;
-								grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, XDimensionPixels, XDimensionPixels);
-							}
-							markDark = !markDark;
-							XCoordForBar += XDimensionPixels;
-						}
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-						XCoordForBar += XDimensionPixels * x;
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-						markDark = true;
-						for (int y = 1; y <= x; y++)
-						{
-							if (markDark)
-							{
-								aBrush.Color = ForeColor;
-								grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, XDimensionPixels, XDimensionPixels);
-							}
-							markDark = !markDark;
-							XCoordForBar += XDimensionPixels;
-						}
-						j += 1;
-						x = int.Parse(WideNarrowPattern.Substring(j, 1));
-						XCoordForBar += XDimensionPixels * x;
-						k += 15;
-					}
-					else
-					{
-						for (int y = 1; y <= x; y++)
-						{
-							if (k > 4)
-							{
-								if (markDark && k < (intCheckPosition - 4) && (k < 3 + 15 + 1 || k > 3 + 15 + 15) && (k < 63 || k >= 63 + 15))
-								{
-									aBrush.Color = ForeColor;
-
-									grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, XDimensionPixels, XDimensionPixels);
-
-								}
-
-							}
-							k += 1;
-							XCoordForBar += XDimensionPixels;
-						}
-					}
-					j += 1;
-					markDark = !markDark;
-				}
+				// The finder patterns start at modules 18 and 63.
+				DrawDatabarCompositeSeparator(grfx, aBrush, WideNarrowPattern, topMarginPlusCaptionSpacing, 18, 45);
 			}
 			#endregion
 
@@ -794,41 +634,6 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				for (int i = 0; i <= WideNarrowPattern.Length - 1; i++)
 				{
 					fltPostPlace = this.XDimensionPixels * int.Parse(WideNarrowPattern.Substring(i, 1));
-					//Special Composite bars for Databar and TruncatedDatabar
-					if (isComposite)
-					{
-						if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
-						{
-							// For Databar and Truncated composites, the separator is the
-							// complement of the bars. Element 12 is skipped inside elements 10 to
-							// 15, and the first 3 and last 4 elements are left light.
-							if (i >= 3 && i <= WideNarrowPattern.Length - 5)
-							{
-								if (i >= 10 && i <= 15)
-								{
-									if (!blnDrawBar & !(i == 12))
-									{
-										aBrush.Color = ForeColor;
-
-
-                                        grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, fltPostPlace, XDimensionPixels);
-									}
-								}
-								else
-								{
-									if (!blnDrawBar)
-									{
-										aBrush.Color = ForeColor;
-
-
-                                        grfx.FillRectangle(aBrush, XCoordForBar, topMarginPlusCaptionSpacing - XDimensionPixels, fltPostPlace, XDimensionPixels);
-									}
-								}
-							}
-
-						}
-					}
-
 
 					if (blnDrawBar)
 					{
@@ -845,6 +650,29 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			// The brush is created once per call and must be disposed after the last fill.
 			aBrush.Dispose();
 			aBrush = null;
+		}
+
+		/// <summary>
+		/// The separator between a composite component and the DataBar row of widths (one digit an
+		/// element, a space first), 1X high right above y: the complement of the row's modules with
+		/// the first and last 4 modules light, and over the spaces of each finder pattern (the 15
+		/// modules from firstFinder and every finderStep modules on) dark and light modules in turn,
+		/// dark first after a bar (ISO/IEC 24723).
+		/// </summary>
+		private void DrawDatabarCompositeSeparator(Graphics grfx, SolidBrush aBrush, string widths, float y, int firstFinder, int finderStep)
+		{
+			System.Text.StringBuilder modules = new System.Text.StringBuilder();
+			for (int i = 0; i < widths.Length; i++)
+				modules.Append(i % 2 == 0 ? '0' : '1', int.Parse(widths.Substring(i, 1)));
+			aBrush.Color = ForeColor;
+			bool dark = true;
+			for (int m = 4; m < modules.Length - 4; m++)
+			{
+				bool inFinder = m >= firstFinder && (m - firstFinder) % finderStep < 15 && m - (m - firstFinder) % finderStep + 15 <= modules.Length;
+				if (modules[m] == '0' && (dark || !inFinder))
+					grfx.FillRectangle(aBrush, leftMarginPixels + mXOffset + m * XDimensionPixels, y - XDimensionPixels, XDimensionPixels, XDimensionPixels);
+				dark = !inFinder || modules[m] == '1' || !dark;
+			}
 		}
 
 		private string Reverse(string str)

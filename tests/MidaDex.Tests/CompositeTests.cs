@@ -68,7 +68,7 @@ namespace MidaDex.Tests
 		/// encoders) stands in the drawing. A random DEMO mark can spoil one draw, so a draw that
 		/// fails either is tried again in the next second.
 		/// </summary>
-		static Tuple<string, bool> DrawOnForm(Databar.Symbologies symbology, string data, string compositeData, BarcodeFormat format, Func<string, bool[][]> expected)
+		static Tuple<string, bool> DrawOnForm(Databar.Symbologies symbology, string data, string compositeData, BarcodeFormat? format, Func<string, bool[][]> expected)
 		{
 			using (Form form = new Form { ClientSize = new Size(1000, 800) })
 			{
@@ -83,7 +83,7 @@ namespace MidaDex.Tests
 				control.ApplyTilde = symbology == Databar.Symbologies.Code128;
 				form.Show();
 				Application.DoEvents();
-				BarcodeReader reader = TestSupport.ReaderFor(format);
+				BarcodeReader reader = TestSupport.ReaderFor(format ?? BarcodeFormat.RSS_14);
 				reader.Options.AssumeGS1 = symbology == Databar.Symbologies.Code128;
 				string[] rows = expected(new CompositeBarcode(compositeData, 4).GetCompositeBarcode()).Select(Row).ToArray();
 				return TestSupport.ReadRetryingEachSecond(() =>
@@ -94,20 +94,24 @@ namespace MidaDex.Tests
 						List<string> drawn = PixelRowsAsModules(bitmap, 3);
 						return Tuple.Create(result == null ? null : result.Text, rows.All(r => drawn.Any(d => d.Contains(r))));
 					}
-				}, r => r.Item1 != null && r.Item2, 6);
+				}, r => (r.Item1 != null || format == null) && r.Item2, 6);
 			}
 		}
 
 		/// <summary>
 		/// The job: a form hosting Databar draws each linear symbol with its composite component
 		/// (CC-A or CC-B in the host's columns, CC-C over Code 128) from CompositeData, and the
-		/// linear part still reads.
+		/// linear part still reads. ZXing reads no DataBar Limited, and knows no linkage flag: it reads
+		/// the 10^13 that the flag adds to a DataBar-14 as a leading 1 and gives that number's check digit.
 		/// </summary>
 		[Theory]
+		[InlineData(Databar.Symbologies.Databar, "(01)03312345678903", BarcodeFormat.RSS_14, "1" + "0331234567890" + "0", 4)]
+		[InlineData(Databar.Symbologies.DatabarLimited, "(01)03312345678903", null, null, 3)]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)03312345678903(10)ABC", BarcodeFormat.RSS_EXPANDED, "(01)03312345678903(10)ABC", 4)]
 		[InlineData(Databar.Symbologies.UPCa, "03600029145", BarcodeFormat.UPC_A, "036000291452", 4)]
 		[InlineData(Databar.Symbologies.Ean13, "590123412345", BarcodeFormat.EAN_13, "5901234123457", 4)]
 		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128, "]C10103312345678903", 0)]
-		public void FormDrawsEachLinearSymbolWithItsCompositeComponent(Databar.Symbologies symbology, string data, BarcodeFormat format, string read, int columns)
+		public void FormDrawsEachLinearSymbolWithItsCompositeComponent(Databar.Symbologies symbology, string data, BarcodeFormat? format, string read, int columns)
 		{
 			foreach (string compositeData in new[] { "(21)12", "(99)" + string.Concat(Enumerable.Repeat("0123456789", 5)) })
 			{
@@ -137,7 +141,7 @@ namespace MidaDex.Tests
 		/// read 2 modules either side of the linear bars, from the bottom up; null until the linear
 		/// part reads (a random DEMO mark can spoil one draw).
 		/// </summary>
-		static Tuple<string, string[]> SeparatorOnForm(Databar.Symbologies symbology, string data, BarcodeFormat format, int separatorRows, int rowModules)
+		static Tuple<string, string[]> SeparatorOnForm(Databar.Symbologies symbology, string data, BarcodeFormat? format, int separatorRows, int rowModules)
 		{
 			using (Form form = new Form { ClientSize = new Size(1000, 800) })
 			{
@@ -152,15 +156,16 @@ namespace MidaDex.Tests
 				control.CompositeData = "(21)12";
 				form.Show();
 				Application.DoEvents();
-				BarcodeReader reader = TestSupport.ReaderFor(format);
+				BarcodeReader reader = TestSupport.ReaderFor(format ?? BarcodeFormat.RSS_14);
 				return TestSupport.ReadRetryingEachSecond(() =>
 				{
 					using (Bitmap bitmap = TestSupport.Snapshot(control))
 					{
-						Result result = reader.Decode(bitmap);
-						if (result == null)
+						// Without a reader (DataBar Limited) the linear bars end the drawing.
+						Result result = format == null ? null : reader.Decode(bitmap);
+						if (result == null && format != null)
 							return null;
-						int y = (int)result.ResultPoints[0].Y;
+						int y = result != null ? (int)result.ResultPoints[0].Y : Enumerable.Range(0, bitmap.Height).Last(r => Enumerable.Range(0, bitmap.Width).Any(x => Dark(bitmap, x, r)));
 						int x0 = Enumerable.Range(0, bitmap.Width).First(x => Dark(bitmap, x, y)) - 2 * 3;
 						int x1 = Enumerable.Range(0, bitmap.Width).Last(x => Dark(bitmap, x, y)) + 2 * 3;
 						int count = (x1 - x0 + 1) / 3;
@@ -174,16 +179,54 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
+		/// The separator of a DataBar symbol (given from its first module, a space, to its last bar):
+		/// the complement of the bars with the first and last 4 modules light, and over the spaces of
+		/// each finder pattern (15 modules from each of finders) dark and light modules in turn, dark
+		/// first after a bar.
+		/// </summary>
+		static string DatabarSeparator(string symbol, int[] finders)
+		{
+			char[] separator = symbol.Select(m => m == '1' ? '0' : '1').ToArray();
+			foreach (int start in finders)
+			{
+				bool dark = true;
+				for (int i = start; i < start + 15; i++)
+				{
+					separator[i] = symbol[i] == '0' && dark ? '1' : '0';
+					dark = symbol[i] == '1' || !dark;
+				}
+			}
+			for (int i = 0; i < 4; i++)
+				separator[i] = separator[symbol.Length - 1 - i] = '0';
+			return new string(separator);
+		}
+
+		/// <summary>
 		/// The separator patterns of ISO/IEC 24723 between the component and the linear symbol.
 		/// UPC/EAN: three rows 2X high, a module over the first and the last guard bar, the middle
-		/// row one module further out. GS1-128: one row 1X high, the complement of the bars.
+		/// row one module further out. GS1-128: one row 1X high, the complement of the bars. DataBar:
+		/// one row 1X high, DatabarSeparator; the finders of DataBar-14 start at modules 18 and 63,
+		/// of Expanded at 19 and every 49 modules on.
 		/// </summary>
 		[Theory]
 		[InlineData(Databar.Symbologies.UPCa, "03600029145", BarcodeFormat.UPC_A)]
 		[InlineData(Databar.Symbologies.Ean13, "590123412345", BarcodeFormat.EAN_13)]
 		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128)]
-		public void SeparatorPatternBetweenComponentAndLinearSymbol(Databar.Symbologies symbology, string data, BarcodeFormat format)
+		[InlineData(Databar.Symbologies.Databar, "(01)03312345678903", BarcodeFormat.RSS_14, 18, 63)]
+		[InlineData(Databar.Symbologies.Databar, "(01)20012345678909", BarcodeFormat.RSS_14, 18, 63)]
+		[InlineData(Databar.Symbologies.DatabarLimited, "(01)03312345678903", null)]
+		[InlineData(Databar.Symbologies.DatabarLimited, "(01)15012345678907", null)]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)03312345678903(10)ABC", BarcodeFormat.RSS_EXPANDED, 19, 68, 117, 166)]
+		public void SeparatorPatternBetweenComponentAndLinearSymbol(Databar.Symbologies symbology, string data, BarcodeFormat? format, params int[] finders)
 		{
+			if (symbology == Databar.Symbologies.Databar || symbology == Databar.Symbologies.DatabarLimited || symbology == Databar.Symbologies.DatabarExpanded)
+			{
+				Tuple<string, string[]> databar = SeparatorOnForm(symbology, data, format, 1, 1);
+				Assert.NotNull(databar);
+				string symbol = databar.Item1.Substring(1, databar.Item1.Length - 3);
+				Assert.Equal(DatabarSeparator(symbol, finders) + "00", databar.Item2[0].Substring(1));
+				return;
+			}
 			bool upcEan = symbology != Databar.Symbologies.Code128;
 			Tuple<string, string[]> drawn = SeparatorOnForm(symbology, data, format, upcEan ? 3 : 1, upcEan ? 2 : 1);
 			Assert.NotNull(drawn);

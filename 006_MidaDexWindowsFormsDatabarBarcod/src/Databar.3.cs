@@ -746,41 +746,17 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			if (showText && showTextLocation == HRTextPositions.Top)
 				postBarWidthYPosition += HRTextFontHeight + hrMarginPixels;
 
+			if (isComposite)
+			{
+				// The finder pattern of the top row starts at module 18.
+				SolidBrush aSolidBrush = new SolidBrush(this.ForeColor);
+				DrawDatabarCompositeSeparator(grfx, aSolidBrush, topBarPattern, postBarWidthYPosition, 18, 45);
+				aSolidBrush.Dispose();
+			}
 			for (int i = 0; i <= topBarPattern.Length - 1; i++)
 			{
 				int tmpInt = int.Parse(topBarPattern.Substring(i, 1));
 				fltPostPlace = this.XDimensionPixels * int.Parse(topBarPattern.Substring(i, 1));
-				if (isComposite)
-				{
-					if (i >= 3 && i <= topBarPattern.Length - 5)
-					{
-						if (i >= 10 && i <= 15)
-						{
-							if (!markDark & !(i == 12))
-							{
-								SolidBrush aSolidBrush = new SolidBrush(this.ForeColor);
-
-
-                                grfx.FillRectangle(aSolidBrush, XCoordForBar, postBarWidthYPosition - XDimensionPixels, fltPostPlace, XDimensionPixels);
-								aSolidBrush.Dispose();
-								aSolidBrush = null;
-							}
-						}
-						else
-						{
-							if (!markDark)
-							{
-								SolidBrush aSolidBrush = new SolidBrush(this.ForeColor);
-
-                                grfx.FillRectangle(aSolidBrush, XCoordForBar, postBarWidthYPosition - XDimensionPixels, fltPostPlace, XDimensionPixels);
-								aSolidBrush.Dispose();
-								aSolidBrush = null;
-							}
-
-						}
-					}
-
-				}
 				if (markDark)
 				{
 					SolidBrush aSolidBrush = new SolidBrush(this.ForeColor);

@@ -141,7 +141,7 @@ namespace MidaDex.Tests
 		/// read 2 modules either side of the linear bars, from the bottom up; null until the linear
 		/// part reads (a random DEMO mark can spoil one draw).
 		/// </summary>
-		static Tuple<string, string[]> SeparatorOnForm(Databar.Symbologies symbology, string data, BarcodeFormat? format, int separatorRows, int rowModules)
+		static Tuple<string, string[]> SeparatorOnForm(Databar.Symbologies symbology, string data, BarcodeFormat? format, int separatorRows, int rowModules, int blocksAbove = 0)
 		{
 			using (Form form = new Form { ClientSize = new Size(1000, 800) })
 			{
@@ -172,6 +172,13 @@ namespace MidaDex.Tests
 						string linear = ModulesAt(bitmap, y, x0, count, 3);
 						while (ModulesAt(bitmap, y - 1, x0, count, 3) == linear)
 							y--;
+						// A stacked symbol: the row the component stands on is further up.
+						for (int block = 0; block < blocksAbove; block++)
+						{
+							linear = ModulesAt(bitmap, --y, x0, count, 3);
+							while (ModulesAt(bitmap, y - 1, x0, count, 3) == linear)
+								y--;
+						}
 						return Tuple.Create(linear, Enumerable.Range(0, separatorRows).Select(r => ModulesAt(bitmap, y - 2 - r * rowModules * 3, x0, count, 3)).ToArray());
 					}
 				}, r => r != null, 6);
@@ -205,8 +212,8 @@ namespace MidaDex.Tests
 		/// The separator patterns of ISO/IEC 24723 between the component and the linear symbol.
 		/// UPC/EAN: three rows 2X high, a module over the first and the last guard bar, the middle
 		/// row one module further out. GS1-128: one row 1X high, the complement of the bars. DataBar:
-		/// one row 1X high, DatabarSeparator; the finders of DataBar-14 start at modules 18 and 63,
-		/// of Expanded at 19 and every 49 modules on.
+		/// one row 1X high over the (top) row, DatabarSeparator; the finders of DataBar-14 start at
+		/// modules 18 and 63, of Expanded at 19 and every 49 modules on.
 		/// </summary>
 		[Theory]
 		[InlineData(Databar.Symbologies.UPCa, "03600029145", BarcodeFormat.UPC_A)]
@@ -217,14 +224,16 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.DatabarLimited, "(01)03312345678903", null)]
 		[InlineData(Databar.Symbologies.DatabarLimited, "(01)15012345678907", null)]
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)03312345678903(10)ABC", BarcodeFormat.RSS_EXPANDED, 19, 68, 117, 166)]
+		[InlineData(Databar.Symbologies.DatabarStacked, "(01)03312345678903", null, 18)]
 		public void SeparatorPatternBetweenComponentAndLinearSymbol(Databar.Symbologies symbology, string data, BarcodeFormat? format, params int[] finders)
 		{
-			if (symbology == Databar.Symbologies.Databar || symbology == Databar.Symbologies.DatabarLimited || symbology == Databar.Symbologies.DatabarExpanded)
+			if (symbology != Databar.Symbologies.UPCa && symbology != Databar.Symbologies.Ean13 && symbology != Databar.Symbologies.Code128)
 			{
-				Tuple<string, string[]> databar = SeparatorOnForm(symbology, data, format, 1, 1);
+				Tuple<string, string[]> databar = SeparatorOnForm(symbology, data, format, 1, 1, symbology == Databar.Symbologies.DatabarStacked ? 2 : 0);
 				Assert.NotNull(databar);
-				string symbol = databar.Item1.Substring(1, databar.Item1.Length - 3);
-				Assert.Equal(DatabarSeparator(symbol, finders) + "00", databar.Item2[0].Substring(1));
+				string row = databar.Item1;
+				int start = row.IndexOf('1') - 1, end = row.LastIndexOf('1');
+				Assert.Equal(new string('0', start) + DatabarSeparator(row.Substring(start, end - start + 1), finders) + new string('0', row.Length - end - 1), databar.Item2[0]);
 				return;
 			}
 			bool upcEan = symbology != Databar.Symbologies.Code128;

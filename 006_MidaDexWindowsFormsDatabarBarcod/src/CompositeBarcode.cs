@@ -1003,12 +1003,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             do
             {
-                // Lowers PowerCalc until 2^(PowerCalc-1) no longer exceeds input+1, which sets the
-                // bit count. Callers PadLeft to a fixed width because the result is only as wide
-                // as the value needs.
+                // Lowers PowerCalc until 2^(PowerCalc-1) is below input+1, which sets the bit
+                // count. Callers PadLeft to a fixed width because the result is only as wide as
+                // the value needs.
                 PowerCalc--;
 
-            }while (ConvVal < Math.Pow(2,(PowerCalc - 1)));
+            }while (ConvVal <= Math.Pow(2,(PowerCalc - 1)));
 
             string Binary = "";
 

@@ -154,6 +154,13 @@ namespace MidaDex.Tests
 			Assert.True(ReadSaved(Databar.Symbologies.DatabarExpanded, data, 22, image => ModuleRows(image).Max(r => r.Length), span => span == darkSpan) == darkSpan);
 		}
 
+		[Fact]
+		public void ExpandedFnc1BeforeANineIsReadBack()
+		{
+			// FNC1 then 9 is the numeric pair of value 127, which must take 7 bits like the others.
+			Assert.Equal("(10)12(91)ABC", Decode(Databar.Symbologies.DatabarExpanded, "(10)12(91)ABC", 22, BarcodeFormat.RSS_EXPANDED));
+		}
+
 		[Theory]
 		[InlineData(Databar.Symbologies.Databar, "(01)20012345678908", "AI (01) has a wrong check digit; it should be 9")]
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)20012345678909(89)12", "Unknown Application Identifier (89)")]

@@ -1027,8 +1027,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             do
             {
                 // Lowers PowerCalc until 2^(PowerCalc-1) is below input+1, which sets the bit
-                // count (127 takes 7 bits, 128 eight). Callers PadLeft to a fixed width because the
-                // result is only as wide as the value needs.
+                // count. Callers PadLeft to a fixed width because the result is only as wide as
+                // the value needs.
                 PowerCalc--;
 
             }while (ConvVal <= Math.Pow(2,(PowerCalc - 1)));

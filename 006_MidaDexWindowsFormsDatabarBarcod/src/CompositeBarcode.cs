@@ -58,7 +58,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         /// <summary>
         /// Order matters. The method prefix and compressed field set GeneralPurposeData, which the
         /// compaction then reads. The prefix length feeds the bit budget for a trailing digit, and
-        /// the final padding brings the total to a multiple of 8.
+        /// the final padding brings the total to a CC-A size or else to a multiple of 8.
         /// </summary>
         public string GetCompositeBarcode()
         {   //Calling functions and building compaction and encodes additional bits in each portion
@@ -74,8 +74,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             //Do the General Purpose Compaction routine
             MethodAndCompactedData.Append(DoGeneralPurposeCompaction(MethodAndCompactedData.Length));
 
-            //Pad Data to Encode
-            MethodAndCompactedData.Append(PadDataToEncodeCCB(MethodAndCompactedData.ToString()));
+            //Pad Data to Encode: to the next CC-A size when the bits fit a CC-A of these columns
+            //(167 bits, 197 with 4 columns), else to whole bytes for CC-B or CC-C
+            if (NumberColumns >= 2 && NumberColumns <= 4 && MethodAndCompactedData.Length <= (NumberColumns == 4 ? 197 : 167))
+                MethodAndCompactedData.Append(PadDataToEncode(MethodAndCompactedData.ToString()));
+            else
+                MethodAndCompactedData.Append(PadDataToEncodeCCB(MethodAndCompactedData.ToString()));
                         
             return MethodAndCompactedData.ToString();
 
@@ -563,20 +567,52 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         }
 
         /// <summary>
-        /// Rounds the bit string up to a whole number of bytes. Example: length 45 gives 48, so 3
-        /// padding bits. When the last compaction was numeric, those 3 bits are zeros.
+        /// Bits of the CC-A sizes, then of the CC-B sizes, of 2, 3 and 4 columns (ISO/IEC 24723).
+        /// </summary>
+        private static readonly int[][] CompositeSizes = new int[][]
+        {
+            new int[] { 59, 78, 88, 108, 118, 138, 167, 208, 256, 296, 336 },
+            new int[] { 78, 98, 118, 138, 167, 208, 304, 416, 536, 648, 768 },
+            new int[] { 78, 108, 138, 167, 197, 208, 264, 352, 496, 672, 840, 1016, 1184 }
+        };
+
+        /// <summary>
+        /// The bits of the smallest CC-A or CC-B of the columns that holds length bits; 0 past them
+        /// or with other columns.
+        /// </summary>
+        private int SymbolBits(int length)
+        {
+            if (NumberColumns >= 2 && NumberColumns <= 4)
+            {
+                foreach (int Size in CompositeSizes[NumberColumns - 2])
+                {
+                    if (length <= Size)
+                    {
+                        return Size;
+                    }
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Pads the bit string to the next CC-B size of the columns (ISO/IEC 24723: the bytes that
+        /// the MicroPDF417 sizes past the CC-A capacity hold after the 920 and byte latch
+        /// codewords), past those or with other columns to a whole number of bytes. Example:
+        /// length 45 with 1 column gives 48, so 3 padding bits; when the last compaction was
+        /// numeric, those 3 bits are zeros.
         /// </summary>
         private string PadDataToEncodeCCB(string dataToEncode)
         {
             int PaddedLength = 0;
             StringBuilder myBuilder = new StringBuilder();
-
-            // Already byte-aligned, so nothing is added.
-            if (dataToEncode.Length % 8 == 0)
+            PaddedLength = SymbolBits(dataToEncode.Length);
+            // Already byte-aligned past the CC-B sizes, so nothing is added.
+            if (PaddedLength == 0 && dataToEncode.Length % 8 == 0)
             {
                 return "";
             }
-            else
+            else if (PaddedLength == 0)
             {
                 PaddedLength = dataToEncode.Length + (8 - (dataToEncode.Length % 8));
             }
@@ -635,30 +671,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             string Encode = "";
 
-            //Encodation method 10
+            //Encodation method 10, for data that starts with AI 10, 11 or 17 (the compressed field
+            //takes nothing from further on)
             if ((UserDataToEncode.IndexOf("10") == 0) || (UserDataToEncode.IndexOf("11") == 0) || (UserDataToEncode.IndexOf("17") == 0))
             {
                 Encode = "10";
-            }
-            else
-            {
-                int IndexOfTenOrEleven = UserDataToEncode.IndexOf("11");
-                int IndexOfTenOrTen = UserDataToEncode.IndexOf("10");
-
-                if ((IndexOfTenOrEleven < IndexOfTenOrTen) && (IndexOfTenOrEleven >= 0))
-                {
-                    Encode = "10";
-                }
-                else
-                {
-                    IndexOfTenOrEleven = UserDataToEncode.IndexOf("17");
-                    IndexOfTenOrTen = UserDataToEncode.IndexOf("10");
-
-                    if ((IndexOfTenOrEleven < IndexOfTenOrTen) && (IndexOfTenOrEleven >= 0))
-                    {
-                        Encode = "10";
-                    }
-                }
             }
 
             //Encodation Method 11
@@ -823,6 +840,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             string TempData = UserDataToEncode.Substring(EightIndex + 2); //Unicode
                             GeneralPurposeData = TempData;
                         }
+                        else if (UserDataToEncode.Length >= 8)
+                        {
+                            // No lot number follows the date: an FNC1 says so (ISO/IEC 24723 5.3.1).
+                            GeneralPurposeData = (Char)FNC_1 + UserDataToEncode.Substring(8);
+                        }
                     }
                     else if (UserDataToEncode.IndexOf("10") == 0)
                     {
@@ -886,8 +908,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 string AlphaLetter = "";
                 int TempDigit;
 
-                // Gathers every digit into one number and keeps only the last upper-case letter
-                // found. Other characters are dropped.
+                // The number is the digits before the first upper-case letter: three at most, as
+                // method 11 is chosen only for a letter in the first four places.
                 for (int i = 0; i <= GetData.Length - 1; i++)
                 {
                     if (Char.IsNumber(GetData, i))
@@ -897,6 +919,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     else if (Char.IsUpper(GetData, i))
                     {
                         AlphaLetter = GetData.Substring(i, 1);
+                        break;
                     }
                 }
 
@@ -1003,12 +1026,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             do
             {
-                // Lowers PowerCalc until 2^(PowerCalc-1) no longer exceeds input+1, which sets the
-                // bit count. Callers PadLeft to a fixed width because the result is only as wide
-                // as the value needs.
+                // Lowers PowerCalc until 2^(PowerCalc-1) is below input+1, which sets the bit
+                // count. Callers PadLeft to a fixed width because the result is only as wide as
+                // the value needs.
                 PowerCalc--;
 
-            }while (ConvVal < Math.Pow(2,(PowerCalc - 1)));
+            }while (ConvVal <= Math.Pow(2,(PowerCalc - 1)));
 
             string Binary = "";
 
@@ -1082,21 +1105,18 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             CurrentCompaction = 2;
                         }
 
-                        // A lone last digit is sized to the remaining capacity. With 7 or more
-                        // bits it is paired with FNC1: 11*d + 10 + 8. With 4 to 6 bits it is
-                        // written as d+1 at its natural width. Otherwise it uses the same FNC1
-                        // pair through DoNumericEncoding.
+                        // A lone last digit is sized to the room left in the smallest CC-A or
+                        // CC-B that holds the bits so far. With 7 or more bits it is paired with
+                        // FNC1: 11*d + 10 + 8. With 4 to 6 bits it is written as d+1 in 4 bits.
+                        // Otherwise it uses the same FNC1 pair through DoNumericEncoding.
                         if ((i == GeneralPurposeData.Length - 1) && Char.IsNumber(GeneralPurpose[i]))
                         {   //Maximum Allowable Bits Exception
 
-                            int NumRows;
                             int MaxSymbolBits;
                             int BitsAvailable;
                             int ValueToEncode;
 
-                            NumRows = NumberOfRows(LengthOfEncodingMethodAndCompressed + GeneralPurposeCompactedData.Length);
-
-                            MaxSymbolBits = (MaxSymbolBytes(NumRows) * 8);
+                            MaxSymbolBits = SymbolBits(LengthOfEncodingMethodAndCompressed + GeneralPurposeCompactedData.Length);
                             BitsAvailable = MaxSymbolBits - (LengthOfEncodingMethodAndCompressed + GeneralPurposeCompactedData.Length);
 
                             ValueToEncode = 0;
@@ -1118,7 +1138,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                                 BinValue = ConvertToBinary(ValueToEncode);
 
-                                GeneralPurposeCompactedData.Append(BinValue);
+                                GeneralPurposeCompactedData.Append(BinValue.PadLeft(4, '0'));
                             }
                             else
                             {
@@ -1135,9 +1155,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 //Alpha Compaction
                 if (CurrentCompaction == 2)
                 {
+                    // FNC1 also latches back to numeric (ISO/IEC 24723 Table 6 and 7).
                     if (GeneralPurpose[i] == (Char)FNC_1)
                     {
                         GeneralPurposeCompactedData.Append("01111");
+                        CurrentCompaction = 1;
                     }
                     else
                     {
@@ -1234,6 +1256,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     if(GeneralPurpose[i] == (Char)FNC_1)
                     {
                         GeneralPurposeCompactedData.Append("01111");
+                        CurrentCompaction = 1;
                     }
                     else 
                     { 

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using MidaDex.DatabarServerControl;
+using MidaDex.Windows.Forms.Databar_Barcode;
 using Xunit;
 using ZXing;
 
@@ -237,6 +241,172 @@ namespace MidaDex.Tests
                 Assert.True(DarkPixels(image, 0, 24) > 20);
                 Assert.True(DarkPixels(image, image.Height - 10, image.Height) > 20);
                 Assert.True(DarkPixels(plain, plain.Height - 10, plain.Height) > 20);
+            }
+        }
+
+        // 254 dpi is 100 pixels a centimetre, so an X dimension of 0.05 cm is 5 pixels a module;
+        // PNG keeps the colours.
+        static DatabarBarcode FiveDotModules(DatabarBarcode.Symbologies symbology, string data)
+        {
+            return new DatabarBarcode { SymbologyID = symbology, DataToEncode = data, ImageResolution = 254, XDimensionCM = "0.05", ImageType = DatabarBarcode.ImageTypes.PNG };
+        }
+
+        // The image of the img tag (through SaveImageAs), after checking that the streamed image
+        // is the same, pixel for pixel.
+        static Bitmap SavedAndStreamed(DatabarBarcode barcode)
+        {
+            var saved = new Bitmap(SrcFile(Render(barcode)));
+            using (Bitmap streamed = barcode.GetBitmapImageForBinaryStream())
+            {
+                Assert.Equal(saved.Size, streamed.Size);
+                for (int y = 0; y < saved.Height; y++)
+                    for (int x = 0; x < saved.Width; x++)
+                        Assert.Equal(saved.GetPixel(x, y).ToArgb(), streamed.GetPixel(x, y).ToArgb());
+            }
+            return saved;
+        }
+
+        // Every pixel line of the image as 5-pixel modules ('1' dark), from its first dark module to
+        // its last.
+        static HashSet<string> ModuleRows(Bitmap image)
+        {
+            var rows = new HashSet<string>();
+            for (int y = 0; y < image.Height; y++)
+            {
+                int x0 = 0;
+                while (x0 < image.Width && image.GetPixel(x0, y).GetBrightness() >= 0.5f)
+                    x0++;
+                var row = new StringBuilder();
+                for (int x = x0 + 2; x < image.Width; x += 5)
+                    row.Append(image.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0');
+                rows.Add(row.ToString().TrimEnd('0'));
+            }
+            return rows;
+        }
+
+        static string Row(bool[] modules)
+        {
+            return new string(modules.Select(m => m ? '1' : '0').ToArray()).Trim('0');
+        }
+
+        [Theory]
+        [InlineData(DatabarBarcode.Symbologies.Databar, "(01)20012345678909", 22, "20012345678909", BarcodeFormat.RSS_14)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarTruncated, "2001234567890", 22, "20012345678909", BarcodeFormat.RSS_14)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231", 22, "(01)98898765432106(3202)012345(15)991231", BarcodeFormat.RSS_EXPANDED)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231", 4, "(01)98898765432106(3202)012345(15)991231", BarcodeFormat.RSS_EXPANDED)]
+        [InlineData(DatabarBarcode.Symbologies.PDF417, "MidaDex PDF417 0123456789", 22, "MidaDex PDF417 0123456789", BarcodeFormat.PDF_417)]
+        public void DataBarAndPdf417ImagesDecodeToTheData(DatabarBarcode.Symbologies symbology, string data, int segments, string expected, BarcodeFormat format)
+        {
+            DatabarBarcode barcode = FiveDotModules(symbology, data);
+            barcode.ExpandedStackedSegments = segments;
+            using (Bitmap image = SavedAndStreamed(barcode))
+                Assert.Equal(expected, Decode(image, format));
+        }
+
+        [Theory]
+        // ISO/IEC 24724:2011 Figure 7 (Limited); Figure 5 (Stacked) and Figure 6 (Stacked
+        // Omnidirectional) with their separator rows as GS1's figures draw them; Figures 12 and 13
+        // (Expanded Stacked: the second row mirrored, a short last row after a 2-module space);
+        // and MicroPDF417 "ABC123" in one column, its first two rows worked by hand (see
+        // MicroPDF417Tests).
+        [InlineData(DatabarBarcode.Symbologies.DatabarLimited, "(01)15012345678907", 22, new[] { "01000110011000110110101001110100101011010011010010010110001101110011001101" })]
+        [InlineData(DatabarBarcode.Symbologies.DatabarStacked, "(01)00012345678905", 22, new[] {
+            "01010100100000000100111111100001011100101101111010", "00001010101011111010000000111010100011010010000000", "10111001010110000101111111000111001100111101110101" })]
+        [InlineData(DatabarBarcode.Symbologies.DatabarStackedOmnidirectional, "(01)00034567890125", 22, new[] {
+            "01010100100000000100111110000001010011100110011010", "00001011011111111010000001010100101100011001100000", "00000101010101010101010101010101010101010101010000",
+            "00001000100010111010010101010000111101001101110000", "10110111011101000101100000000111000010110010001101" })]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231", 4, new[] {
+            "010010000110001101101111111100001011100001100101000110100000011000101011111100001110100111000000100101",
+            "101000010111101100011100111111110100011010011110001001001000001101110100001111110001100111011111001010" })]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(01)95012345678903(3103)000123", 4, new[] {
+            "010100010001111000101111111100001010111000001100010111000110001001101011110000001110010111000111011101",
+            "001011110101111000110001111110000101000100100000011010" })]
+        [InlineData(DatabarBarcode.Symbologies.MicroPDF417, "ABC123", 22, new[] { "1110111010101111110101100001110111010" + "1", "1110011010111010101111110001110011010" + "1" })]
+        public void LimitedStackedAndMicroPdf417DrawTheRowsOfTheStandardsAndHandWorkedFigures(DatabarBarcode.Symbologies symbology, string data, int segments, string[] figureRows)
+        {
+            DatabarBarcode barcode = FiveDotModules(symbology, data);
+            barcode.ExpandedStackedSegments = segments;
+            barcode.PDFMode = MicroPDF417.MicroPDF417_CompactionModes.Text;
+            barcode.PDFColumns = 1;
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                HashSet<string> rows = ModuleRows(image);
+                foreach (string row in figureRows)
+                    Assert.Contains(row.Trim('0'), rows);
+            }
+        }
+
+        [Theory]
+        // The setter of the Windows Forms control keeps every mode; this one once stored Numeric
+        // as Binary. The symbol is as wide as its modules, 5 pixels each, and drawn in the mode.
+        [InlineData(MicroPDF417.MicroPDF417_CompactionModes.Binary, MidaDex.PDF417.PDF417Modes.Binary)]
+        [InlineData(MicroPDF417.MicroPDF417_CompactionModes.Text, MidaDex.PDF417.PDF417Modes.Text)]
+        [InlineData(MicroPDF417.MicroPDF417_CompactionModes.Numeric, MidaDex.PDF417.PDF417Modes.Numeric)]
+        public void PdfModeSetsTheCompactionOfTheDrawnPdf417(MicroPDF417.MicroPDF417_CompactionModes pdfMode, MidaDex.PDF417.PDF417Modes mode)
+        {
+            const string data = "0123456789012345678901234567890123456789";
+            DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.PDF417, data);
+            barcode.PDFMode = pdfMode;
+            var expected = new MidaDex.PDF417(0, 0, data, false, mode, 1, 3, false, Color.Black, Color.White, false, MidaDex.PDF417.ErrorCorrectionLevels.Automatic, 0);
+
+            Assert.Equal(pdfMode, barcode.PDFMode);
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                HashSet<string> rows = ModuleRows(image);
+                Assert.True(image.Width >= expected.SymbolWidth * 5);
+                foreach (bool[] row in expected.Modules)
+                    Assert.Contains(Row(row), rows);
+                Assert.Equal(data, Decode(image, BarcodeFormat.PDF_417));
+            }
+        }
+
+        [Theory]
+        // The component, read as modules of the X dimension (the composite branch's unit), over
+        // each linear symbology that takes one: CC-A/CC-B in 2, 3 or 4 columns, CC-C over Code 128.
+        [InlineData(DatabarBarcode.Symbologies.UPCa, "03600029145", 4, BarcodeFormat.UPC_A, "036000291452")]
+        [InlineData(DatabarBarcode.Symbologies.UPCe, "0123456", 2, BarcodeFormat.UPC_E, "01234565")]
+        [InlineData(DatabarBarcode.Symbologies.Ean13, "590123412345", 4, BarcodeFormat.EAN_13, "5901234123457")]
+        [InlineData(DatabarBarcode.Symbologies.Ean8, "9638507", 3, BarcodeFormat.EAN_8, "96385074")]
+        [InlineData(DatabarBarcode.Symbologies.Code128, "(01)03600029145", 0, BarcodeFormat.CODE_128, null)]
+        [InlineData(DatabarBarcode.Symbologies.Databar, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarTruncated, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarStacked, "(01)00012345678905", 2, BarcodeFormat.RSS_14, null)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarStackedOmnidirectional, "(01)00034567890125", 2, BarcodeFormat.RSS_14, null)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarLimited, "(01)15012345678907", 3, BarcodeFormat.RSS_14, null)]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345", 4, BarcodeFormat.RSS_EXPANDED, null)]
+        public void CompositeDrawsTheComponentOverEachLinearSymbology(DatabarBarcode.Symbologies symbology, string data, int columns, BarcodeFormat format, string linear)
+        {
+            const string compositeData = "(21)ABC123(10)1234";
+            DatabarBarcode barcode = FiveDotModules(symbology, data);
+            barcode.IsComposite = true;
+            barcode.CompositeData = compositeData;
+            // The CC-C starts 6 modules left of the Code 128 symbol, inside a wider margin.
+            barcode.LeftMarginCM = "0.5";
+            string bits = new CompositeBarcode(compositeData, columns == 0 ? 4 : columns).GetCompositeBarcode();
+            bool[][] component = columns == 0
+                ? new MidaDex.PDF417(0, 0, bits, false, MidaDex.PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, MidaDex.PDF417.ErrorCorrectionLevels.Automatic, 0).Modules
+                : new MicroPDF417(0, 0, 1, 3, bits, Color.Black, Color.White, columns, MicroPDF417.MicroPDF417_CompactionModes.Binary, true, false).Modules;
+
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                HashSet<string> rows = ModuleRows(image);
+                foreach (bool[] row in component)
+                    Assert.Contains(Row(row), rows);
+                if (linear != null)
+                    Assert.Equal(linear, Decode(image, format));
+            }
+        }
+
+        [Theory]
+        [InlineData(DatabarBarcode.Symbologies.DatabarLimited, "(01)20012345678909")]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(90)ABCDEFGHIJKLMNOPQRSTUVWXYZABCDEFGHIJKLMNOPQRSTUVWXYZABCDEFGHIJKLMNOPQRSTUVWXYZ")]
+        public void DataTheDataBarFormCannotHoldGivesThePlaceholder(DatabarBarcode.Symbologies symbology, string data)
+        {
+            DatabarBarcode barcode = FiveDotModules(symbology, data);
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                Assert.Equal(new Size(195, 48), image.Size);
+                Assert.True(DarkPixels(image, 0, 48) > 50);
             }
         }
     }

@@ -99,7 +99,7 @@ namespace MidaDex.DatabarServerControl
                         dataDigits = EncodeDatabar(dataDigits);
                         break;
                     case Symbologies.DatabarLimited:
-                        dataDigits = EncodeDatabarBits(dataDigits);
+                        dataDigits = EncodeDatabarLimited(dataDigits);
                         break;
                     case Symbologies.DatabarExpanded:
                         dataDigits = EncodeDatabarExpanded(dataDigits);                                             
@@ -169,7 +169,8 @@ namespace MidaDex.DatabarServerControl
 
                     if (applyTilde == true)
                     {
-                        MicroPDF417 MPDF = new MicroPDF417();                        
+                        MicroPDF417 MPDF = new MicroPDF417();
+                        compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
                     CompositeBarcode CPDF = new CompositeBarcode(compositeText, PDFtype);
@@ -880,11 +881,11 @@ namespace MidaDex.DatabarServerControl
 
                 if (dcGfx.PageUnit == System.Drawing.GraphicsUnit.Pixel)
                 {
-                    barcodeWidth = ((int)PC417.SymbolWidth + (2 * leftMargin));
+                    barcodeWidth = ((int)(PC417.SymbolWidth * barSegmentHeight) + (2 * leftMargin));
                 }
                 else
                 {
-                    barcodeWidth = PC417.SymbolWidth + (2 * leftMargin);
+                    barcodeWidth = PC417.SymbolWidth * barSegmentHeight + (2 * leftMargin);
                 }
                 
                 // For PDF417, barHeight2 is replaced by the symbol height so later steps treat the
@@ -1231,6 +1232,7 @@ namespace MidaDex.DatabarServerControl
                     if (applyTilde == true)
                     {
                         MicroPDF417 MPDF = new MicroPDF417();
+                        compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
                     CompositeBarcode CPDF = new CompositeBarcode(compositeText, PDFtype);
@@ -1538,7 +1540,7 @@ namespace MidaDex.DatabarServerControl
 
                 PDF417 Compacted;
 
-                Compacted = new PDF417((float)(scaledQuietZoneHeight), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417.PDF417Modes.Text, barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                Compacted = new PDF417((float)(scaledQuietZoneHeight), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                 Compacted.DrawPDF417Barcode(dcGfx);
 
                 // end pdf 417

@@ -127,7 +127,7 @@ namespace MidaDex.DatabarServerControl
                         dataDigits = EncodeDatabarOmni(dataDigits);
                         break;
                     case DatabarBarcode.Symbologies.DatabarLimited:
-                        dataDigits = EncodeDatabarBits(dataDigits);
+                        dataDigits = EncodeDatabarLimited(dataDigits);
                         break;
                     case DatabarBarcode.Symbologies.DatabarExpanded:
                         dataDigits = EncodeDatabarExpanded(dataDigits);
@@ -229,7 +229,7 @@ namespace MidaDex.DatabarServerControl
 
                 if (applyTilde)
                 {
-                    new MicroPDF417();
+                    compositeText = new MicroPDF417().funcApplyTilde(compositeText);
                 }
 
                 compositeEncoder = new CompositeBarcode(compositeText, compositeColumns);
@@ -818,11 +818,11 @@ namespace MidaDex.DatabarServerControl
                 pdf417.PDFGraphics = graphics;
                 if (graphics.PageUnit == GraphicsUnit.Pixel)
                 {
-                    barcodeWidth = (int)pdf417.SymbolWidth + 2f * leftMargin;
+                    barcodeWidth = (int)(pdf417.SymbolWidth * barSegmentHeight) + 2f * leftMargin;
                 }
                 else
                 {
-                    barcodeWidth = ((float)(pdf417.SymbolWidth + 2 * leftMargin));
+                    barcodeWidth = ((float)(pdf417.SymbolWidth * barSegmentHeight + 2 * leftMargin));
                 }
 
 
@@ -1123,7 +1123,7 @@ namespace MidaDex.DatabarServerControl
 
                 if (applyTilde)
                 {
-                    new MicroPDF417();
+                    drawCompositeText = new MicroPDF417().funcApplyTilde(drawCompositeText);
                 }
 
                 drawEncoder = new CompositeBarcode(drawCompositeText, drawColumns);
@@ -1363,7 +1363,7 @@ namespace MidaDex.DatabarServerControl
             PDF417 finalPdf417;
             if (symbology == DatabarBarcode.Symbologies.PDF417)
             {
-                finalPdf417 = new PDF417(scaledQuietZoneHeight, ((float)(leftMargin + originX)), (string)dataDigits, applyTilde, PDF417.PDF417Modes.Text, barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                finalPdf417 = new PDF417(scaledQuietZoneHeight, ((float)(leftMargin + originX)), (string)dataDigits, applyTilde, PDF417Mode(), barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                 finalPdf417.DrawPDF417Barcode(graphics);
 
             }

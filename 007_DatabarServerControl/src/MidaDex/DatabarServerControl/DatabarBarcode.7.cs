@@ -46,9 +46,36 @@ namespace MidaDex.DatabarServerControl
 			return verified;
 		}
 
-		private string EncodeDatabarOmni(string verified) { bool specialCaseStackedOmni; return DatabarEncoder.GetDatabarBarWidths(verified, out specialCaseStackedOmni); }
-		private string EncodeDatabarExpanded(string verified) { int finderPatterns; return DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, out finderPatterns); }
+		/// <summary>Set when the right finder of a DataBar-14 symbol has value 3, whose stacked omnidirectional separator differs.</summary>
+		private bool specialCaseStackedOmni;
+
+		/// <summary>
+		/// The DataBar steps, with the linkage flag when IsComposite puts a 2D component on the symbol:
+		/// element widths, or "" with the reason in errorSink.Message.
+		/// </summary>
+		private string EncodeDatabarOmni(string verified) { return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits"); }
+		private string EncodeDatabarLimited(string verified) { return Encoded(DatabarEncoder.GetDatabarLimitedBarWidths(verified, applyEncodingOffset), "GS1 DataBar Limited encodes only a GTIN that starts with 0 or 1"); }
+		private string EncodeDatabarExpanded(string verified) { int finderPatterns; return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded"); }
+
+		private string Encoded(string widths, string reason)
+		{
+			if (widths != "-1")
+			{
+				return widths;
+			}
+			errorSink.Message = reason;
+			return "";
+		}
 		private string CalculateSubWidths(long value, int modules, int elements, int maxWidth, bool noNarrow) { return DatabarEncoder.CalculateSubWidths(value, modules, elements, maxWidth, noNarrow); }
+
+		/// <summary>
+		/// PDFMode as the PDF417 mode the measuring pass maps it to: Binary, Text (also named
+		/// _Auto) or Numeric.
+		/// </summary>
+		private PDF417.PDF417Modes PDF417Mode()
+		{
+			return pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary;
+		}
 
 		/// <summary>The DataBar Limited check character of a checksum value (0-88).</summary>
 		private string ConvertToString(int checksum) { return DatabarEncoder.limitedCheckCharacters[checksum]; }
@@ -67,12 +94,18 @@ namespace MidaDex.DatabarServerControl
 		// Measuring
 		//******************************************************************************
 		/// <summary>
-		/// Pixels of the image per unit of g: the image is drawn at imageResolution dpi, while the
-		/// scratch graphics of the first pass has its own dpi, and some steps measure in points.
+		/// The size of text in pixels of the image, drawn at dpi, whatever the page unit of g: the
+		/// first pass measures on a scratch graphics of its own dpi, and SaveImageAs and
+		/// GetBitmapImageForBinaryStream switch it to points at different steps (Mono's
+		/// MeasureString answers in pixels under every page unit).
 		/// </summary>
-		private float ToImagePixels(Graphics g, float dpi)
+		private SizeF MeasureInImagePixels(Graphics g, string text, Font font, float dpi)
 		{
-			return g.PageUnit == GraphicsUnit.Point ? dpi / 72f : dpi / g.DpiY;
+			GraphicsUnit unit = g.PageUnit;
+			g.PageUnit = GraphicsUnit.Pixel;
+			SizeF size = g.MeasureString(text, font);
+			g.PageUnit = unit;
+			return new SizeF(size.Width * dpi / g.DpiX, size.Height * dpi / g.DpiY);
 		}
 
 		/// <summary>
@@ -81,13 +114,12 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private void CalculateFontHeights(Graphics g, float dpi)
 		{
-			barScale = g.MeasureString(captionAbove, baseFont).Height * ToImagePixels(g, dpi);
-			bottomCaptionHeight = g.MeasureString(bottomText, captionFontBelow).Height * ToImagePixels(g, dpi);
+			barScale = MeasureInImagePixels(g, captionAbove, baseFont, dpi).Height;
+			bottomCaptionHeight = MeasureInImagePixels(g, bottomText, captionFontBelow, dpi).Height;
 		}
 
 		/// <summary>
-		/// Once the image width is final the captions are measured again in the unit the width
-		/// was decided in.
+		/// Once the image width is final the captions are measured again.
 		/// </summary>
 		private void CalculateTextMargins(Graphics g)
 		{
@@ -97,7 +129,7 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>Width of text in image pixels.</summary>
 		private float MeasureText(Graphics g, Font font, string text)
 		{
-			return g.MeasureString(text, font).Width * ToImagePixels(g, imageResolution);
+			return MeasureInImagePixels(g, text, font, imageResolution).Width;
 		}
 
 		//******************************************************************************
@@ -460,60 +492,157 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// DataBar, Truncated, Limited and Expanded: the width pattern as alternating spaces and
 		/// bars from the left guard's space. Expanded is drawn in rows of expandedColumns
-		/// segments, each row between "11" guards, 3 modules apart.
+		/// segments, each row between guards, 3 modules apart (ISO/IEC 24724 7.2.8): the
+		/// even-numbered rows mirrored, so they start with a bar, unless an even row ends the
+		/// symbol with an odd number of pairs of an even count a row, which goes left to right after
+		/// a 2-module space. A composite gets its separator row right above the first row.
 		/// </summary>
 		private void DrawDatabarRow(Graphics g)
 		{
 			float top = BarTop();
 			if (symbology != Symbologies.DatabarExpanded)
 			{
-				DrawPatternRow(g, dataDigits, top, barHeight2);
+				string row = Modules(dataDigits, false);
+				DrawCompositeSeparator(g, row, 18, 45, top);
+				DrawModuleRow(g, row, top, barHeight2);
 				return;
 			}
-			int segmentsPerRow = expandedColumns + (expandedColumns & 1);
-			int bitsPerRow = (segmentsPerRow / 2) * 21;
-			for (int position = 0; position < dataDigits.Length - 1; position += bitsPerRow)
+			int pairsPerRow = (expandedColumns + (expandedColumns & 1)) / 2;
+			int pairs = (dataDigits.Length + 20) / 21;
+			int rows = (pairs + pairsPerRow - 1) / pairsPerRow;
+			for (int r = 1; r <= rows; r++)
 			{
-				DrawPatternRow(g, "11" + dataDigits.Substring(position, Math.Min(bitsPerRow, dataDigits.Length - position)) + "11", top, barHeight2);
+				int first = (r - 1) * pairsPerRow * 21;
+				int count = Math.Min(pairsPerRow, pairs - (r - 1) * pairsPerRow);
+				string elements = dataDigits.Substring(first, Math.Min(pairsPerRow * 21, dataDigits.Length - first));
+				bool lastOddRow = r == rows && r % 2 == 0 && count != pairsPerRow && pairsPerRow % 2 == 0 && count % 2 == 1;
+				string row;
+				if (r % 2 == 1 || pairsPerRow % 2 == 1 || lastOddRow)
+				{
+					row = Modules((lastOddRow ? "21" : "11") + elements + "11", false);
+				}
+				else
+				{
+					char[] mirrored = elements.ToCharArray();
+					Array.Reverse(mirrored);
+					row = Modules("11" + new string(mirrored) + "11", true);
+				}
+				if (r == 1)
+				{
+					DrawCompositeSeparator(g, row, 19, 49, top);
+				}
+				DrawModuleRow(g, row, top, barHeight2);
 				top += barHeight2 + 3 * barSegmentHeight;
 			}
 		}
 
 		/// <summary>
 		/// DataBar Stacked: the two halves of the pattern as an upper row of 5 and a lower row of
-		/// 7 parts of barHeight2 / 13, one part apart.
+		/// 7 parts of barHeight2 / 13 and a one-part separator between them (ISO/IEC 24724
+		/// 5.3.2.1): the complement where the rows agree, else the opposite of the separator
+		/// module to the left; the first and last 4 modules light.
 		/// </summary>
 		private void DrawDatabarStacked(Graphics g)
 		{
 			float part = g.PageUnit == GraphicsUnit.Pixel ? Math.Max(1, (int)(barHeight2 / 13)) : barHeight2 / 13;
 			float top = BarTop();
-			int half = dataDigits.Length / 2;
-			DrawPatternRow(g, dataDigits.Substring(0, half), top, 5 * part);
-			DrawPatternRow(g, dataDigits.Substring(half), top + 6 * part, 7 * part);
+			string upper = Modules(dataDigits.Substring(0, 23) + "11", false);
+			string lower = Modules("11" + dataDigits.Substring(23), true);
+			StringBuilder separator = new StringBuilder("0");
+			for (int m = 1; m < upper.Length; m++)
+			{
+				separator.Append((upper[m] == lower[m] ? upper[m] == '0' : separator[m - 1] == '0') ? '1' : '0');
+			}
+			separator.Remove(1, 3).Insert(1, "000").Remove(upper.Length - 4, 4).Append("0000");
+			DrawCompositeSeparator(g, upper, 18, 50, top);
+			DrawModuleRow(g, upper, top, 5 * part);
+			DrawModuleRow(g, separator.ToString(), top + 5 * part, part);
+			DrawModuleRow(g, lower, top + 6 * part, 7 * part);
 		}
 
-		/// <summary>DataBar Stacked Omnidirectional: two full-height rows 3 modules apart.</summary>
+		/// <summary>
+		/// DataBar Stacked Omnidirectional: two full-height rows and three separator rows of one
+		/// module (ISO/IEC 24724 5.3.2.2): under the upper row its separator, then dark modules at
+		/// the odd modules 5 to 45, then the separator over the lower row; over a right finder of
+		/// value 3 the one dark module of the finder's 13 modules moves to the start of its 3-module bar.
+		/// </summary>
 		private void DrawDatabarStackedOmni(Graphics g)
 		{
 			float top = BarTop();
-			int half = dataDigits.Length / 2;
-			DrawPatternRow(g, dataDigits.Substring(0, half), top, barHeight2);
-			DrawPatternRow(g, dataDigits.Substring(half), top + barHeight2 + 3 * barSegmentHeight, barHeight2);
+			float m = barSegmentHeight;
+			string upper = Modules(dataDigits.Substring(0, 23) + "11", false);
+			string lower = Modules("11" + dataDigits.Substring(23), true);
+			StringBuilder middle = new StringBuilder();
+			for (int k = 0; k < upper.Length; k++)
+			{
+				middle.Append(k >= 5 && k < upper.Length - 4 && k % 2 == 1 ? '1' : '0');
+			}
+			string overLower = Separator(lower, 17, 50);
+			if (specialCaseStackedOmni)
+			{
+				overLower = overLower.Substring(0, 19) + "0000000000100" + overLower.Substring(32);
+			}
+			DrawCompositeSeparator(g, upper, 18, 50, top);
+			DrawModuleRow(g, upper, top, barHeight2);
+			DrawModuleRow(g, Separator(upper, 18, 50), top + barHeight2, m);
+			DrawModuleRow(g, middle.ToString(), top + barHeight2 + m, m);
+			DrawModuleRow(g, overLower, top + barHeight2 + 2 * m, m);
+			DrawModuleRow(g, lower, top + barHeight2 + 3 * m, barHeight2);
 		}
 
-		private void DrawPatternRow(Graphics g, string pattern, float top, float height)
+		/// <summary>
+		/// The modules ('1' dark) of element widths, one digit an element, from a space or, with
+		/// barFirst, from a bar.
+		/// </summary>
+		private static string Modules(string widths, bool barFirst)
+		{
+			StringBuilder modules = new StringBuilder();
+			for (int k = 0; k < widths.Length; k++)
+			{
+				modules.Append((k % 2 == 1) != barFirst ? '1' : '0', widths[k] - '0');
+			}
+			return modules.ToString();
+		}
+
+		/// <summary>
+		/// The separator row next to a row of modules (ISO/IEC 24724 5.3.2.2, ISO/IEC 24723): the
+		/// complement of the row with the first and last 4 modules light; over the finder patterns
+		/// (15 modules from firstFinder, then every finderStep modules) the row's light modules get
+		/// dark and light separator modules in turn, dark first after a bar.
+		/// </summary>
+		private static string Separator(string row, int firstFinder, int finderStep)
+		{
+			StringBuilder separator = new StringBuilder("0000");
+			bool dark = true;
+			for (int m = 4; m < row.Length - 4; m++)
+			{
+				bool inFinder = m >= firstFinder && (m - firstFinder) % finderStep < 15 && m - (m - firstFinder) % finderStep + 15 <= row.Length;
+				separator.Append(row[m] == '0' && (dark || !inFinder) ? '1' : '0');
+				dark = !inFinder || row[m] == '1' || !dark;
+			}
+			return separator.Append("0000").ToString();
+		}
+
+		/// <summary>The separator between a composite component and the DataBar row under it, 1X high right above top.</summary>
+		private void DrawCompositeSeparator(Graphics g, string row, int firstFinder, int finderStep, float top)
+		{
+			if (applyEncodingOffset)
+			{
+				DrawModuleRow(g, Separator(row, symbology == Symbologies.DatabarLimited ? row.Length : firstFinder, finderStep), top - barSegmentHeight, barSegmentHeight);
+			}
+		}
+
+		private void DrawModuleRow(Graphics g, string modules, float top, float height)
 		{
 			float x = leftMargin + originX;
 			using (SolidBrush brush = new SolidBrush(foreColor2))
 			{
-				for (int k = 0; k < pattern.Length; k++)
+				for (int k = 0; k < modules.Length; k++)
 				{
-					float width = (pattern[k] - '0') * barSegmentHeight;
-					if (k % 2 == 1)
+					if (modules[k] == '1')
 					{
-						g.FillRectangle(brush, x, top, width, height);
+						g.FillRectangle(brush, x + k * barSegmentHeight, top, barSegmentHeight, height);
 					}
-					x += width;
 				}
 			}
 		}

@@ -120,18 +120,9 @@ namespace MidaDex.DatabarServerControl
 			{
 				return pdfMode;
 			}
-			// Numeric is never stored; it is replaced by Binary, so reading the property back can
-			// differ from what was assigned.
 			set
 			{
-				if (value == MicroPDF417.MicroPDF417_CompactionModes.Numeric)
-				{
-					pdfMode = MicroPDF417.MicroPDF417_CompactionModes.Binary;
-				}
-				else
-				{
-					pdfMode = value;
-				}
+				pdfMode = value;
 
 				if (doPaint == false) return;
 

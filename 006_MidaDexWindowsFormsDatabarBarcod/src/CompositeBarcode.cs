@@ -40,6 +40,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         int NumberColumns;
 
         protected bool blnNumericLastCompaction = true;
+        // The mode general-purpose compaction starts in: 1 numeric, 2 alphanumeric (after method 11).
+        private int StartCompaction = 1;
 
         private string UserDataToEncode = "";
         private string GeneralPurposeData = "";
@@ -878,35 +880,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     GetData = GetData.Substring(0, IndexOfFNC1 + 1);
                 }
 
-                if (IsAlphaEncodable(GetData.ToCharArray()) == true)
-                {
-                    CompressedDataField.Append("11");
-                }
-                else if (GetData.Length >= 2)
-                {
-                    if (Char.IsNumber(GetData, 0) && Char.IsNumber(GetData, 1))
-                    {
-                        CompressedDataField.Append("10");
-                    }
-                    else
-                    {
-                        CompressedDataField.Append("0");
-                    }
-                }
-                else
-                {
-                    CompressedDataField.Append("0");
-                }
-
-                // An extra 0 bit is appended when no FNC1 follows the 90 data.
-                if (IndexOfFNC1 < 0)
-                {
-                    CompressedDataField.Append("0");
-                }
-
                 StringBuilder Digits = new StringBuilder();
                 string AlphaLetter = "";
                 int TempDigit;
+                int LetterIndex = 0;
 
                 // The number is the digits before the first upper-case letter: three at most, as
                 // method 11 is chosen only for a letter in the first four places.
@@ -919,9 +896,31 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     else if (Char.IsUpper(GetData, i))
                     {
                         AlphaLetter = GetData.Substring(i, 1);
+                        LetterIndex = i;
                         break;
                     }
                 }
+
+                // The rest of the AI 90 data (ISO/IEC 24723 5.3.2) follows the compressed field in
+                // general-purpose compaction, numeric (10) unless a character other than a digit
+                // comes in its first four places: then alphanumeric (0), which also stands in
+                // for the upper-case-only mode (11). One 0 bit: no AI 21 or 8004 compressed.
+                string Rest = GetData.Substring(LetterIndex + 1).TrimEnd((Char)202);
+                int FirstOther = 0;
+                while (FirstOther < Rest.Length && Char.IsNumber(Rest, FirstOther))
+                {
+                    FirstOther++;
+                }
+                if (FirstOther < Rest.Length && FirstOther < 4)
+                {
+                    CompressedDataField.Append("0");
+                    StartCompaction = 2;
+                }
+                else
+                {
+                    CompressedDataField.Append("10");
+                }
+                CompressedDataField.Append("0");
 
                 if (Digits.ToString() == "")
                 {
@@ -962,8 +961,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     CompressedDataField.Append(TempValue);
                 }
 
-                // When IndexOfFNC1 is -1 this takes Substring(0), the whole input again.
-                GeneralPurposeData = UserDataToEncode.Substring(IndexOfFNC1 + 1);
+                GeneralPurposeData = UserDataToEncode.Substring(2 + LetterIndex + 1);
             }
 
             return CompressedDataField.ToString();
@@ -1061,7 +1059,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             int DecValue = 0;
             string BinValue = "";
 
-            int CurrentCompaction = 1; //1 Numeric Compaction, 2 Alpha Compaction, 3 ISO646 Compaction
+            int CurrentCompaction = StartCompaction; //1 Numeric Compaction, 2 Alpha Compaction, 3 ISO646 Compaction
 
             for (int i = 0; i <= GeneralPurposeData.Length - 1; i++)
             {

@@ -345,14 +345,15 @@ namespace MidaDex.Tests
 
 		/// <summary>
 		/// AI 90 with a letter in its first places goes by encodation method 11: the number before
-		/// the letter (here 1) and the letter, not all the digits of the field (11 here, past an int).
-		/// 1 with A, which is not in the short table, takes the long form 11111, 10 bits, 5 bits.
+		/// the letter (here 1, not all 11 digits of the field, past an int) and the letter, which
+		/// outside the short table takes the long form 11111, 10 bits, 5 bits; before them 10 (the
+		/// rest of the field is numeric) and 0 (no AI 21 or 8004); after them the rest, "2345678901",
+		/// in numeric compaction, then the pad to 78 bits.
 		/// </summary>
 		[Fact]
 		public void Ai90WithMoreThanNineDigitsEncodesTheNumberBeforeTheLetter()
 		{
-			string bits = new CompositeBarcode("(90)1A2345678901", 4).GetCompositeBarcode();
-			Assert.StartsWith("11" + "11" + "0" + "11111" + "0000000001" + "00000", bits);
+			Assert.Equal("11" + "10" + "0" + "11111" + "0000000001" + "00000" + Digits.Substring(7) + Digits.Substring(0, 7) + "0000" + "0010000100" + "0010", new CompositeBarcode("(90)1A2345678901", 4).GetCompositeBarcode());
 		}
 	}
 }

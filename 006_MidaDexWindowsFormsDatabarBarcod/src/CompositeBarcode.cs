@@ -60,7 +60,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         /// <summary>
         /// Order matters. The method prefix and compressed field set GeneralPurposeData, which the
         /// compaction then reads. The prefix length feeds the bit budget for a trailing digit, and
-        /// the final padding brings the total to a CC-A size or else to a multiple of 8.
+        /// the final padding brings the total to a CC-A size, else to a CC-B size (past those, to
+        /// a multiple of 8).
         /// </summary>
         public string GetCompositeBarcode()
         {   //Calling functions and building compaction and encodes additional bits in each portion
@@ -77,7 +78,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             MethodAndCompactedData.Append(DoGeneralPurposeCompaction(MethodAndCompactedData.Length));
 
             //Pad Data to Encode: to the next CC-A size when the bits fit a CC-A of these columns
-            //(167 bits, 197 with 4 columns), else to whole bytes for CC-B or CC-C
+            //(167 bits, 197 with 4 columns), else to the next CC-B size, in whole bytes
             if (NumberColumns >= 2 && NumberColumns <= 4 && MethodAndCompactedData.Length <= (NumberColumns == 4 ? 197 : 167))
                 MethodAndCompactedData.Append(PadDataToEncode(MethodAndCompactedData.ToString()));
             else

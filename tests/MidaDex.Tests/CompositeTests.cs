@@ -220,7 +220,7 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.Ean13, "590123412345", BarcodeFormat.EAN_13)]
 		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128)]
 		[InlineData(Databar.Symbologies.Databar, "(01)03312345678903", BarcodeFormat.RSS_14, 18, 63)]
-		[InlineData(Databar.Symbologies.Databar, "(01)20012345678909", BarcodeFormat.RSS_14, 18, 63)]
+		[InlineData(Databar.Symbologies.DatabarTruncated, "(01)20012345678909", BarcodeFormat.RSS_14, 18, 63)]
 		[InlineData(Databar.Symbologies.DatabarLimited, "(01)03312345678903", null)]
 		[InlineData(Databar.Symbologies.DatabarLimited, "(01)15012345678907", null)]
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)03312345678903(10)ABC", BarcodeFormat.RSS_EXPANDED, 19, 68, 117, 166)]

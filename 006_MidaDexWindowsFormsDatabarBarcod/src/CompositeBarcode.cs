@@ -48,12 +48,17 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         /// <summary>
         /// Brackets are removed so that element identifiers such as "(17)" become the bare digits
-        /// the method tests look for.
+        /// the method tests look for. GS1 data written "(AI)value..." becomes the element string of
+        /// DatabarEncoder, with FNC1 after each field of no predefined length but the last.
         /// </summary>
         public CompositeBarcode(string strDataToEncode, int NumCols)
         {
+            string ErrorDescription, HumanReadable;
             string TempToRemove = strDataToEncode.Replace("(","");
             UserDataToEncode = TempToRemove.Replace(")","");
+            string ElementString = strDataToEncode.StartsWith("(") ? DatabarEncoder.VerifyUserData(strDataToEncode, true, out ErrorDescription, out HumanReadable) : "";
+            if (ElementString != "")
+                UserDataToEncode = ElementString;
             NumberColumns = NumCols;
         }
 

@@ -113,7 +113,8 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128, "]C10103312345678903", 0)]
 		public void FormDrawsEachLinearSymbolWithItsCompositeComponent(Databar.Symbologies symbology, string data, BarcodeFormat? format, string read, int columns)
 		{
-			foreach (string compositeData in new[] { "(21)12", "(99)" + string.Concat(Enumerable.Repeat("0123456789", 5)) })
+			// A CC-A, and a CC-B (218 bits) in every host's columns.
+			foreach (string compositeData in new[] { "(21)12", "(99)" + string.Concat(Enumerable.Repeat("0123456789", 6)) })
 			{
 				Tuple<string, bool> drawn = DrawOnForm(symbology, data, compositeData, format, bits => columns == 0
 					? new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Automatic, 0).Modules

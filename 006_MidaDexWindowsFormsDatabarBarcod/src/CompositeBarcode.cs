@@ -40,25 +40,33 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         int NumberColumns;
 
         protected bool blnNumericLastCompaction = true;
+        // The mode general-purpose compaction starts in: 1 numeric, 2 alphanumeric (after method 11).
+        private int StartCompaction = 1;
 
         private string UserDataToEncode = "";
         private string GeneralPurposeData = "";
 
         /// <summary>
         /// Brackets are removed so that element identifiers such as "(17)" become the bare digits
-        /// the method tests look for.
+        /// the method tests look for. GS1 data written "(AI)value..." becomes the element string of
+        /// DatabarEncoder, with FNC1 after each field of no predefined length but the last.
         /// </summary>
         public CompositeBarcode(string strDataToEncode, int NumCols)
         {
+            string ErrorDescription, HumanReadable;
             string TempToRemove = strDataToEncode.Replace("(","");
             UserDataToEncode = TempToRemove.Replace(")","");
+            string ElementString = strDataToEncode.StartsWith("(") ? DatabarEncoder.VerifyUserData(strDataToEncode, true, out ErrorDescription, out HumanReadable) : "";
+            if (ElementString != "")
+                UserDataToEncode = ElementString;
             NumberColumns = NumCols;
         }
 
         /// <summary>
         /// Order matters. The method prefix and compressed field set GeneralPurposeData, which the
         /// compaction then reads. The prefix length feeds the bit budget for a trailing digit, and
-        /// the final padding brings the total to a CC-A size or else to a multiple of 8.
+        /// the final padding brings the total to a CC-A size, else to a CC-B size (past those, to
+        /// a multiple of 8).
         /// </summary>
         public string GetCompositeBarcode()
         {   //Calling functions and building compaction and encodes additional bits in each portion
@@ -75,7 +83,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             MethodAndCompactedData.Append(DoGeneralPurposeCompaction(MethodAndCompactedData.Length));
 
             //Pad Data to Encode: to the next CC-A size when the bits fit a CC-A of these columns
-            //(167 bits, 197 with 4 columns), else to whole bytes for CC-B or CC-C
+            //(167 bits, 197 with 4 columns), else to the next CC-B size, in whole bytes
             if (NumberColumns >= 2 && NumberColumns <= 4 && MethodAndCompactedData.Length <= (NumberColumns == 4 ? 197 : 167))
                 MethodAndCompactedData.Append(PadDataToEncode(MethodAndCompactedData.ToString()));
             else
@@ -878,35 +886,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     GetData = GetData.Substring(0, IndexOfFNC1 + 1);
                 }
 
-                if (IsAlphaEncodable(GetData.ToCharArray()) == true)
-                {
-                    CompressedDataField.Append("11");
-                }
-                else if (GetData.Length >= 2)
-                {
-                    if (Char.IsNumber(GetData, 0) && Char.IsNumber(GetData, 1))
-                    {
-                        CompressedDataField.Append("10");
-                    }
-                    else
-                    {
-                        CompressedDataField.Append("0");
-                    }
-                }
-                else
-                {
-                    CompressedDataField.Append("0");
-                }
-
-                // An extra 0 bit is appended when no FNC1 follows the 90 data.
-                if (IndexOfFNC1 < 0)
-                {
-                    CompressedDataField.Append("0");
-                }
-
                 StringBuilder Digits = new StringBuilder();
                 string AlphaLetter = "";
                 int TempDigit;
+                int LetterIndex = 0;
 
                 // The number is the digits before the first upper-case letter: three at most, as
                 // method 11 is chosen only for a letter in the first four places.
@@ -919,9 +902,31 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     else if (Char.IsUpper(GetData, i))
                     {
                         AlphaLetter = GetData.Substring(i, 1);
+                        LetterIndex = i;
                         break;
                     }
                 }
+
+                // The rest of the AI 90 data (ISO/IEC 24723 5.3.2) follows the compressed field in
+                // general-purpose compaction, numeric (10) unless a character other than a digit
+                // comes in its first four places: then alphanumeric (0), which also stands in
+                // for the upper-case-only mode (11). One 0 bit: no AI 21 or 8004 compressed.
+                string Rest = GetData.Substring(LetterIndex + 1).TrimEnd((Char)202);
+                int FirstOther = 0;
+                while (FirstOther < Rest.Length && Char.IsNumber(Rest, FirstOther))
+                {
+                    FirstOther++;
+                }
+                if (FirstOther < Rest.Length && FirstOther < 4)
+                {
+                    CompressedDataField.Append("0");
+                    StartCompaction = 2;
+                }
+                else
+                {
+                    CompressedDataField.Append("10");
+                }
+                CompressedDataField.Append("0");
 
                 if (Digits.ToString() == "")
                 {
@@ -962,8 +967,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     CompressedDataField.Append(TempValue);
                 }
 
-                // When IndexOfFNC1 is -1 this takes Substring(0), the whole input again.
-                GeneralPurposeData = UserDataToEncode.Substring(IndexOfFNC1 + 1);
+                GeneralPurposeData = UserDataToEncode.Substring(2 + LetterIndex + 1);
             }
 
             return CompressedDataField.ToString();
@@ -1061,7 +1065,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             int DecValue = 0;
             string BinValue = "";
 
-            int CurrentCompaction = 1; //1 Numeric Compaction, 2 Alpha Compaction, 3 ISO646 Compaction
+            int CurrentCompaction = StartCompaction; //1 Numeric Compaction, 2 Alpha Compaction, 3 ISO646 Compaction
 
             for (int i = 0; i <= GeneralPurposeData.Length - 1; i++)
             {

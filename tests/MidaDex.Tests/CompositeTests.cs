@@ -113,7 +113,8 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128, "]C10103312345678903", 0)]
 		public void FormDrawsEachLinearSymbolWithItsCompositeComponent(Databar.Symbologies symbology, string data, BarcodeFormat? format, string read, int columns)
 		{
-			foreach (string compositeData in new[] { "(21)12", "(99)" + string.Concat(Enumerable.Repeat("0123456789", 5)) })
+			// A CC-A, and a CC-B (218 bits) in every host's columns.
+			foreach (string compositeData in new[] { "(21)12", "(99)" + string.Concat(Enumerable.Repeat("0123456789", 6)) })
 			{
 				Tuple<string, bool> drawn = DrawOnForm(symbology, data, compositeData, format, bits => columns == 0
 					? new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Automatic, 0).Modules
@@ -220,7 +221,7 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.Ean13, "590123412345", BarcodeFormat.EAN_13)]
 		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128)]
 		[InlineData(Databar.Symbologies.Databar, "(01)03312345678903", BarcodeFormat.RSS_14, 18, 63)]
-		[InlineData(Databar.Symbologies.Databar, "(01)20012345678909", BarcodeFormat.RSS_14, 18, 63)]
+		[InlineData(Databar.Symbologies.DatabarTruncated, "(01)20012345678909", BarcodeFormat.RSS_14, 18, 63)]
 		[InlineData(Databar.Symbologies.DatabarLimited, "(01)03312345678903", null)]
 		[InlineData(Databar.Symbologies.DatabarLimited, "(01)15012345678907", null)]
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)03312345678903(10)ABC", BarcodeFormat.RSS_EXPANDED, 19, 68, 117, 166)]
@@ -328,14 +329,15 @@ namespace MidaDex.Tests
 
 		/// <summary>
 		/// The bit string of ISO/IEC 24723 for data whose encoding has rules of its own (FNC1 is
-		/// \u00CA): a digit with FNC1 in numeric mode, 11 * 10 + 9 + 8 = 127, takes 7 bits; FNC1 in
-		/// alphanumeric mode (01111) returns to numeric; AI 17 with no lot number after it gets an
+		/// \u00CA): a digit with FNC1 in numeric mode, 11 * 10 + 9 + 8 = 127, takes 7 bits; an AI
+		/// of no predefined length, (21), ends with FNC1 before the next, and FNC1 in alphanumeric
+		/// mode (01111) returns to numeric; AI 17 with no lot number after it gets an
 		/// FNC1 after the date (10, 87 * 384 + 7 * 32 + 14 in 16 bits, 1 for AI 17); a last lone
 		/// digit with 4 to 6 bits left in the smallest CC-A is written as digit + 1 in 4 bits.
 		/// </summary>
 		[Theory]
 		[InlineData("2112\u00CA999R", 4, "0" + "0011111" + "0010101" + "1111111" + "1110100" + "0000" + "110001" + "00100001000010000100001000010000100" + "0010")]
-		[InlineData("21AB\u00CA9912", 4, "0" + "0011111" + "0000" + "100000" + "100001" + "01111" + "1110100" + "0010101" + "0000" + "001000010000100001000010000100" + "0")]
+		[InlineData("(21)AB(99)12", 4, "0" + "0011111" + "0000" + "100000" + "100001" + "01111" + "1110100" + "0010101" + "0000" + "001000010000100001000010000100" + "0")]
 		[InlineData("(17)870914", 4, "10" + "1000001110001110" + "1" + "0000" + "01111" + "0000" + "001000010000100001000010000100001000010000100" + "0")]
 		[InlineData("(99)0123456789012345678901234567890", 2, "0" + "1110100" + Digits + Digits + Digits + "0001" + "0")]
 		public void GeneralPurposeBitsFollowTheStandard(string data, int columns, string bits)
@@ -345,14 +347,15 @@ namespace MidaDex.Tests
 
 		/// <summary>
 		/// AI 90 with a letter in its first places goes by encodation method 11: the number before
-		/// the letter (here 1) and the letter, not all the digits of the field (11 here, past an int).
-		/// 1 with A, which is not in the short table, takes the long form 11111, 10 bits, 5 bits.
+		/// the letter (here 1, not all 11 digits of the field, past an int) and the letter, which
+		/// outside the short table takes the long form 11111, 10 bits, 5 bits; before them 10 (the
+		/// rest of the field is numeric) and 0 (no AI 21 or 8004); after them the rest, "2345678901",
+		/// in numeric compaction, then the pad to 78 bits.
 		/// </summary>
 		[Fact]
 		public void Ai90WithMoreThanNineDigitsEncodesTheNumberBeforeTheLetter()
 		{
-			string bits = new CompositeBarcode("(90)1A2345678901", 4).GetCompositeBarcode();
-			Assert.StartsWith("11" + "11" + "0" + "11111" + "0000000001" + "00000", bits);
+			Assert.Equal("11" + "10" + "0" + "11111" + "0000000001" + "00000" + Digits.Substring(7) + Digits.Substring(0, 7) + "0000" + "0010000100" + "0010", new CompositeBarcode("(90)1A2345678901", 4).GetCompositeBarcode());
 		}
 	}
 }

@@ -492,10 +492,12 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// DataBar, Truncated, Limited and Expanded: the width pattern as alternating spaces and
 		/// bars from the left guard's space. Expanded is drawn in rows of expandedColumns
-		/// segments, each row between guards, 3 modules apart (ISO/IEC 24724 7.2.8): the
-		/// even-numbered rows mirrored, so they start with a bar, unless an even row ends the
-		/// symbol with an odd number of pairs of an even count a row, which goes left to right after
-		/// a 2-module space. A composite gets its separator row right above the first row.
+		/// segments, each row between guards (ISO/IEC 24724 7.2.8): the even-numbered rows
+		/// mirrored, so they start with a bar, unless an even row ends the symbol with an odd
+		/// number of pairs of an even count a row, which goes left to right after a 2-module space.
+		/// Between two rows go three separator rows: the one under the upper row, dark modules at
+		/// the odd modules from 5, and the one over the lower row. A composite gets its separator
+		/// row right above the first row.
 		/// </summary>
 		private void DrawDatabarRow(Graphics g)
 		{
@@ -510,14 +512,19 @@ namespace MidaDex.DatabarServerControl
 			int pairsPerRow = (expandedColumns + (expandedColumns & 1)) / 2;
 			int pairs = (dataDigits.Length + 20) / 21;
 			int rows = (pairs + pairsPerRow - 1) / pairsPerRow;
+			string above = "";
 			for (int r = 1; r <= rows; r++)
 			{
 				int first = (r - 1) * pairsPerRow * 21;
 				int count = Math.Min(pairsPerRow, pairs - (r - 1) * pairsPerRow);
 				string elements = dataDigits.Substring(first, Math.Min(pairsPerRow * 21, dataDigits.Length - first));
 				bool lastOddRow = r == rows && r % 2 == 0 && count != pairsPerRow && pairsPerRow % 2 == 0 && count % 2 == 1;
+				bool leftToRight = r % 2 == 1 || pairsPerRow % 2 == 1 || lastOddRow;
+				// The finders of a row start with the reversed one of an even pair when an odd
+				// number of pairs went before.
+				bool evenFinderFirst = (r - 1) * pairsPerRow % 2 == 1;
 				string row;
-				if (r % 2 == 1 || pairsPerRow % 2 == 1 || lastOddRow)
+				if (leftToRight)
 				{
 					row = Modules((lastOddRow ? "21" : "11") + elements + "11", false);
 				}
@@ -531,9 +538,66 @@ namespace MidaDex.DatabarServerControl
 				{
 					DrawCompositeSeparator(g, row, 19, 49, top);
 				}
+				else
+				{
+					StringBuilder middle = new StringBuilder();
+					for (int k = 0; k < 49 * pairsPerRow; k++)
+					{
+						middle.Append(k >= 5 && k % 2 == 1 ? '1' : '0');
+					}
+					DrawModuleRow(g, above, top - 3 * barSegmentHeight, barSegmentHeight);
+					DrawModuleRow(g, middle.ToString(), top - 2 * barSegmentHeight, barSegmentHeight);
+					// A last row whose last pair has no second character starts with its finder
+					// when mirrored.
+					bool finderFirst = r == rows && dataDigits.Length % 21 == 13;
+					DrawModuleRow(g, ExpandedSeparator(row, count, lastOddRow ? 1 : 0, leftToRight, evenFinderFirst, finderFirst), top - barSegmentHeight, barSegmentHeight);
+				}
+				above = ExpandedSeparator(row, count, 0, leftToRight, evenFinderFirst, false);
 				DrawModuleRow(g, row, top, barHeight2);
 				top += barHeight2 + 3 * barSegmentHeight;
 			}
+		}
+
+		/// <summary>
+		/// A separator row of DataBar Expanded Stacked next to a row of modules (ISO/IEC 24724
+		/// 7.2.8): the complement of the row from module 4 (5 after a 2-module space) to its last 4
+		/// modules, except over the finders (from module 19, then every 49), where in reading
+		/// order 13 modules are light over the row's bars and dark and light in turn over its
+		/// spaces: the first 13 of a finder of an odd pair, the last 13 of a reversed one.
+		/// </summary>
+		private static string ExpandedSeparator(string row, int finders, int shift, bool leftToRight, bool evenFinderFirst, bool finderFirst)
+		{
+			StringBuilder separator = new StringBuilder(new string('0', row.Length));
+			for (int m = 4 + shift; m < row.Length - 4; m++)
+			{
+				separator[m] = row[m] == '1' ? '0' : '1';
+			}
+			bool reversed = evenFinderFirst;
+			bool lightNext = false;
+			for (int f = 0; f < finders; f++)
+			{
+				int start = 49 * f + 19 + shift - (!leftToRight && finderFirst ? 17 : 0);
+				for (int n = 0; n < 13; n++)
+				{
+					int m = start + (leftToRight ? (reversed ? 2 : 0) + n : (reversed ? 14 : 12) - n);
+					if (m < 0 || m >= row.Length)
+					{
+						continue;
+					}
+					if (row[m] == '1')
+					{
+						separator[m] = '0';
+						lightNext = false;
+					}
+					else
+					{
+						separator[m] = lightNext ? '0' : '1';
+						lightNext = !lightNext;
+					}
+				}
+				reversed = !reversed;
+			}
+			return separator.ToString();
 		}
 
 		/// <summary>

@@ -664,7 +664,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					}
 					if (userValue.Length > 1)
 					{
-						int overRideBarFlag = 1;
+						int overRideBarFlag = 0;
 						XCoordForBar = x;
 						// The separator block is drawn in the 3X gap above the current row: the
 						// previous row's complement, then an alternating middle line, then this
@@ -674,13 +674,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						{
 							fltPostPlace = this.XDimensionPixels;
 
-                            // The 5 modules at each end stay light. Inside the finder ranges, runs
+                            // The 4 modules at each end stay light. Inside the finder ranges, runs
                             // of light modules alternate instead of being filled solid.
-                            if (i <= 4 || i >= userValue.Length - 4)
+                            if (i < 4 || i >= userValue.Length - 4)
                             {
 								blnDrawBar = false;
 							}
-							else if (((i >= 19) && (i <= 34)) || ((i >= 68) && (i <= 83)) || ((i >= 117) && (i <= 132)))
+							else if (((i >= 19) && (i <= 33)) || ((i >= 68) && (i <= 82)) || ((i >= 117) && (i <= 131)))
 							{
 								if (userValue[i] == 1)
 								{
@@ -734,9 +734,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						for (int i = 0; i < userValueForCurrentLoop.Length; i++)
 						{
 							fltPostPlace = this.XDimensionPixels;
-							if (i < 4 || i > userValueForCurrentLoop.Length - 4)
+							if (i < 4 || i >= userValueForCurrentLoop.Length - 4)
 								blnDrawBar = false;
-							else if (((i >= 19) && (i <= 34)) || ((i >= 68) && (i <= 83)) || ((i >= 117) && (i <= 132)))
+							else if (((i >= 19) && (i <= 33)) || ((i >= 68) && (i <= 82)) || ((i >= 117) && (i <= 131)))
 							{
 								if (this.SpecialCaseStackedOmni == false)
 								{

@@ -69,9 +69,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 string CompositeString = WideNarrowPattern.Substring(0, 23);
                 int CompositeStringLength = CompositeString.Length;
                 YCoordForStartingBar += compositeHeightPixels;
-                // With bottom text on a composite, the text height is reserved here, and the later
+                // With top text on a composite, the text height is reserved here, and the later
                 // non-composite check skips it so it is not added twice.
-                if (showText && showTextLocation == HRTextPositions.Bottom)
+                if (showText && showTextLocation == HRTextPositions.Top)
                 {
                     YCoordForStartingBar += HRTextFontHeight + hrMarginPixels;
                 }
@@ -115,7 +115,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             }
             XCoordForBar = leftMarginPixels + mXOffset;
             //Skip past the height of the human readable string, plus whitespace
-            if (showText && showTextLocation == HRTextPositions.Bottom && !isComposite)
+            if (showText && showTextLocation == HRTextPositions.Top && !isComposite)
             {
                 YCoordForStartingBar += HRTextFontHeight + hrMarginPixels;
             }
@@ -281,8 +281,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 }
                 else if (i >= 18 && i <= 31)
                 {
-                    // In the special case, the central region keeps only module 28 dark instead of
-                    // the thinned complement of row 2.
+                    // In the special case (right finder value 3) the central region keeps modules
+                    // 18 and 29 dark instead of the thinned complement of row 2.
                     if (!SpecialCaseStackedOmni)
                     {
                         if (build2[i] == 1)
@@ -303,7 +303,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     }
                     else
                     {
-                        if (i == 28)
+                        if (i == 18 || i == 29)
                         {
                             drawBlack = true;
                         }

@@ -58,18 +58,26 @@ namespace MidaDex.Tests
 		/// </summary>
 		static HashSet<string> ModuleRows(Bitmap image)
 		{
-			HashSet<string> rows = new HashSet<string>();
-			for (int y = 0; y < image.Height; y++)
-			{
-				int x0 = 0;
-				while (x0 < image.Width && image.GetPixel(x0, y).GetBrightness() >= 0.5f)
-					x0++;
-				StringBuilder row = new StringBuilder();
-				for (int x = x0 + ModulePixels / 2; x < image.Width; x += ModulePixels)
-					row.Append(image.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0');
-				rows.Add(row.ToString().TrimEnd('0'));
-			}
-			return rows;
+			return new HashSet<string>(Enumerable.Range(0, image.Height).Select(y => ModuleRow(image, y)));
+		}
+
+		static string ModuleRow(Bitmap image, int y)
+		{
+			int x0 = 0;
+			while (x0 < image.Width && image.GetPixel(x0, y).GetBrightness() >= 0.5f)
+				x0++;
+			StringBuilder row = new StringBuilder();
+			for (int x = x0 + ModulePixels / 2; x < image.Width; x += ModulePixels)
+				row.Append(image.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0');
+			return row.ToString().TrimEnd('0');
+		}
+
+		/// <summary>
+		/// One pixel line of the image, every pixel ('1' dark).
+		/// </summary>
+		static string PixelLine(Bitmap image, int y)
+		{
+			return new string(Enumerable.Range(0, image.Width).Select(x => image.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0').ToArray());
 		}
 
 		/// <summary>
@@ -113,6 +121,44 @@ namespace MidaDex.Tests
 		public void LimitedAndStackedFormsDrawTheBarRowsOfTheStandardsFigures(Databar.Symbologies symbology, string data, int segments, string[] figureRows)
 		{
 			Assert.True(DrawsRows(symbology, data, segments, figureRows));
+		}
+
+		[Theory]
+		// The separator rows between stacked rows: each module the complement of the bar row it
+		// borders, four light modules at each end, and over a finder's light modules dark and light
+		// in turn, dark first (ISO/IEC 24724 5.3.2.2, 7.2.8). Stacked Omnidirectional with right
+		// finder value 3: over that finder one dark module only, at the start of its 3-module bar
+		// (module 29), beside the complement's module 18. GS1 General Specifications Figure
+		// 5.5.2.3.2-1 (the short last row's separator ends four modules short of the row) and
+		// 2.6.2.1 Example 5 (three finders a row, the third and the second row's second finder
+		// starting on a space).
+		[InlineData(Databar.Symbologies.DatabarStackedOmnidirectional, "(01)12380000000008", 22, new[] { "00001101100011001010000000000100101100111011110000" })]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)90614141000015(3202)000150", 4, new[] {
+			"000001110011001111010000000010100101101110111100001000110001110101110100001010100001100010100000010000",
+			"000001011111011111001010000001010010111111011100100000" })]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(255)9501101534001(3941)0035", 6, new[] {
+			"0000110010100111100100000000101001011111101010011110011110011000110101000001010100011011110001011110110111100100000101010000001010010110100000011000000",
+			"0000011011111011111010000000010000111100101011111001000100011100111010100001010100000" })]
+		public void StackedFormsDrawTheSeparatorRowsOfTheStandard(Databar.Symbologies symbology, string data, int segments, string[] separatorRows)
+		{
+			Assert.True(DrawsRows(symbology, data, segments, separatorRows));
+		}
+
+		[Theory]
+		// ISO/IEC 24724 Figure 6's bottom row; with a composite component above (which moves the
+		// rows down) the linkage flag changes the row.
+		[InlineData(false, "10110111011101000101100000000111000010110010001101")]
+		[InlineData(true, "10100001011011100101111111110111000111011011110101")]
+		public void StackedOmnidirectionalTextIsDrawnClearOfTheBottomRow(bool composite, string bottomRow)
+		{
+			// Bars 1 cm high at 254 dpi: each of the bottom row's 100 pixel lines reads the same,
+			// with no text pixel in any.
+			Assert.True(ReadSaved(Databar.Symbologies.DatabarStackedOmnidirectional, "(01)00034567890125", 22, image =>
+			{
+				int top = Enumerable.Range(0, image.Height).FirstOrDefault(y => ModuleRow(image, y) == bottomRow);
+				string line = PixelLine(image, top);
+				return ModuleRow(image, top) == bottomRow && top + 100 <= image.Height && Enumerable.Range(top, 100).All(y => PixelLine(image, y) == line);
+			}, clear => clear, c => { c.BarHeightCM = 1f; c.IsComposite = composite; c.CompositeData = "(20)01"; }));
 		}
 
 		[Theory]

@@ -307,7 +307,10 @@ namespace MidaDex.Tests
         // ISO/IEC 24724:2011 Figure 7 (Limited); Figure 5 (Stacked) and Figure 6 (Stacked
         // Omnidirectional) with their separator rows as GS1's figures draw them; Figures 12 and 13
         // (Expanded Stacked: the second row mirrored, the middle separator row dark on the odd
-        // modules from 5, a short last row after a 2-module space);
+        // modules from 5, a short last row after a 2-module space); the separator rows of the
+        // standard that DatabarEncoderTests checks too: over a right finder of value 3 in Stacked
+        // Omnidirectional, around the rows of Expanded Stacked (the second row of three pairs a
+        // row starts with a bar);
         // and MicroPDF417 "ABC123" in one column, its first two rows worked by hand (see
         // MicroPDF417Tests).
         [InlineData(DatabarBarcode.Symbologies.DatabarLimited, "(01)15012345678907", 22, new[] { "01000110011000110110101001110100101011010011010010010110001101110011001101" })]
@@ -323,6 +326,13 @@ namespace MidaDex.Tests
         [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(01)95012345678903(3103)000123", 4, new[] {
             "010100010001111000101111111100001010111000001100010111000110001001101011110000001110010111000111011101",
             "001011110101111000110001111110000101000100100000011010" })]
+        [InlineData(DatabarBarcode.Symbologies.DatabarStackedOmnidirectional, "(01)12380000000008", 22, new[] { "00001101100011001010000000000100101100111011110000" })]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(01)90614141000015(3202)000150", 4, new[] {
+            "000001110011001111010000000010100101101110111100001000110001110101110100001010100001100010100000010000",
+            "000001011111011111001010000001010010111111011100100000" })]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(255)9501101534001(3941)0035", 6, new[] {
+            "0000110010100111100100000000101001011111101010011110011110011000110101000001010100011011110001011110110111100100000101010000001010010110100000011000000",
+            "0000011011111011111010000000010000111100101011111001000100011100111010100001010100000" })]
         [InlineData(DatabarBarcode.Symbologies.MicroPDF417, "ABC123", 22, new[] { "1110111010101111110101100001110111010" + "1", "1110011010111010101111110001110011010" + "1" })]
         public void LimitedStackedAndMicroPdf417DrawTheRowsOfTheStandardsAndHandWorkedFigures(DatabarBarcode.Symbologies symbology, string data, int segments, string[] figureRows)
         {

@@ -492,9 +492,9 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// DataBar, Truncated, Limited and Expanded: the width pattern as alternating spaces and
 		/// bars from the left guard's space. Expanded is drawn in rows of expandedColumns
-		/// segments, each row between guards (ISO/IEC 24724 7.2.8): the even-numbered rows
-		/// mirrored, so they start with a bar, unless an even row ends the symbol with an odd
-		/// number of pairs of an even count a row, which goes left to right after a 2-module space.
+		/// segments, each row between guards (ISO/IEC 24724 7.2.8): the even-numbered rows start
+		/// with a bar and, with an even count of pairs a row, are mirrored, unless such a row ends
+		/// the symbol with an odd number of pairs, which goes left to right after a 2-module space.
 		/// Between two rows go three separator rows: the one under the upper row, dark modules at
 		/// the odd modules from 5, and the one over the lower row. A composite gets its separator
 		/// row right above the first row.
@@ -523,17 +523,13 @@ namespace MidaDex.DatabarServerControl
 				// The finders of a row start with the reversed one of an even pair when an odd
 				// number of pairs went before.
 				bool evenFinderFirst = (r - 1) * pairsPerRow % 2 == 1;
-				string row;
-				if (leftToRight)
-				{
-					row = Modules((lastOddRow ? "21" : "11") + elements + "11", false);
-				}
-				else
+				if (!leftToRight)
 				{
 					char[] mirrored = elements.ToCharArray();
 					Array.Reverse(mirrored);
-					row = Modules("11" + new string(mirrored) + "11", true);
+					elements = new string(mirrored);
 				}
+				string row = Modules((lastOddRow ? "21" : "11") + elements + "11", r % 2 == 0 && !lastOddRow);
 				if (r == 1)
 				{
 					DrawCompositeSeparator(g, row, 19, 49, top);

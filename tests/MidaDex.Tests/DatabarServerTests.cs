@@ -411,7 +411,7 @@ namespace MidaDex.Tests
 
         [Theory]
         [InlineData(DatabarBarcode.Symbologies.DatabarLimited, "(01)20012345678909")]
-        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(90)ABCDEFGHIJKLMNOPQRSTUVWXYZABCDEFGHIJKLMNOPQRSTUVWXYZABCDEFGHIJKLMNOPQRSTUVWXYZ")]
+        [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(10)ABCDEFGHIJKLMNOPQRST(21)ABCDEFGHIJKLMNOPQRST(240)ABCDEFGHIJKLMNOPQRSTUVWXYZ1234")]
         public void DataTheDataBarFormCannotHoldGivesThePlaceholder(DatabarBarcode.Symbologies symbology, string data)
         {
             DatabarBarcode barcode = FiveDotModules(symbology, data);

@@ -39,6 +39,15 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         int NumberColumns;
 
+        /// <summary>
+        /// A CC-C, which the constructor's NumCols marks negative (minus the data columns that the
+        /// linear symbol's width gives): the PDF417 error-correction level to use, -1 for the one
+        /// ISO/IEC 15438 recommends for the data. GetCompositeBarcode pads to fill the CC-C of
+        /// CCCColumns data columns and error-correction level CCCLevel that holds the data.
+        /// </summary>
+        public int CCCErrorCorrectionLevel = -1;
+        public int CCCColumns, CCCLevel;
+
         protected bool blnNumericLastCompaction = true;
         // The mode general-purpose compaction starts in: 1 numeric, 2 alphanumeric (after method 11).
         private int StartCompaction = 1;
@@ -66,7 +75,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         /// Order matters. The method prefix and compressed field set GeneralPurposeData, which the
         /// compaction then reads. The prefix length feeds the bit budget for a trailing digit, and
         /// the final padding brings the total to a CC-A size, else to a CC-B size (past those, to
-        /// a multiple of 8).
+        /// a multiple of 8), or for a CC-C to the bits its symbol holds.
         /// </summary>
         public string GetCompositeBarcode()
         {   //Calling functions and building compaction and encodes additional bits in each portion
@@ -83,7 +92,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             MethodAndCompactedData.Append(DoGeneralPurposeCompaction(MethodAndCompactedData.Length));
 
             //Pad Data to Encode: to the next CC-A size when the bits fit a CC-A of these columns
-            //(167 bits, 197 with 4 columns), else to the next CC-B size, in whole bytes
+            //(167 bits, 197 with 4 columns), else to the next CC-B size, in whole bytes; a CC-C
+            //(negative columns) to fill its symbol
             if (NumberColumns >= 2 && NumberColumns <= 4 && MethodAndCompactedData.Length <= (NumberColumns == 4 ? 197 : 167))
                 MethodAndCompactedData.Append(PadDataToEncode(MethodAndCompactedData.ToString()));
             else
@@ -585,11 +595,15 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         };
 
         /// <summary>
-        /// The bits of the smallest CC-A or CC-B of the columns that holds length bits; 0 past them
-        /// or with other columns.
+        /// The bits of the smallest CC-A or CC-B of the columns that holds length bits, or of the
+        /// CC-C with negative columns; 0 past them or with other columns.
         /// </summary>
         private int SymbolBits(int length)
         {
+            if (NumberColumns < 0)
+            {
+                return CCCBits(length);
+            }
             if (NumberColumns >= 2 && NumberColumns <= 4)
             {
                 foreach (int Size in CompositeSizes[NumberColumns - 2])
@@ -601,6 +615,29 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The bits of the CC-C (ISO/IEC 24723) that holds length bits: their bytes in byte
+        /// compaction give the codewords, and those the error-correction level (unless one is set);
+        /// with the length descriptor, 920 and the byte latch they give the rows, 3 to 30, the
+        /// columns growing past 30 rows. The codewords left in that symbol hold the bytes returned.
+        /// Example: 15 bits in 5 columns, 2 codewords, level 2 (8 error-correction codewords),
+        /// 3 rows; 15 - 3 - 8 leaves 4 codewords, 4 bytes, 32 bits.
+        /// </summary>
+        private int CCCBits(int length)
+        {
+            int Bytes = (length + 7) / 8;
+            int Codewords = Bytes / 6 * 5 + Bytes % 6;
+            CCCLevel = CCCErrorCorrectionLevel >= 0 ? CCCErrorCorrectionLevel : PDF417.RecommendedLevel(Codewords);
+            int Overhead = 3 + (2 << CCCLevel);
+            CCCColumns = -NumberColumns;
+            while (CCCColumns < 30 && (Codewords + Overhead + CCCColumns - 1) / CCCColumns > 30)
+            {
+                CCCColumns++;
+            }
+            int Capacity = CCCColumns * Math.Max(3, (Codewords + Overhead + CCCColumns - 1) / CCCColumns) - Overhead;
+            return (Capacity / 5 * 6 + Capacity % 5) * 8;
         }
 
         /// <summary>
@@ -1110,7 +1147,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                         }
 
                         // A lone last digit is sized to the room left in the smallest CC-A or
-                        // CC-B that holds the bits so far. With 7 or more bits it is paired with
+                        // CC-B (or the CC-C) that holds the bits so far. With 7 or more bits it is paired with
                         // FNC1: 11*d + 10 + 8. With 4 to 6 bits it is written as d+1 in 4 bits.
                         // Otherwise it uses the same FNC1 pair through DoNumericEncoding.
                         if ((i == GeneralPurposeData.Length - 1) && Char.IsNumber(GeneralPurpose[i]))

@@ -66,8 +66,6 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             // minus one module.
             if (isComposite)
             {
-                string CompositeString = WideNarrowPattern.Substring(0, 23);
-                int CompositeStringLength = CompositeString.Length;
                 YCoordForStartingBar += compositeHeightPixels;
                 // With top text on a composite, the text height is reserved here, and the later
                 // non-composite check skips it so it is not added twice.
@@ -76,42 +74,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     YCoordForStartingBar += HRTextFontHeight + hrMarginPixels;
                 }
 
+                // The separator over the top row, whose finder pattern starts at module 18.
                 SolidBrush fgbrush = new SolidBrush(ForeColor);
-                // Total module count of the first 23 elements. For example, widths 1,1,2,... add
-                // up one per digit, and that sum bounds the loop below.
-                int Compositetotalchars = 0;
-                for (int i2 = 0; i2 <= CompositeStringLength - 1; i2++)
-                {
-                    Compositetotalchars = Compositetotalchars + int.Parse(WideNarrowPattern.Substring(i2, 1));
-                }
-
-                int CompositesubStringIndex = 0;
-                int Compositectr = 0;
-                bool Compositebar = true;
-                XCoordForBar = leftMarginPixels + mXOffset;
-                // i counts modules, not elements. The inner loop advances it, so the outer for has
-                // no increment step.
-                for (int i = 1; i <= Compositetotalchars;)
-                {
-                    Compositectr = int.Parse(WideNarrowPattern.Substring(CompositesubStringIndex, 1));
-
-                    for (int j = 1; j <= Compositectr; j++)
-                    {
-                        // The first four and the last few modules of the strip stay blank, leaving
-                        // a quiet margin at both ends. Bars are filled one module at a time.
-                        if (i > 4)
-                        {
-                            if (Compositebar == true && i < Compositetotalchars - 4)
-                            {
-                                grfx.FillRectangle(fgbrush, XCoordForBar, (YCoordForStartingBar - XDimensionPixels), XDimensionPixels, XDimensionPixels);
-                            }
-                        }
-                        i++;
-                        XCoordForBar = XCoordForBar + XDimensionPixels;
-                    }
-                    CompositesubStringIndex++;
-                    Compositebar = !(Compositebar);
-                }
+                DrawDatabarCompositeSeparator(grfx, fgbrush, DatabarStackedString1, YCoordForStartingBar, 18, 45);
+                fgbrush.Dispose();
             }
             XCoordForBar = leftMarginPixels + mXOffset;
             //Skip past the height of the human readable string, plus whitespace

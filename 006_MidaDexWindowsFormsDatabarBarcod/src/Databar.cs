@@ -152,8 +152,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					string compositeUserData = "";
 					int modeVal = 0;
 					// modeVal tells CompositeBarcode which host symbol family the composite sits
-					// on. UPC-A, EAN-13, DataBar, Truncated, Expanded and Code128 use 4; Stacked
-					// and UPC-E use 2; Limited and EAN-8 use 3.
+					// on. UPC-A, EAN-13, DataBar, Truncated and Expanded use 4; Stacked and UPC-E
+					// use 2; Limited and EAN-8 use 3. Code128 gets a CC-C of (linear width in
+					// modules - 52) / 17 data columns, 1 to 30 (ISO/IEC 24723), handed on negative
+					// to mark the CC-C; the width counted here holds a module past the stop pattern.
 					if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean13 || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)// UPC/EAN/ Multibyte GS1Databar lineal
 						modeVal = 4;
 					else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
@@ -163,7 +165,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					else if (symbology == Symbologies.UPCe)
 						modeVal = 2;
 					else if (symbology == Symbologies.Code128)
-						modeVal = 4;
+						modeVal = -Math.Min(30, Math.Max(1, ((int)Math.Round((BarcodeHeightWidth.Width - 2 * leftMarginPixels) / XDimensionPixels) - 1 - 52) / 17));
 					// the composite data is truncated to 150 characters.
 					string dataToCompose = compositeData;
 					// Composite data is cut to 150 characters before tilde processing, so the
@@ -175,7 +177,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						dataToCompose = M.funcApplyTilde(dataToCompose);
 					}
 					MidaDex.Windows.Forms.Databar_Barcode.CompositeBarcode C = new CompositeBarcode(dataToCompose, modeVal);
+					C.CCCErrorCorrectionLevel = (int)lclPDF417_ECLevel;
 					compositeUserData = C.GetCompositeBarcode();
+					int cccColumns = C.CCCColumns;
+					PDF417.ErrorCorrectionLevels cccLevel = (PDF417.ErrorCorrectionLevels)C.CCCLevel;
 					C = null;
                     // For linear barcodes
 					if (symbology != Symbologies.Code128) {
@@ -382,24 +387,24 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						// For Code128, the composite component is a PDF417 symbol
 					} else {
 						float pdfX = 0;
-						// The Code128 composite is a PDF417 symbol placed 6 modules left of the
-						// bar margin.
+						// The Code128 composite is a PDF417 symbol placed 7 modules left of the
+						// bar margin (ISO/IEC 24723).
 						if (symbology == Symbologies.Code128)
-							pdfX = leftMarginPixels - 6 * XDimensionPixels;
+							pdfX = leftMarginPixels - 7 * XDimensionPixels;
 				// For PDF417
-						pdf417Obj = new PDF417(topMarginPixels + mYOffset, (pdfX + mXOffset), compositeUserData, applyTilde, PDF417.PDF417Modes.Binary, XDimensionPixels, pdf_XtoYRatio, false, ForeColor, BackColor, true, lclPDF417_ECLevel, numberOfPDF417Columns);
+						pdf417Obj = new PDF417(topMarginPixels + mYOffset, (pdfX + mXOffset), compositeUserData, applyTilde, PDF417.PDF417Modes.Binary, XDimensionPixels, pdf_XtoYRatio, false, ForeColor, BackColor, true, cccLevel, cccColumns);
 						compositeHeightPixels = (pdf417Obj.SymbolHeight * XDimensionPixels);
 						BarcodeHeightWidth.Height += compositeHeightPixels + XDimensionPixels;
 						float HeightAlign = BarcodeHeightWidth.Width - (2 * leftMarginPixels);
-						float HeightAlign2 = 6 * XDimensionPixels;
-						if (HeightAlign < pdf417Obj.SymbolWidth) {
+						float HeightAlign2 = 7 * XDimensionPixels;
+						if (HeightAlign + HeightAlign2 < pdf417Obj.SymbolWidth * XDimensionPixels) {
 							float heighttoalign = 0;
 							heighttoalign = pdf417Obj.SymbolWidth * XDimensionPixels - HeightAlign;
 							BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + heighttoalign;
 							leftMarginPixels += HeightAlign2;
 							pdf417Obj.LeftMarginPixels = pdf417Obj.LeftMarginPixels + HeightAlign2;
-						} else if (HeightAlign >= pdf417Obj.SymbolWidth) {
-							// Both branches shift the margin and the symbol by 6 modules to
+						} else {
+							// Both branches shift the margin and the symbol by 7 modules to
 							// balance that left offset.
 							BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + HeightAlign2;
 							leftMarginPixels += HeightAlign2;

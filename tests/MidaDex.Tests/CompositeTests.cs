@@ -29,6 +29,16 @@ namespace MidaDex.Tests
 			return new MicroPDF417(0, 0, 1, 2, bits, Color.Black, Color.White, columns, MicroPDF417.MicroPDF417_CompactionModes.Binary, true, false);
 		}
 
+		/// <summary>
+		/// The CC-C as Databar draws it over a GS1-128 that gives it the data columns.
+		/// </summary>
+		static PDF417 Ccc(string compositeData, int columns)
+		{
+			CompositeBarcode composite = new CompositeBarcode(compositeData, -columns);
+			string bits = composite.GetCompositeBarcode();
+			return new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, (PDF417.ErrorCorrectionLevels)composite.CCCLevel, composite.CCCColumns);
+		}
+
 		static string Row(bool[] modules)
 		{
 			return new string(modules.Select(m => m ? '1' : '0').ToArray());
@@ -100,7 +110,8 @@ namespace MidaDex.Tests
 
 		/// <summary>
 		/// The job: a form hosting Databar draws each linear symbol with its composite component
-		/// (CC-A or CC-B in the host's columns, CC-C over Code 128) from CompositeData, and the
+		/// (CC-A or CC-B in the host's columns, CC-C over Code 128 in the 5 data columns of its 145
+		/// modules) from CompositeData, and the
 		/// linear part still reads. ZXing reads no DataBar Limited, and knows no linkage flag: it reads
 		/// the 10^13 that the flag adds to a DataBar-14 as a leading 1 and gives that number's check digit.
 		/// </summary>
@@ -110,14 +121,14 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)03312345678903(10)ABC", BarcodeFormat.RSS_EXPANDED, "(01)03312345678903(10)ABC", 4)]
 		[InlineData(Databar.Symbologies.UPCa, "03600029145", BarcodeFormat.UPC_A, "036000291452", 4)]
 		[InlineData(Databar.Symbologies.Ean13, "590123412345", BarcodeFormat.EAN_13, "5901234123457", 4)]
-		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128, "]C10103312345678903", 0)]
+		[InlineData(Databar.Symbologies.Code128, "(01)03312345678903", BarcodeFormat.CODE_128, "]C10103312345678903", -5)]
 		public void FormDrawsEachLinearSymbolWithItsCompositeComponent(Databar.Symbologies symbology, string data, BarcodeFormat? format, string read, int columns)
 		{
 			// A CC-A, and a CC-B (218 bits) in every host's columns.
 			foreach (string compositeData in new[] { "(21)12", "(99)" + string.Concat(Enumerable.Repeat("0123456789", 6)) })
 			{
-				Tuple<string, bool> drawn = DrawOnForm(symbology, data, compositeData, format, bits => columns == 0
-					? new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Automatic, 0).Modules
+				Tuple<string, bool> drawn = DrawOnForm(symbology, data, compositeData, format, bits => columns < 0
+					? Ccc(compositeData, -columns).Modules
 					: Component(compositeData, columns).Modules);
 				Assert.Equal(read, drawn.Item1);
 				Assert.True(drawn.Item2, compositeData);
@@ -226,11 +237,14 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.DatabarLimited, "(01)15012345678907", null)]
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)03312345678903(10)ABC", BarcodeFormat.RSS_EXPANDED, 19, 68, 117, 166)]
 		[InlineData(Databar.Symbologies.DatabarStacked, "(01)03312345678903", null, 18)]
+		[InlineData(Databar.Symbologies.DatabarStackedOmnidirectional, "(01)03312345678903", null, 18)]
 		public void SeparatorPatternBetweenComponentAndLinearSymbol(Databar.Symbologies symbology, string data, BarcodeFormat? format, params int[] finders)
 		{
 			if (symbology != Databar.Symbologies.UPCa && symbology != Databar.Symbologies.Ean13 && symbology != Databar.Symbologies.Code128)
 			{
-				Tuple<string, string[]> databar = SeparatorOnForm(symbology, data, format, 1, 1, symbology == Databar.Symbologies.DatabarStacked ? 2 : 0);
+				// Above the bottom row: Stacked's separator row, Stacked Omnidirectional's three, then the top row.
+				int blocksAbove = symbology == Databar.Symbologies.DatabarStacked ? 2 : symbology == Databar.Symbologies.DatabarStackedOmnidirectional ? 4 : 0;
+				Tuple<string, string[]> databar = SeparatorOnForm(symbology, data, format, 1, 1, blocksAbove);
 				Assert.NotNull(databar);
 				string row = databar.Item1;
 				int start = row.IndexOf('1') - 1, end = row.LastIndexOf('1');
@@ -307,6 +321,58 @@ namespace MidaDex.Tests
 			Assert.Equal(new[] { 28, 920, 924, 194, 465, 639, 506, 10, 135, 253, 379, 705, 419, 87, 815, 356, 392, 878, 243, 233, 475, 248, 853, 19, 399, 319, 873, 77, 273, 225, 411, 130, 527, 838, 743, 257 }, ccc.Codewords);
 			Assert.Equal(3, ccc.RowCount);
 			Assert.Equal(12, ccc.ColumnCount);
+		}
+
+		/// <summary>
+		/// CC-C over the GS1-128 "(01)03312345678903": start, FNC1, 8 pairs in set C, the linkage
+		/// character, the check character and the stop pattern make 12 * 11 + 13 = 145 modules, so
+		/// (145 - 52) / 17 = 5 data columns, and the CC-C starts 7 modules left of the linear symbol.
+		/// "(21)12" takes 15 bits, 2 bytes, 2 codewords: level 2 (8 error-correction codewords), 3
+		/// rows of 5 less the length descriptor, 920, the byte latch and 8 leave 4 codewords, so the
+		/// pad fills 32 bits: 0000, 00100 twice, 001. 4 bytes as they are after 901.
+		/// </summary>
+		[Fact]
+		public void CccOverGs1128TakesTheColumnsOfTheLinearWidthAndFillsTheSymbol()
+		{
+			string bits = "0" + "0011111" + "0010101" + "0000" + "0010000100" + "001";
+			CompositeBarcode composite = new CompositeBarcode("(21)12", -5);
+			Assert.Equal(bits, composite.GetCompositeBarcode());
+			Assert.Equal(5, composite.CCCColumns);
+			Assert.Equal(2, composite.CCCLevel);
+			PDF417 ccc = new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Level_2, 5);
+			Assert.Equal(new[] { 7, 920, 901, 31, 42, 4, 33, 446, 440, 83, 384, 839, 474, 654, 349 }, ccc.Codewords);
+			Assert.Equal(3, ccc.RowCount);
+
+			using (Form form = new Form { ClientSize = new Size(1000, 800) })
+			{
+				Databar control = new Databar();
+				form.Controls.Add(control);
+				control.XDimensionCM = 0.08f;
+				control.ShowText = false;
+				control.SymbologyID = Databar.Symbologies.Code128;
+				control.DataToEncode = "(01)03312345678903";
+				control.ApplyTilde = true;
+				control.IsComposite = true;
+				control.CompositeData = "(21)12";
+				form.Show();
+				Application.DoEvents();
+				string[] expected = ccc.Modules.Select(Row).ToArray();
+				// The linear bars end the drawing, the CC-C rows (3 modules high) begin it; a
+				// random DEMO mark can spoil one draw.
+				Tuple<int, string[]> drawn = TestSupport.ReadRetryingEachSecond(() =>
+				{
+					using (Bitmap bitmap = TestSupport.Snapshot(control))
+					{
+						int top = Enumerable.Range(0, bitmap.Height).First(r => Enumerable.Range(0, bitmap.Width).Any(x => Dark(bitmap, x, r)));
+						int bottom = Enumerable.Range(0, bitmap.Height).Last(r => Enumerable.Range(0, bitmap.Width).Any(x => Dark(bitmap, x, r)));
+						int cccX = Enumerable.Range(0, bitmap.Width).First(x => Dark(bitmap, x, top));
+						int linearX = Enumerable.Range(0, bitmap.Width).First(x => Dark(bitmap, x, bottom));
+						return Tuple.Create((linearX - cccX) / 3, Enumerable.Range(0, 3).Select(r => ModulesAt(bitmap, top + r * 9 + 4, cccX, 154, 3)).ToArray());
+					}
+				}, r => r.Item2.SequenceEqual(expected), 6);
+				Assert.Equal(7, drawn.Item1);
+				Assert.Equal(expected, drawn.Item2);
+			}
 		}
 
 		/// <summary>

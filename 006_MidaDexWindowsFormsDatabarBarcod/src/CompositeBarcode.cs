@@ -45,8 +45,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         /// ISO/IEC 15438 recommends for the data. GetCompositeBarcode pads to fill the CC-C of
         /// CCCColumns data columns and error-correction level CCCLevel that holds the data.
         /// </summary>
-        public int CCCErrorCorrectionLevel = -1;
-        public int CCCColumns, CCCLevel;
+        internal int CCCErrorCorrectionLevel = -1;
+        internal int CCCColumns, CCCLevel;
 
         protected bool blnNumericLastCompaction = true;
         // The mode general-purpose compaction starts in: 1 numeric, 2 alphanumeric (after method 11).

@@ -668,10 +668,19 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						XCoordForBar = x;
 						// The separator block is drawn in the 3X gap above the current row: the
 						// previous row's complement, then an alternating middle line, then this
-						// row's complement.
+						// row's complement. Each is walked in its row's reading direction, so over
+						// a right-to-left row the finder's light modules alternate from the right.
+						// A short last row moves its finders one module right (the special case's
+						// 2-module space, which also adds a fifth light module at the start) or,
+						// read right to left without its last character, 17 modules left. Finders
+						// repeat every 49 modules.
+						bool previousRowReversed = segToPrint % 2 == 0 && this.expandedStackedSegments % 4 == 0;
+						bool rowReversed = segToPrint % 2 == 1 && this.expandedStackedSegments % 4 == 0 && !isLastRow;
+						int finderStart = rowReversed && (userDataForCurrentLoop.Length - 4) % 21 != 0 ? 2 : isLastRow ? 20 : 19;
 						topMarginPlusCaptionSpacing -= 3 * this.XDimensionPixels;
-						for (int i = 0; i < userValue.Length; i++)
+						for (int n = 0; n < userValue.Length; n++)
 						{
+							int i = previousRowReversed ? userValue.Length - 1 - n : n;
 							fltPostPlace = this.XDimensionPixels;
 
                             // The 4 modules at each end stay light. Inside the finder ranges, runs
@@ -680,7 +689,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             {
 								blnDrawBar = false;
 							}
-							else if (((i >= 19) && (i <= 33)) || ((i >= 68) && (i <= 82)) || ((i >= 117) && (i <= 131)))
+							else if (i >= 19 && (i - 19) % 49 < 15)
 							{
 								if (userValue[i] == 1)
 								{
@@ -707,7 +716,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 								blnDrawBar = true;
 							if (blnDrawBar)
 							{
-                                grfx.FillRectangle(aBrush, this.XCoordForBar, topMarginPlusCaptionSpacing, fltPostPlace, this.XDimensionPixels);
+                                grfx.FillRectangle(aBrush, x + i * this.XDimensionPixels, topMarginPlusCaptionSpacing, fltPostPlace, this.XDimensionPixels);
 							}
 							XCoordForBar = XCoordForBar + fltPostPlace;
 						}
@@ -731,12 +740,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						topMarginPlusCaptionSpacing += this.XDimensionPixels;
 						XCoordForBar = leftMarginPixels + mXOffset;
 						overRideBarFlag = 0;
-						for (int i = 0; i < userValueForCurrentLoop.Length; i++)
+						for (int n = 0; n < userValueForCurrentLoop.Length; n++)
 						{
+							int i = rowReversed ? userValueForCurrentLoop.Length - 1 - n : n;
 							fltPostPlace = this.XDimensionPixels;
-							if (i < 4 || i >= userValueForCurrentLoop.Length - 4)
+							if (i < (isLastRow ? 5 : 4) || i >= userValueForCurrentLoop.Length - 4)
 								blnDrawBar = false;
-							else if (((i >= 19) && (i <= 33)) || ((i >= 68) && (i <= 82)) || ((i >= 117) && (i <= 131)))
+							else if (i >= finderStart && (i - finderStart) % 49 < 15)
 							{
 								if (this.SpecialCaseStackedOmni == false)
 								{
@@ -772,7 +782,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 								blnDrawBar = true;
 							if (blnDrawBar)
 							{
-                                grfx.FillRectangle(aBrush, this.XCoordForBar, topMarginPlusCaptionSpacing, fltPostPlace, this.XDimensionPixels);
+                                grfx.FillRectangle(aBrush, x + i * this.XDimensionPixels, topMarginPlusCaptionSpacing, fltPostPlace, this.XDimensionPixels);
 							}
 							XCoordForBar = XCoordForBar + fltPostPlace;
 						}

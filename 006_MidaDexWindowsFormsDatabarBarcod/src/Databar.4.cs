@@ -882,14 +882,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 yCoord += captionTopSpacePixels + CaptionTextFontHeightAbove;
             }
 
-            // Expanded symbols below 22 segments position from hrPos, backing out the text height
-            // already counted there when the text is at the bottom.
+            // Expanded symbols below 22 segments position from hrPos, backing out the text lines
+            // already counted there when the text is at the top.
             if (symbology == Symbologies.DatabarExpanded && expandedStackedSegments < 22)
             {
                 yCoord = hrPos;
-                if (showText && showTextLocation == HRTextPositions.Bottom)
+                if (showText && showTextLocation == HRTextPositions.Top)
                 {
-                    yCoord -= (hrMarginPixels + HRTextFontHeight);
+                    yCoord -= (hrMarginPixels + HRTextFontHeight + holdHRFontHeight);
                 }
             }
 

@@ -81,11 +81,18 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
-		/// Whether the image holds each bar row of a figure (given as modules, light ones '0').
+		/// Whether the image holds each bar row of a figure (given as modules, light ones '0'), top
+		/// to bottom, a row that is given twice drawn twice apart.
 		/// </summary>
 		static bool DrawsRows(Databar.Symbologies symbology, string data, int segments, string[] figureRows, Action<Databar> setUp = null)
 		{
-			return ReadSaved(symbology, data, segments, image => { HashSet<string> rows = ModuleRows(image); return figureRows.All(r => rows.Contains(r.Trim('0'))); }, drawn => drawn, setUp);
+			return ReadSaved(symbology, data, segments, image =>
+			{
+				List<string> pixelLines = Enumerable.Range(0, image.Height).Select(y => ModuleRow(image, y)).ToList();
+				List<string> lines = pixelLines.Where((line, y) => y == 0 || line != pixelLines[y - 1]).ToList();
+				int at = -1;
+				return figureRows.All(r => (at = lines.IndexOf(r.Trim('0'), at + 1)) >= 0);
+			}, drawn => drawn, setUp);
 		}
 
 		[Theory]
@@ -131,7 +138,13 @@ namespace MidaDex.Tests
 		// (module 29), beside the complement's module 18. GS1 General Specifications Figure
 		// 5.5.2.3.2-1 (the short last row's separator ends four modules short of the row) and
 		// 2.6.2.1 Example 5 (three finders a row, the third and the second row's second finder
-		// starting on a space).
+		// starting on a space). A row read right to left alternates over its finders from the
+		// right, in the separators above and below it: ISO/IEC 24724 Figure 12 and, worked out by
+		// hand, a 3-row symbol. A short last row read right to left without its last character
+		// has its finders 17 modules left (worked out by hand); the special case's last row (one
+		// module right, five light modules at its start) under a row of four finders: GS1 US North
+		// American Coupon Application Guideline Figure 1; and four finders over a right-to-left row
+		// (worked out by hand).
 		[InlineData(Databar.Symbologies.DatabarStackedOmnidirectional, "(01)12380000000008", 22, new[] { "00001101100011001010000000000100101100111011110000" })]
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)90614141000015(3202)000150", 4, new[] {
 			"000001110011001111010000000010100101101110111100001000110001110101110100001010100001100010100000010000",
@@ -139,6 +152,18 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.DatabarExpanded, "(255)9501101534001(3941)0035", 6, new[] {
 			"0000110010100111100100000000101001011111101010011110011110011000110101000001010100011011110001011110110111100100000101010000001010010110100000011000000",
 			"0000011011111011111010000000010000111100101011111001000100011100111010100001010100000" })]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231", 4, new[] {
+			"000011101000010011100001000000001011100101100001110110110111110010001001010000001010011000100000110000" })]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(90)123456789012345678901234567", 4, new[] {
+			"000010111011100011100001000000001011101111100011010111100011100110101001010000001010000100101110000000",
+			"000010111011100011100001000000001011101111100011010111100011100110101001010000001010000100101110000000" })]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(90)12345678901234567", 4, new[] {
+			"0000001000000001011111101100011010111100011100110101001010000001010000100101110000" })]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(8110)106141416543213500110000310123196000", 8, new[] {
+			"00000011010001110001000000001010010111110010111110101000011001000111010000010101000100101110111111001111000011110101010100000010100101111101010000111000101111100110010100000000100001111110010010110000",
+			"000001000101100001101000000010101010101111001111011100101100011100111010000000001000100000110100100001000111101110110010001010101010100111011111110100000" })]
+		[InlineData(Databar.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231(3203)001234(17)010203", 8, new[] {
+			"0000110000010010011000010000000010111110011010001001111010011011100010010101010010101110100011111001011011100110000110000101000000101011011100000100011110111110110010100101010000101011110010110000" })]
 		public void StackedFormsDrawTheSeparatorRowsOfTheStandard(Databar.Symbologies symbology, string data, int segments, string[] separatorRows)
 		{
 			Assert.True(DrawsRows(symbology, data, segments, separatorRows));
@@ -159,6 +184,33 @@ namespace MidaDex.Tests
 				string line = PixelLine(image, top);
 				return ModuleRow(image, top) == bottomRow && top + 100 <= image.Height && Enumerable.Range(top, 100).All(y => PixelLine(image, y) == line);
 			}, clear => clear, c => { c.BarHeightCM = 1f; c.IsComposite = composite; c.CompositeData = "(20)01"; }));
+		}
+
+		[Theory]
+		// A 4-segment symbol's text takes two lines. Below the bars: both lines and then the
+		// caption, each clear of the others; with the text on top the caption alone, whole inside
+		// the image.
+		[InlineData(Databar.HRTextPositions.Bottom, 3)]
+		[InlineData(Databar.HRTextPositions.Top, 1)]
+		public void ExpandedStackedCaptionIsDrawnBelowTheText(Databar.HRTextPositions location, int bandsBelowBars)
+		{
+			Assert.Equal(bandsBelowBars, ReadSaved(Databar.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231", 4, image =>
+			{
+				// Runs of pixel lines that hold a dark pixel, as first and last line; the bars are
+				// the tallest.
+				List<int[]> bands = new List<int[]>();
+				for (int y = 0; y < image.Height; y++)
+					if (PixelLine(image, y).Contains('1'))
+					{
+						if (bands.Count > 0 && bands[bands.Count - 1][1] == y - 1)
+							bands[bands.Count - 1][1] = y;
+						else
+							bands.Add(new[] { y, y });
+					}
+				int tallest = bands.Max(b => b[1] - b[0]);
+				int bars = bands.FindIndex(b => b[1] - b[0] == tallest);
+				return bands[bands.Count - 1][1] < image.Height - 1 ? bands.Count - 1 - bars : -1;
+			}, n => n == bandsBelowBars, c => c.ShowTextLocation = location));
 		}
 
 		[Theory]

@@ -374,12 +374,14 @@ namespace MidaDex.Tests
 
         [Theory]
         // The component, read as modules of the X dimension (the composite branch's unit), over
-        // each linear symbology that takes one: CC-A/CC-B in 2, 3 or 4 columns, CC-C over Code 128.
+        // each linear symbology that takes one: CC-A/CC-B in 2, 3 or 4 columns; over Code 128 a
+        // CC-C, here of (167 - 52) / 17 = 6 data columns for the 14 symbol characters of 11 modules
+        // and the 13-module stop.
         [InlineData(DatabarBarcode.Symbologies.UPCa, "03600029145", 4, BarcodeFormat.UPC_A, "036000291452")]
         [InlineData(DatabarBarcode.Symbologies.UPCe, "0123456", 2, BarcodeFormat.UPC_E, "01234565")]
         [InlineData(DatabarBarcode.Symbologies.Ean13, "590123412345", 4, BarcodeFormat.EAN_13, "5901234123457")]
         [InlineData(DatabarBarcode.Symbologies.Ean8, "9638507", 3, BarcodeFormat.EAN_8, "96385074")]
-        [InlineData(DatabarBarcode.Symbologies.Code128, "(01)03600029145", 0, BarcodeFormat.CODE_128, null)]
+        [InlineData(DatabarBarcode.Symbologies.Code128, "(01)03600029145", -6, BarcodeFormat.CODE_128, null)]
         [InlineData(DatabarBarcode.Symbologies.Databar, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
         [InlineData(DatabarBarcode.Symbologies.DatabarTruncated, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
         [InlineData(DatabarBarcode.Symbologies.DatabarStacked, "(01)00012345678905", 2, BarcodeFormat.RSS_14, null)]
@@ -392,11 +394,12 @@ namespace MidaDex.Tests
             DatabarBarcode barcode = FiveDotModules(symbology, data);
             barcode.IsComposite = true;
             barcode.CompositeData = compositeData;
-            // The CC-C starts 6 modules left of the Code 128 symbol, inside a wider margin.
+            // The CC-C starts 7 modules left of the Code 128 symbol, inside a wider margin.
             barcode.LeftMarginCM = "0.5";
-            string bits = new CompositeBarcode(compositeData, columns == 0 ? 4 : columns).GetCompositeBarcode();
-            bool[][] component = columns == 0
-                ? new MidaDex.PDF417(0, 0, bits, false, MidaDex.PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, MidaDex.PDF417.ErrorCorrectionLevels.Automatic, 0).Modules
+            var encoder = new CompositeBarcode(compositeData, columns);
+            string bits = encoder.GetCompositeBarcode();
+            bool[][] component = columns < 0
+                ? new MidaDex.PDF417(0, 0, bits, false, MidaDex.PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, (MidaDex.PDF417.ErrorCorrectionLevels)encoder.CCCLevel, encoder.CCCColumns).Modules
                 : new MicroPDF417(0, 0, 1, 3, bits, Color.Black, Color.White, columns, MicroPDF417.MicroPDF417_CompactionModes.Binary, true, false).Modules;
 
             using (Bitmap image = SavedAndStreamed(barcode))

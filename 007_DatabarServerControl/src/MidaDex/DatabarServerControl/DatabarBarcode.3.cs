@@ -173,22 +173,20 @@ namespace MidaDex.DatabarServerControl
                         compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
-                    CompositeBarcode CPDF = new CompositeBarcode(compositeText, PDFtype);
-                    PDFdata = CPDF.GetCompositeBarcode();
+                    PDFdata = CompositeBits(compositeText, PDFtype);
 
-                    CPDF = null;
 
                     float desYPDF;
 
                     // Start Draw PDF417 for any 1 dimensional barcode
                     if (symbology == Symbologies.OneD)
                     {
-                        desYPDF = (float)(leftMargin - ((float)6 * barSegmentHeight));
+                        desYPDF = (float)(leftMargin - ((float)7 * barSegmentHeight));
                         // This also zeroes barScale for the rest of the call, so every later
                         // caption offset that adds barScale adds nothing once a Code 128 composite
                         // has been built.
                         barScale = 0;
-                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
                         compositeWidth = PDF.SymbolWidth * barSegmentHeight;
                         hrTextGap = PDF.SymbolHeight * barSegmentHeight;
@@ -1235,8 +1233,7 @@ namespace MidaDex.DatabarServerControl
                         compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
-                    CompositeBarcode CPDF = new CompositeBarcode(compositeText, PDFtype);
-                    PDFdata = CPDF.GetCompositeBarcode();
+                    PDFdata = CompositeBits(compositeText, PDFtype);
 
                     // This second pass must pick the same composite type, placement and offsets as
                     // the measuring pass above; if the two drift apart, the image is sized for one
@@ -1245,10 +1242,10 @@ namespace MidaDex.DatabarServerControl
 
                     if (symbology == Symbologies.OneD)
                     {
-                        desY = (float)(leftMargin - (6 * barSegmentHeight));
+                        desY = (float)(leftMargin - (7 * barSegmentHeight));
 
                         barScale = 0;
-                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
                         hrTextGap = PDF.SymbolHeight * barSegmentHeight;
                         barcodeHeight = barcodeHeight + (float)(hrTextGap + barSegmentHeight);

@@ -232,18 +232,16 @@ namespace MidaDex.DatabarServerControl
                     compositeText = new MicroPDF417().funcApplyTilde(compositeText);
                 }
 
-                compositeEncoder = new CompositeBarcode(compositeText, compositeColumns);
-                compositeCodewords = compositeEncoder.GetCompositeBarcode();
-                compositeEncoder = null;
+                compositeCodewords = CompositeBits(compositeText, compositeColumns);
 
                 if (symbology == DatabarBarcode.Symbologies.Code128)
                 {
-                    // Code 128 hosts get a full PDF417 composite, starting 6 modules left of the
+                    // Code 128 hosts get a full PDF417 composite, starting 7 modules left of the
                     // bar margin. barScale is a field, so setting it to 0 also drops it from the
                     // caption offsets added later in this call.
-                    pdfLeft = leftMargin - 6f * barSegmentHeight;
+                    pdfLeft = leftMargin - 7f * barSegmentHeight;
                     barScale = 0f;
-                    compositePdf417 = new PDF417((scaledQuietZoneHeight + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                    compositePdf417 = new PDF417((scaledQuietZoneHeight + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                     compositeWidth = ((float)((compositePdf417.SymbolWidth * barSegmentHeight)));
                     hrTextGap = ((float)((compositePdf417.SymbolHeight * barSegmentHeight)));
                     barcodeHeight += (hrTextGap + barSegmentHeight);
@@ -1126,17 +1124,16 @@ namespace MidaDex.DatabarServerControl
                     drawCompositeText = new MicroPDF417().funcApplyTilde(drawCompositeText);
                 }
 
-                drawEncoder = new CompositeBarcode(drawCompositeText, drawColumns);
-                drawCodewords = drawEncoder.GetCompositeBarcode();
+                drawCodewords = CompositeBits(drawCompositeText, drawColumns);
 
                 if (symbology == DatabarBarcode.Symbologies.Code128)
                 {
-                    // Code 128 composite: PDF417 placed 6 modules left of the bar margin, drawn
+                    // Code 128 composite: PDF417 placed 7 modules left of the bar margin, drawn
                     // before the linear bars.
-                    drawPdfLeft = leftMargin - 6 * barSegmentHeight;
+                    drawPdfLeft = leftMargin - 7 * barSegmentHeight;
                     barScale = 0;
 
-                    drawPdf417 = new PDF417(scaledQuietZoneHeight + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                    drawPdf417 = new PDF417(scaledQuietZoneHeight + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                     hrTextGap = ((float)((drawPdf417.SymbolHeight * barSegmentHeight)));
 
                     barcodeHeight += (hrTextGap + barSegmentHeight);

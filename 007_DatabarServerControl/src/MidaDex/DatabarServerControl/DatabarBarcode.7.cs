@@ -68,6 +68,34 @@ namespace MidaDex.DatabarServerControl
 		}
 		private string CalculateSubWidths(long value, int modules, int elements, int maxWidth, bool noNarrow) { return DatabarEncoder.CalculateSubWidths(value, modules, elements, maxWidth, noNarrow); }
 
+		/// <summary>Data columns and error-correction level of the CC-C over Code 128, set by CompositeBits.</summary>
+		private int cccColumns, cccLevel;
+
+		/// <summary>
+		/// The composite component's bit string from CompositeData: over Code 128 a CC-C of (the
+		/// symbol's width in modules - 52) / 17 data columns, 1 to 30 (ISO/IEC 24723), at the
+		/// PDFErrorCorrection level or the one its data takes; over the other symbologies a CC-A or
+		/// CC-B of the given columns.
+		/// </summary>
+		private string CompositeBits(string text, int columns)
+		{
+			if (symbology != Symbologies.Code128)
+			{
+				return new CompositeBarcode(text, columns).GetCompositeBarcode();
+			}
+			int modules = 0;
+			foreach (char width in linearWidths.ToString())
+			{
+				modules += width == 'n' ? 1 : width - '0';
+			}
+			CompositeBarcode encoder = new CompositeBarcode(text, -Math.Min(30, Math.Max(1, (modules - 52) / 17)));
+			encoder.CCCErrorCorrectionLevel = (int)pdfErrorCorrection;
+			string bits = encoder.GetCompositeBarcode();
+			cccColumns = encoder.CCCColumns;
+			cccLevel = encoder.CCCLevel;
+			return bits;
+		}
+
 		/// <summary>
 		/// PDFMode as the PDF417 mode the measuring pass maps it to: Binary, Text (also named
 		/// _Auto) or Numeric.

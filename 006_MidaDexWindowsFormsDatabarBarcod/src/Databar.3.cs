@@ -463,13 +463,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					}
 					// When the segment count is a multiple of 4, every even row is drawn right to
 					// left.
-					if (((~segToPrint) & 1) == 1 && this.expandedStackedSegments % 4 == 0)
+					if (((~segToPrint) & 1) == 1 && seg % 4 == 0)
 						userDataForCurrentLoop = Reverse(userDataForCurrentLoop);
 					bool isLastRow = false;
 					// A short final even row with an odd finder count is reversed back, and its
 					// first element is forced to width 2. It also keeps its starting colour
 					// instead of starting dark.
-					if (userDataForCurrentLoop.Length < (charsToBreakAt) && (numFinderPatterns & 1) == 1 && segToPrint % 2 == 0 && this.expandedStackedSegments % 4 == 0)
+					if (userDataForCurrentLoop.Length < (charsToBreakAt) && (numFinderPatterns & 1) == 1 && segToPrint % 2 == 0 && seg % 4 == 0)
 					{
 						userDataForCurrentLoop = Reverse(userDataForCurrentLoop);
 						userDataForCurrentLoop = "2" + userDataForCurrentLoop.Substring(1, userDataForCurrentLoop.Length - 1);
@@ -514,8 +514,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						// 2-module space, which also adds a fifth light module at the start) or,
 						// read right to left without its last character, 17 modules left. Finders
 						// repeat every 49 modules.
-						bool previousRowReversed = segToPrint % 2 == 0 && this.expandedStackedSegments % 4 == 0;
-						bool rowReversed = segToPrint % 2 == 1 && this.expandedStackedSegments % 4 == 0 && !isLastRow;
+						bool previousRowReversed = segToPrint % 2 == 0 && seg % 4 == 0;
+						bool rowReversed = segToPrint % 2 == 1 && seg % 4 == 0 && !isLastRow;
 						int finderStart = rowReversed && (userDataForCurrentLoop.Length - 4) % 21 != 0 ? 2 : isLastRow ? 20 : 19;
 						topMarginPlusCaptionSpacing -= 3 * this.XDimensionPixels;
 						for (int n = 0; n < userValue.Length; n++)

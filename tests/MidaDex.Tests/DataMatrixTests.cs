@@ -15,19 +15,8 @@ namespace MidaDex.Tests
 {
     public class DataMatrixTests
     {
-        // The site's root for the in-process renders; Mono's HttpRuntime reads it from ".appPath".
-        static readonly string AppRoot;
-
-        static DataMatrixTests()
-        {
-            if (HttpRuntime.AppDomainAppPath == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "midadex-dm-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-                AppDomain.CurrentDomain.SetData(".appPath", dir);
-            }
-            AppRoot = HttpRuntime.AppDomainAppPath;
-            Directory.CreateDirectory(Path.Combine(AppRoot, "MidaDex"));
-        }
+        // The site's root for the in-process renders.
+        static readonly string AppRoot = TestSupport.WebAppRoot();
 
         // ZXing's detector misses the default 2 px modules, so the image is enlarged 3 times first.
         static string Decode(Bitmap image)

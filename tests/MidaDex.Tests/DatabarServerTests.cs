@@ -17,19 +17,8 @@ namespace MidaDex.Tests
 {
     public class DatabarServerTests
     {
-        // The site's root for the in-process renders; Mono's HttpRuntime reads it from ".appPath".
-        static readonly string AppRoot;
-
-        static DatabarServerTests()
-        {
-            if (HttpRuntime.AppDomainAppPath == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "midadex-db-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-                AppDomain.CurrentDomain.SetData(".appPath", dir);
-            }
-            AppRoot = HttpRuntime.AppDomainAppPath;
-            Directory.CreateDirectory(Path.Combine(AppRoot, "MidaDex"));
-        }
+        // The site's root for the in-process renders.
+        static readonly string AppRoot = TestSupport.WebAppRoot();
 
         // Renders the control as a page would and returns the <img> tag.
         static string Render(DatabarBarcode barcode)

@@ -77,6 +77,22 @@ namespace MidaDex.Tests
         }
 
         /// <summary>
+        /// The site's root for the server controls' in-process renders, with its MidaDex image
+        /// folder; Mono's HttpRuntime reads it from ".appPath", set here once per test run.
+        /// </summary>
+        public static string WebAppRoot()
+        {
+            if (System.Web.HttpRuntime.AppDomainAppPath == null)
+            {
+                string dir = Path.Combine(Path.GetTempPath(), "midadex-web-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+                AppDomain.CurrentDomain.SetData(".appPath", dir);
+            }
+            string root = System.Web.HttpRuntime.AppDomainAppPath;
+            Directory.CreateDirectory(Path.Combine(root, "MidaDex"));
+            return root;
+        }
+
+        /// <summary>
         /// A new file name in the temporary folder.
         /// </summary>
         public static string TempFile(string prefix, string extension)

@@ -394,8 +394,6 @@ namespace MidaDex.Tests
             DatabarBarcode barcode = FiveDotModules(symbology, data);
             barcode.IsComposite = true;
             barcode.CompositeData = compositeData;
-            // The CC-C starts 7 modules left of the Code 128 symbol, inside a wider margin.
-            barcode.LeftMarginCM = "0.5";
             var encoder = new CompositeBarcode(compositeData, columns);
             string bits = encoder.GetCompositeBarcode();
             bool[][] component = columns < 0
@@ -409,6 +407,67 @@ namespace MidaDex.Tests
                     Assert.Contains(Row(row), rows);
                 if (linear != null)
                     Assert.Equal(linear, Decode(image, format));
+            }
+        }
+
+        // The runs of pixel lines that hold a dark pixel, top to bottom.
+        static List<int[]> DarkBands(Bitmap image)
+        {
+            var bands = new List<int[]>();
+            for (int y = 0; y < image.Height; y++)
+            {
+                if (DarkPixels(image, y, y + 1) == 0)
+                    continue;
+                if (bands.Count > 0 && bands[bands.Count - 1][1] == y - 1)
+                    bands[bands.Count - 1][1] = y;
+                else
+                    bands.Add(new[] { y, y });
+            }
+            return bands;
+        }
+
+        static int FirstDarkX(Bitmap image, int y)
+        {
+            int x = 0;
+            while (image.GetPixel(x, y).GetBrightness() >= 0.5f)
+                x++;
+            return x;
+        }
+
+        [Fact]
+        public void StackedOmnidirectionalTextMovesDownByTheCompositeAlone()
+        {
+            DatabarBarcode plain = FiveDotModules(DatabarBarcode.Symbologies.DatabarStackedOmnidirectional, "(01)00034567890125");
+            DatabarBarcode composite = FiveDotModules(DatabarBarcode.Symbologies.DatabarStackedOmnidirectional, "(01)00034567890125");
+            composite.IsComposite = true;
+            composite.CompositeData = "(21)ABC123";
+
+            using (Bitmap without = SavedAndStreamed(plain))
+            using (Bitmap with = SavedAndStreamed(composite))
+            {
+                // The text and the evaluation notice under it keep their own lines, as without
+                // the composite, lower by its height.
+                int grown = with.Height - without.Height;
+                List<int[]> bands = DarkBands(with), plainBands = DarkBands(without);
+                Assert.Equal(plainBands.Skip(1).Select(b => (b[0] + grown) + "-" + (b[1] + grown)), bands.Skip(1).Select(b => b[0] + "-" + b[1]));
+            }
+        }
+
+        [Fact]
+        public void Code128CompositeStartsSevenModulesLeftOfTheBarsInsideTheImage()
+        {
+            DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145");
+            barcode.IsComposite = true;
+            barcode.CompositeData = "(21)ABC123";
+            // A margin of 4 modules, less than the 7 the CC-C reaches out.
+            barcode.LeftMarginCM = "0.2";
+
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                int[] symbol = DarkBands(image)[0];
+                int componentLeft = FirstDarkX(image, symbol[0] + 2), barsLeft = FirstDarkX(image, symbol[1] - 2);
+                Assert.True(componentLeft > 0);
+                Assert.Equal(barsLeft - 7 * 5, componentLeft);
             }
         }
 

@@ -1117,6 +1117,14 @@ namespace MidaDex.DatabarServerControl
                 barcodeWidth = barcodeWidth + barcodeWidth - compositeWidth + (2 * leftMargin);
             }
 
+            // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
+            // widened by 7 modules and the bars move right by as much.
+            if (applyEncodingOffset == true && symbology == Symbologies.OneD)
+            {
+                barcodeWidth = barcodeWidth + 7 * barSegmentHeight;
+                leftMargin = leftMargin + 7 * barSegmentHeight;
+            }
+
             // The scratch graphics is released before the real bitmap is made.
             dcGfx.Dispose();
             dcGfx = null;

@@ -1015,6 +1015,14 @@ namespace MidaDex.DatabarServerControl
             {
                 graphics.Dispose();
             }
+
+            // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
+            // widened by 7 modules and the bars move right by as much.
+            if (applyEncodingOffset && symbology == DatabarBarcode.Symbologies.Code128)
+            {
+                barcodeWidth += 7f * barSegmentHeight;
+                leftMargin += 7f * barSegmentHeight;
+            }
             graphics = null;
 
             Unit widthUnit = new Unit(barcodeWidth);

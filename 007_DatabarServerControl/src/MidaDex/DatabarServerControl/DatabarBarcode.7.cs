@@ -314,7 +314,7 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// Positions of the UPC/EAN guards, digit groups and add-on (layout, relative to
 		/// originX), and for stacked DataBar Expanded the top of the text under the rows
-		/// (stackedOffset).
+		/// (stackedOffset; 0 for the other forms, whose text is placed under their own rows).
 		/// </summary>
 		private void LayoutElements(Graphics g, Font font, string data)
 		{
@@ -323,7 +323,7 @@ namespace MidaDex.DatabarServerControl
 			layout.ResetPositions();
 			float m = barSegmentHeight;
 			float top = BarTop();
-			stackedOffset = top + expandedRowCount * barHeight2 + (expandedRowCount - 1) * 3 * m + m + scaledModuleWidth;
+			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + expandedRowCount * barHeight2 + (expandedRowCount - 1) * 3 * m + m + scaledModuleWidth;
 			float start = leftMargin;
 			if (data.Length > 1 && (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showBottomText)))
 			{

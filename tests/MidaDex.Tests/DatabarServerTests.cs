@@ -443,6 +443,24 @@ namespace MidaDex.Tests
         }
 
         [Fact]
+        public void ExpandedStackedDrawsItsTextUnderTheLastRowAsASingleRowDoes()
+        {
+            DatabarBarcode single = FiveDotModules(DatabarBarcode.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231");
+            DatabarBarcode stacked = FiveDotModules(DatabarBarcode.Symbologies.DatabarExpanded, "(01)98898765432106(3202)012345(15)991231");
+            stacked.ExpandedStackedSegments = 4;
+
+            using (Bitmap one = SavedAndStreamed(single))
+            using (Bitmap rows = SavedAndStreamed(stacked))
+            {
+                // The bars (the rows and their separators), the text line, the evaluation notice.
+                List<int[]> bands = DarkBands(rows), singleBands = DarkBands(one);
+                Assert.Equal(3, bands.Count);
+                Assert.Equal(singleBands[1][0] - singleBands[0][1], bands[1][0] - bands[0][1]);
+                Assert.Equal(singleBands[1][1] - singleBands[1][0], bands[1][1] - bands[1][0]);
+            }
+        }
+
+        [Fact]
         public void Code128CompositeStartsSevenModulesLeftOfTheBarsInsideTheImage()
         {
             DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145");

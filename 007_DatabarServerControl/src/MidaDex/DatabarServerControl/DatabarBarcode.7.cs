@@ -313,8 +313,8 @@ namespace MidaDex.DatabarServerControl
 		//******************************************************************************
 		/// <summary>
 		/// Positions of the UPC/EAN guards, digit groups and add-on (layout, relative to
-		/// originX), and for stacked DataBar Expanded the top of the text under the rows
-		/// (stackedOffset; 0 for the other forms, whose text is placed under their own rows).
+		/// originX), and for stacked DataBar Expanded the top of the last row, under which the
+		/// text goes as under a single row (stackedOffset; 0 for the other forms).
 		/// </summary>
 		private void LayoutElements(Graphics g, Font font, string data)
 		{
@@ -323,7 +323,7 @@ namespace MidaDex.DatabarServerControl
 			layout.ResetPositions();
 			float m = barSegmentHeight;
 			float top = BarTop();
-			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + expandedRowCount * barHeight2 + (expandedRowCount - 1) * 3 * m + m + scaledModuleWidth;
+			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + (expandedRowCount - 1) * (barHeight2 + 3 * m);
 			float start = leftMargin;
 			if (data.Length > 1 && (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showBottomText)))
 			{

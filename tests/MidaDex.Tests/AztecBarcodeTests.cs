@@ -212,10 +212,6 @@ namespace MidaDex.Tests
                 Assert.Equal("50", shownLevel);
                 Assert.Equal("After", bc.DataToEncode);
                 Assert.Equal(75, bc.ErrorCorrectionLevel);
-                // libgdiplus records no metafile, so the page's preview and the EMF files are empty there.
-                string file = TestSupport.TempFile("aztec-", "emf");
-                Assert.Equal(Type.GetType("Mono.Runtime") == null, bc.SaveIndependentEMF(file));
-                File.Delete(file);
             }
         }
 

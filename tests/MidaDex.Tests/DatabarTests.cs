@@ -317,5 +317,32 @@ namespace MidaDex.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void PropertyPageEditsSizesInTheUnitAskedAndAppliesTheColours()
+		{
+			using (Form form = new Form())
+			{
+				Databar control = new Databar { BarHeightCM = 2.54f };
+				form.Controls.Add(control);
+				form.Show();
+				float shown = 0;
+				string title = null;
+				Assert.True(TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => control.ShowPropertiesDialogBox(supportedUnits.inch), page =>
+				{
+					object copy = TestSupport.Find<PropertyGrid>(page, "grid").SelectedObject;
+					PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(copy);
+					shown = (float)properties["BarHeightCM"].GetValue(copy);
+					title = page.Text;
+					properties["BarHeightCM"].SetValue(copy, 0.5f);
+					properties["ForeColor"].SetValue(copy, Color.Red);
+					TestSupport.Find<Button>(page, "butOK").PerformClick();
+				}));
+				Assert.Equal(1f, shown, 4);
+				Assert.Contains("inch", title);
+				Assert.Equal(1.27f, control.BarHeightCM, 4);
+				Assert.Equal(Color.Red, control.ForeColor);
+			}
+		}
 	}
 }

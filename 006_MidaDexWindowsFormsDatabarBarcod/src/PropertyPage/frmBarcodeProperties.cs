@@ -5,13 +5,14 @@ using System.Windows.Forms;
 
 namespace MidaDex.Windows.Forms.Databar_Barcode.PropertyPage {
 	/// <summary>
-	/// The property page of the Databar control: a grid of the control's barcode settings on a
-	/// working copy. Apply and OK write the copy back to the control; Cancel drops it.
+	/// The property page of the Databar control: a grid of the control's barcode settings, colours
+	/// and font on a working copy. Apply and OK write the copy back to the control; Cancel drops it.
 	/// </summary>
 	public class frmBarcodeProperties : Form {
 		private Databar mBarcode;
 		private Databar workingCopy = new Databar();
 		private bool blnShowCaptions;
+		private supportedUnits mUnits;
 		private PropertyGrid grid = new PropertyGrid();
 		private Button butOK = new Button();
 		private Button butApply = new Button();
@@ -29,7 +30,6 @@ namespace MidaDex.Windows.Forms.Databar_Barcode.PropertyPage {
 			this.SuspendLayout();
 			grid.Name = "grid";
 			grid.Dock = DockStyle.Fill;
-			grid.BrowsableAttributes = new AttributeCollection(new CategoryAttribute("Barcode"));
 			grid.ToolbarVisible = false;
 			FlowLayoutPanel buttons = new FlowLayoutPanel();
 			buttons.Dock = DockStyle.Bottom;
@@ -61,12 +61,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode.PropertyPage {
 		}
 
 		/// <summary>
-		/// The control's barcode settings that the page writes, without the captions when the page
-		/// was made without them.
+		/// The control's barcode settings, colours and font that the page shows and writes, without
+		/// the captions when the page was made without them.
 		/// </summary>
 		private PropertyDescriptorCollection BarcodeProperties() {
 			PropertyDescriptorCollection all = TypeDescriptor.GetProperties(typeof(Databar), new Attribute[] { new CategoryAttribute("Barcode") });
 			PropertyDescriptorCollection shown = new PropertyDescriptorCollection(null);
+			foreach (string name in new string[] { "ForeColor", "BackColor", "Font" })
+				shown.Add(TypeDescriptor.GetProperties(typeof(Databar))[name]);
 			foreach (PropertyDescriptor property in all) {
 				if (!property.IsReadOnly && (blnShowCaptions || !property.Name.StartsWith("Caption")))
 					shown.Add(property);
@@ -76,18 +78,45 @@ namespace MidaDex.Windows.Forms.Databar_Barcode.PropertyPage {
 
 		/// <summary>
 		/// Loads the control's settings into the page and shows it as a dialog. Sizes are edited
-		/// in centimetres, the unit of the control's properties, whatever units names.
+		/// in units, named in the title.
 		/// </summary>
 		public void showPropertyDialogBox(supportedUnits units) {
+			mUnits = units;
 			foreach (PropertyDescriptor property in BarcodeProperties())
-				property.SetValue(workingCopy, property.GetValue(mBarcode));
-			grid.SelectedObject = workingCopy;
+				property.SetValue(workingCopy, InUnits(property, property.GetValue(mBarcode), supportedUnits.cm, units));
+			grid.SelectedObject = new ShownCopy(workingCopy, BarcodeProperties());
+			this.Text = "Barcode properties (sizes in " + UnitConverter.UnitsName(units) + ")";
 			ShowDialog();
 		}
 
 		private void butApply_Click(object sender, EventArgs e) {
 			foreach (PropertyDescriptor property in BarcodeProperties())
-				property.SetValue(mBarcode, property.GetValue(workingCopy));
+				property.SetValue(mBarcode, InUnits(property, property.GetValue(workingCopy), mUnits, supportedUnits.cm));
+		}
+
+		/// <summary>
+		/// A size in cm (the properties named ...CM and the caption spaces) converted from one unit
+		/// to the other; any other value as it is.
+		/// </summary>
+		private object InUnits(PropertyDescriptor property, object value, supportedUnits from, supportedUnits to) {
+			if (property.Name.EndsWith("CM") || property.Name.EndsWith("Space"))
+				return UnitConverter.PointsToUnits(UnitConverter.UnitsToPoints((float)value, from), to);
+			return value;
+		}
+
+		/// <summary>
+		/// The working copy as the grid lists it: the properties that the page writes and no more.
+		/// A Category filter would drop the colours and font, and Mono's grid keeps no
+		/// BrowsableAttributes.
+		/// </summary>
+		private class ShownCopy : CustomTypeDescriptor {
+			private PropertyDescriptorCollection properties;
+			public ShownCopy(Databar copy, PropertyDescriptorCollection properties) : base(TypeDescriptor.GetProvider(copy).GetTypeDescriptor(copy)) {
+				this.properties = properties;
+			}
+			public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) {
+				return properties;
+			}
 		}
 
 		protected override void Dispose(bool disposing) {

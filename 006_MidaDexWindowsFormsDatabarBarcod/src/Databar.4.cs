@@ -492,7 +492,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 StringFormat stringFormat = StringFormat.GenericTypographic;
                 stringFormat.Alignment = StringAlignment.Center;
 
-                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap;
 
                 // UPC-A text layout: the first digit and the last digit sit outside the guards at
                 // fixed positions, and two groups of five digits are centred between them. The
@@ -525,7 +525,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 StringFormat stringFormat = StringFormat.GenericTypographic;
                 stringFormat.Alignment = StringAlignment.Center;
 
-                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap;
 
                 // UPC-E positions are also shifted by extraPDFWidth. The layout is the first
                 // digit, six centred digits, then the check digit, so at least 8 characters are
@@ -555,7 +555,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 StringFormat stringFormat = StringFormat.GenericTypographic;
                 stringFormat.Alignment = StringAlignment.Center;
 
-                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap;
 
                 // EAN-8 has no outside digits, only two centred groups of four.
                 float Size = UPC_HR_TextPosition.SecondCharacterEnd - UPC_HR_TextPosition.SecondCharacterStart;
@@ -580,7 +580,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 StringFormat stringFormat = StringFormat.GenericTypographic;
                 stringFormat.Alignment = StringAlignment.Center;
 
-                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+                stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap;
 
                 points[0].X = UPC_HR_TextPosition.FirstCharacterStart + mXOffset;
                 points[0].Y = yCoordForDrawing;

@@ -239,6 +239,31 @@ namespace MidaDex.Tests
 			Assert.Equal(read, ReadSaved(format, Symbol(symbology, data), ImageFormat.Png));
 		}
 
+		/// <summary>
+		/// Every UPC/EAN digit is printed: no group of digits wraps in its place and loses its last
+		/// one. Below the guard bars each digit is one run of dark columns.
+		/// </summary>
+		[Theory]
+		[InlineData(Databar.Symbologies.Ean13, "400638133393", 13)]
+		[InlineData(Databar.Symbologies.UPCe, "0425261", 8)]
+		[InlineData(Databar.Symbologies.Ean8, "9635072", 8)]
+		public void UpcAndEanTextShowsEveryDigit(Databar.Symbologies symbology, string data, int digits)
+		{
+			using (Databar control = new Databar { SymbologyID = symbology, DataToEncode = data })
+			{
+				string path = TestSupport.TempFile("databar", "png");
+				using (Bitmap saved = TestSupport.SaveAndLoad(control.SaveImageAs, path, ImageFormat.Png))
+				{
+					File.Delete(path);
+					Func<int, int, bool> dark = (x, y) => saved.GetPixel(x, y).GetBrightness() < 0.5f;
+					int guard = Enumerable.Range(0, saved.Width).First(x => dark(x, saved.Height / 3));
+					int below = Enumerable.Range(0, saved.Height).Last(y => dark(guard, y)) + 1;
+					bool[] columns = Enumerable.Range(0, saved.Width).Select(x => Enumerable.Range(below, saved.Height - below).Any(y => dark(x, y))).ToArray();
+					Assert.Equal(digits, columns.Where((d, x) => d && (x == 0 || !columns[x - 1])).Count());
+				}
+			}
+		}
+
 		[Theory]
 		[InlineData("01200000345", "01234505")]
 		[InlineData("01230000045", "01234531")]

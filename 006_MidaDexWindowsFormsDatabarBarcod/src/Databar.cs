@@ -146,6 +146,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						BarcodeHeightWidth.Height = BarcodeHeightWidth.Height + CaptionTextFontHeightBelow + captionBottomSpacePixels;
 				}
 			}
+			// A composite component that fits no symbol comes back here, to the bad-data path.
+			badData:
 			if (Databar_Linear_DataBarWidths != "" || UserDataVerified != "") {
 				// if it composite
 				if (isComposite && symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417) {
@@ -231,10 +233,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						if (captionAbove != "")
 							topMargin = topMargin + CaptionTextFontHeightAbove + captionTopSpacePixels;
 						// composite component
-						if (symbology == Symbologies.Ean13)
-							compositeObj = new MicroPDF417(topMargin, XDimensionPixels, pdf_XtoYRatio, pdfX, compositeUserData, nMods, ForeColor, BackColor);
-                        else
-							compositeObj = new MicroPDF417(pdfX + mXOffset, topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, compositeUserData, ForeColor, BackColor, nMods, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde);
+						try {
+							if (symbology == Symbologies.Ean13)
+								compositeObj = new MicroPDF417(topMargin, XDimensionPixels, pdf_XtoYRatio, pdfX, compositeUserData, nMods, ForeColor, BackColor);
+							else
+								compositeObj = new MicroPDF417(pdfX + mXOffset, topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, compositeUserData, ForeColor, BackColor, nMods, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde);
+						} catch (ArgumentException ex) {
+							DataErrors.ErrorDescription = ex.Message;
+							UserDataVerified = Databar_Linear_DataBarWidths = "";
+							goto badData;
+						}
 						// to compensate is centered
 						if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited) {
 							// The composite is shifted left by its own width, and the symbol is
@@ -392,7 +400,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						if (symbology == Symbologies.Code128)
 							pdfX = leftMarginPixels - 7 * XDimensionPixels;
 				// For PDF417
-						pdf417Obj = new PDF417(topMarginPixels + mYOffset, (pdfX + mXOffset), compositeUserData, applyTilde, PDF417.PDF417Modes.Binary, XDimensionPixels, pdf_XtoYRatio, false, ForeColor, BackColor, true, cccLevel, cccColumns);
+						try {
+							pdf417Obj = new PDF417(topMarginPixels + mYOffset, (pdfX + mXOffset), compositeUserData, applyTilde, PDF417.PDF417Modes.Binary, XDimensionPixels, pdf_XtoYRatio, false, ForeColor, BackColor, true, cccLevel, cccColumns);
+						} catch (ArgumentException ex) {
+							DataErrors.ErrorDescription = ex.Message;
+							UserDataVerified = Databar_Linear_DataBarWidths = "";
+							goto badData;
+						}
 						compositeHeightPixels = (pdf417Obj.SymbolHeight * XDimensionPixels);
 						BarcodeHeightWidth.Height += compositeHeightPixels + XDimensionPixels;
 						float HeightAlign = BarcodeHeightWidth.Width - (2 * leftMarginPixels);

@@ -310,7 +310,8 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.Ean13, "5901234")]
 		[InlineData(Databar.Symbologies.MicroPDF417, "x", 400)]
 		[InlineData(Databar.Symbologies.PDF417, "x", 2000)]
-		public void BadDataShowsTheErrorTextNeverTheSymbolBefore(Databar.Symbologies symbology, string data, int repeat = 1)
+		[InlineData(Databar.Symbologies.UPCe, "0425261", 1, 100)]
+		public void BadDataShowsTheErrorTextNeverTheSymbolBefore(Databar.Symbologies symbology, string data, int repeat = 1, int compositeDigits = 0)
 		{
 			data = string.Concat(Enumerable.Repeat(data, repeat));
 			BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.UPC_A);
@@ -327,6 +328,9 @@ namespace MidaDex.Tests
 					symbolHeight = good.Height;
 				control.SymbologyID = symbology;
 				control.DataToEncode = data;
+				// A composite component too long for the symbol's columns.
+				control.CompositeData = "(99)" + new string('1', compositeDigits);
+				control.IsComposite = compositeDigits > 0;
 				Application.DoEvents();
 				using (Bitmap screen = TestSupport.Snapshot(control))
 				{

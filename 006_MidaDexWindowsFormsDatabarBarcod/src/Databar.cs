@@ -235,7 +235,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						// composite component
 						try {
 							if (symbology == Symbologies.Ean13)
-								compositeObj = new MicroPDF417(topMargin, XDimensionPixels, pdf_XtoYRatio, pdfX, compositeUserData, nMods, ForeColor, BackColor);
+								compositeObj = new MicroPDF417(topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, pdfX + mXOffset, compositeUserData, nMods, ForeColor, BackColor);
 							else
 								compositeObj = new MicroPDF417(pdfX + mXOffset, topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, compositeUserData, ForeColor, BackColor, nMods, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde);
 						} catch (ArgumentException ex) {

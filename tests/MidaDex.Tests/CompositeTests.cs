@@ -149,6 +149,31 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
+		/// PaintOnGraphics at an offset moves the whole composite symbol, the CC-A over EAN-13 with
+		/// the bars: its top row is the offset lower.
+		/// </summary>
+		[Fact]
+		public void PaintOnGraphicsMovesTheEan13ComponentByTheOffset()
+		{
+			using (Databar control = new Databar { SymbologyID = Databar.Symbologies.Ean13, DataToEncode = "590123412345", IsComposite = true, CompositeData = "(21)12" })
+			{
+				Func<int, int> top = offset =>
+				{
+					using (Bitmap page = new Bitmap(600, 600))
+					{
+						using (Graphics grfx = Graphics.FromImage(page))
+						{
+							grfx.Clear(Color.White);
+							control.PaintOnGraphics(grfx, offset / 2, offset);
+						}
+						return Enumerable.Range(0, page.Height).First(y => Enumerable.Range(0, page.Width).Any(x => Dark(page, x, y)));
+					}
+				};
+				Assert.Equal(top(0) + 120, top(120));
+			}
+		}
+
+		/// <summary>
 		/// The separator rows a Databar draws between the composite component and the linear symbol,
 		/// read 2 modules either side of the linear bars, from the bottom up; null until the linear
 		/// part reads (a random DEMO mark can spoil one draw).

@@ -763,7 +763,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                        
                 }
 
-                if (TempBool == true)
+                // Not for a field that starts with 0, whose number would lose the zero (ISO/IEC
+                // 24723 5.3.2).
+                if (TempBool == true && TempData[0] != '0')
                 {
                     Encode = "11";
                 }

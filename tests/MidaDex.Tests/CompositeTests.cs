@@ -437,6 +437,20 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
+		/// AI 90 that starts with 0 keeps it: not method 11, whose number before the letter would drop
+		/// it, but method 0: "90" "01" in numeric compaction, the 0000 latch, A and B in alphanumeric
+		/// mode, then the pad to 78 bits. The form draws the CC-A of those bits over its EAN-13.
+		/// </summary>
+		[Fact]
+		public void Ai90WithALeadingZeroKeepsIt()
+		{
+			string bits = "0" + "1101011" + "0001001" + "0000" + "100000" + "100001" + string.Concat(Enumerable.Repeat("00100", 9)) + "00";
+			Tuple<string, bool> drawn = DrawOnForm(Databar.Symbologies.Ean13, "590123412345", "(90)01AB", BarcodeFormat.EAN_13, _ => new MicroPDF417(0, 0, 1, 2, bits, Color.Black, Color.White, 4, MicroPDF417.MicroPDF417_CompactionModes.Binary, true, false).Modules);
+			Assert.Equal("5901234123457", drawn.Item1);
+			Assert.True(drawn.Item2);
+		}
+
+		/// <summary>
 		/// AI 90 with a letter in its first places goes by encodation method 11: the number before
 		/// the letter (here 1, not all 11 digits of the field, past an int) and the letter, which
 		/// outside the short table takes the long form 11111, 10 bits, 5 bits; before them 10 (the

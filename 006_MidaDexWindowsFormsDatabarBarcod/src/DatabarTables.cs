@@ -1,4 +1,7 @@
 using System;
+using System.Text;
+using MidaDex.NetAssembly;
+using MidaDex.Windows.Forms.LinearBarCode;
 
 namespace MidaDex.Windows.Forms.Databar_Barcode
 {
@@ -12,18 +15,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// Code 128 bar/space widths by symbol value 0 to 106. The stop (106) is drawn from its own
 		/// seven widths by PaintCode128New.
 		/// </summary>
-		private static readonly string[] set128 = {
-			"212222", "222122", "222221", "121223", "121322", "131222", "122213", "122312", "132212", "221213",
-			"221312", "231212", "112232", "122132", "122231", "113222", "123122", "123221", "223211", "221132",
-			"221231", "213212", "223112", "312131", "311222", "321122", "321221", "312212", "322112", "322211",
-			"212123", "212321", "232121", "111323", "131123", "131321", "112313", "132113", "132311", "211313",
-			"231113", "231311", "112133", "112331", "132131", "113123", "113321", "133121", "313121", "211331",
-			"231131", "213113", "213311", "213131", "311123", "311321", "331121", "312113", "312311", "332111",
-			"314111", "221411", "431111", "111224", "111422", "121124", "121421", "141122", "141221", "112214",
-			"112412", "122114", "122411", "142112", "142211", "241211", "221114", "413111", "241112", "134111",
-			"111242", "121142", "121241", "114212", "124112", "124211", "411212", "421112", "421211", "212141",
-			"214121", "412121", "111143", "111341", "131141", "114113", "114311", "411113", "411311", "113141",
-			"114131", "311141", "411131", "211412", "211214", "211232", "2331112" };
+		private static readonly string[] set128 = BuildSet128Widths();
 
 		/// <summary>
 		/// Set A: the encoder's character for each symbol value. Values 0 to 95 are (char)(v + 32),
@@ -45,16 +37,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		private static readonly string[] setEANCode = { "AAAAA", "ABABB", "ABBAB", "ABBBA", "BAABB", "BBAAB", "BBBAA", "BABAB", "BABBA", "BBABA" };
 
 		/// <summary>UPC-E number system 0 parities of the six digits, chosen by the check digit.</summary>
-		private static readonly string[] UPCESystem0 = { "EEEOOO", "EEOEOO", "EEOOEO", "EEOOOE", "EOEEOO", "EOOEEO", "EOOOEE", "EOEOEO", "EOEOOE", "EOOEOE" };
+		private static readonly string[] UPCESystem0 = LinearEncoder.UpcESystem0Parities;
 
 		/// <summary>UPC-E number system 1 parities: system 0 with O and E swapped.</summary>
 		private static readonly string[] UPCESystem1 = { "OOOEEE", "OOEOEE", "OOEEOE", "OOEEEO", "OEOOEE", "OEEOOE", "OEEEOO", "OEOEOE", "OEOEEO", "OEEOEO" };
 
 		/// <summary>Five-digit add-on parities, chosen by its check value 0 to 9.</summary>
 		private static readonly string[] fiveSuplement = { "EEOOO", "EOEOO", "EOOEO", "EOOOE", "OEEOO", "OOEEO", "OOOEE", "OEOEO", "OEOOE", "OOEOE" };
-
-		/// <summary>EAN/UPC odd parity (L) widths of digits 0 to 9, space first.</summary>
-		private static readonly string[] eanOddWidths = { "3211", "2221", "2122", "1411", "1132", "1231", "1114", "1312", "1213", "3112" };
 
 		/// <summary>Rows of { digit, widths }: L and right-hand (R, bar first) share the widths, G reverses them.</summary>
 		private static readonly string[][] setEANLeftA = BuildDigitTable(false);
@@ -90,13 +79,37 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			return table;
 		}
 
-		/// <summary>Builds { digit, widths } rows from eanOddWidths, reversed for even parity (G).</summary>
+		/// <summary>
+		/// Builds the widths of set128 from the font encoder's (011) Code 128 letters, read as
+		/// LinearEncoder (001) reads them: set A's characters 32 to 137 are the values 0 to 105 in
+		/// turn, between the start and the check character; the stop ends without its last space.
+		/// </summary>
+		private static string[] BuildSet128Widths()
+		{
+			StringBuilder values = new StringBuilder();
+			for (int v = 0; v < 106; v++)
+			{
+				values.Append((char)(v + 32));
+			}
+			StringBuilder bars = new StringBuilder();
+			StringBuilder widths = new StringBuilder();
+			LinearEncoder.AppendLetters(new UniversalFontEncoder().MidaDex_Uni_C128a(values.ToString()), false, bars, widths);
+			string[] table = new string[107];
+			for (int v = 0; v < 106; v++)
+			{
+				table[v] = widths.ToString(6 + 6 * v, 6);
+			}
+			table[106] = widths.ToString(widths.Length - 7, 7);
+			return table;
+		}
+
+		/// <summary>Builds { digit, widths } rows from LinearEncoder's EanOddWidths, reversed for even parity (G).</summary>
 		private static string[][] BuildDigitTable(bool even)
 		{
 			string[][] table = new string[10][];
 			for (int d = 0; d < 10; d++)
 			{
-				char[] widths = eanOddWidths[d].ToCharArray();
+				char[] widths = LinearEncoder.EanOddWidths[d].ToCharArray();
 				if (even)
 				{
 					Array.Reverse(widths);

@@ -32,13 +32,13 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// parity (G) widths are these reversed, and the right-hand (R) digits are these widths
         /// starting with a bar.
         /// </summary>
-        private static readonly string[] EanOddWidths = { "3211", "2221", "2122", "1411", "1132", "1231", "1114", "1312", "1213", "3112" };
+        internal static readonly string[] EanOddWidths = { "3211", "2221", "2122", "1411", "1132", "1231", "1114", "1312", "1213", "3112" };
 
         /// <summary>EAN-13 left-half parities chosen by the first digit (O odd, E even).</summary>
         private static readonly string[] Ean13Parities = { "OOOOOO", "OOEOEE", "OOEEOE", "OOEEEO", "OEOOEE", "OEEOOE", "OEEEOO", "OEOEOE", "OEOEEO", "OEEOEO" };
 
         /// <summary>UPC-E number system 0 parities chosen by the check digit; system 1 swaps O and E.</summary>
-        private static readonly string[] UpcESystem0Parities = { "EEEOOO", "EEOEOO", "EEOOEO", "EEOOOE", "EOEEOO", "EOOEEO", "EOOOEE", "EOEOEO", "EOEOOE", "EOOEOE" };
+        internal static readonly string[] UpcESystem0Parities = { "EEEOOO", "EEOEOO", "EEOOEO", "EEOOOE", "EOEEOO", "EOOEEO", "EOOOEE", "EOEOEO", "EOEOOE", "EOOEOE" };
 
         /// <summary>
         /// Code 39 Extended: each ASCII code 0-127 as one or two Code 39 characters. Code 93 full
@@ -95,7 +95,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// wideNarrow the widths 1 and 2 become 'n' and 'w'. The space after the last bar is part
         /// of the quiet zone and is dropped.
         /// </summary>
-        private static void AppendLetters(string letters, bool wideNarrow, StringBuilder bars, StringBuilder pattern)
+        internal static void AppendLetters(string letters, bool wideNarrow, StringBuilder bars, StringBuilder pattern)
         {
             foreach (char letter in letters)
             {

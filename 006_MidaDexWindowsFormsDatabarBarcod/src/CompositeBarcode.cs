@@ -347,7 +347,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 {
                     NumRows = 20;
                 }
-                else if (TotalBytes <= 54)
+                else if (TotalBytes <= 53)
                 {
                     NumRows = 26;
                 }
@@ -407,7 +407,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 {
                     NumRows = 38;
                 }
-                else if (TotalBytes <= 150)
+                else if (TotalBytes <= 149)
                 {
                     NumRows = 44;
                 }
@@ -515,7 +515,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 }
                 else if (NumberOfRows == 26)
                 {
-                    MaximumBytes = 54;
+                    MaximumBytes = 53;
                 }
                 else if (NumberOfRows == 32)
                 {
@@ -575,7 +575,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 }
                 else if (NumberOfRows == 44)
                 {
-                    MaximumBytes = 150;
+                    MaximumBytes = 149;
                 }
 
             }
@@ -585,18 +585,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         }
 
         /// <summary>
-        /// Bits of the CC-A sizes, then of the CC-B sizes, of 2, 3 and 4 columns (ISO/IEC 24723).
-        /// </summary>
-        private static readonly int[][] CompositeSizes = new int[][]
-        {
-            new int[] { 59, 78, 88, 108, 118, 138, 167, 208, 256, 296, 336 },
-            new int[] { 78, 98, 118, 138, 167, 208, 304, 416, 536, 648, 768 },
-            new int[] { 78, 108, 138, 167, 197, 208, 264, 352, 496, 672, 840, 1016, 1184 }
-        };
-
-        /// <summary>
-        /// The bits of the smallest CC-A or CC-B of the columns that holds length bits, or of the
-        /// CC-C with negative columns; 0 past them or with other columns.
+        /// The bits of the smallest CC-A or CC-B of 2 to 4 columns that holds length bits, or of the
+        /// CC-C with negative columns; 0 past them or with other columns. A CC-A size is where
+        /// PadDataToEncode pads to; a CC-B holds one byte less than MaxSymbolBytes of the rows that
+        /// NumberOfRows gives, which counts length / 8 + 1 bytes, for the whole bytes of length.
         /// </summary>
         private int SymbolBits(int length)
         {
@@ -604,17 +596,15 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             {
                 return CCCBits(length);
             }
-            if (NumberColumns >= 2 && NumberColumns <= 4)
+            if (NumberColumns < 2 || NumberColumns > 4)
             {
-                foreach (int Size in CompositeSizes[NumberColumns - 2])
-                {
-                    if (length <= Size)
-                    {
-                        return Size;
-                    }
-                }
+                return 0;
             }
-            return 0;
+            if (length <= (NumberColumns == 4 ? 197 : 167))
+            {
+                return length + PadDataToEncode(new string('0', length)).Length;
+            }
+            return Math.Max(0, MaxSymbolBytes(NumberOfRows(length + 7)) - 1) * 8;
         }
 
         /// <summary>

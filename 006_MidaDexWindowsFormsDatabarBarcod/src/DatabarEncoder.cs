@@ -330,15 +330,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// encoded): guard, left outer character, left finder, left inner character (reversed), right
 		/// inner character, right finder (reversed), right outer character (reversed), guard.
 		/// specialCaseStackedOmni is set when the right finder has value 3, whose stacked
-		/// omnidirectional separator is drawn differently.
-		/// </summary>
-		public static string GetDatabarBarWidths(string verified, out bool specialCaseStackedOmni)
-		{
-			return GetDatabarBarWidths(verified, false, out specialCaseStackedOmni);
-		}
-
-		/// <summary>
-		/// As above; linked sets the linkage flag of a symbol that carries a 2D composite component.
+		/// omnidirectional separator is drawn differently. linked sets the linkage flag of a symbol
+		/// that carries a 2D composite component.
 		/// </summary>
 		public static string GetDatabarBarWidths(string verified, bool linked, out bool specialCaseStackedOmni)
 		{
@@ -382,15 +375,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
 		/// <summary>
 		/// The 46 element widths of a DataBar Limited symbol: guard, left character, check character,
-		/// right character, guard. The GTIN must start with 0 or 1.
-		/// </summary>
-		public static string GetDatabarLimitedBarWidths(string verified)
-		{
-			return GetDatabarLimitedBarWidths(verified, false);
-		}
-
-		/// <summary>
-		/// As above; linked sets the linkage flag of a symbol that carries a 2D composite component.
+		/// right character, guard. The GTIN must start with 0 or 1. linked sets the linkage flag of a
+		/// symbol that carries a 2D composite component.
 		/// </summary>
 		public static string GetDatabarLimitedBarWidths(string verified, bool linked)
 		{
@@ -448,15 +434,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 		/// character, a finder and a right character (reversed), 21 widths a pair, the last pair
 		/// perhaps without its right character. segmentsPerRow (rounded up to even; 22 for one row)
 		/// keeps a stacked symbol's last row from holding a single character. numFinderPatterns is
-		/// the number of pairs.
-		/// </summary>
-		public static string GetDatabarExpandedBarWidths(string verified, int segmentsPerRow, out int numFinderPatterns)
-		{
-			return GetDatabarExpandedBarWidths(verified, segmentsPerRow, false, out numFinderPatterns);
-		}
-
-		/// <summary>
-		/// As above; linked sets the linkage flag of a symbol that carries a 2D composite component.
+		/// the number of pairs. linked sets the linkage flag of a symbol that carries a 2D composite
+		/// component.
 		/// </summary>
 		public static string GetDatabarExpandedBarWidths(string verified, int segmentsPerRow, bool linked, out int numFinderPatterns)
 		{

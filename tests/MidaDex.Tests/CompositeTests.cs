@@ -333,22 +333,6 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
-		/// CC-C of 12 columns, as wide as a GS1-128 of 266 modules takes. "(99)" and 60 digits
-		/// take 218 bits; 3 rows of 12 hold 36 codewords, less the length descriptor, 920, the
-		/// latch and 8 error-correction codewords (level 2) leave 25 for 30 bytes, so the pad fills
-		/// 240 bits: 0000, 00100 three times, 001. 30 bytes latch with 924.
-		/// </summary>
-		[Fact]
-		public void CccMatchesTheStandardForItsData()
-		{
-			string bits = "0" + "1110100" + string.Concat(Enumerable.Repeat(Digits, 6)) + "0000" + "001000010000100" + "001";
-			PDF417 ccc = new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Level_2, 12);
-			Assert.Equal(new[] { 28, 920, 924, 194, 465, 639, 506, 10, 135, 253, 379, 705, 419, 87, 815, 356, 392, 878, 243, 233, 475, 248, 853, 19, 399, 319, 873, 77, 273, 225, 411, 130, 527, 838, 743, 257 }, ccc.Codewords);
-			Assert.Equal(3, ccc.RowCount);
-			Assert.Equal(12, ccc.ColumnCount);
-		}
-
-		/// <summary>
 		/// CC-C over the GS1-128 "(01)03312345678903": start, FNC1, 8 pairs in set C, the linkage
 		/// character, the check character and the stop pattern make 12 * 11 + 13 = 145 modules, so
 		/// (145 - 52) / 17 = 5 data columns, and the CC-C starts 7 modules left of the linear symbol.

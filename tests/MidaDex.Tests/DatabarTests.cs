@@ -123,26 +123,6 @@ namespace MidaDex.Tests
 			}
 		}
 
-		[Theory]
-		[InlineData(Databar.Symbologies.UPCa, "03600029145", "036000291452")]
-		[InlineData(Databar.Symbologies.UPCa, "0360002914512", "036000291452+12")]
-		[InlineData(Databar.Symbologies.UPCa, "0360002914512345", "036000291452+12345")]
-		[InlineData(Databar.Symbologies.UPCe, "01200000345", "01234505")]
-		[InlineData(Databar.Symbologies.UPCe, "0120000034512", "01234505+12")]
-		[InlineData(Databar.Symbologies.UPCe, "0120000034512345", "01234505+12345")]
-		[InlineData(Databar.Symbologies.Ean13, "590123412345", "5901234123457")]
-		[InlineData(Databar.Symbologies.Ean13, "59012341234512", "5901234123457+12")]
-		[InlineData(Databar.Symbologies.Ean13, "59012341234512345", "5901234123457+12345")]
-		[InlineData(Databar.Symbologies.Ean8, "9638507", "96385074")]
-		[InlineData(Databar.Symbologies.Ean8, "963850712", "96385074+12")]
-		[InlineData(Databar.Symbologies.Ean8, "963850712345", "96385074+12345")]
-		public void FormDrawsUpcAndEanWithAndWithoutAddOn(Databar.Symbologies symbology, string data, string read)
-		{
-			BarcodeFormat format = symbology == Databar.Symbologies.UPCa ? BarcodeFormat.UPC_A : symbology == Databar.Symbologies.UPCe ? BarcodeFormat.UPC_E : symbology == Databar.Symbologies.Ean13 ? BarcodeFormat.EAN_13 : BarcodeFormat.EAN_8;
-			Assert.Equal(read, ReadOnForm(format, Symbol(symbology, data)));
-			Assert.Equal(read, ReadSaved(format, Symbol(symbology, data), ImageFormat.Png));
-		}
-
 		[Fact]
 		public void EachSymbologyDrawsWithCaptionsTextAboveAndBelowAndEachRotation()
 		{

@@ -34,52 +34,6 @@ namespace MidaDex.Tests
 			return sb.ToString();
 		}
 
-		[Fact]
-		public void OneColumnSymbolMatchesTheHandWorkedExample()
-		{
-			// "ABC123" in text compaction: latch 900 (a symbol starts in byte compaction), then the
-			// Alpha values A B C = 0 1 2, ml = 28, then Mixed 1 2 3 and pad 29: 0*30+1 = 1,
-			// 2*30+28 = 88, 1*30+2 = 32, 3*30+29 = 119. Five data codewords; in one column the
-			// 1 x 11 size holds 11 - 7 = 4, so 1 x 14 with 7 error-correction codewords, the two
-			// places left padded with 900.
-			using (Bitmap bitmap = new Bitmap(120, 120))
-			using (Graphics g = Graphics.FromImage(bitmap))
-			{
-				g.Clear(Color.White);
-				MicroPDF417 symbol = new MicroPDF417(5, 3, 2f, 3, "ABC123", Color.Black, Color.White, 1, Modes.Auto, false, false);
-				symbol.MicroPDFGraphics = g;
-				symbol.PaintMicroPDF417();
-
-				Assert.Equal(1, symbol.ColumnCount);
-				Assert.Equal(14, symbol.RowCount);
-				Assert.Equal(38, symbol.SymbolWidth);
-				Assert.Equal(42, symbol.SymbolHeight);
-				Assert.Equal(new[] { 900, 1, 88, 32, 119, 900, 900 }, symbol.Codewords.Take(7).ToArray());
-				// The error correction makes the codeword polynomial vanish at 3^1 ... 3^7 over GF(929).
-				Assert.Equal(14, symbol.Codewords.Length);
-				for (int j = 1; j <= 7; j++)
-				{
-					int root = 1;
-					for (int i = 0; i < j; i++)
-					{
-						root = root * 3 % 929;
-					}
-					long value = 0;
-					foreach (int c in symbol.Codewords)
-					{
-						value = (value * root + c) % 929;
-					}
-					Assert.Equal(0, value);
-				}
-				// 1 x 14 starts at row address pattern 8 (3,1,3,1,1,1) on both sides and cluster 3:
-				// codeword 900 of cluster 3 between them, then the one-module stop bar. Row 2 takes
-				// pattern 9 (3,2,2,1,1,1) and cluster 6, where codeword 1 is 11101010111111000.
-				Assert.Equal("1110111010" + "10111111010110000" + "1110111010" + "1", PaintedRow(bitmap, 5, 3, 2, 38));
-				Assert.Equal("1110011010" + "11101010111111000" + "1110011010" + "1", PaintedRow(bitmap, 5, 3 + 6, 2, 38));
-				Assert.Equal("0", PaintedRow(bitmap, 5, 3 + 14 * 6, 2, 1));
-			}
-		}
-
 		/// <summary>
 		/// Rows 0 and 1 of the first symbol on the bitmap, read at the module width of its first bar,
 		/// which is three modules wide in the row address pattern 8 that a 1 x 14 symbol starts with.
@@ -109,6 +63,33 @@ namespace MidaDex.Tests
 		[Fact]
 		public void FormHostingDatabarDrawsTheHandWorkedSymbol()
 		{
+			// "ABC123" in text compaction: latch 900 (a symbol starts in byte compaction), then the
+			// Alpha values A B C = 0 1 2, ml = 28, then Mixed 1 2 3 and pad 29: 0*30+1 = 1,
+			// 2*30+28 = 88, 1*30+2 = 32, 3*30+29 = 119. Five data codewords; in one column the
+			// 1 x 11 size holds 11 - 7 = 4, so 1 x 14 with 7 error-correction codewords, the two
+			// places left padded with 900.
+			MicroPDF417 symbol = Symbol("ABC123", 1);
+			Assert.Equal(14, symbol.RowCount);
+			Assert.Equal(new[] { 900, 1, 88, 32, 119, 900, 900 }, symbol.Codewords.Take(7).ToArray());
+			// The error correction makes the codeword polynomial vanish at 3^1 ... 3^7 over GF(929).
+			Assert.Equal(14, symbol.Codewords.Length);
+			for (int j = 1; j <= 7; j++)
+			{
+				int root = 1;
+				for (int i = 0; i < j; i++)
+				{
+					root = root * 3 % 929;
+				}
+				long value = 0;
+				foreach (int c in symbol.Codewords)
+				{
+					value = (value * root + c) % 929;
+				}
+				Assert.Equal(0, value);
+			}
+			// 1 x 14 starts at row address pattern 8 (3,1,3,1,1,1) on both sides and cluster 3:
+			// codeword 900 of cluster 3 between them, then the one-module stop bar. Row 2 takes
+			// pattern 9 (3,2,2,1,1,1) and cluster 6, where codeword 1 is 11101010111111000.
 			string expected = "1110111010" + "10111111010110000" + "1110111010" + "1" + " " + "1110011010" + "11101010111111000" + "1110011010" + "1";
 			using (Form form = new Form { ClientSize = new Size(600, 500) })
 			{

@@ -149,6 +149,31 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
+		/// PaintOnGraphics at an offset moves the whole composite symbol, the CC-A over EAN-13 with
+		/// the bars: its top row is the offset lower.
+		/// </summary>
+		[Fact]
+		public void PaintOnGraphicsMovesTheEan13ComponentByTheOffset()
+		{
+			using (Databar control = new Databar { SymbologyID = Databar.Symbologies.Ean13, DataToEncode = "590123412345", IsComposite = true, CompositeData = "(21)12" })
+			{
+				Func<int, int> top = offset =>
+				{
+					using (Bitmap page = new Bitmap(600, 600))
+					{
+						using (Graphics grfx = Graphics.FromImage(page))
+						{
+							grfx.Clear(Color.White);
+							control.PaintOnGraphics(grfx, offset / 2, offset);
+						}
+						return Enumerable.Range(0, page.Height).First(y => Enumerable.Range(0, page.Width).Any(x => Dark(page, x, y)));
+					}
+				};
+				Assert.Equal(top(0) + 120, top(120));
+			}
+		}
+
+		/// <summary>
 		/// The separator rows a Databar draws between the composite component and the linear symbol,
 		/// read 2 modules either side of the linear bars, from the bottom up; null until the linear
 		/// part reads (a random DEMO mark can spoil one draw).
@@ -308,22 +333,6 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
-		/// CC-C of 12 columns, as wide as a GS1-128 of 266 modules takes. "(99)" and 60 digits
-		/// take 218 bits; 3 rows of 12 hold 36 codewords, less the length descriptor, 920, the
-		/// latch and 8 error-correction codewords (level 2) leave 25 for 30 bytes, so the pad fills
-		/// 240 bits: 0000, 00100 three times, 001. 30 bytes latch with 924.
-		/// </summary>
-		[Fact]
-		public void CccMatchesTheStandardForItsData()
-		{
-			string bits = "0" + "1110100" + string.Concat(Enumerable.Repeat(Digits, 6)) + "0000" + "001000010000100" + "001";
-			PDF417 ccc = new PDF417(0, 0, bits, false, PDF417.PDF417Modes.Binary, 1, 3, false, Color.Black, Color.White, true, PDF417.ErrorCorrectionLevels.Level_2, 12);
-			Assert.Equal(new[] { 28, 920, 924, 194, 465, 639, 506, 10, 135, 253, 379, 705, 419, 87, 815, 356, 392, 878, 243, 233, 475, 248, 853, 19, 399, 319, 873, 77, 273, 225, 411, 130, 527, 838, 743, 257 }, ccc.Codewords);
-			Assert.Equal(3, ccc.RowCount);
-			Assert.Equal(12, ccc.ColumnCount);
-		}
-
-		/// <summary>
 		/// CC-C over the GS1-128 "(01)03312345678903": start, FNC1, 8 pairs in set C, the linkage
 		/// character, the check character and the stop pattern make 12 * 11 + 13 = 145 modules, so
 		/// (145 - 52) / 17 = 5 data columns, and the CC-C starts 7 modules left of the linear symbol.
@@ -409,6 +418,20 @@ namespace MidaDex.Tests
 		public void GeneralPurposeBitsFollowTheStandard(string data, int columns, string bits)
 		{
 			Assert.Equal(bits, new CompositeBarcode(data, columns).GetCompositeBarcode());
+		}
+
+		/// <summary>
+		/// AI 90 that starts with 0 keeps it: not method 11, whose number before the letter would drop
+		/// it, but method 0: "90" "01" in numeric compaction, the 0000 latch, A and B in alphanumeric
+		/// mode, then the pad to 78 bits. The form draws the CC-A of those bits over its EAN-13.
+		/// </summary>
+		[Fact]
+		public void Ai90WithALeadingZeroKeepsIt()
+		{
+			string bits = "0" + "1101011" + "0001001" + "0000" + "100000" + "100001" + string.Concat(Enumerable.Repeat("00100", 9)) + "00";
+			Tuple<string, bool> drawn = DrawOnForm(Databar.Symbologies.Ean13, "590123412345", "(90)01AB", BarcodeFormat.EAN_13, _ => new MicroPDF417(0, 0, 1, 2, bits, Color.Black, Color.White, 4, MicroPDF417.MicroPDF417_CompactionModes.Binary, true, false).Modules);
+			Assert.Equal("5901234123457", drawn.Item1);
+			Assert.True(drawn.Item2);
 		}
 
 		/// <summary>

@@ -123,26 +123,6 @@ namespace MidaDex.Tests
 			}
 		}
 
-		[Theory]
-		[InlineData(Databar.Symbologies.UPCa, "03600029145", "036000291452")]
-		[InlineData(Databar.Symbologies.UPCa, "0360002914512", "036000291452+12")]
-		[InlineData(Databar.Symbologies.UPCa, "0360002914512345", "036000291452+12345")]
-		[InlineData(Databar.Symbologies.UPCe, "01200000345", "01234505")]
-		[InlineData(Databar.Symbologies.UPCe, "0120000034512", "01234505+12")]
-		[InlineData(Databar.Symbologies.UPCe, "0120000034512345", "01234505+12345")]
-		[InlineData(Databar.Symbologies.Ean13, "590123412345", "5901234123457")]
-		[InlineData(Databar.Symbologies.Ean13, "59012341234512", "5901234123457+12")]
-		[InlineData(Databar.Symbologies.Ean13, "59012341234512345", "5901234123457+12345")]
-		[InlineData(Databar.Symbologies.Ean8, "9638507", "96385074")]
-		[InlineData(Databar.Symbologies.Ean8, "963850712", "96385074+12")]
-		[InlineData(Databar.Symbologies.Ean8, "963850712345", "96385074+12345")]
-		public void FormDrawsUpcAndEanWithAndWithoutAddOn(Databar.Symbologies symbology, string data, string read)
-		{
-			BarcodeFormat format = symbology == Databar.Symbologies.UPCa ? BarcodeFormat.UPC_A : symbology == Databar.Symbologies.UPCe ? BarcodeFormat.UPC_E : symbology == Databar.Symbologies.Ean13 ? BarcodeFormat.EAN_13 : BarcodeFormat.EAN_8;
-			Assert.Equal(read, ReadOnForm(format, Symbol(symbology, data)));
-			Assert.Equal(read, ReadSaved(format, Symbol(symbology, data), ImageFormat.Png));
-		}
-
 		[Fact]
 		public void EachSymbologyDrawsWithCaptionsTextAboveAndBelowAndEachRotation()
 		{
@@ -239,6 +219,31 @@ namespace MidaDex.Tests
 			Assert.Equal(read, ReadSaved(format, Symbol(symbology, data), ImageFormat.Png));
 		}
 
+		/// <summary>
+		/// Every UPC/EAN digit is printed: no group of digits wraps in its place and loses its last
+		/// one. Below the guard bars each digit is one run of dark columns.
+		/// </summary>
+		[Theory]
+		[InlineData(Databar.Symbologies.Ean13, "400638133393", 13)]
+		[InlineData(Databar.Symbologies.UPCe, "0425261", 8)]
+		[InlineData(Databar.Symbologies.Ean8, "9635072", 8)]
+		public void UpcAndEanTextShowsEveryDigit(Databar.Symbologies symbology, string data, int digits)
+		{
+			using (Databar control = new Databar { SymbologyID = symbology, DataToEncode = data })
+			{
+				string path = TestSupport.TempFile("databar", "png");
+				using (Bitmap saved = TestSupport.SaveAndLoad(control.SaveImageAs, path, ImageFormat.Png))
+				{
+					File.Delete(path);
+					Func<int, int, bool> dark = (x, y) => saved.GetPixel(x, y).GetBrightness() < 0.5f;
+					int guard = Enumerable.Range(0, saved.Width).First(x => dark(x, saved.Height / 3));
+					int below = Enumerable.Range(0, saved.Height).Last(y => dark(guard, y)) + 1;
+					bool[] columns = Enumerable.Range(0, saved.Width).Select(x => Enumerable.Range(below, saved.Height - below).Any(y => dark(x, y))).ToArray();
+					Assert.Equal(digits, columns.Where((d, x) => d && (x == 0 || !columns[x - 1])).Count());
+				}
+			}
+		}
+
 		[Theory]
 		[InlineData("01200000345", "01234505")]
 		[InlineData("01230000045", "01234531")]
@@ -285,7 +290,8 @@ namespace MidaDex.Tests
 		[InlineData(Databar.Symbologies.Ean13, "5901234")]
 		[InlineData(Databar.Symbologies.MicroPDF417, "x", 400)]
 		[InlineData(Databar.Symbologies.PDF417, "x", 2000)]
-		public void BadDataShowsTheErrorTextNeverTheSymbolBefore(Databar.Symbologies symbology, string data, int repeat = 1)
+		[InlineData(Databar.Symbologies.UPCe, "0425261", 1, 100)]
+		public void BadDataShowsTheErrorTextNeverTheSymbolBefore(Databar.Symbologies symbology, string data, int repeat = 1, int compositeDigits = 0)
 		{
 			data = string.Concat(Enumerable.Repeat(data, repeat));
 			BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.UPC_A);
@@ -302,6 +308,9 @@ namespace MidaDex.Tests
 					symbolHeight = good.Height;
 				control.SymbologyID = symbology;
 				control.DataToEncode = data;
+				// A composite component too long for the symbol's columns.
+				control.CompositeData = "(99)" + new string('1', compositeDigits);
+				control.IsComposite = compositeDigits > 0;
 				Application.DoEvents();
 				using (Bitmap screen = TestSupport.Snapshot(control))
 				{

@@ -478,6 +478,20 @@ namespace MidaDex.Tests
             }
         }
 
+        [Fact]
+        public void AnImageAfterACompositeIsDrawnAsOnAFreshControl()
+        {
+            DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145");
+            barcode.IsComposite = true;
+            barcode.CompositeData = "(21)ABC123";
+            SavedAndStreamed(barcode).Dispose();
+            barcode.IsComposite = false;
+
+            using (Bitmap again = SavedAndStreamed(barcode))
+            using (Bitmap fresh = SavedAndStreamed(FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145")))
+                Assert.Equal(DarkBands(fresh).Select(b => b[0] + "-" + b[1]), DarkBands(again).Select(b => b[0] + "-" + b[1]));
+        }
+
         [Theory]
         [InlineData(DatabarBarcode.Symbologies.DatabarLimited, "(01)20012345678909")]
         [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(10)ABCDEFGHIJKLMNOPQRST(21)ABCDEFGHIJKLMNOPQRST(240)ABCDEFGHIJKLMNOPQRSTUVWXYZ1234")]

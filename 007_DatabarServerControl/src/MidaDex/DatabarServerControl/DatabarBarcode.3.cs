@@ -26,6 +26,7 @@ namespace MidaDex.DatabarServerControl
             // Fields persist on the control between calls, so all working state is reset before
             // each render.
             leftDigits = ""; rightDigits = ""; checkDigit = "";
+            hrTextGap = 0; compositeWidth = 0; hasSupplementTwo = false; hasSupplementFive = false;
             
             dataDigits = "";
             // This section is designed to clear left over variables from

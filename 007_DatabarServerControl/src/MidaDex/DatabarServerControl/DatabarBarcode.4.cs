@@ -26,6 +26,10 @@ namespace MidaDex.DatabarServerControl
             rightHalfDigits = "";
             checkDigit = "";
             dataDigits = "";
+            hrTextGap = 0;
+            compositeWidth = 0;
+            hasSupplementTwo = false;
+            hasSupplementFive = false;
             digitBuilder = new StringBuilder();
 
             layout = default(BarLayoutState);

@@ -171,8 +171,6 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private void PrepareCheckDigit()
 		{
-			hasSupplementTwo = false;
-			hasSupplementFive = false;
 			dataBuffer = "";
 			checkDigit = "";
 			if (symbology == Symbologies.UPCa)

@@ -452,9 +452,10 @@ namespace MidaDex.Tests
             using (Bitmap one = SavedAndStreamed(single))
             using (Bitmap rows = SavedAndStreamed(stacked))
             {
-                // The bars (the rows and their separators), the text line, the evaluation notice.
+                // The bars (the rows and their separators), the text line, the evaluation notice, as
+                // under the single row.
                 List<int[]> bands = DarkBands(rows), singleBands = DarkBands(one);
-                Assert.Equal(3, bands.Count);
+                Assert.Equal(singleBands.Count, bands.Count);
                 Assert.Equal(singleBands[1][0] - singleBands[0][1], bands[1][0] - bands[0][1]);
                 Assert.Equal(singleBands[1][1] - singleBands[1][0], bands[1][1] - bands[1][0]);
             }
@@ -490,6 +491,14 @@ namespace MidaDex.Tests
             using (Bitmap again = SavedAndStreamed(barcode))
             using (Bitmap fresh = SavedAndStreamed(FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145")))
                 Assert.Equal(DarkBands(fresh).Select(b => b[0] + "-" + b[1]), DarkBands(again).Select(b => b[0] + "-" + b[1]));
+        }
+
+        [Fact]
+        public void TheDemoNoticeShowsWhateverTheTextColour()
+        {
+            var barcode = new DatabarBarcode { SymbologyID = DatabarBarcode.Symbologies.Ean13, DataToEncode = "590123412345", TextFontColor = Color.White };
+            using (Bitmap image = barcode.GetBitmapImageForBinaryStream())
+                Assert.True(DarkPixels(image, image.Height - 10, image.Height) > 20);
         }
 
         [Theory]

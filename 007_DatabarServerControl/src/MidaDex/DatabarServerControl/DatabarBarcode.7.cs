@@ -751,15 +751,21 @@ namespace MidaDex.DatabarServerControl
 			}
 		}
 
-		/// <summary>The evaluation notice, centred at the bottom of the image.</summary>
+		/// <summary>
+		/// The evaluation notice, centred at the bottom of the image, in its own grey on a box of
+		/// the background colour, as the Data Matrix server control paints it.
+		/// </summary>
 		private void DrawDemoNotice(Graphics g)
 		{
 			SizeF size = g.MeasureString(demoText, demoFont);
 			StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
 			format.Alignment = StringAlignment.Center;
-			using (SolidBrush brush = new SolidBrush(foreColor))
+			RectangleF box = new RectangleF((barcodeImage.Width - size.Width) / 2, barcodeImage.Height - size.Height, size.Width, size.Height);
+			using (SolidBrush brush = new SolidBrush(BackColor))
 			{
-				g.DrawString(demoText, demoFont, brush, new RectangleF(0, barcodeImage.Height - size.Height, barcodeImage.Width, size.Height), format);
+				g.FillRectangle(brush, box);
+				brush.Color = Color.FromArgb(102, 102, 102);
+				g.DrawString(demoText, demoFont, brush, box, format);
 			}
 		}
 	}

@@ -45,7 +45,7 @@
     <db:DatabarBarcode ID="ccUpcE" runat="server" SymbologyID="UPCe" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="0123456" />
     <db:DatabarBarcode ID="ccEan13" runat="server" SymbologyID="Ean13" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="590123412345" />
     <db:DatabarBarcode ID="ccEan8" runat="server" SymbologyID="Ean8" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="9638507" />
-    <db:DatabarBarcode ID="ccCode128" runat="server" SymbologyID="Code128" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)03600029145" />
+    <db:DatabarBarcode ID="ccCode128" runat="server" SymbologyID="Code128" ApplyTilde="true" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)03600029145" />
     <db:DatabarBarcode ID="ccDatabar" runat="server" SymbologyID="Databar" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)20012345678909" />
     <db:DatabarBarcode ID="ccTruncated" runat="server" SymbologyID="DatabarTruncated" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)20012345678909" />
     <db:DatabarBarcode ID="ccStacked" runat="server" SymbologyID="DatabarStacked" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)00012345678905" />

@@ -364,13 +364,13 @@ namespace MidaDex.Tests
         [Theory]
         // The component, read as modules of the X dimension (the composite branch's unit), over
         // each linear symbology that takes one: CC-A/CC-B in 2, 3 or 4 columns; over Code 128 a
-        // CC-C, here of (167 - 52) / 17 = 6 data columns for the 14 symbol characters of 11 modules
-        // and the 13-module stop.
+        // CC-C, here of (178 - 52) / 17 = 7 data columns for the 15 symbol characters of 11 modules
+        // (the linkage character among them) and the 13-module stop.
         [InlineData(DatabarBarcode.Symbologies.UPCa, "03600029145", 4, BarcodeFormat.UPC_A, "036000291452")]
         [InlineData(DatabarBarcode.Symbologies.UPCe, "0123456", 2, BarcodeFormat.UPC_E, "01234565")]
         [InlineData(DatabarBarcode.Symbologies.Ean13, "590123412345", 4, BarcodeFormat.EAN_13, "5901234123457")]
         [InlineData(DatabarBarcode.Symbologies.Ean8, "9638507", 3, BarcodeFormat.EAN_8, "96385074")]
-        [InlineData(DatabarBarcode.Symbologies.Code128, "(01)03600029145", -6, BarcodeFormat.CODE_128, null)]
+        [InlineData(DatabarBarcode.Symbologies.Code128, "(01)03600029145", -7, BarcodeFormat.CODE_128, null)]
         [InlineData(DatabarBarcode.Symbologies.Databar, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
         [InlineData(DatabarBarcode.Symbologies.DatabarTruncated, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
         [InlineData(DatabarBarcode.Symbologies.DatabarStacked, "(01)00012345678905", 2, BarcodeFormat.RSS_14, null)]
@@ -499,6 +499,27 @@ namespace MidaDex.Tests
             var barcode = new DatabarBarcode { SymbologyID = DatabarBarcode.Symbologies.Ean13, DataToEncode = "590123412345", TextFontColor = Color.White };
             using (Bitmap image = barcode.GetBitmapImageForBinaryStream())
                 Assert.True(DarkPixels(image, image.Height - 10, image.Height) > 20);
+        }
+
+        [Fact]
+        public void Code128CompositeWithApplyTildeIsGs1128WithItsLinkageCharacterAndSeparatorRow()
+        {
+            DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145");
+            barcode.IsComposite = true;
+            barcode.CompositeData = "(21)ABC123";
+            barcode.ApplyTilde = true;
+            BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.CODE_128);
+            reader.Options.AssumeGS1 = true;
+
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                Assert.Equal("]C10103600029145", reader.Decode(image).Text);
+                // Start C, FNC1, 01 03 60 00 29 14, Code B, 5, the linkage Code A, check 51, stop;
+                // over it the separator row, dark over the spaces.
+                HashSet<string> rows = ModuleRows(image);
+                Assert.Contains("1101001110011110101110110011011001001001100011101111010110110011001110011001010011001110101111011101101110010011101011110110111010001100011101011", rows);
+                Assert.Contains("101100011000010100010011001001101101100111000100001010010011001100011001101011001100010100001000100100011011000101000010010001011100111000101", rows);
+            }
         }
 
         [Theory]

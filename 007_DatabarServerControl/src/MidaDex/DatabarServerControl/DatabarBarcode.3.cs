@@ -190,9 +190,10 @@ namespace MidaDex.DatabarServerControl
                         PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
                         compositeWidth = PDF.SymbolWidth * barSegmentHeight;
-                        hrTextGap = PDF.SymbolHeight * barSegmentHeight;
+                        // hrTextGap holds the CC-C and the one-module separator row under it.
+                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
 
-                        barcodeHeight = barcodeHeight + (float)(hrTextGap + barSegmentHeight);
+                        barcodeHeight = barcodeHeight + hrTextGap;
 
                     }
                     // End Draw PDF417 for any 1 dimensional barcode
@@ -1113,17 +1114,18 @@ namespace MidaDex.DatabarServerControl
                 barcodeHeight = barcodeHeight + bottomCaptionHeight + bottomPadding;
             }
 
+            // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
+            // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
+            // the bars move right by 7 modules.
+            if (applyEncodingOffset == true && symbology == Symbologies.OneD)
+            {
+                barcodeWidth = barcodeWidth + Math.Max(7 * barSegmentHeight, compositeWidth - (float)countSize);
+                leftMargin = leftMargin + 7 * barSegmentHeight;
+            }
+
             if (compositeWidth > barcodeWidth)
             {
                 barcodeWidth = barcodeWidth + barcodeWidth - compositeWidth + (2 * leftMargin);
-            }
-
-            // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
-            // widened by 7 modules and the bars move right by as much.
-            if (applyEncodingOffset == true && symbology == Symbologies.OneD)
-            {
-                barcodeWidth = barcodeWidth + 7 * barSegmentHeight;
-                leftMargin = leftMargin + 7 * barSegmentHeight;
             }
 
             // The scratch graphics is released before the real bitmap is made.
@@ -1256,8 +1258,8 @@ namespace MidaDex.DatabarServerControl
                         barScale = 0;
                         PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
-                        hrTextGap = PDF.SymbolHeight * barSegmentHeight;
-                        barcodeHeight = barcodeHeight + (float)(hrTextGap + barSegmentHeight);
+                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
+                        barcodeHeight = barcodeHeight + hrTextGap;
 
                         // The composite is painted before the linear symbol, so where the two
                         // overlap, the linear bars are drawn last.

@@ -247,8 +247,9 @@ namespace MidaDex.DatabarServerControl
                     barScale = 0f;
                     compositePdf417 = new PDF417((scaledQuietZoneHeight + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                     compositeWidth = ((float)((compositePdf417.SymbolWidth * barSegmentHeight)));
-                    hrTextGap = ((float)((compositePdf417.SymbolHeight * barSegmentHeight)));
-                    barcodeHeight += (hrTextGap + barSegmentHeight);
+                    // hrTextGap holds the CC-C and the one-module separator row under it.
+                    hrTextGap = (compositePdf417.SymbolHeight + 1) * barSegmentHeight;
+                    barcodeHeight += hrTextGap;
                 }
                 else
                 {
@@ -1021,10 +1022,11 @@ namespace MidaDex.DatabarServerControl
             }
 
             // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
-            // widened by 7 modules and the bars move right by as much.
+            // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
+            // the bars move right by 7 modules.
             if (applyEncodingOffset && symbology == DatabarBarcode.Symbologies.Code128)
             {
-                barcodeWidth += 7f * barSegmentHeight;
+                barcodeWidth += Math.Max(7f * barSegmentHeight, compositeWidth - (float)barsWidth);
                 leftMargin += 7f * barSegmentHeight;
             }
             graphics = null;
@@ -1146,9 +1148,9 @@ namespace MidaDex.DatabarServerControl
                     barScale = 0;
 
                     drawPdf417 = new PDF417(scaledQuietZoneHeight + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
-                    hrTextGap = ((float)((drawPdf417.SymbolHeight * barSegmentHeight)));
+                    hrTextGap = (drawPdf417.SymbolHeight + 1) * barSegmentHeight;
 
-                    barcodeHeight += (hrTextGap + barSegmentHeight);
+                    barcodeHeight += hrTextGap;
                     drawPdf417.DrawPDF417Barcode(graphics);
                     
                 }

@@ -167,7 +167,8 @@ namespace MidaDex.DatabarServerControl
 		/// Splits the data into the digits and the 2- or 5-digit add-on and computes the check
 		/// digit (a supplied one is replaced). UPC-A takes 11 digits, EAN-13 12, EAN-8 7 and UPC-E
 		/// 7 (number system first) or 6 (number system from UPCESystem), each optionally followed
-		/// by its check digit, then the add-on. Code 128 takes the data as it is.
+		/// by its check digit, then the add-on. Code 128 takes the data as it is; in the Auto set
+		/// with ApplyTilde, as 006, "(" is FNC1 (~202) and ")" goes, so "(01)..." is GS1-128.
 		/// </summary>
 		private void PrepareCheckDigit()
 		{
@@ -181,6 +182,10 @@ namespace MidaDex.DatabarServerControl
 			dataDigits = inputData;
 			if (symbology == Symbologies.Code128)
 			{
+				if (code128Set == Code128CharacterSets.Auto && applyTilde)
+				{
+					dataDigits = inputData.Replace("(", "~202").Replace(")", "");
+				}
 				return;
 			}
 			int body = symbology == Symbologies.Ean13 ? 12 : 7;
@@ -301,9 +306,78 @@ namespace MidaDex.DatabarServerControl
 						break;
 					default:
 						dataDigits = fontEncoder.Code128(text);
+						if (applyEncodingOffset)
+						{
+							AddLinkageCharacter();
+						}
 						break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The linkage character of a Code 128 composite in the Auto set (ISO/IEC 24723, as 006):
+		/// a code set character before the check character, Code C after set A, Code A after set B
+		/// and Code B after set C. dataDigits (start, symbol characters, check and stop of the font
+		/// encoder) and the widths take it and the check character worked out again.
+		/// </summary>
+		private void AddLinkageCharacter()
+		{
+			// Sets A, B and C by index: their start characters, the switches to them and the
+			// linkage characters after them. In set C the switch to C is the pair 99, which keeps C.
+			int set = "ËÌÍ".IndexOf(dataDigits[0]);
+			int last = dataDigits.Length - 2;
+			for (int k = 1; k < last; k++)
+			{
+				int next = "ÉÈÇ".IndexOf(dataDigits[k]);
+				if (next >= 0)
+				{
+					set = next;
+				}
+			}
+			char linkage = "ÇÉÈ"[set];
+			int check = (Code128Value(dataDigits[last]) + Code128Value(linkage) * last) % 103;
+			char checkCharacter = (char)(check + 100);
+			if (check == 0)
+			{
+				checkCharacter = 'Â';
+			}
+			else if (check < 95)
+			{
+				checkCharacter = (char)(check + 32);
+			}
+			dataDigits = dataDigits.Substring(0, last) + linkage + checkCharacter + dataDigits.Substring(last + 1);
+			int checkAt = linearWidths.Length - 13;
+			linearWidths.Remove(checkAt, 6).Insert(checkAt, Code128Widths(Code128Value(linkage)) + Code128Widths(check));
+			linearBars.Insert(checkAt, "bwbwbw");
+		}
+
+		/// <summary>The value of a symbol character of the font encoder's Code 128 (Â is 0).</summary>
+		private static int Code128Value(char symbol)
+		{
+			if (symbol == 'Â')
+			{
+				return 0;
+			}
+			if (symbol < 135)
+			{
+				return symbol - 32;
+			}
+			return symbol - 100;
+		}
+
+		/// <summary>
+		/// The six widths of a Code 128 value, from the universal font encoder's letters (letter i
+		/// is a bar of i / 4 + 1 modules and a space of i % 4 + 1).
+		/// </summary>
+		private static string Code128Widths(int value)
+		{
+			StringBuilder widths = new StringBuilder();
+			foreach (char letter in new UniversalFontEncoder().MidaDex_Uni_C128b(((char)(value + 32)).ToString()).Substring(3, 3))
+			{
+				widths.Append((letter - 'A') / 4 + 1).Append((letter - 'A') % 4 + 1);
+			}
+			return widths.ToString();
 		}
 
 		//******************************************************************************
@@ -456,6 +530,12 @@ namespace MidaDex.DatabarServerControl
 			else if (symbology == Symbologies.UPCe)
 			{
 				segments = new[] { 3, 24, 6 };
+			}
+			// Over Code 128 a composite has a separator row, one module dark over the spaces, right
+			// above the bars (as 006).
+			if (symbology == Symbologies.Code128 && applyEncodingOffset)
+			{
+				DrawModuleRow(g, Modules(linearWidths.ToString(), false), BarTop() - barSegmentHeight, barSegmentHeight);
 			}
 			int first = 0;
 			for (int k = 0; k < segments.Length; k++)

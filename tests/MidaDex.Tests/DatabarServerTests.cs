@@ -112,6 +112,7 @@ namespace MidaDex.Tests
         [InlineData(DatabarBarcode.Symbologies.UPCa, "03600A29145")]
         [InlineData(DatabarBarcode.Symbologies.Ean8, "123")]
         [InlineData(DatabarBarcode.Symbologies.Code128, "")]
+        [InlineData(DatabarBarcode.Symbologies.PDF417, "")]
         public void BadOrEmptyDataGivesThePlaceholderWithItsMessage(DatabarBarcode.Symbologies symbology, string data)
         {
             var barcode = new DatabarBarcode { SymbologyID = symbology, DataToEncode = data };

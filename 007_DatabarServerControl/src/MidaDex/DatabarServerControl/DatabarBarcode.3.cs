@@ -115,6 +115,10 @@ namespace MidaDex.DatabarServerControl
             {
                 // PDF417 and MicroPDF417 take the raw input.
                 dataDigits = inputData;
+                if (inputData == "")
+                {
+                    errorSink.Message = "The data to encode field is empty";
+                }
             }            
 
             // Data that could not be encoded is saved as the placeholder with its message.

@@ -150,6 +150,10 @@ namespace MidaDex.DatabarServerControl
             if (symbology == DatabarBarcode.Symbologies.PDF417 || symbology == DatabarBarcode.Symbologies.MicroPDF417)
             {
                 dataDigits = inputData;
+                if (inputData == "")
+                {
+                    errorSink.Message = "The data to encode field is empty";
+                }
             }
 
             // Any symbology that ends up with nothing to encode returns a 195x48 placeholder

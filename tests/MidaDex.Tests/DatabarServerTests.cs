@@ -523,6 +523,25 @@ namespace MidaDex.Tests
             }
         }
 
+        [Fact]
+        public void TheTextShowsTheAIAndTheLinkageFlagAsTheirSettingsSay()
+        {
+            // The dark pixels of the text line: fewer without "(01)", more with the flag after it.
+            Func<Action<DatabarBarcode>, int> text = set =>
+            {
+                DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Databar, "(01)20012345678909");
+                set(barcode);
+                using (Bitmap image = SavedAndStreamed(barcode))
+                {
+                    int[] line = DarkBands(image)[1];
+                    return DarkPixels(image, line[0], line[1] + 1);
+                }
+            };
+            int shown = text(barcode => { });
+            Assert.True(text(barcode => barcode.IncludeAIinHRText = false) < shown);
+            Assert.True(text(barcode => barcode.IncludeLinkageFlaginHRText = true) > shown);
+        }
+
         [Theory]
         [InlineData(DatabarBarcode.Symbologies.DatabarLimited, "(01)20012345678909")]
         [InlineData(DatabarBarcode.Symbologies.DatabarExpanded, "(10)ABCDEFGHIJKLMNOPQRST(21)ABCDEFGHIJKLMNOPQRST(240)ABCDEFGHIJKLMNOPQRSTUVWXYZ1234")]

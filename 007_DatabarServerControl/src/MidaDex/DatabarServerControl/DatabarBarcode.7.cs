@@ -42,6 +42,25 @@ namespace MidaDex.DatabarServerControl
 		{
 			string humanReadable;
 			string verified = DatabarEncoder.VerifyUserData(data, symbology == Symbologies.DatabarExpanded, out errorSink.Message, out humanReadable);
+			// The AI (01) shows with IncludeAIinHRText, and IncludeLinkageFlaginHRText puts the
+			// linkage flag after it: 1 with a 2D component, 0 without.
+			if (humanReadable.StartsWith("(01)"))
+			{
+				string ai = "";
+				if (includeAiInHrText)
+				{
+					ai = "(01)";
+				}
+				if (includeLinkageFlag && applyEncodingOffset)
+				{
+					ai += "1";
+				}
+				else if (includeLinkageFlag)
+				{
+					ai += "0";
+				}
+				humanReadable = ai + humanReadable.Substring(4);
+			}
 			digitBuilder.Append(humanReadable);
 			return verified;
 		}

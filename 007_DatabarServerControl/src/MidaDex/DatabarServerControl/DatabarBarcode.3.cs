@@ -64,7 +64,7 @@ namespace MidaDex.DatabarServerControl
                         
             // Start GTIN Scan Section
 
-            if (symbology == Symbologies.OneD || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8)
+            if (symbology == Symbologies.Code128 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8)
             {
                 PrepareLinearData();
                 FormatLinearData();
@@ -147,7 +147,7 @@ namespace MidaDex.DatabarServerControl
                     int PDFtype;
                     PDFtype = 0;
 
-                    if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
+                    if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
                         // The same type choice is repeated in the drawing pass below; the two
                         // lists must stay identical.
@@ -184,7 +184,7 @@ namespace MidaDex.DatabarServerControl
                     float desYPDF;
 
                     // Start Draw PDF417 for any 1 dimensional barcode
-                    if (symbology == Symbologies.OneD)
+                    if (symbology == Symbologies.Code128)
                     {
                         desYPDF = (float)(leftMargin - ((float)7 * barSegmentHeight));
                         // This also zeroes barScale for the rest of the call, so every later
@@ -485,7 +485,7 @@ namespace MidaDex.DatabarServerControl
 
             // Start Figure Width for Linear Barcodes
 
-            if (symbology == Symbologies.OneD)
+            if (symbology == Symbologies.Code128)
             {
                barcodeWidth = barcodeWidth + (leftMargin * System.Convert.ToSingle((2)));
                if (code128Set != (Code128CharacterSets.SetC))
@@ -943,7 +943,7 @@ namespace MidaDex.DatabarServerControl
 
             if (showBottomText == true)
             {
-                if (symbology == Symbologies.OneD || symbology == Symbologies.Databar || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
+                if (symbology == Symbologies.Code128 || symbology == Symbologies.Databar || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
                 {
                     barcodeHeight = barcodeHeight + measuredTextHeight;
                 }
@@ -1121,7 +1121,7 @@ namespace MidaDex.DatabarServerControl
             // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
             // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
             // the bars move right by 7 modules.
-            if (applyEncodingOffset == true && symbology == Symbologies.OneD)
+            if (applyEncodingOffset == true && symbology == Symbologies.Code128)
             {
                 barcodeWidth = barcodeWidth + Math.Max(7 * barSegmentHeight, compositeWidth - (float)countSize);
                 leftMargin = leftMargin + 7 * barSegmentHeight;
@@ -1221,7 +1221,7 @@ namespace MidaDex.DatabarServerControl
                     int PDFtype;
                     PDFtype = 0;
 
-                    if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
+                    if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
                         PDFtype = 4;
                     }
@@ -1255,7 +1255,7 @@ namespace MidaDex.DatabarServerControl
                     // layout and painted with another.
                     float desY;
 
-                    if (symbology == Symbologies.OneD)
+                    if (symbology == Symbologies.Code128)
                     {
                         desY = (float)(leftMargin - (7 * barSegmentHeight));
 
@@ -1520,7 +1520,7 @@ namespace MidaDex.DatabarServerControl
 
             // Start paint UPCE UPCA EAN8 & EAN13 linear A and C guards               
 
-            if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe)
+            if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe)
             {
                 DrawLinearBarcode(dcGfx);
             }

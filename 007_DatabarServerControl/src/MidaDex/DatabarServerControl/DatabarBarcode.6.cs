@@ -134,14 +134,11 @@ namespace MidaDex.DatabarServerControl
 		}
 
 		/// <summary>
-		/// The symbologies the control draws. The Code 128 slot is spelled Autodetect, OneD and
-		/// Code128 by the render routines; the three names are one value.
+		/// The symbologies the control draws.
 		/// </summary>
 		public enum Symbologies
 		{
 			Code128,
-			Autodetect = Code128,
-			OneD = Code128,
 			Ean13,
 			Ean8,
 			MicroPDF417,
@@ -190,11 +187,6 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// The render routines' names for the text above the barcode; each is HRTextPositions.Top.
 		/// </summary>
-		private static class PositionType
-		{
-			public const HRTextPositions Above = HRTextPositions.Top;
-		}
-
 		private static class Text_Location
 		{
 			public const HRTextPositions AboveBarcode = HRTextPositions.Top;

@@ -376,11 +376,17 @@ namespace MidaDex.DatabarServerControl
 		#endregion
 		#region "Encoding Function"
 		/// <summary>
-		/// long.Parse throws on non-digit input. The result is "11", fourteen widths, the finder
-		/// pattern, fourteen widths, then "11".
+		/// DataBar Limited of the first 13 digits of the GTIN. long.Parse throws on non-digit input.
+		/// The result is "11", fourteen widths, the finder pattern, fourteen widths, then "11"; a
+		/// GTIN that starts with neither 0 nor 1 gives "" and the reason, as 006's encoder.
 		/// </summary>
 		private string EncodeDatabarBits(string Value)
 		{
+			if (Value[0] > '1')
+			{
+				errorSink.Message = "GS1 DataBar Limited encodes only a GTIN that starts with 0 or 1";
+				return "";
+			}
 			StringBuilder StBuilder = new StringBuilder();
 
 			long Value1 = 0;

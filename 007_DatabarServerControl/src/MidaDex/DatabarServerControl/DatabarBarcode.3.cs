@@ -100,7 +100,7 @@ namespace MidaDex.DatabarServerControl
                         dataDigits = EncodeDatabar(dataDigits);
                         break;
                     case Symbologies.DatabarLimited:
-                        dataDigits = EncodeDatabarLimited(dataDigits);
+                        dataDigits = EncodeDatabarBits(dataDigits.Substring(0, 13));
                         break;
                     case Symbologies.DatabarExpanded:
                         dataDigits = EncodeDatabarExpanded(dataDigits);                                             

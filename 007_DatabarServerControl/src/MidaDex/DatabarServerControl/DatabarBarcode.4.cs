@@ -131,7 +131,7 @@ namespace MidaDex.DatabarServerControl
                         dataDigits = EncodeDatabarOmni(dataDigits);
                         break;
                     case DatabarBarcode.Symbologies.DatabarLimited:
-                        dataDigits = EncodeDatabarLimited(dataDigits);
+                        dataDigits = EncodeDatabarBits(dataDigits.Substring(0, 13));
                         break;
                     case DatabarBarcode.Symbologies.DatabarExpanded:
                         dataDigits = EncodeDatabarExpanded(dataDigits);

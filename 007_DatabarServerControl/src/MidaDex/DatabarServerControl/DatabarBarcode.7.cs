@@ -73,7 +73,6 @@ namespace MidaDex.DatabarServerControl
 		/// element widths, or "" with the reason in errorSink.Message.
 		/// </summary>
 		private string EncodeDatabarOmni(string verified) { return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits"); }
-		private string EncodeDatabarLimited(string verified) { return Encoded(DatabarEncoder.GetDatabarLimitedBarWidths(verified, applyEncodingOffset), "GS1 DataBar Limited encodes only a GTIN that starts with 0 or 1"); }
 		private string EncodeDatabarExpanded(string verified) { int finderPatterns; return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded"); }
 
 		private string Encoded(string widths, string reason)

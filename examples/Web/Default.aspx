@@ -32,7 +32,7 @@
     <db:DatabarBarcode ID="code128" runat="server" SymbologyID="Code128" DataToEncode="MidaDex 128" />
     <h2>DataBar control: GS1 DataBar, PDF417 and MicroPDF417</h2>
     <db:DatabarBarcode ID="databar" runat="server" SymbologyID="Databar" DataToEncode="(01)20012345678909" />
-    <db:DatabarBarcode ID="truncated" runat="server" SymbologyID="DatabarTruncated" DataToEncode="(01)20012345678909" />
+    <db:DatabarBarcode ID="truncated" runat="server" DataBarSuggestedHeight="true" SymbologyID="DatabarTruncated" DataToEncode="(01)20012345678909" />
     <db:DatabarBarcode ID="stacked" runat="server" SymbologyID="DatabarStacked" DataToEncode="(01)00012345678905" />
     <db:DatabarBarcode ID="stackedOmni" runat="server" SymbologyID="DatabarStackedOmnidirectional" DataToEncode="(01)00034567890125" />
     <db:DatabarBarcode ID="limited" runat="server" SymbologyID="DatabarLimited" DataToEncode="(01)15012345678907" />
@@ -47,7 +47,7 @@
     <db:DatabarBarcode ID="ccEan8" runat="server" SymbologyID="Ean8" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="9638507" />
     <db:DatabarBarcode ID="ccCode128" runat="server" SymbologyID="Code128" ApplyTilde="true" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)03600029145" />
     <db:DatabarBarcode ID="ccDatabar" runat="server" SymbologyID="Databar" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)20012345678909" />
-    <db:DatabarBarcode ID="ccTruncated" runat="server" SymbologyID="DatabarTruncated" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)20012345678909" />
+    <db:DatabarBarcode ID="ccTruncated" runat="server" DataBarSuggestedHeight="true" SymbologyID="DatabarTruncated" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)20012345678909" />
     <db:DatabarBarcode ID="ccStacked" runat="server" SymbologyID="DatabarStacked" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)00012345678905" />
     <db:DatabarBarcode ID="ccStackedOmni" runat="server" SymbologyID="DatabarStackedOmnidirectional" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)00034567890125" />
     <db:DatabarBarcode ID="ccLimited" runat="server" SymbologyID="DatabarLimited" IsComposite="true" CompositeData="(21)ABC123" DataToEncode="(01)15012345678907" />

@@ -289,6 +289,9 @@ namespace MidaDex.Tests
         {
             DatabarBarcode barcode = FiveDotModules(symbology, data);
             barcode.ExpandedStackedSegments = segments;
+            // Truncated differs from DataBar by its suggested height, set before SymbologyID.
+            barcode.DataBarSuggestedHeight = symbology == DatabarBarcode.Symbologies.DatabarTruncated;
+            barcode.SymbologyID = symbology;
             using (Bitmap image = SavedAndStreamed(barcode))
                 Assert.Equal(expected, Decode(image, format));
         }

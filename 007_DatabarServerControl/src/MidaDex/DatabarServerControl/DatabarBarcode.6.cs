@@ -260,8 +260,8 @@ namespace MidaDex.DatabarServerControl
 		}
 
 		/// <summary>
-		/// Deletes at most ImageConcurrentDeletions of the control's own files older than
-		/// ImageTimeToLive minutes from the folder of the last image.
+		/// Deletes at most ImageConcurrentDeletions files older than ImageTimeToLive minutes from
+		/// the folder of the last image: every expired file there, not only the control's own.
 		/// </summary>
 		public override void Dispose()
 		{

@@ -24,16 +24,55 @@ namespace MidaDex.DatabarServerControl
 		//******************************************************************************
 		// The names SaveImageAs uses for the same steps
 		//******************************************************************************
-		private void PrepareLinearData() { PrepareCheckDigit(); }
-		private void FormatLinearData() { PrepareDigits(); }
-		private string NormalizeInput(string data) { return ParseApplicationIdentifiers(data); }
-		private string EncodeDatabar(string verified) { return EncodeDatabarOmni(verified); }
-		private void MeasureWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing) { DrawWrappedText(g, line, brush, x, y, isDrawing); }
-		private void LayoutWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing) { DrawWrappedText(g, line, brush, x, y, isDrawing); }
-		private void DrawLinearBarcode(Graphics g) { DrawLinearSymbol(g); }
-		private void DrawDatabar(Graphics g) { DrawDatabarRow(g); }
-		private void DrawDemoFooter(Graphics g) { DrawDemoNotice(g); }
-		private void AdjustTextLayout(Graphics g) { CalculateTextMargins(g); }
+		private void PrepareLinearData()
+		{
+			PrepareCheckDigit();
+		}
+
+		private void FormatLinearData()
+		{
+			PrepareDigits();
+		}
+
+		private string NormalizeInput(string data)
+		{
+			return ParseApplicationIdentifiers(data);
+		}
+
+		private string EncodeDatabar(string verified)
+		{
+			return EncodeDatabarOmni(verified);
+		}
+
+		private void MeasureWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing)
+		{
+			DrawWrappedText(g, line, brush, x, y, isDrawing);
+		}
+
+		private void LayoutWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing)
+		{
+			DrawWrappedText(g, line, brush, x, y, isDrawing);
+		}
+
+		private void DrawLinearBarcode(Graphics g)
+		{
+			DrawLinearSymbol(g);
+		}
+
+		private void DrawDatabar(Graphics g)
+		{
+			DrawDatabarRow(g);
+		}
+
+		private void DrawDemoFooter(Graphics g)
+		{
+			DrawDemoNotice(g);
+		}
+
+		private void AdjustTextLayout(Graphics g)
+		{
+			CalculateTextMargins(g);
+		}
 
 		//******************************************************************************
 		// GS1 DataBar: the shared encoder
@@ -72,8 +111,16 @@ namespace MidaDex.DatabarServerControl
 		/// The DataBar steps, with the linkage flag when IsComposite puts a 2D component on the symbol:
 		/// element widths, or "" with the reason in errorSink.Message.
 		/// </summary>
-		private string EncodeDatabarOmni(string verified) { return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits"); }
-		private string EncodeDatabarExpanded(string verified) { int finderPatterns; return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded"); }
+		private string EncodeDatabarOmni(string verified)
+		{
+			return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits");
+		}
+
+		private string EncodeDatabarExpanded(string verified)
+		{
+			int finderPatterns;
+			return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded");
+		}
 
 		private string Encoded(string widths, string reason)
 		{
@@ -84,7 +131,11 @@ namespace MidaDex.DatabarServerControl
 			errorSink.Message = reason;
 			return "";
 		}
-		private string CalculateSubWidths(long value, int modules, int elements, int maxWidth, bool noNarrow) { return DatabarEncoder.CalculateSubWidths(value, modules, elements, maxWidth, noNarrow); }
+
+		private string CalculateSubWidths(long value, int modules, int elements, int maxWidth, bool noNarrow)
+		{
+			return DatabarEncoder.CalculateSubWidths(value, modules, elements, maxWidth, noNarrow);
+		}
 
 		/// <summary>Data columns and error-correction level of the CC-C over Code 128, set by CompositeBits.</summary>
 		private int cccColumns, cccLevel;
@@ -120,11 +171,22 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private PDF417.PDF417Modes PDF417Mode()
 		{
-			return pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary;
+			if (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text)
+			{
+				return PDF417.PDF417Modes.Text;
+			}
+			else if (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric)
+			{
+				return PDF417.PDF417Modes.Numeric;
+			}
+			return PDF417.PDF417Modes.Binary;
 		}
 
 		/// <summary>The DataBar Limited check character of a checksum value (0-88).</summary>
-		private string ConvertToString(int checksum) { return DatabarEncoder.limitedCheckCharacters[checksum]; }
+		private string ConvertToString(int checksum)
+		{
+			return DatabarEncoder.limitedCheckCharacters[checksum];
+		}
 
 		/// <summary>
 		/// True when the text is a number in the server's culture (CharacterGrouping converts it
@@ -184,8 +246,8 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// Splits the data into the digits and the 2- or 5-digit add-on and computes the check
 		/// digit (a supplied one is replaced). UPC-A takes 11 digits, EAN-13 12, EAN-8 7 and UPC-E
-		/// 7 (number system first) or 6 (number system from UPCESystem), each optionally followed
-		/// by its check digit, then the add-on. Code 128 takes the data as it is; in the Auto set
+		/// 7 (number system first), each optionally followed by its check digit, then the add-on;
+		/// UPC-E also takes 6 alone (number system from UPCESystem). Code 128 takes the data as it is; in the Auto set
 		/// with ApplyTilde, as 006, "(" is FNC1 (~202) and ")" goes, so "(01)..." is GS1-128.
 		/// </summary>
 		private void PrepareCheckDigit()
@@ -238,6 +300,10 @@ namespace MidaDex.DatabarServerControl
 				default:
 					dataDigits = "";
 					errorSink.Message = symbology.ToString() + " barcodes should contain " + body + " or " + (body + 1) + " digits, then 2 or 5 add-on digits";
+					if (symbology == Symbologies.UPCe)
+					{
+						errorSink.Message = "UPCe barcodes should contain 6 digits, or 7 or 8 digits then 2 or 5 add-on digits";
+					}
 					return;
 			}
 			dataDigits = inputData.Substring(0, body);
@@ -699,7 +765,15 @@ namespace MidaDex.DatabarServerControl
 				int start = 49 * f + 19 + shift - (!leftToRight && finderFirst ? 17 : 0);
 				for (int n = 0; n < 13; n++)
 				{
-					int m = start + (leftToRight ? (reversed ? 2 : 0) + n : (reversed ? 14 : 12) - n);
+					int m = start + n;
+					if (!leftToRight)
+					{
+						m = start + 12 - n;
+					}
+					if (reversed)
+					{
+						m += 2;
+					}
 					if (m < 0 || m >= row.Length)
 					{
 						continue;
@@ -735,7 +809,12 @@ namespace MidaDex.DatabarServerControl
 			StringBuilder separator = new StringBuilder("0");
 			for (int m = 1; m < upper.Length; m++)
 			{
-				separator.Append((upper[m] == lower[m] ? upper[m] == '0' : separator[m - 1] == '0') ? '1' : '0');
+				bool dark = separator[m - 1] == '0';
+				if (upper[m] == lower[m])
+				{
+					dark = upper[m] == '0';
+				}
+				separator.Append(dark ? '1' : '0');
 			}
 			separator.Remove(1, 3).Insert(1, "000").Remove(upper.Length - 4, 4).Append("0000");
 			DrawCompositeSeparator(g, upper, 18, 50, top);

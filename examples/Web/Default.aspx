@@ -11,6 +11,10 @@
             dataMatrix.EncodingMode = (EncodingModes)Enum.Parse(typeof(EncodingModes), Request.QueryString["mode"], true);
         if (Request.QueryString["size"] != null)
             dataMatrix.PreferredFormat = (PreferredFormats)Enum.Parse(typeof(PreferredFormats), Request.QueryString["size"], true);
+        // DataBarSuggestedHeight acts when SymbologyID is set after it, and Mono's page parser sets
+        // a tag's attributes in no fixed order: the Truncated symbols set SymbologyID again here.
+        truncated.SymbologyID = MidaDex.DatabarServerControl.DatabarBarcode.Symbologies.DatabarTruncated;
+        ccTruncated.SymbologyID = MidaDex.DatabarServerControl.DatabarBarcode.Symbologies.DatabarTruncated;
     }
 </script>
 <!DOCTYPE html>

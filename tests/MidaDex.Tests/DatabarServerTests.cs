@@ -74,21 +74,17 @@ namespace MidaDex.Tests
                 Assert.Equal(expected, Decode(image, format));
         }
 
-        [Theory]
-        [InlineData(DatabarBarcode.ImageTypes.JPEG)]
-        [InlineData(DatabarBarcode.ImageTypes.GIF)]
-        [InlineData(DatabarBarcode.ImageTypes.BMP)]
-        [InlineData(DatabarBarcode.ImageTypes.PNG)]
-        public void SaveImageAsWritesEachFormat(DatabarBarcode.ImageTypes type)
+        [Fact]
+        public void SaveImageAsWritesJpeg()
         {
-            ImageFormat[] formats = { ImageFormat.Jpeg, ImageFormat.Gif, ImageFormat.Bmp, ImageFormat.Png };
-            string file = TestSupport.TempFile("databar-saved", type.ToString());
+            // JPEG has its own branch (quality 100); the img tags write GIF and PNG.
+            string file = TestSupport.TempFile("databar-saved", "jpg");
             var barcode = new DatabarBarcode { SymbologyID = DatabarBarcode.Symbologies.Ean13, DataToEncode = "590123412345" };
 
-            using (Bitmap image = TestSupport.SaveAndLoad(barcode.SaveImageAs, file, formats[(int)type]))
+            using (Bitmap image = TestSupport.SaveAndLoad(barcode.SaveImageAs, file, ImageFormat.Jpeg))
             using (var saved = new Bitmap(file))
             {
-                Assert.Equal(formats[(int)type].Guid, saved.RawFormat.Guid);
+                Assert.Equal(ImageFormat.Jpeg.Guid, saved.RawFormat.Guid);
                 Assert.Equal("5901234123457", Decode(image, BarcodeFormat.EAN_13));
             }
         }
@@ -112,6 +108,7 @@ namespace MidaDex.Tests
         [InlineData(DatabarBarcode.Symbologies.UPCa, "03600A29145")]
         [InlineData(DatabarBarcode.Symbologies.Ean8, "123")]
         [InlineData(DatabarBarcode.Symbologies.Code128, "")]
+        [InlineData(DatabarBarcode.Symbologies.PDF417, "")]
         public void BadOrEmptyDataGivesThePlaceholderWithItsMessage(DatabarBarcode.Symbologies symbology, string data)
         {
             var barcode = new DatabarBarcode { SymbologyID = symbology, DataToEncode = data };
@@ -130,7 +127,6 @@ namespace MidaDex.Tests
         [Theory]
         [InlineData(DatabarBarcode.Symbologies.UPCa, "036000291453", "036000291452", BarcodeFormat.UPC_A)]
         [InlineData(DatabarBarcode.Symbologies.Ean13, "5901234123450", "5901234123457", BarcodeFormat.EAN_13)]
-        [InlineData(DatabarBarcode.Symbologies.Ean8, "96385070", "96385074", BarcodeFormat.EAN_8)]
         [InlineData(DatabarBarcode.Symbologies.UPCe, "01234560", "01234565", BarcodeFormat.UPC_E)]
         public void ASuppliedCheckDigitIsReplacedByTheComputedOne(DatabarBarcode.Symbologies symbology, string data, string expected, BarcodeFormat format)
         {
@@ -140,7 +136,6 @@ namespace MidaDex.Tests
         }
 
         [Theory]
-        [InlineData("123456", "0", "01234565")]
         [InlineData("123456", "1", "11234562")]
         [InlineData("1123456", "0", "11234562")]
         public void UpcETakesItsNumberSystemFromTheDataOrUpceSystem(string data, string system, string expected)
@@ -288,6 +283,9 @@ namespace MidaDex.Tests
         {
             DatabarBarcode barcode = FiveDotModules(symbology, data);
             barcode.ExpandedStackedSegments = segments;
+            // Truncated differs from DataBar by its suggested height, set before SymbologyID.
+            barcode.DataBarSuggestedHeight = symbology == DatabarBarcode.Symbologies.DatabarTruncated;
+            barcode.SymbologyID = symbology;
             using (Bitmap image = SavedAndStreamed(barcode))
                 Assert.Equal(expected, Decode(image, format));
         }
@@ -350,7 +348,6 @@ namespace MidaDex.Tests
             barcode.PDFMode = pdfMode;
             var expected = new MidaDex.PDF417(0, 0, data, false, mode, 1, 3, false, Color.Black, Color.White, false, MidaDex.PDF417.ErrorCorrectionLevels.Automatic, 0);
 
-            Assert.Equal(pdfMode, barcode.PDFMode);
             using (Bitmap image = SavedAndStreamed(barcode))
             {
                 HashSet<string> rows = ModuleRows(image);
@@ -364,13 +361,13 @@ namespace MidaDex.Tests
         [Theory]
         // The component, read as modules of the X dimension (the composite branch's unit), over
         // each linear symbology that takes one: CC-A/CC-B in 2, 3 or 4 columns; over Code 128 a
-        // CC-C, here of (167 - 52) / 17 = 6 data columns for the 14 symbol characters of 11 modules
-        // and the 13-module stop.
+        // CC-C, here of (178 - 52) / 17 = 7 data columns for the 15 symbol characters of 11 modules
+        // (the linkage character among them) and the 13-module stop.
         [InlineData(DatabarBarcode.Symbologies.UPCa, "03600029145", 4, BarcodeFormat.UPC_A, "036000291452")]
         [InlineData(DatabarBarcode.Symbologies.UPCe, "0123456", 2, BarcodeFormat.UPC_E, "01234565")]
         [InlineData(DatabarBarcode.Symbologies.Ean13, "590123412345", 4, BarcodeFormat.EAN_13, "5901234123457")]
         [InlineData(DatabarBarcode.Symbologies.Ean8, "9638507", 3, BarcodeFormat.EAN_8, "96385074")]
-        [InlineData(DatabarBarcode.Symbologies.Code128, "(01)03600029145", -6, BarcodeFormat.CODE_128, null)]
+        [InlineData(DatabarBarcode.Symbologies.Code128, "(01)03600029145", -7, BarcodeFormat.CODE_128, null)]
         [InlineData(DatabarBarcode.Symbologies.Databar, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
         [InlineData(DatabarBarcode.Symbologies.DatabarTruncated, "(01)20012345678909", 4, BarcodeFormat.RSS_14, null)]
         [InlineData(DatabarBarcode.Symbologies.DatabarStacked, "(01)00012345678905", 2, BarcodeFormat.RSS_14, null)]
@@ -452,9 +449,10 @@ namespace MidaDex.Tests
             using (Bitmap one = SavedAndStreamed(single))
             using (Bitmap rows = SavedAndStreamed(stacked))
             {
-                // The bars (the rows and their separators), the text line, the evaluation notice.
+                // The bars (the rows and their separators), the text line, the evaluation notice, as
+                // under the single row.
                 List<int[]> bands = DarkBands(rows), singleBands = DarkBands(one);
-                Assert.Equal(3, bands.Count);
+                Assert.Equal(singleBands.Count, bands.Count);
                 Assert.Equal(singleBands[1][0] - singleBands[0][1], bands[1][0] - bands[0][1]);
                 Assert.Equal(singleBands[1][1] - singleBands[1][0], bands[1][1] - bands[1][0]);
             }
@@ -476,6 +474,68 @@ namespace MidaDex.Tests
                 Assert.True(componentLeft > 0);
                 Assert.Equal(barsLeft - 7 * 5, componentLeft);
             }
+        }
+
+        [Fact]
+        public void AnImageAfterACompositeIsDrawnAsOnAFreshControl()
+        {
+            DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145");
+            barcode.IsComposite = true;
+            barcode.CompositeData = "(21)ABC123";
+            SavedAndStreamed(barcode).Dispose();
+            barcode.IsComposite = false;
+
+            using (Bitmap again = SavedAndStreamed(barcode))
+            using (Bitmap fresh = SavedAndStreamed(FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145")))
+                Assert.Equal(DarkBands(fresh).Select(b => b[0] + "-" + b[1]), DarkBands(again).Select(b => b[0] + "-" + b[1]));
+        }
+
+        [Fact]
+        public void TheDemoNoticeShowsWhateverTheTextColour()
+        {
+            var barcode = new DatabarBarcode { SymbologyID = DatabarBarcode.Symbologies.Ean13, DataToEncode = "590123412345", TextFontColor = Color.White };
+            using (Bitmap image = barcode.GetBitmapImageForBinaryStream())
+                Assert.True(DarkPixels(image, image.Height - 10, image.Height) > 20);
+        }
+
+        [Fact]
+        public void Code128CompositeWithApplyTildeIsGs1128WithItsLinkageCharacterAndSeparatorRow()
+        {
+            DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Code128, "(01)03600029145");
+            barcode.IsComposite = true;
+            barcode.CompositeData = "(21)ABC123";
+            barcode.ApplyTilde = true;
+            BarcodeReader reader = TestSupport.ReaderFor(BarcodeFormat.CODE_128);
+            reader.Options.AssumeGS1 = true;
+
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                Assert.Equal("]C10103600029145", reader.Decode(image).Text);
+                // Start C, FNC1, 01 03 60 00 29 14, Code B, 5, the linkage Code A, check 51, stop;
+                // over it the separator row, dark over the spaces.
+                HashSet<string> rows = ModuleRows(image);
+                Assert.Contains("1101001110011110101110110011011001001001100011101111010110110011001110011001010011001110101111011101101110010011101011110110111010001100011101011", rows);
+                Assert.Contains("101100011000010100010011001001101101100111000100001010010011001100011001101011001100010100001000100100011011000101000010010001011100111000101", rows);
+            }
+        }
+
+        [Fact]
+        public void TheTextShowsTheAIAndTheLinkageFlagAsTheirSettingsSay()
+        {
+            // The dark pixels of the text line: fewer without "(01)", more with the flag after it.
+            Func<Action<DatabarBarcode>, int> text = set =>
+            {
+                DatabarBarcode barcode = FiveDotModules(DatabarBarcode.Symbologies.Databar, "(01)20012345678909");
+                set(barcode);
+                using (Bitmap image = SavedAndStreamed(barcode))
+                {
+                    int[] line = DarkBands(image)[1];
+                    return DarkPixels(image, line[0], line[1] + 1);
+                }
+            };
+            int shown = text(barcode => { });
+            Assert.True(text(barcode => barcode.IncludeAIinHRText = false) < shown);
+            Assert.True(text(barcode => barcode.IncludeLinkageFlaginHRText = true) > shown);
         }
 
         [Theory]

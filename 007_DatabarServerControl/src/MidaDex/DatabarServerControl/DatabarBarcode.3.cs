@@ -26,6 +26,7 @@ namespace MidaDex.DatabarServerControl
             // Fields persist on the control between calls, so all working state is reset before
             // each render.
             leftDigits = ""; rightDigits = ""; checkDigit = "";
+            hrTextGap = 0; compositeWidth = 0; hasSupplementTwo = false; hasSupplementFive = false;
             
             dataDigits = "";
             // This section is designed to clear left over variables from
@@ -63,7 +64,7 @@ namespace MidaDex.DatabarServerControl
                         
             // Start GTIN Scan Section
 
-            if (symbology == Symbologies.OneD || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8)
+            if (symbology == Symbologies.Code128 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8)
             {
                 PrepareLinearData();
                 FormatLinearData();
@@ -99,7 +100,7 @@ namespace MidaDex.DatabarServerControl
                         dataDigits = EncodeDatabar(dataDigits);
                         break;
                     case Symbologies.DatabarLimited:
-                        dataDigits = EncodeDatabarLimited(dataDigits);
+                        dataDigits = EncodeDatabarBits(dataDigits.Substring(0, 13));
                         break;
                     case Symbologies.DatabarExpanded:
                         dataDigits = EncodeDatabarExpanded(dataDigits);                                             
@@ -114,6 +115,10 @@ namespace MidaDex.DatabarServerControl
             {
                 // PDF417 and MicroPDF417 take the raw input.
                 dataDigits = inputData;
+                if (inputData == "")
+                {
+                    errorSink.Message = "The data to encode field is empty";
+                }
             }            
 
             // Data that could not be encoded is saved as the placeholder with its message.
@@ -142,7 +147,7 @@ namespace MidaDex.DatabarServerControl
                     int PDFtype;
                     PDFtype = 0;
 
-                    if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
+                    if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
                         // The same type choice is repeated in the drawing pass below; the two
                         // lists must stay identical.
@@ -179,7 +184,7 @@ namespace MidaDex.DatabarServerControl
                     float desYPDF;
 
                     // Start Draw PDF417 for any 1 dimensional barcode
-                    if (symbology == Symbologies.OneD)
+                    if (symbology == Symbologies.Code128)
                     {
                         desYPDF = (float)(leftMargin - ((float)7 * barSegmentHeight));
                         // This also zeroes barScale for the rest of the call, so every later
@@ -189,9 +194,10 @@ namespace MidaDex.DatabarServerControl
                         PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
                         compositeWidth = PDF.SymbolWidth * barSegmentHeight;
-                        hrTextGap = PDF.SymbolHeight * barSegmentHeight;
+                        // hrTextGap holds the CC-C and the one-module separator row under it.
+                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
 
-                        barcodeHeight = barcodeHeight + (float)(hrTextGap + barSegmentHeight);
+                        barcodeHeight = barcodeHeight + hrTextGap;
 
                     }
                     // End Draw PDF417 for any 1 dimensional barcode
@@ -479,7 +485,7 @@ namespace MidaDex.DatabarServerControl
 
             // Start Figure Width for Linear Barcodes
 
-            if (symbology == Symbologies.OneD)
+            if (symbology == Symbologies.Code128)
             {
                barcodeWidth = barcodeWidth + (leftMargin * System.Convert.ToSingle((2)));
                if (code128Set != (Code128CharacterSets.SetC))
@@ -937,7 +943,7 @@ namespace MidaDex.DatabarServerControl
 
             if (showBottomText == true)
             {
-                if (symbology == Symbologies.OneD || symbology == Symbologies.Databar || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
+                if (symbology == Symbologies.Code128 || symbology == Symbologies.Databar || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
                 {
                     barcodeHeight = barcodeHeight + measuredTextHeight;
                 }
@@ -1112,17 +1118,18 @@ namespace MidaDex.DatabarServerControl
                 barcodeHeight = barcodeHeight + bottomCaptionHeight + bottomPadding;
             }
 
+            // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
+            // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
+            // the bars move right by 7 modules.
+            if (applyEncodingOffset == true && symbology == Symbologies.Code128)
+            {
+                barcodeWidth = barcodeWidth + Math.Max(7 * barSegmentHeight, compositeWidth - (float)countSize);
+                leftMargin = leftMargin + 7 * barSegmentHeight;
+            }
+
             if (compositeWidth > barcodeWidth)
             {
                 barcodeWidth = barcodeWidth + barcodeWidth - compositeWidth + (2 * leftMargin);
-            }
-
-            // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
-            // widened by 7 modules and the bars move right by as much.
-            if (applyEncodingOffset == true && symbology == Symbologies.OneD)
-            {
-                barcodeWidth = barcodeWidth + 7 * barSegmentHeight;
-                leftMargin = leftMargin + 7 * barSegmentHeight;
             }
 
             // The scratch graphics is released before the real bitmap is made.
@@ -1214,7 +1221,7 @@ namespace MidaDex.DatabarServerControl
                     int PDFtype;
                     PDFtype = 0;
 
-                    if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
+                    if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
                         PDFtype = 4;
                     }
@@ -1248,15 +1255,15 @@ namespace MidaDex.DatabarServerControl
                     // layout and painted with another.
                     float desY;
 
-                    if (symbology == Symbologies.OneD)
+                    if (symbology == Symbologies.Code128)
                     {
                         desY = (float)(leftMargin - (7 * barSegmentHeight));
 
                         barScale = 0;
                         PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
-                        hrTextGap = PDF.SymbolHeight * barSegmentHeight;
-                        barcodeHeight = barcodeHeight + (float)(hrTextGap + barSegmentHeight);
+                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
+                        barcodeHeight = barcodeHeight + hrTextGap;
 
                         // The composite is painted before the linear symbol, so where the two
                         // overlap, the linear bars are drawn last.
@@ -1513,7 +1520,7 @@ namespace MidaDex.DatabarServerControl
 
             // Start paint UPCE UPCA EAN8 & EAN13 linear A and C guards               
 
-            if (symbology == Symbologies.OneD || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe)
+            if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe)
             {
                 DrawLinearBarcode(dcGfx);
             }

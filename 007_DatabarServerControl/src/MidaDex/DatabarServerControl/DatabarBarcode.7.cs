@@ -24,16 +24,55 @@ namespace MidaDex.DatabarServerControl
 		//******************************************************************************
 		// The names SaveImageAs uses for the same steps
 		//******************************************************************************
-		private void PrepareLinearData() { PrepareCheckDigit(); }
-		private void FormatLinearData() { PrepareDigits(); }
-		private string NormalizeInput(string data) { return ParseApplicationIdentifiers(data); }
-		private string EncodeDatabar(string verified) { return EncodeDatabarOmni(verified); }
-		private void MeasureWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing) { DrawWrappedText(g, line, brush, x, y, isDrawing); }
-		private void LayoutWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing) { DrawWrappedText(g, line, brush, x, y, isDrawing); }
-		private void DrawLinearBarcode(Graphics g) { DrawLinearSymbol(g); }
-		private void DrawDatabar(Graphics g) { DrawDatabarRow(g); }
-		private void DrawDemoFooter(Graphics g) { DrawDemoNotice(g); }
-		private void AdjustTextLayout(Graphics g) { CalculateTextMargins(g); }
+		private void PrepareLinearData()
+		{
+			PrepareCheckDigit();
+		}
+
+		private void FormatLinearData()
+		{
+			PrepareDigits();
+		}
+
+		private string NormalizeInput(string data)
+		{
+			return ParseApplicationIdentifiers(data);
+		}
+
+		private string EncodeDatabar(string verified)
+		{
+			return EncodeDatabarOmni(verified);
+		}
+
+		private void MeasureWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing)
+		{
+			DrawWrappedText(g, line, brush, x, y, isDrawing);
+		}
+
+		private void LayoutWrappedText(Graphics g, string line, Brush brush, float x, float y, bool isDrawing)
+		{
+			DrawWrappedText(g, line, brush, x, y, isDrawing);
+		}
+
+		private void DrawLinearBarcode(Graphics g)
+		{
+			DrawLinearSymbol(g);
+		}
+
+		private void DrawDatabar(Graphics g)
+		{
+			DrawDatabarRow(g);
+		}
+
+		private void DrawDemoFooter(Graphics g)
+		{
+			DrawDemoNotice(g);
+		}
+
+		private void AdjustTextLayout(Graphics g)
+		{
+			CalculateTextMargins(g);
+		}
 
 		//******************************************************************************
 		// GS1 DataBar: the shared encoder
@@ -42,6 +81,25 @@ namespace MidaDex.DatabarServerControl
 		{
 			string humanReadable;
 			string verified = DatabarEncoder.VerifyUserData(data, symbology == Symbologies.DatabarExpanded, out errorSink.Message, out humanReadable);
+			// The AI (01) shows with IncludeAIinHRText, and IncludeLinkageFlaginHRText puts the
+			// linkage flag after it: 1 with a 2D component, 0 without.
+			if (humanReadable.StartsWith("(01)"))
+			{
+				string ai = "";
+				if (includeAiInHrText)
+				{
+					ai = "(01)";
+				}
+				if (includeLinkageFlag && applyEncodingOffset)
+				{
+					ai += "1";
+				}
+				else if (includeLinkageFlag)
+				{
+					ai += "0";
+				}
+				humanReadable = ai + humanReadable.Substring(4);
+			}
 			digitBuilder.Append(humanReadable);
 			return verified;
 		}
@@ -53,9 +111,16 @@ namespace MidaDex.DatabarServerControl
 		/// The DataBar steps, with the linkage flag when IsComposite puts a 2D component on the symbol:
 		/// element widths, or "" with the reason in errorSink.Message.
 		/// </summary>
-		private string EncodeDatabarOmni(string verified) { return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits"); }
-		private string EncodeDatabarLimited(string verified) { return Encoded(DatabarEncoder.GetDatabarLimitedBarWidths(verified, applyEncodingOffset), "GS1 DataBar Limited encodes only a GTIN that starts with 0 or 1"); }
-		private string EncodeDatabarExpanded(string verified) { int finderPatterns; return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded"); }
+		private string EncodeDatabarOmni(string verified)
+		{
+			return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits");
+		}
+
+		private string EncodeDatabarExpanded(string verified)
+		{
+			int finderPatterns;
+			return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded");
+		}
 
 		private string Encoded(string widths, string reason)
 		{
@@ -66,7 +131,11 @@ namespace MidaDex.DatabarServerControl
 			errorSink.Message = reason;
 			return "";
 		}
-		private string CalculateSubWidths(long value, int modules, int elements, int maxWidth, bool noNarrow) { return DatabarEncoder.CalculateSubWidths(value, modules, elements, maxWidth, noNarrow); }
+
+		private string CalculateSubWidths(long value, int modules, int elements, int maxWidth, bool noNarrow)
+		{
+			return DatabarEncoder.CalculateSubWidths(value, modules, elements, maxWidth, noNarrow);
+		}
 
 		/// <summary>Data columns and error-correction level of the CC-C over Code 128, set by CompositeBits.</summary>
 		private int cccColumns, cccLevel;
@@ -102,11 +171,22 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private PDF417.PDF417Modes PDF417Mode()
 		{
-			return pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary;
+			if (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text)
+			{
+				return PDF417.PDF417Modes.Text;
+			}
+			else if (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric)
+			{
+				return PDF417.PDF417Modes.Numeric;
+			}
+			return PDF417.PDF417Modes.Binary;
 		}
 
 		/// <summary>The DataBar Limited check character of a checksum value (0-88).</summary>
-		private string ConvertToString(int checksum) { return DatabarEncoder.limitedCheckCharacters[checksum]; }
+		private string ConvertToString(int checksum)
+		{
+			return DatabarEncoder.limitedCheckCharacters[checksum];
+		}
 
 		/// <summary>
 		/// True when the text is a number in the server's culture (CharacterGrouping converts it
@@ -166,13 +246,12 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// Splits the data into the digits and the 2- or 5-digit add-on and computes the check
 		/// digit (a supplied one is replaced). UPC-A takes 11 digits, EAN-13 12, EAN-8 7 and UPC-E
-		/// 7 (number system first) or 6 (number system from UPCESystem), each optionally followed
-		/// by its check digit, then the add-on. Code 128 takes the data as it is.
+		/// 7 (number system first), each optionally followed by its check digit, then the add-on;
+		/// UPC-E also takes 6 alone (number system from UPCESystem). Code 128 takes the data as it is; in the Auto set
+		/// with ApplyTilde, as 006, "(" is FNC1 (~202) and ")" goes, so "(01)..." is GS1-128.
 		/// </summary>
 		private void PrepareCheckDigit()
 		{
-			hasSupplementTwo = false;
-			hasSupplementFive = false;
 			dataBuffer = "";
 			checkDigit = "";
 			if (symbology == Symbologies.UPCa)
@@ -183,6 +262,10 @@ namespace MidaDex.DatabarServerControl
 			dataDigits = inputData;
 			if (symbology == Symbologies.Code128)
 			{
+				if (code128Set == Code128CharacterSets.Auto && applyTilde)
+				{
+					dataDigits = inputData.Replace("(", "~202").Replace(")", "");
+				}
 				return;
 			}
 			int body = symbology == Symbologies.Ean13 ? 12 : 7;
@@ -217,6 +300,10 @@ namespace MidaDex.DatabarServerControl
 				default:
 					dataDigits = "";
 					errorSink.Message = symbology.ToString() + " barcodes should contain " + body + " or " + (body + 1) + " digits, then 2 or 5 add-on digits";
+					if (symbology == Symbologies.UPCe)
+					{
+						errorSink.Message = "UPCe barcodes should contain 6 digits, or 7 or 8 digits then 2 or 5 add-on digits";
+					}
 					return;
 			}
 			dataDigits = inputData.Substring(0, body);
@@ -303,9 +390,78 @@ namespace MidaDex.DatabarServerControl
 						break;
 					default:
 						dataDigits = fontEncoder.Code128(text);
+						if (applyEncodingOffset)
+						{
+							AddLinkageCharacter();
+						}
 						break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The linkage character of a Code 128 composite in the Auto set (ISO/IEC 24723, as 006):
+		/// a code set character before the check character, Code C after set A, Code A after set B
+		/// and Code B after set C. dataDigits (start, symbol characters, check and stop of the font
+		/// encoder) and the widths take it and the check character worked out again.
+		/// </summary>
+		private void AddLinkageCharacter()
+		{
+			// Sets A, B and C by index: their start characters, the switches to them and the
+			// linkage characters after them. In set C the switch to C is the pair 99, which keeps C.
+			int set = "ËÌÍ".IndexOf(dataDigits[0]);
+			int last = dataDigits.Length - 2;
+			for (int k = 1; k < last; k++)
+			{
+				int next = "ÉÈÇ".IndexOf(dataDigits[k]);
+				if (next >= 0)
+				{
+					set = next;
+				}
+			}
+			char linkage = "ÇÉÈ"[set];
+			int check = (Code128Value(dataDigits[last]) + Code128Value(linkage) * last) % 103;
+			char checkCharacter = (char)(check + 100);
+			if (check == 0)
+			{
+				checkCharacter = 'Â';
+			}
+			else if (check < 95)
+			{
+				checkCharacter = (char)(check + 32);
+			}
+			dataDigits = dataDigits.Substring(0, last) + linkage + checkCharacter + dataDigits.Substring(last + 1);
+			int checkAt = linearWidths.Length - 13;
+			linearWidths.Remove(checkAt, 6).Insert(checkAt, Code128Widths(Code128Value(linkage)) + Code128Widths(check));
+			linearBars.Insert(checkAt, "bwbwbw");
+		}
+
+		/// <summary>The value of a symbol character of the font encoder's Code 128 (Â is 0).</summary>
+		private static int Code128Value(char symbol)
+		{
+			if (symbol == 'Â')
+			{
+				return 0;
+			}
+			if (symbol < 135)
+			{
+				return symbol - 32;
+			}
+			return symbol - 100;
+		}
+
+		/// <summary>
+		/// The six widths of a Code 128 value, from the universal font encoder's letters (letter i
+		/// is a bar of i / 4 + 1 modules and a space of i % 4 + 1).
+		/// </summary>
+		private static string Code128Widths(int value)
+		{
+			StringBuilder widths = new StringBuilder();
+			foreach (char letter in new UniversalFontEncoder().MidaDex_Uni_C128b(((char)(value + 32)).ToString()).Substring(3, 3))
+			{
+				widths.Append((letter - 'A') / 4 + 1).Append((letter - 'A') % 4 + 1);
+			}
+			return widths.ToString();
 		}
 
 		//******************************************************************************
@@ -459,6 +615,12 @@ namespace MidaDex.DatabarServerControl
 			{
 				segments = new[] { 3, 24, 6 };
 			}
+			// Over Code 128 a composite has a separator row, one module dark over the spaces, right
+			// above the bars (as 006).
+			if (symbology == Symbologies.Code128 && applyEncodingOffset)
+			{
+				DrawModuleRow(g, Modules(linearWidths.ToString(), false), BarTop() - barSegmentHeight, barSegmentHeight);
+			}
 			int first = 0;
 			for (int k = 0; k < segments.Length; k++)
 			{
@@ -603,7 +765,15 @@ namespace MidaDex.DatabarServerControl
 				int start = 49 * f + 19 + shift - (!leftToRight && finderFirst ? 17 : 0);
 				for (int n = 0; n < 13; n++)
 				{
-					int m = start + (leftToRight ? (reversed ? 2 : 0) + n : (reversed ? 14 : 12) - n);
+					int m = start + n;
+					if (!leftToRight)
+					{
+						m = start + 12 - n;
+					}
+					if (reversed)
+					{
+						m += 2;
+					}
 					if (m < 0 || m >= row.Length)
 					{
 						continue;
@@ -639,7 +809,12 @@ namespace MidaDex.DatabarServerControl
 			StringBuilder separator = new StringBuilder("0");
 			for (int m = 1; m < upper.Length; m++)
 			{
-				separator.Append((upper[m] == lower[m] ? upper[m] == '0' : separator[m - 1] == '0') ? '1' : '0');
+				bool dark = separator[m - 1] == '0';
+				if (upper[m] == lower[m])
+				{
+					dark = upper[m] == '0';
+				}
+				separator.Append(dark ? '1' : '0');
 			}
 			separator.Remove(1, 3).Insert(1, "000").Remove(upper.Length - 4, 4).Append("0000");
 			DrawCompositeSeparator(g, upper, 18, 50, top);
@@ -753,15 +928,21 @@ namespace MidaDex.DatabarServerControl
 			}
 		}
 
-		/// <summary>The evaluation notice, centred at the bottom of the image.</summary>
+		/// <summary>
+		/// The evaluation notice, centred at the bottom of the image, in its own grey on a box of
+		/// the background colour, as the Data Matrix server control paints it.
+		/// </summary>
 		private void DrawDemoNotice(Graphics g)
 		{
 			SizeF size = g.MeasureString(demoText, demoFont);
 			StringFormat format = (StringFormat)StringFormat.GenericTypographic.Clone();
 			format.Alignment = StringAlignment.Center;
-			using (SolidBrush brush = new SolidBrush(foreColor))
+			RectangleF box = new RectangleF((barcodeImage.Width - size.Width) / 2, barcodeImage.Height - size.Height, size.Width, size.Height);
+			using (SolidBrush brush = new SolidBrush(BackColor))
 			{
-				g.DrawString(demoText, demoFont, brush, new RectangleF(0, barcodeImage.Height - size.Height, barcodeImage.Width, size.Height), format);
+				g.FillRectangle(brush, box);
+				brush.Color = Color.FromArgb(102, 102, 102);
+				g.DrawString(demoText, demoFont, brush, box, format);
 			}
 		}
 	}

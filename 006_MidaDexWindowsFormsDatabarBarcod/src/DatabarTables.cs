@@ -13,9 +13,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 	{
 		/// <summary>
 		/// Code 128 bar/space widths by symbol value 0 to 106. The stop (106) is drawn from its own
-		/// seven widths by PaintCode128New.
+		/// seven widths by PaintCode128New. The DataBar server control takes its linkage and check
+		/// characters' widths from here.
 		/// </summary>
-		private static readonly string[] set128 = BuildSet128Widths();
+		internal static readonly string[] set128 = BuildSet128Widths();
 
 		/// <summary>
 		/// Set A: the encoder's character for each symbol value. Values 0 to 95 are (char)(v + 32),

@@ -403,7 +403,7 @@ namespace MidaDex.DatabarServerControl
 		/// The linkage character of a Code 128 composite in the Auto set (ISO/IEC 24723, as 006):
 		/// a code set character before the check character, Code C after set A, Code A after set B
 		/// and Code B after set C. dataDigits (start, symbol characters, check and stop of the font
-		/// encoder) and the widths take it and the check character worked out again.
+		/// encoder) and the widths (006's set128) take it and the check character worked out again.
 		/// </summary>
 		private void AddLinkageCharacter()
 		{
@@ -432,7 +432,7 @@ namespace MidaDex.DatabarServerControl
 			}
 			dataDigits = dataDigits.Substring(0, last) + linkage + checkCharacter + dataDigits.Substring(last + 1);
 			int checkAt = linearWidths.Length - 13;
-			linearWidths.Remove(checkAt, 6).Insert(checkAt, Code128Widths(Code128Value(linkage)) + Code128Widths(check));
+			linearWidths.Remove(checkAt, 6).Insert(checkAt, Databar.set128[Code128Value(linkage)] + Databar.set128[check]);
 			linearBars.Insert(checkAt, "bwbwbw");
 		}
 
@@ -448,20 +448,6 @@ namespace MidaDex.DatabarServerControl
 				return symbol - 32;
 			}
 			return symbol - 100;
-		}
-
-		/// <summary>
-		/// The six widths of a Code 128 value, from the universal font encoder's letters (letter i
-		/// is a bar of i / 4 + 1 modules and a space of i % 4 + 1).
-		/// </summary>
-		private static string Code128Widths(int value)
-		{
-			StringBuilder widths = new StringBuilder();
-			foreach (char letter in new UniversalFontEncoder().MidaDex_Uni_C128b(((char)(value + 32)).ToString()).Substring(3, 3))
-			{
-				widths.Append((letter - 'A') / 4 + 1).Append((letter - 'A') % 4 + 1);
-			}
-			return widths.ToString();
 		}
 
 		//******************************************************************************

@@ -1929,8 +1929,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 					// Left and Top are held in pixels at 96 per inch and converted to points (72
 					// per inch) before conversion to units. For example 96 px gives 72 pt, which
 					// is 1 inch.
-					nbLeft.Text = UnitConverter.PointsToUnits(mBarcode.Left * 72 / 96, units).ToString();
-					nbTop.Text = UnitConverter.PointsToUnits(mBarcode.Top * 72 / 96, units).ToString();
+					nbLeft.Text = UnitConverter.PointsToUnits(mBarcode.Left * 72f / 96, units).ToString();
+					nbTop.Text = UnitConverter.PointsToUnits(mBarcode.Top * 72f / 96, units).ToString();
                     lblLeftUnits.Text = UnitConverter.UnitsName(units);
                     lblTopUnits.Text = UnitConverter.UnitsName(units);
 					cmbAngle.Text = GetRotationAngleValue();
@@ -2138,11 +2138,11 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 				newWidth = PictureBox1.Width;
 				if (newWidth > mBarcode.Width)
 				{
-					newHeight = (((PictureBox1.Height) * mBarcode.IndependentEMF.Width)) / newWidth;
+					newHeight = (newWidth * mBarcode.IndependentEMF.Height) / mBarcode.IndependentEMF.Width;
 				}
 				else
 				{
-					newHeight = (((PictureBox1.Height) * newWidth)) / mBarcode.IndependentEMF.Width;
+					newHeight = (newWidth * mBarcode.IndependentEMF.Height) / mBarcode.IndependentEMF.Width;
 				}
 			}
 			else
@@ -2150,11 +2150,11 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 				newHeight = PictureBox1.Height;
 				if (newHeight > mBarcode.Height)
 				{
-					newWidth = (PictureBox1.Width * mBarcode.IndependentEMF.Height) / newHeight;
+					newWidth = (newHeight * mBarcode.IndependentEMF.Width) / mBarcode.IndependentEMF.Height;
 				}
 				else
 				{
-					newWidth = PictureBox1.Width * newHeight / mBarcode.IndependentEMF.Height;
+					newWidth = newHeight * mBarcode.IndependentEMF.Width / mBarcode.IndependentEMF.Height;
 				}
 			}
 			Bitmap b = new Bitmap(PictureBox1.Width, PictureBox1.Height);
@@ -2284,26 +2284,36 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 			// Painting is switched off while the properties are written one by one, and switched
 			// back on only after all of them are set.
 			mBarcode.DoPaint = false;
-			// Cleared before each apply. apply_PositionAndValueProperites sets it again when the
-			// data is rejected, and UpdatePictureBox then draws the error text instead of the
-			// barcode.
-			blnInvalidDataToEncode = false;
-			// Encoding is applied before position and value on purpose. The numeric-only check in
-			// apply_PositionAndValueProperites reads mBarcode.SymbologyID, so the symbology must
-			// already be the newly chosen one.
-			apply_SizeProperites();
-			apply_EncodingProperites();
-			apply_TextProperites();
-			apply_ColorProperites();
-			apply_PositionAndValueProperites();
-
-			if (blnShowCaptions)
+			try
 			{
-				apply_CaptionProperties();
-			}
+				// Cleared before each apply. apply_PositionAndValueProperites sets it again when the
+				// data is rejected, and UpdatePictureBox then draws the error text instead of the
+				// barcode.
+				blnInvalidDataToEncode = false;
+				// Encoding is applied before position and value on purpose. The numeric-only check in
+				// apply_PositionAndValueProperites reads mBarcode.SymbologyID, so the symbology must
+				// already be the newly chosen one.
+				apply_SizeProperites();
+				apply_EncodingProperites();
+				apply_TextProperites();
+				apply_ColorProperites();
+				apply_PositionAndValueProperites();
 
-			updateComponentPreviewAngle();
-			mBarcode.DoPaint = true;
+				if (blnShowCaptions)
+				{
+					apply_CaptionProperties();
+				}
+
+				updateComponentPreviewAngle();
+			}
+			catch (Exception ex)
+			{
+				Debugger.errorOut("Error during butApply_Click", ex);
+			}
+			finally
+			{
+				mBarcode.DoPaint = true;
+			}
 
             UpdatePictureBox();
 		}

@@ -33,7 +33,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         private float captionTopSpace = 0.1f;
         private float captionBottomSpace = 0.1f;
         private float X_Dimension = 0.06f;
-        private float X_Dimension_Mils = 0.07619999f;
+        private float X_Dimension_Mils = 0.06f / 0.00254f;
 
         internal float XCoordForBar = 0;
 

@@ -114,6 +114,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			// Pressing Enter anywhere on the form triggers OK, which applies and then hides.
 			this.AcceptButton = this.butOK;
 			mBarcode = srcBarCode;
+			this.blnShowCaptions = Captions;
 			this.cmbAngle.Text = this.cmbAngle.Text;
 			// With captions off, both caption tabs are removed. Their values are then neither
 			// loaded (see ReInitializePropertyPageValues) nor applied (see butApply_Click).
@@ -289,9 +290,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 				{
 					// Left and Top are pixels at 96 per inch. Multiplying by 72/96 gives points
 					// before converting to the display units, for example 96 px gives 72 pt, which
-					// is 1 inch. The arithmetic is integer, so 10 px gives 720/96 = 7, not 7.5.
-					nbLeft.Text = UnitConverter.PointsToUnits((mBarcode.Left * 72 / 96), units).ToString();
-					nbTop.Text = UnitConverter.PointsToUnits((mBarcode.Top * 72 / 96), units).ToString();
+					// is 1 inch. The arithmetic is in float, so 10 px gives 720/96 = 7.5.
+					nbLeft.Text = UnitConverter.PointsToUnits((mBarcode.Left * 72f / 96), units).ToString();
+					nbTop.Text = UnitConverter.PointsToUnits((mBarcode.Top * 72f / 96), units).ToString();
 					lblLeftUnits.Text = UnitConverter.UnitsName(units);
 					lblTopUnits.Text = UnitConverter.UnitsName(units);
 					cmbAngle.Text = GetRotationAngleValue();
@@ -423,17 +424,17 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			{
 				BlackWidth = PictureBox1.Width;
 				if (BlackWidth > mBarcode.Width) //if picturebox width is greater than barcode width
-					blackHeight = ((PictureBox1.Height * mBarcode.IndependentEMF.Width)/(float) BlackWidth);
+					blackHeight = ((BlackWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
 				else //if picturebox width is less than barcode width
-					blackHeight = ((PictureBox1.Height * BlackWidth) / (float) mBarcode.IndependentEMF.Width);
+					blackHeight = ((BlackWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
 			}
 			else
 			{
 				blackHeight = PictureBox1.Height;
 				if (blackHeight > mBarcode.Height) //if picturebox height is greater than barcode height
-					BlackWidth = ((PictureBox1.Width * mBarcode.IndependentEMF.Height) / (float) blackHeight);
+					BlackWidth = ((blackHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
 				else //if picturebox height is less than barcode height
-					BlackWidth = ((PictureBox1.Width * blackHeight) / (float) mBarcode.IndependentEMF.Height);
+					BlackWidth = ((blackHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
 			}
 			Bitmap newImage = new Bitmap(PictureBox1.Width, PictureBox1.Height);
 			Graphics g = Graphics.FromImage(newImage);
@@ -560,15 +561,25 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			blnInvalidDataToEncode = false;
 			// Painting is off while the properties are set, so the control does not redraw after
 			// each one. It is turned back on before the preview is rebuilt from the new EMF.
-			apply_ColorProperites();
-			// Position is converted back with the units remembered at load time: units to points,
-			// then times 96/72 to pixels. For example, 1 inch gives 72 pt, which gives 96 px.
-			// Convert.ToInt32 rounds to the nearest whole pixel.
-			apply_PositionAndValueProperites();
-			if (this.blnShowCaptions) apply_CaptionProperties();
-			apply_AZTEC_Properties();
-			updateComponentPreviewAngle();
-			mBarcode.DoPaint = true;
+			try
+			{
+				apply_ColorProperites();
+				// Position is converted back with the units remembered at load time: units to points,
+				// then times 96/72 to pixels. For example, 1 inch gives 72 pt, which gives 96 px.
+				// Convert.ToInt32 rounds to the nearest whole pixel.
+				apply_PositionAndValueProperites();
+				if (this.blnShowCaptions) apply_CaptionProperties();
+				apply_AZTEC_Properties();
+				updateComponentPreviewAngle();
+			}
+			catch (Exception ex)
+			{
+				Debugger.errorOut("Error during butApply_Click", ex);
+			}
+			finally
+			{
+				mBarcode.DoPaint = true;
+			}
 
 			// The preview is rebuilt after painting is back on, so it reflects the values just
 			// applied.

@@ -343,30 +343,11 @@ public class CompositeBarcode
     private string MakeLinearComponent()
     {
         string strResult = "";
-        // The method is "10" when the data starts with AI 10, 11 or 17, or when 11 or 17 appears
-        // before 10. IndexOf matches these digits anywhere in the string, not only at AI
-        // boundaries.
-        if ((strData.IndexOf("10") == 0) || (strData.IndexOf("11") == 0) || (strData.IndexOf("17") == 0))
+        // The method is "10" when the data starts with AI 10, or with AI 11 or 17 and its six
+        // date digits.
+        if ((strData.IndexOf("10") == 0) || (((strData.IndexOf("11") == 0) || (strData.IndexOf("17") == 0)) && System.Text.RegularExpressions.Regex.IsMatch(strData, "^..[0-9]{6}")))
         {
             strResult = "10";
-        }
-        else
-        {
-            int Index11 = strData.IndexOf("11");
-            int Index10 = strData.IndexOf("10");
-            if ((Index11 < Index10) && (Index11 >= 0))
-            {
-                strResult = "10";
-            }
-            else
-            {
-                int Index17 = strData.IndexOf("17");
-                Index10 = strData.IndexOf("10");
-                if ((Index17 < Index10) && (Index17 >= 0))
-                {
-                    strResult = "10";
-                }
-            }
         }
         // AI 90 data uses method "11" only when an upper-case letter appears within its first four
         // characters before any other non-digit. Otherwise the method falls back to "0".
@@ -469,8 +450,8 @@ public class CompositeBarcode
                     }
                     else
                     {
-                        // Without six digits the link bit is still set, and Parse below then
-                        // throws into the catch.
+                        // Not reached: MakeLinearComponent takes method "10" for AI 11 or 17
+                        // only with six digits.
                         strLink = "0";
                     }
                     if (strLink != "") //Format data for the link encodation.
@@ -563,8 +544,8 @@ public class CompositeBarcode
             }
             StringBuilder strNumbers = new StringBuilder();
             string strChar = "";
-            // Gathers the digits of the field into one number and keeps its last upper-case
-            // letter.
+            // Gathers the digits before the first upper-case letter into one number and keeps
+            // that letter.
             for (int i = 0 ; i <= strStart.Length - 1 ; i++)
             {
                 if (Char.IsNumber(strStart, i))
@@ -574,6 +555,7 @@ public class CompositeBarcode
                 else if (Char.IsUpper(strStart, i))
                 {
                     strChar = strStart.Substring(i, 1);
+                    break;
                 }
             }
             int intNumbers = 0;
@@ -608,9 +590,9 @@ public class CompositeBarcode
                 strFNC2 = strFNC2.PadLeft(5, '0');
                 sbtResult.Append(strFNC2);
             }
-            // When there is no FNC1, intFNC1 is -1, so the whole data, "90" included, goes to
-            // general compaction.
-            strBinaryLinearData = strData.Substring(intFNC1 + 1);
+            // The rest of the field after the letter, and any data after its FNC1, goes to general
+            // compaction.
+            strBinaryLinearData = strData.Substring(2 + strStart.IndexOf(strChar) + 1);
         }
         return sbtResult.ToString();
     }
@@ -805,12 +787,11 @@ public class CompositeBarcode
                         }
                         else if (intMaxBitsToUse >= 4 && intMaxBitsToUse <= 6)
                         {
-                            // With only 4 to 6 bits left, the last digit is written as d+1 with no
-                            // padding. For example, 5 gives "110", because ToBinary adds no
-                            // leading zeros.
+                            // With only 4 to 6 bits left, the last digit is written as d+1 in 4
+                            // bits. For example, 5 gives "0110".
                             intTwoNumber = System.Int32.Parse(strBinaryLinearData.Substring(i, 1)) + 1;
                             strCodeword = ToBinary(intTwoNumber);
-                            sbtResult.Append(strCodeword); //4 bits
+                            sbtResult.Append(strCodeword.PadLeft(4, '0')); //4 bits
                         }
                         else
                         {

@@ -1038,7 +1038,7 @@ namespace MidaDex.DatabarServerControl
 
                 if (DatabarBarcodeTotalWidth > barcodeWidth)
                 {
-                    barcodeWidth = barcodeWidth + (barcodeWidth - DatabarBarcodeTotalWidth + (2 * leftMargin));
+                    barcodeWidth = barcodeWidth + (DatabarBarcodeTotalWidth - barcodeWidth + (2 * leftMargin));
                 }
 
                 // The measuring Graphics is disposed before the final bitmap is made. Everything
@@ -1398,7 +1398,7 @@ namespace MidaDex.DatabarServerControl
                 if ((symbology == Symbologies.PDF417))
                 {
                     PDF417 PDFCaption;
-                    PDFCaption = new PDF417(scaledQuietZoneHeight, leftMargin + originX, dataDigits, applyTilde, PDF417.PDF417Modes.Text, barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                    PDFCaption = new PDF417(scaledQuietZoneHeight, leftMargin + originX, dataDigits, applyTilde, (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary)), barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                     PDFCaption.DrawPDF417Barcode(DatabarGraph);
                 }
 

@@ -1091,10 +1091,10 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					if(objBarCode == null == false)
 					{
                         // Left and Top are pixels at 96 dpi, and *72/96 turns them into points.
-                        // For example, 96 px becomes 72 pt, which is 1 inch. This is integer
-                        // arithmetic, so 50 px gives 3600/96 = 37, not 37.5.
-                        nbLeft.Text = MidaDex.UnitConverter.PointsToUnits(objBarCode.Left * 72 / 96, units).ToString();
-                        nbTop.Text = MidaDex.UnitConverter.PointsToUnits(objBarCode.Top * 72 / 96, units).ToString();
+                        // For example, 96 px becomes 72 pt, which is 1 inch. This is
+                        // arithmetic in floating point, so 50 px gives 3600/96 = 37.5.
+                        nbLeft.Text = MidaDex.UnitConverter.PointsToUnits(objBarCode.Left * 72f / 96, units).ToString();
+                        nbTop.Text = MidaDex.UnitConverter.PointsToUnits(objBarCode.Top * 72f / 96, units).ToString();
 						// Both unit labels show the same unit name, since left and top share
 						// userDefUnits.
 						lblLeftUnits.Text = UnitConverter.UnitsName(units);
@@ -1250,11 +1250,11 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						adjWidthOfEMF = ((float)(PictureBox1.Width));
 						if(adjWidthOfEMF > (float)objBarCode.Width)
 						{
-							adjHeightOfEMF = ((float)PictureBox1.Height) * objBarCode.IndependentEMF.Width / adjWidthOfEMF;		
+							adjHeightOfEMF = adjWidthOfEMF * objBarCode.IndependentEMF.Height / objBarCode.IndependentEMF.Width;		
 						}
 						else
 						{			
-							adjHeightOfEMF = ((float)PictureBox1.Height) * adjWidthOfEMF / objBarCode.IndependentEMF.Width;		
+							adjHeightOfEMF = adjWidthOfEMF * objBarCode.IndependentEMF.Height / objBarCode.IndependentEMF.Width;		
 						}
 					}
 					else
@@ -1263,11 +1263,11 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						adjHeightOfEMF = ((float)PictureBox1.Height);
 						if(adjHeightOfEMF > (float)objBarCode.Height)
 						{
-							adjWidthOfEMF = ((float)PictureBox1.Width) * objBarCode.IndependentEMF.Height / adjHeightOfEMF;
+							adjWidthOfEMF = adjHeightOfEMF * objBarCode.IndependentEMF.Width / objBarCode.IndependentEMF.Height;
 						}
 						else
 						{
-							adjWidthOfEMF = ((float)PictureBox1.Width) * adjHeightOfEMF / objBarCode.IndependentEMF.Height;
+							adjWidthOfEMF = adjHeightOfEMF * objBarCode.IndependentEMF.Width / objBarCode.IndependentEMF.Height;
 						}
 					}	
 						
@@ -1435,15 +1435,22 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			objBarCode.DoPaint = false;
 			// Reset so that the preview below draws the real barcode.
 			bIsPreview = false;
-			apply_SizeProperites();
-			apply_EncodingProperites();
-			apply_TextProperites();
-			apply_ColorProperites();
-			apply_PositionAndValueProperites();
-			if (bAddCaption)
-				apply_CaptionProperties();
-			apply_MX_Properties();
-			UpdateForm();
+			try
+			{
+				apply_SizeProperites();
+				apply_EncodingProperites();
+				apply_TextProperites();
+				apply_ColorProperites();
+				apply_PositionAndValueProperites();
+				if (bAddCaption)
+					apply_CaptionProperties();
+				apply_MX_Properties();
+				UpdateForm();
+			}
+			catch(Exception Ex)
+			{
+				Debugger.errorOut("Error during butApply_Click",Ex);
+			}
 			objBarCode.DoPaint = true;
 			UpdatePictureBox();
 		}

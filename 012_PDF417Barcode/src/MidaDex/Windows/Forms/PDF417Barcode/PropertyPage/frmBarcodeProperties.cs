@@ -1173,10 +1173,9 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
                 {
                     // The control's Left and Top are treated as pixels at 96 per inch; times 72 /
                     // 96 gives points before converting to the display unit. Example: Left 96
-                    // gives 72 points, one inch. The integer product is divided before the float
-                    // cast, so fractions are dropped.
-                    this.nbLeft.Text = UnitConverter.PointsToUnits((float)(_SrcBarCode.Left * 72 / 96), units).ToString();
-                    this.nbTop.Text = UnitConverter.PointsToUnits((float)(_SrcBarCode.Top * 72 / 96), units).ToString();
+                    // gives 72 points, one inch.
+                    this.nbLeft.Text = UnitConverter.PointsToUnits(_SrcBarCode.Left * 72f / 96, units).ToString();
+                    this.nbTop.Text = UnitConverter.PointsToUnits(_SrcBarCode.Top * 72f / 96, units).ToString();
                     this.lblLeftUnits.Text = UnitConverter.UnitsName(units);
                     this.lblTopUnits.Text = UnitConverter.UnitsName(units);
                     this.cmbAngle.Text = this.getAngle();
@@ -1269,11 +1268,11 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
                     targetWidth = previewPictureBox.Width;
                     if (targetWidth > _SrcBarCode.Width)
                     {
-                        targetHeight = (previewPictureBox.Height * _SrcBarCode.IndependentEMF.Width / targetWidth);
+                        targetHeight = (targetWidth * _SrcBarCode.IndependentEMF.Height / _SrcBarCode.IndependentEMF.Width);
                     }
                     else
                     {
-                        targetHeight = (previewPictureBox.Height * targetWidth / _SrcBarCode.IndependentEMF.Width);
+                        targetHeight = (targetWidth * _SrcBarCode.IndependentEMF.Height / _SrcBarCode.IndependentEMF.Width);
                     }
                 }
                 else
@@ -1281,11 +1280,11 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
                     targetHeight = previewPictureBox.Height;
                     if (targetHeight > _SrcBarCode.Height)
                     {
-                        targetWidth = (previewPictureBox.Width * _SrcBarCode.IndependentEMF.Height / targetHeight);
+                        targetWidth = (targetHeight * _SrcBarCode.IndependentEMF.Width / _SrcBarCode.IndependentEMF.Height);
                     }
                     else
                     {
-                        targetWidth = (previewPictureBox.Width * targetHeight / _SrcBarCode.IndependentEMF.Height);
+                        targetWidth = (targetHeight * _SrcBarCode.IndependentEMF.Width / _SrcBarCode.IndependentEMF.Height);
                     }
                 }
                 // The drawing goes to an off-screen bitmap first, and the old image is disposed
@@ -1407,22 +1406,29 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             // not redraw in between, and turned back on before the preview refresh.
             _SrcBarCode.DoPaint = false;
             _InvalidData = false;
-            apply_SizeProperites();
-            apply_EncodingProperites();
-            apply_TextProperites();
-            apply_ColorProperites();
-            apply_PositionAndValueProperites();
-            if (_Captions)
+            try
             {
-                // The caption tabs are removed when captions are off, so caption values are
-                // written only in that mode.
-                apply_CaptionProperties();
-            }
-            // The symbol settings are applied last; any parse or null-selection failure inside is
-            // swallowed, which can leave some of them unapplied.
-            apply_PDF_Properties();
+                apply_SizeProperites();
+                apply_EncodingProperites();
+                apply_TextProperites();
+                apply_ColorProperites();
+                apply_PositionAndValueProperites();
+                if (_Captions)
+                {
+                    // The caption tabs are removed when captions are off, so caption values are
+                    // written only in that mode.
+                    apply_CaptionProperties();
+                }
+                // The symbol settings are applied last; any parse or null-selection failure inside is
+                // swallowed, which can leave some of them unapplied.
+                apply_PDF_Properties();
 
-            refreshProperties();
+                refreshProperties();
+            }
+            catch (System.Exception ex)
+            {
+                Debugger.errorOut("Error during butApply_Click", ex);
+            }
             _SrcBarCode.DoPaint = true;
 
             updatePictureBox();

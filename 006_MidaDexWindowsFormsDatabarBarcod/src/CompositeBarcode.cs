@@ -706,9 +706,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             string Encode = "";
 
-            //Encodation method 10, for data that starts with AI 10, 11 or 17 (the compressed field
-            //takes nothing from further on)
-            if ((UserDataToEncode.IndexOf("10") == 0) || (UserDataToEncode.IndexOf("11") == 0) || (UserDataToEncode.IndexOf("17") == 0))
+            //Encodation method 10, for data that starts with AI 10, or with AI 11 or 17 and its six
+            //date digits (the compressed field takes nothing from further on)
+            if ((UserDataToEncode.IndexOf("10") == 0) || (((UserDataToEncode.IndexOf("11") == 0) || (UserDataToEncode.IndexOf("17") == 0)) && System.Text.RegularExpressions.Regex.IsMatch(UserDataToEncode, "^..[0-9]{6}")))
             {
                 Encode = "10";
             }
@@ -812,9 +812,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                         bool IsGreaterThanDigit = false;
 
-                        // Indexes positions 2 to 7 without a length check. Input shorter than 8
-                        // characters throws here, and the surrounding catch then leaves the field
-                        // empty.
+                        // Method 10 is chosen for AI 11 or 17 only with six digits at positions 2
+                        // to 7.
                         if (Char.IsNumber(UserDataToEncode[2]) &&
                             Char.IsNumber(UserDataToEncode[3]) &&
                             Char.IsNumber(UserDataToEncode[4]) &&
@@ -828,8 +827,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                         if (IsGreaterThanDigit == true)
                         {
                             // The single bit after the date is 1 when the data starts with 17 and
-                            // 0 when it starts with 11. When the date is not all digits, TempBin
-                            // is forced to "0".
+                            // 0 when it starts with 11.
                             if (ThirteenIndex == 0)
                             {
                                 TempBin = "1";

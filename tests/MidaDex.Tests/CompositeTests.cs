@@ -408,12 +408,14 @@ namespace MidaDex.Tests
 		/// of no predefined length, (21), ends with FNC1 before the next, and FNC1 in alphanumeric
 		/// mode (01111) returns to numeric; AI 17 with no lot number after it gets an
 		/// FNC1 after the date (10, 87 * 384 + 7 * 32 + 14 in 16 bits, 1 for AI 17); a last lone
-		/// digit with 4 to 6 bits left in the smallest CC-A is written as digit + 1 in 4 bits.
+		/// digit with 4 to 6 bits left in the smallest CC-A is written as digit + 1 in 4 bits; AI 17
+		/// without six date digits takes method 0, all of it in general-purpose compaction.
 		/// </summary>
 		[Theory]
 		[InlineData("2112\u00CA999R", 4, "0" + "0011111" + "0010101" + "1111111" + "1110100" + "0000" + "110001" + "00100001000010000100001000010000100" + "0010")]
 		[InlineData("(21)AB(99)12", 4, "0" + "0011111" + "0000" + "100000" + "100001" + "01111" + "1110100" + "0010101" + "0000" + "001000010000100001000010000100" + "0")]
 		[InlineData("(17)870914", 4, "10" + "1000001110001110" + "1" + "0000" + "01111" + "0000" + "001000010000100001000010000100001000010000100" + "0")]
+		[InlineData("(17)ABCDEF", 4, "0" + "0011010" + "0000" + "100000" + "100001" + "100010" + "100011" + "100100" + "100101" + "001000010000100001000010000100")]
 		[InlineData("(99)0123456789012345678901234567890", 2, "0" + "1110100" + Digits + Digits + Digits + "0001" + "0")]
 		public void GeneralPurposeBitsFollowTheStandard(string data, int columns, string bits)
 		{

@@ -250,9 +250,9 @@ namespace MidaDex.Tests
             return saved;
         }
 
-        // Every pixel line of the image as 5-pixel modules ('1' dark), from its first dark module to
-        // its last.
-        static HashSet<string> ModuleRows(Bitmap image)
+        // Every pixel line of the image as modules of 5 pixels, or as given ('1' dark), from its first
+        // dark module to its last.
+        static HashSet<string> ModuleRows(Bitmap image, int module = 5)
         {
             var rows = new HashSet<string>();
             for (int y = 0; y < image.Height; y++)
@@ -261,7 +261,7 @@ namespace MidaDex.Tests
                 while (x0 < image.Width && image.GetPixel(x0, y).GetBrightness() >= 0.5f)
                     x0++;
                 var row = new StringBuilder();
-                for (int x = x0 + 2; x < image.Width; x += 5)
+                for (int x = x0 + module / 2; x < image.Width; x += module)
                     row.Append(image.GetPixel(x, y).GetBrightness() < 0.5f ? '1' : '0');
                 rows.Add(row.ToString().TrimEnd('0'));
             }
@@ -393,6 +393,23 @@ namespace MidaDex.Tests
                     Assert.Contains(Row(row), rows);
                 if (linear != null)
                     Assert.Equal(linear, Decode(image, format));
+            }
+        }
+
+        [Fact]
+        public void ComponentWiderThanItsLinearSymbolWidensTheImage()
+        {
+            // The 2-column CC-A (55 modules) is wider than Stacked (50 modules) and its margins, at
+            // 20 pixels a module, where the notice is narrower than both: the image holds it all.
+            const string compositeData = "(21)ABC123(10)1234";
+            var barcode = new DatabarBarcode { SymbologyID = DatabarBarcode.Symbologies.DatabarStacked, DataToEncode = "(01)00012345678905", ImageResolution = 254, XDimensionCM = "0.2", ImageType = DatabarBarcode.ImageTypes.PNG, IsComposite = true, CompositeData = compositeData };
+            bool[][] component = new MicroPDF417(0, 0, 1, 3, new CompositeBarcode(compositeData, 2).GetCompositeBarcode(), Color.Black, Color.White, 2, MicroPDF417.MicroPDF417_CompactionModes.Binary, true, false).Modules;
+
+            using (Bitmap image = SavedAndStreamed(barcode))
+            {
+                HashSet<string> rows = ModuleRows(image, 20);
+                foreach (bool[] row in component)
+                    Assert.Contains(Row(row), rows);
             }
         }
 

@@ -1033,6 +1033,11 @@ namespace MidaDex.DatabarServerControl
                 barcodeWidth += Math.Max(7f * barSegmentHeight, compositeWidth - (float)barsWidth);
                 leftMargin += 7f * barSegmentHeight;
             }
+
+            if (compositeWidth > barcodeWidth)
+            {
+                barcodeWidth = compositeWidth + 2f * leftMargin;
+            }
             graphics = null;
 
             Unit widthUnit = new Unit(barcodeWidth);

@@ -196,7 +196,7 @@ namespace MidaDex.Tests
         {
             using (Form form = new Form())
             {
-                AztecBarcode bc = new AztecBarcode { DataToEncode = "Before", ErrorCorrectionLevel = 50 };
+                AztecBarcode bc = new AztecBarcode { DataToEncode = "Before", ErrorCorrectionLevel = 50, Left = 10 };
                 form.Controls.Add(bc);
                 form.Show();
                 string shownLevel = null;
@@ -212,6 +212,7 @@ namespace MidaDex.Tests
                 Assert.Equal("50", shownLevel);
                 Assert.Equal("After", bc.DataToEncode);
                 Assert.Equal(75, bc.ErrorCorrectionLevel);
+                Assert.Equal(10, bc.Left); // 7.5 pt, shown and read back without a loss
             }
         }
 

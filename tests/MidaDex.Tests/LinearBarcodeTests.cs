@@ -179,6 +179,8 @@ namespace MidaDex.Tests
         public void PropertiesDialogOpensAndAppliesAChangeToTheControl()
         {
             Barcode barcode = NewBarcode(Symbologies.Code39, "BEFORE");
+            // 10 px is 7.5 pt, shown and read back without a loss: the control stays put.
+            barcode.Left = 10;
             bool seen = TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => barcode.ShowPropertiesDialogBox(), page =>
             {
                 TestSupport.Find<Control>(page, "txDataToEncode").Text = "AFTER";
@@ -187,6 +189,7 @@ namespace MidaDex.Tests
             Assert.True(seen);
             Assert.Equal("AFTER", barcode.DataToEncode);
             Assert.Equal(Symbologies.Code39, barcode.SymbologyID);
+            Assert.Equal(10, barcode.Left);
         }
 
         [Theory]

@@ -151,6 +151,7 @@ namespace MidaDex.Tests
                 Maxicode code = Host(form, "Before", EncodingModes.Mode4);
                 form.Show();
                 Application.DoEvents();
+                code.Top = 10;
                 bool seen = TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => code.ShowPropertiesDialogBox(), page =>
                 {
                     TestSupport.Find<TextBox>(page, "txDataToEncode").Text = "Set on the page";
@@ -165,6 +166,7 @@ namespace MidaDex.Tests
                 Assert.Equal(EncodingModes.Mode5, code.EncodingMode);
                 Assert.Equal("Top", code.CaptionAbove);
                 Assert.Equal(38, code.Left); // 1 cm at 96 dpi
+                Assert.Equal(10, code.Top); // 7.5 pt, shown and read back without a loss
             }
         }
 

@@ -192,6 +192,7 @@ namespace MidaDex.Tests
 				form.Controls.Add(control);
 				form.Show();
 				Application.DoEvents();
+				control.Left = 10;
 				bool seen = TestSupport.UseDialogWhenItOpens<frmBarcodeProperties>(() => control.ShowPropertiesDialogBox(), page =>
 				{
 					TestSupport.Find<Control>(page, "txDataToEncode").Text = "set on the page";
@@ -201,6 +202,7 @@ namespace MidaDex.Tests
 				Assert.True(seen);
 				Assert.Equal("set on the page", control.DataToEncode);
 				Assert.Equal(5, control.PDFErrorCorrectionLevel);
+				Assert.Equal(10, control.Left); // 7.5 pt, shown and read back without a loss
 				Result r = Decode(() => TestSupport.Snapshot(control));
 				Assert.Equal("set on the page", r.Text);
 			}

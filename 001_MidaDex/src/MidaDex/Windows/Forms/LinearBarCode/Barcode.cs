@@ -71,10 +71,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("The symbology used to encode the data.")]
         public Symbologies SymbologyID
         {
-            get { return ck; }
+            get { return symbology; }
             set
             {
-                ck = value;
+                symbology = value;
                 Changed();
             }
         }
@@ -82,10 +82,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Adds the check character where it is optional (Code 39, Codabar, Interleaved 2 of 5, MSI, Code 11, Industrial and Matrix 2 of 5).")]
         public bool CheckCharacter
         {
-            get { return cn; }
+            get { return checkCharacter; }
             set
             {
-                cn = value;
+                checkCharacter = value;
                 Changed();
             }
         }
@@ -236,10 +236,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Shows the human readable text.")]
         public bool ShowText
         {
-            get { return ed; }
+            get { return showText; }
             set
             {
-                ed = value;
+                showText = value;
                 Changed();
             }
         }
@@ -247,10 +247,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Human readable text above or below the bars.")]
         public HRTextPositions ShowTextLocation
         {
-            get { return ee; }
+            get { return textPosition; }
             set
             {
-                ee = value;
+                textPosition = value;
                 Changed();
             }
         }
@@ -269,10 +269,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Rotation of the barcode.")]
         public RotationAngles RotationAngle
         {
-            get { return dd; }
+            get { return rotationAngle; }
             set
             {
-                dd = value;
+                rotationAngle = value;
                 Changed();
             }
         }
@@ -280,10 +280,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Caption above the barcode.")]
         public string CaptionAbove
         {
-            get { return dl; }
+            get { return captionAbove; }
             set
             {
-                dl = value == null ? "" : value;
+                captionAbove = value == null ? "" : value;
                 Changed();
             }
         }
@@ -291,10 +291,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Caption below the barcode.")]
         public string CaptionBelow
         {
-            get { return dm; }
+            get { return captionBelow; }
             set
             {
-                dm = value == null ? "" : value;
+                captionBelow = value == null ? "" : value;
                 Changed();
             }
         }
@@ -454,10 +454,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Saves BMP images with 1 bit per pixel.")]
         public bool OneBitPerPixelImage
         {
-            get { return dc; }
+            get { return oneBitPerPixel; }
             set
             {
-                dc = value;
+                oneBitPerPixel = value;
                 Changed();
             }
         }

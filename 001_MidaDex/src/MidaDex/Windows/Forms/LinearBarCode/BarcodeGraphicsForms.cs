@@ -168,7 +168,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
 
         private void DrawErrorText(Graphics graphics, string text)
         {
-            Brush textBrush = new SolidBrush(df);
+            Brush textBrush = new SolidBrush(errorTextColor);
 
             Font errorFont = new Font(Font.FontFamily, Font.Size, Font.Style, GraphicsUnit.Pixel);
 
@@ -189,7 +189,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             Size clientSize = new Size(0, 0);
             // For 90 and 270 degrees the control takes the barcode's height as its width and the
             // barcode's width as its height. The casts drop fractions.
-            if ((dd == RotationAngles.Zero_Degrees) || (dd == RotationAngles.One_Hundred_Eighty_Degrees))
+            if ((rotationAngle == RotationAngles.Zero_Degrees) || (rotationAngle == RotationAngles.One_Hundred_Eighty_Degrees))
             {
                 clientSize.Width = (int)dn.Width;
                 clientSize.Height = (int)dn.Height;
@@ -322,12 +322,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             // equivalent to
             // grfx.RotateTransform
 
-            if (dd == RotationAngles.Zero_Degrees)
+            if (rotationAngle == RotationAngles.Zero_Degrees)
             {
                 da = xOffset;
                 db = yOffset;
             }
-            else if (dd == RotationAngles.Ninety_Degrees)
+            else if (rotationAngle == RotationAngles.Ninety_Degrees)
             {
                 da = yOffset;
                 // The paint rotates the surface transform (it is reset below), so the offset is
@@ -335,12 +335,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 // -10.
                 db = -xOffset;
             }
-            else if (dd == RotationAngles.One_Hundred_Eighty_Degrees)
+            else if (rotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
             {
                 da = -xOffset;
                 db = -yOffset;
             }
-            else if (dd == RotationAngles.Two_Hundred_Seventy_Degrees)
+            else if (rotationAngle == RotationAngles.Two_Hundred_Seventy_Degrees)
             {
                 da = -yOffset;
                 db = xOffset;
@@ -433,9 +433,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 }
                 else
                 {
-                    // When dc is set, the cached barcodeBitmap itself is replaced by the result of
+                    // When oneBitPerPixel is set, the cached barcodeBitmap itself is replaced by the result of
                     // a before saving, so later GetBitmap calls return that image too.
-                    if ((imageFmt == ImageFormat.Bmp & dc == true))
+                    if ((imageFmt == ImageFormat.Bmp & oneBitPerPixel == true))
                         barcodeBitmap = a(barcodeBitmap);
 
                     barcodeBitmap.Save(FileNameAndPath, imageFmt);
@@ -595,9 +595,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             bool savedEncoderOption;
             savedEncoderOption = c();
             bool savedEncodingState;
-            // c() and cn are saved here and restored at the end, so changes made while encoding do
+            // c() and checkCharacter are saved here and restored at the end, so changes made while encoding do
             // not outlast this paint.
-            savedEncodingState = cn;
+            savedEncodingState = checkCharacter;
 
             if ((de != Color.Transparent) & paintingOnGraphics == false)
                 grfx.Clear(de);
@@ -622,59 +622,59 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             {
                 a(grfx, encodedText, barBuffer, patternBuffer);
                 float savedTextPosition;
-                // dv is put back to this value before the top text and before dm is drawn, so each
+                // currentY is put back to this value before the top text and before captionBelow is drawn, so each
                 // is placed from the same start.
-                savedTextPosition = dv; // calculation used twice, save the calculation
+                savedTextPosition = currentY; // calculation used twice, save the calculation
                 // Filled before the bars so the background does not cover them.
                 if (IsImageObject == true & de != Color.Transparent)
                 {
-                    if (dd == RotationAngles.Zero_Degrees)
+                    if (rotationAngle == RotationAngles.Zero_Degrees)
                     {
                         // Each case maps da and db back to the offsets given to PaintOnGraphics.
                         // For offsets (10, 20), every rotation places the fill at (10, 20). Width
                         // and height are swapped for 90 and 270 degrees.
                         grfx.FillRectangle(new SolidBrush(de), da, db, dn.Width, dn.Height);
                     }
-                    else if (dd == RotationAngles.One_Hundred_Eighty_Degrees)
+                    else if (rotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
                     {
                         grfx.FillRectangle(new SolidBrush(de), -da, -db, dn.Width, dn.Height);
                     }
-                    else if (dd == RotationAngles.Ninety_Degrees)
+                    else if (rotationAngle == RotationAngles.Ninety_Degrees)
                     {
                         grfx.FillRectangle(new SolidBrush(de), -db, da, dn.Height, dn.Width);
                     }
-                    else if (dd == RotationAngles.Two_Hundred_Seventy_Degrees)
+                    else if (rotationAngle == RotationAngles.Two_Hundred_Seventy_Degrees)
                     {
                         grfx.FillRectangle(new SolidBrush(de), db, -da, dn.Height, dn.Width);
                     }
                 }
 
-                a(grfx, dn, dd);
-                if ((dl != ""))
+                a(grfx, dn, rotationAngle);
+                if ((captionAbove != ""))
                 {
                     a(grfx);
-                    dv = dv + dg + dp;
+                    currentY = currentY + captionAboveHeight + captionTopSpacePixels;
                 }
-                b(grfx, eb, encodedText.ToString());
-                if (ed & ee == HRTextPositions.Top)
+                b(grfx, textFont, encodedText.ToString());
+                if (showText & textPosition == HRTextPositions.Top)
                 {
                     base.a(grfx, humanReadableText.ToString());
-                    dv = savedTextPosition;
-                    if (dl != "")
+                    currentY = savedTextPosition;
+                    if (captionAbove != "")
                     {
-                        dv = dv + dp + dg;
+                        currentY = currentY + captionTopSpacePixels + captionAboveHeight;
                     }
-                    dv = dv + ea + ef;
+                    currentY = currentY + textHeight + textMarginPixels;
                 }
                 b(grfx, barBuffer, patternBuffer, encodedText);
-                if (ed & ee == HRTextPositions.Bottom)
+                if (showText & textPosition == HRTextPositions.Bottom)
                 {
                     base.a(grfx, humanReadableText.ToString());
                 }
 
-                if (dm != "")
+                if (captionBelow != "")
                 {
-                    dv = savedTextPosition;
+                    currentY = savedTextPosition;
                     b(grfx);
                 }
                 b(grfx, dpi);
@@ -686,7 +686,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
 
             a(savedEncoderOption);
-            cn = savedEncodingState;
+            checkCharacter = savedEncodingState;
             barBuffer = null;
             patternBuffer = null;
             sourceText = null;
@@ -716,19 +716,19 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             bool savedEncoderOption;
             savedEncoderOption = c();
             bool savedEncodingState;
-            savedEncodingState = this.cn;
+            savedEncodingState = this.checkCharacter;
 
             // force encoding for D1, EAN13 EAN8, UPCA, UPCE
-            if (this.ck == Symbologies.Code128 || this.ck == Symbologies.Ean13 || this.ck == Symbologies.Ean8 || this.ck == Symbologies.UPCa || this.ck == Symbologies.UPCe)
+            if (this.symbology == Symbologies.Code128 || this.symbology == Symbologies.Ean13 || this.symbology == Symbologies.Ean8 || this.symbology == Symbologies.UPCa || this.symbology == Symbologies.UPCe)
             {
-                // These symbologies are always drawn with cn set: Code128 with a(false), and the
+                // These symbologies are always drawn with checkCharacter set: Code128 with a(false), and the
                 // EAN and UPC ones with a(true). Both settings are restored at the end.
-                this.cn = true;
-                if (ck == Symbologies.Code128)
+                this.checkCharacter = true;
+                if (symbology == Symbologies.Code128)
                 {
                     a(false);
                 }
-                else if (this.ck == Symbologies.Ean13 || this.ck == Symbologies.Ean8 || this.ck == Symbologies.UPCa || this.ck == Symbologies.UPCe)
+                else if (this.symbology == Symbologies.Ean13 || this.symbology == Symbologies.Ean8 || this.symbology == Symbologies.UPCa || this.symbology == Symbologies.UPCe)
                 {
                     a(true);
                 }
@@ -782,46 +782,46 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             if (encodedText.ToString() != "")
             {
                 float savedTextPosition;
-                savedTextPosition = this.dv;
-                if ((this.dl != ""))
+                savedTextPosition = this.currentY;
+                if ((this.captionAbove != ""))
                 {
                     this.a(bitmapGraphics);
-                    this.dv += this.dg + this.dp;
+                    this.currentY += this.captionAboveHeight + this.captionTopSpacePixels;
                 }
-                this.b(bitmapGraphics, this.eb, encodedText.ToString());
-                if (this.ed && this.ee == HRTextPositions.Top)
+                this.b(bitmapGraphics, this.textFont, encodedText.ToString());
+                if (this.showText && this.textPosition == HRTextPositions.Top)
                 {
                     this.a(bitmapGraphics, humanReadableText.ToString());
-                    dv = savedTextPosition;
-                    if (dl != "")
+                    currentY = savedTextPosition;
+                    if (captionAbove != "")
                     {
-                        dv = dv + dp + dg;
+                        currentY = currentY + captionTopSpacePixels + captionAboveHeight;
                     }
-                    dv = dv + ea + ef;
+                    currentY = currentY + textHeight + textMarginPixels;
                 }
                 b(bitmapGraphics, barBuffer, patternBuffer, encodedText);
-                if (ed & ee == HRTextPositions.Bottom)
+                if (showText & textPosition == HRTextPositions.Bottom)
                 {
                     a(bitmapGraphics, humanReadableText.ToString());
                 }
 
-                if (this.dm != "")
+                if (this.captionBelow != "")
                 {
-                    this.dv = savedTextPosition;
+                    this.currentY = savedTextPosition;
                     this.b(bitmapGraphics);
                 }
                 this.b(bitmapGraphics, this.GetResolution());
 
                 // Now rotate the final image
-                if (this.dd == RotationAngles.Ninety_Degrees)
+                if (this.rotationAngle == RotationAngles.Ninety_Degrees)
                 {
                     barcodeBitmap.RotateFlip(RotateFlipType.Rotate90FlipNone);
                 }
-                else if (this.dd == RotationAngles.One_Hundred_Eighty_Degrees)
+                else if (this.rotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
                 {
                     barcodeBitmap.RotateFlip(RotateFlipType.Rotate180FlipNone);
                 }
-                else if (this.dd == RotationAngles.Two_Hundred_Seventy_Degrees)
+                else if (this.rotationAngle == RotationAngles.Two_Hundred_Seventy_Degrees)
                 {
                     barcodeBitmap.RotateFlip(RotateFlipType.Rotate270FlipNone);
                 }
@@ -834,14 +834,14 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
 
             a(savedEncoderOption);
-            this.cn = savedEncodingState;
+            this.checkCharacter = savedEncodingState;
             barBuffer = null;
             patternBuffer = null;
             sourceText = null;
             encodedText = null;
             humanReadableText = null;
-            this.eb.Dispose();
-            this.eb = null;
+            this.textFont.Dispose();
+            this.textFont = null;
             b();
         }
     }

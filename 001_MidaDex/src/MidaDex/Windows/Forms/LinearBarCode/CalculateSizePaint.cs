@@ -56,12 +56,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         // Settings (held here, published by Barcode)
         //******************************************************************************
         internal string dataToEncode = "123456789";
-        internal Symbologies ck = Symbologies.Code39;
+        internal Symbologies symbology = Symbologies.Code39;
         /// <summary>
         /// CheckCharacter: add the optional check character. Code 128, EAN and UPC always carry
         /// theirs.
         /// </summary>
-        internal bool cn = false;
+        internal bool checkCharacter = false;
         internal bool checkCharacterInText = false;
         internal bool applyTilde = false;
         internal Code128CharacterSets code128Set = Code128CharacterSets.Auto;
@@ -94,32 +94,32 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         internal float da = 0;
         internal float db = 0;
         /// <summary>Save BMP files with 1 bit per pixel.</summary>
-        internal bool dc = false;
-        internal RotationAngles dd = RotationAngles.Zero_Degrees;
+        internal bool oneBitPerPixel = false;
+        internal RotationAngles rotationAngle = RotationAngles.Zero_Degrees;
         /// <summary>Background colour.</summary>
         internal Color de = Color.White;
         /// <summary>Colour of the error text.</summary>
-        internal Color df = Color.Black;
+        internal Color errorTextColor = Color.Black;
         /// <summary>Height of the caption above.</summary>
-        internal float dg = 0;
+        internal float captionAboveHeight = 0;
         /// <summary>Caption above and caption below.</summary>
-        internal string dl = "";
-        internal string dm = "";
+        internal string captionAbove = "";
+        internal string captionBelow = "";
         /// <summary>Canvas size.</summary>
         internal SizeF dn = new SizeF(0, 0);
         /// <summary>Space between the caption above and the symbol.</summary>
-        internal float dp = 0;
+        internal float captionTopSpacePixels = 0;
         /// <summary>Running y position: the top of the symbol block once the canvas is sized.</summary>
-        internal float dv = 0;
+        internal float currentY = 0;
         /// <summary>Height of the human readable text.</summary>
-        internal float ea = 0;
+        internal float textHeight = 0;
         /// <summary>Human readable text font, scaled to the output resolution.</summary>
-        internal Font eb = null;
+        internal Font textFont = null;
         /// <summary>Show the human readable text, and where.</summary>
-        internal bool ed = true;
-        internal HRTextPositions ee = HRTextPositions.Bottom;
+        internal bool showText = true;
+        internal HRTextPositions textPosition = HRTextPositions.Bottom;
         /// <summary>Margin between the bars and the human readable text.</summary>
-        internal float ef = 0;
+        internal float textMarginPixels = 0;
         internal a dz = new a();
         /// <summary>Created here so the save methods can report an error before any paint.</summary>
         internal b cw = new b();
@@ -168,7 +168,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
 
         private bool IsEanUpc()
         {
-            return ck == Symbologies.Ean13 || ck == Symbologies.Ean8 || ck == Symbologies.UPCa || ck == Symbologies.UPCe;
+            return symbology == Symbologies.Ean13 || symbology == Symbologies.Ean8 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe;
         }
 
         /// <summary>
@@ -186,8 +186,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 barHeightPixels = 1;
             leftMarginPixels = (float)Math.Round(leftMarginCM * pixelsPerCm);
             topMarginPixels = (float)Math.Round(topMarginCM * pixelsPerCm);
-            ef = (float)Math.Round(textMarginCM * pixelsPerCm);
-            dp = (float)Math.Round(captionTopSpaceCM * pixelsPerCm);
+            textMarginPixels = (float)Math.Round(textMarginCM * pixelsPerCm);
+            captionTopSpacePixels = (float)Math.Round(captionTopSpaceCM * pixelsPerCm);
             captionBottomSpacePixels = (float)Math.Round(captionBottomSpaceCM * pixelsPerCm);
         }
 
@@ -201,8 +201,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             barHeightPixels = barHeightCM / 2.54f;
             leftMarginPixels = leftMarginCM / 2.54f;
             topMarginPixels = topMarginCM / 2.54f;
-            ef = textMarginCM / 2.54f;
-            dp = captionTopSpaceCM / 2.54f;
+            textMarginPixels = textMarginCM / 2.54f;
+            captionTopSpacePixels = captionTopSpaceCM / 2.54f;
             captionBottomSpacePixels = captionBottomSpaceCM / 2.54f;
         }
 
@@ -222,7 +222,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             else
             {
-                switch (ck)
+                switch (symbology)
                 {
                     case Symbologies.Code39:
                     case Symbologies.Code39Ext:
@@ -234,14 +234,14 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     case Symbologies.UPCe:
                     case Symbologies.Ean13:
                     case Symbologies.Ean8:
-                        LinearEncoder encoder = new LinearEncoder(cn, checkCharacterInText, applyTilde, code128Set, upceSystem);
-                        message = encoder.Encode(ck, dataToEncode, bars, pattern, encoded, hr);
+                        LinearEncoder encoder = new LinearEncoder(checkCharacter, checkCharacterInText, applyTilde, code128Set, upceSystem);
+                        message = encoder.Encode(symbology, dataToEncode, bars, pattern, encoded, hr);
                         break;
                     default:
                         // Code11, Code93, Code93Ext, Ind25, Mat25, Postnet, Planet, Telepen and
                         // IntelligentMail.
-                        LinearEncoderPart2 encoderPart2 = new LinearEncoderPart2(cn, checkCharacterInText);
-                        message = encoderPart2.Encode(ck, dataToEncode, bars, pattern, encoded, hr);
+                        LinearEncoderPart2 encoderPart2 = new LinearEncoderPart2(checkCharacter, checkCharacterInText);
+                        message = encoderPart2.Encode(symbology, dataToEncode, bars, pattern, encoded, hr);
                         break;
                 }
             }
@@ -305,7 +305,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         }
 
         /// <summary>
-        /// Caption fonts for the output, and dg, the height of the caption above.
+        /// Caption fonts for the output, and captionAboveHeight, the height of the caption above.
         /// </summary>
         internal void c(Graphics grfx, float resolution)
         {
@@ -315,32 +315,32 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 actualCaptionFontBelow.Dispose();
             actualCaptionFontAbove = ScaleFont(grfx, captionFontAbove, resolution);
             actualCaptionFontBelow = ScaleFont(grfx, captionFontBelow, resolution);
-            dg = FontHeight(grfx, actualCaptionFontAbove, resolution);
+            captionAboveHeight = FontHeight(grfx, actualCaptionFontAbove, resolution);
             captionBelowHeight = FontHeight(grfx, actualCaptionFontBelow, resolution);
         }
 
         /// <summary>
-        /// The human readable text font eb, from the control's Font at the output resolution
-        /// (9 pt at 600 dpi gives 75 px), and its height ea.
+        /// The human readable text font textFont, from the control's Font at the output resolution
+        /// (9 pt at 600 dpi gives 75 px), and its height textHeight.
         /// </summary>
         internal void a(Graphics grfx, float resolution)
         {
-            if (eb != null)
+            if (textFont != null)
             {
-                eb.Dispose();
-                eb = null;
+                textFont.Dispose();
+                textFont = null;
             }
             if (resolution <= 0)
                 resolution = 96f;
             if (grfx.PageUnit == GraphicsUnit.Inch)
             {
-                eb = new Font(Font.FontFamily, Font.SizeInPoints, Font.Style, GraphicsUnit.Point);
-                ea = FontHeight(grfx, eb, resolution);
+                textFont = new Font(Font.FontFamily, Font.SizeInPoints, Font.Style, GraphicsUnit.Point);
+                textHeight = FontHeight(grfx, textFont, resolution);
                 return;
             }
             float pixelSize = Font.SizeInPoints / 72f * resolution;
-            eb = new Font(Font.FontFamily, pixelSize, Font.Style, GraphicsUnit.Pixel);
-            ea = (int)Math.Round(eb.GetHeight(resolution));
+            textFont = new Font(Font.FontFamily, pixelSize, Font.Style, GraphicsUnit.Pixel);
+            textHeight = (int)Math.Round(textFont.GetHeight(resolution));
         }
 
         private float MeasureWidth(Graphics grfx, Font font, string text)
@@ -400,13 +400,13 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// </summary>
         private float TextBandHeight()
         {
-            if (ed)
-                return ea + ef;
+            if (showText)
+                return textHeight + textMarginPixels;
             return 0;
         }
 
         /// <summary>
-        /// Works out the canvas size dn and the first y position dv for the encoded symbol, and
+        /// Works out the canvas size dn and the first y position currentY for the encoded symbol, and
         /// sizes the canvas to the error message when nothing was encoded. The canvas is the
         /// margins, the vertical bearer bars, the digit printed left (EAN-13, UPC) or right (UPC)
         /// of the bars, the bars, the text band and the captions. Text or captions wider than that
@@ -415,7 +415,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         internal void a(Graphics grfx, StringBuilder encoded, StringBuilder bars, StringBuilder pattern)
         {
             string encodedText = encoded.ToString();
-            dv = db + topMarginPixels;
+            currentY = db + topMarginPixels;
             if (encodedText == "")
             {
                 Font errorFont = new Font(Font.FontFamily, Font.Size, Font.Style, GraphicsUnit.Pixel);
@@ -434,29 +434,29 @@ namespace MidaDex.Windows.Forms.LinearBarCode
 
             leftTextWidth = 0;
             float rightTextWidth = 0;
-            if (ed && (ck == Symbologies.Ean13 || ck == Symbologies.UPCa || ck == Symbologies.UPCe) && eb != null)
+            if (showText && (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.UPCe) && textFont != null)
             {
-                leftTextWidth = MeasureWidth(grfx, eb, encodedText.Substring(0, 1)) + xDimensionPixels;
-                if (ck != Symbologies.Ean13)
-                    rightTextWidth = MeasureWidth(grfx, eb, encodedText.Substring(encodedText.Length - 1, 1)) + xDimensionPixels;
+                leftTextWidth = MeasureWidth(grfx, textFont, encodedText.Substring(0, 1)) + xDimensionPixels;
+                if (symbology != Symbologies.Ean13)
+                    rightTextWidth = MeasureWidth(grfx, textFont, encodedText.Substring(encodedText.Length - 1, 1)) + xDimensionPixels;
             }
 
             barStartX = VerticalBearer() + leftMarginPixels + leftTextWidth;
             dn.Width = barStartX + barsWidth + rightTextWidth + leftMarginPixels + VerticalBearer();
             dn.Height = topMarginPixels * 2 + HorizontalBearer() * 2 + barHeightPixels + TextBandHeight();
-            if (dl != "")
-                dn.Height += dg + dp;
-            if (dm != "")
+            if (captionAbove != "")
+                dn.Height += captionAboveHeight + captionTopSpacePixels;
+            if (captionBelow != "")
                 dn.Height += captionBelowHeight + captionBottomSpacePixels;
 
             // Wider text or captions widen the canvas; the bars move to its centre.
             float widest = 0;
-            if (ed && !IsEanUpc() && eb != null)
-                widest = MeasureWidth(grfx, eb, humanReadable);
-            if (dl != "" && actualCaptionFontAbove != null)
-                widest = Math.Max(widest, MeasureWidth(grfx, actualCaptionFontAbove, dl));
-            if (dm != "" && actualCaptionFontBelow != null)
-                widest = Math.Max(widest, MeasureWidth(grfx, actualCaptionFontBelow, dm));
+            if (showText && !IsEanUpc() && textFont != null)
+                widest = MeasureWidth(grfx, textFont, humanReadable);
+            if (captionAbove != "" && actualCaptionFontAbove != null)
+                widest = Math.Max(widest, MeasureWidth(grfx, actualCaptionFontAbove, captionAbove));
+            if (captionBelow != "" && actualCaptionFontBelow != null)
+                widest = Math.Max(widest, MeasureWidth(grfx, actualCaptionFontBelow, captionBelow));
             if (widest > dn.Width)
             {
                 barStartX += (widest - dn.Width) / 2f;
@@ -515,23 +515,23 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             grfx.TextRenderingHint = oldTextRenderingHint;
         }
 
-        /// <summary>Draws the caption above at dv.</summary>
+        /// <summary>Draws the caption above at currentY.</summary>
         internal void a(Graphics grfx)
         {
-            DrawCaption(grfx, dl, actualCaptionFontAbove, captionTopColor, captionTopAlignment, dv, dg);
+            DrawCaption(grfx, captionAbove, actualCaptionFontAbove, captionTopColor, captionTopAlignment, currentY, captionAboveHeight);
         }
 
         /// <summary>
-        /// Draws the caption below. dv is the top of the symbol block here, so the caption goes
+        /// Draws the caption below. currentY is the top of the symbol block here, so the caption goes
         /// under the caption above, the text band, the bearer bars and the bars.
         /// </summary>
         internal void b(Graphics grfx)
         {
-            float y = dv;
-            if (dl != "")
-                y += dg + dp;
+            float y = currentY;
+            if (captionAbove != "")
+                y += captionAboveHeight + captionTopSpacePixels;
             y += TextBandHeight() + HorizontalBearer() * 2 + barHeightPixels + captionBottomSpacePixels;
-            DrawCaption(grfx, dm, actualCaptionFontBelow, captionBottomColor, captionBottomAlignment, y, captionBelowHeight);
+            DrawCaption(grfx, captionBelow, actualCaptionFontBelow, captionBottomColor, captionBottomAlignment, y, captionBelowHeight);
         }
 
         /// <summary>
@@ -546,7 +546,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             float barStart = barStartX;
             firstCharacterStart = VerticalBearer() + leftMarginPixels;
             fourthCharacterStart = barStart + barsWidth + x;
-            switch (ck)
+            switch (symbology)
             {
                 case Symbologies.Ean13:
                     secondCharacterStart = barStart + 3 * x;
@@ -574,17 +574,17 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         }
 
         /// <summary>
-        /// Draws the human readable text at dv when it is above the bars, otherwise under the
+        /// Draws the human readable text at currentY when it is above the bars, otherwise under the
         /// bars and bearer bars. EAN and UPC digits are placed in their groups; other text is
         /// centred across the canvas.
         /// </summary>
         internal void a(Graphics grfx, string text)
         {
-            if (eb == null || text == null || text == "")
+            if (textFont == null || text == null || text == "")
                 return;
-            float y = dv;
-            if (ee == HRTextPositions.Bottom)
-                y = dv + HorizontalBearer() * 2 + barHeightPixels + ef;
+            float y = currentY;
+            if (textPosition == HRTextPositions.Bottom)
+                y = currentY + HorizontalBearer() * 2 + barHeightPixels + textMarginPixels;
 
             SmoothingMode lastSmooth = grfx.SmoothingMode;
             TextRenderingHint lastHint = grfx.TextRenderingHint;
@@ -595,33 +595,33 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             centred.Alignment = StringAlignment.Center;
             centred.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
 
-            if (ck == Symbologies.Ean13 && text.Length >= 13)
+            if (symbology == Symbologies.Ean13 && text.Length >= 13)
             {
-                grfx.DrawString(text.Substring(0, 1), eb, brush, da + firstCharacterStart, y, StringFormat.GenericTypographic);
+                grfx.DrawString(text.Substring(0, 1), textFont, brush, da + firstCharacterStart, y, StringFormat.GenericTypographic);
                 DrawGroup(grfx, text.Substring(1, 6), secondCharacterStart, secondCharacterEnd, y, brush, centred);
                 DrawGroup(grfx, text.Substring(7, 6), thirdCharacterStart, thirdCharacterEnd, y, brush, centred);
             }
-            else if (ck == Symbologies.UPCa && text.Length >= 12)
+            else if (symbology == Symbologies.UPCa && text.Length >= 12)
             {
-                grfx.DrawString(text.Substring(0, 1), eb, brush, da + firstCharacterStart, y, StringFormat.GenericTypographic);
+                grfx.DrawString(text.Substring(0, 1), textFont, brush, da + firstCharacterStart, y, StringFormat.GenericTypographic);
                 DrawGroup(grfx, text.Substring(1, 5), secondCharacterStart, secondCharacterEnd, y, brush, centred);
                 DrawGroup(grfx, text.Substring(6, 5), thirdCharacterStart, thirdCharacterEnd, y, brush, centred);
-                grfx.DrawString(text.Substring(11, 1), eb, brush, da + fourthCharacterStart, y, StringFormat.GenericTypographic);
+                grfx.DrawString(text.Substring(11, 1), textFont, brush, da + fourthCharacterStart, y, StringFormat.GenericTypographic);
             }
-            else if (ck == Symbologies.Ean8 && text.Length >= 8)
+            else if (symbology == Symbologies.Ean8 && text.Length >= 8)
             {
                 DrawGroup(grfx, text.Substring(0, 4), secondCharacterStart, secondCharacterEnd, y, brush, centred);
                 DrawGroup(grfx, text.Substring(4, 4), thirdCharacterStart, thirdCharacterEnd, y, brush, centred);
             }
-            else if (ck == Symbologies.UPCe && text.Length >= 8)
+            else if (symbology == Symbologies.UPCe && text.Length >= 8)
             {
-                grfx.DrawString(text.Substring(0, 1), eb, brush, da + firstCharacterStart, y, StringFormat.GenericTypographic);
+                grfx.DrawString(text.Substring(0, 1), textFont, brush, da + firstCharacterStart, y, StringFormat.GenericTypographic);
                 DrawGroup(grfx, text.Substring(1, 6), secondCharacterStart, secondCharacterEnd, y, brush, centred);
-                grfx.DrawString(text.Substring(7, 1), eb, brush, da + fourthCharacterStart, y, StringFormat.GenericTypographic);
+                grfx.DrawString(text.Substring(7, 1), textFont, brush, da + fourthCharacterStart, y, StringFormat.GenericTypographic);
             }
             else
             {
-                grfx.DrawString(text, eb, brush, new RectangleF(da, y, dn.Width, ea), centred);
+                grfx.DrawString(text, textFont, brush, new RectangleF(da, y, dn.Width, textHeight), centred);
             }
 
             brush.Dispose();
@@ -632,7 +632,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
 
         private void DrawGroup(Graphics grfx, string digits, float start, float end, float y, Brush brush, StringFormat format)
         {
-            grfx.DrawString(digits, eb, brush, new RectangleF(da + start, y, end - start, ea), format);
+            grfx.DrawString(digits, textFont, brush, new RectangleF(da + start, y, end - start, textHeight), format);
         }
 
         //******************************************************************************
@@ -671,9 +671,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// </summary>
         private bool IsGuardElement(int index, int count)
         {
-            if (!ed || ee != HRTextPositions.Bottom)
+            if (!showText || textPosition != HRTextPositions.Bottom)
                 return false;
-            switch (ck)
+            switch (symbology)
             {
                 case Symbologies.Ean13:
                     return index < 3 || (index >= 27 && index < 32) || index >= count - 3;
@@ -688,7 +688,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         }
 
         /// <summary>
-        /// Draws every element left to right from barStartX at dv: 'b' elements are filled with
+        /// Draws every element left to right from barStartX at currentY: 'b' elements are filled with
         /// the bar colour, 'w' elements are left as background. The horizontal bearer bars run
         /// over and under the bars across the canvas, and the vertical ones close the box at its
         /// sides. EAN and UPC guard bars reach half a text line further down.
@@ -699,7 +699,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             string widths = pattern.ToString();
             float horizontalBearer = HorizontalBearer();
             float verticalBearer = VerticalBearer();
-            float top = dv + horizontalBearer;
+            float top = currentY + horizontalBearer;
             SolidBrush barBrush = new SolidBrush(ForeColor);
 
             float x = da + barStartX;
@@ -710,7 +710,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 {
                     float height = barHeightPixels;
                     if (IsGuardElement(i, colours.Length))
-                        height += ea / 2f;
+                        height += textHeight / 2f;
                     float shift = 0;
                     PostalBar(widths[i], ref shift, ref height);
                     grfx.FillRectangle(barBrush, x, top + shift, width, height);
@@ -720,14 +720,14 @@ namespace MidaDex.Windows.Forms.LinearBarCode
 
             if (horizontalBearer > 0)
             {
-                grfx.FillRectangle(barBrush, da, dv, dn.Width, horizontalBearer);
+                grfx.FillRectangle(barBrush, da, currentY, dn.Width, horizontalBearer);
                 grfx.FillRectangle(barBrush, da, top + barHeightPixels, dn.Width, horizontalBearer);
             }
             if (verticalBearer > 0)
             {
                 float boxHeight = barHeightPixels + horizontalBearer * 2;
-                grfx.FillRectangle(barBrush, da, dv, verticalBearer, boxHeight);
-                grfx.FillRectangle(barBrush, da + dn.Width - verticalBearer, dv, verticalBearer, boxHeight);
+                grfx.FillRectangle(barBrush, da, currentY, verticalBearer, boxHeight);
+                grfx.FillRectangle(barBrush, da + dn.Width - verticalBearer, currentY, verticalBearer, boxHeight);
             }
             barBrush.Dispose();
         }
@@ -786,10 +786,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// </summary>
         internal void b()
         {
-            if (eb != null)
+            if (textFont != null)
             {
-                eb.Dispose();
-                eb = null;
+                textFont.Dispose();
+                textFont = null;
             }
             if (actualCaptionFontAbove != null)
             {

@@ -66,8 +66,8 @@ namespace MidaDex.Tests
 
         static string ErrorMessage(Barcode barcode)
         {
-            object holder = typeof(CalculateSizePaint).GetField("cw", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(barcode);
-            return (string)holder.GetType().GetMethod("a", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(holder, null);
+            object holder = typeof(CalculateSizePaint).GetField("errorMessage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(barcode);
+            return (string)holder.GetType().GetMethod("Get", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(holder, null);
         }
 
         /// <summary>

@@ -373,13 +373,13 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 printerMetafile = null;
                 CreateMetafile();
                 // If CreateMetafile failed, printerMetafile is null here. The resulting exception
-                // is logged through cw and reported as false.
+                // is logged through errorMessage and reported as false.
                 printerMetafile.Save(FileNameAndPath);
                 return true;
             }
             catch (Exception ex)
             {
-                cw.a(ex.ToString());
+                errorMessage.Set(ex.ToString());
                 return false;
             }
         }
@@ -395,7 +395,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             catch (Exception ex)
             {
-                cw.a(ex.ToString());
+                errorMessage.Set(ex.ToString());
                 return false;
             }
         }
@@ -444,7 +444,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             catch (Exception ex)
             {
-                cw.a(ex.ToString());
+                errorMessage.Set(ex.ToString());
                 return false;
             }
         }
@@ -586,11 +586,11 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             StringBuilder patternBuffer = new StringBuilder();
             StringBuilder sourceText = new StringBuilder();
 
-            dz = new a();  // Main Encode Function
-            dz.h();
+            encodeState = new EncodeState();  // Main Encode Function
+            encodeState.Clear();
 
-            cw = new b();  // (LINEAR_ERRORSTRING = 0)
-            cw.c();
+            errorMessage = new ErrorMessage();  // (LINEAR_ERRORSTRING = 0)
+            errorMessage.Clear();
 
             bool savedEncoderOption;
             savedEncoderOption = c();
@@ -681,8 +681,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             else
             {
-                // Nothing was encoded, so the message held by cw is drawn in place of the barcode.
-                DrawErrorText(grfx, cw.a());
+                // Nothing was encoded, so the message held by errorMessage is drawn in place of the barcode.
+                DrawErrorText(grfx, errorMessage.Get());
             }
 
             a(savedEncoderOption);
@@ -707,11 +707,11 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             StringBuilder patternBuffer = new StringBuilder();
             StringBuilder sourceText = new StringBuilder();
 
-            this.dz = new a();  // Main Encode Function
-            this.dz.h();
+            this.encodeState = new EncodeState();  // Main Encode Function
+            this.encodeState.Clear();
 
-            this.cw = new b();  // (LINEAR_ERRORSTRING = 0)
-            this.cw.c();
+            this.errorMessage = new ErrorMessage();  // (LINEAR_ERRORSTRING = 0)
+            this.errorMessage.Clear();
 
             bool savedEncoderOption;
             savedEncoderOption = c();
@@ -830,7 +830,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             }
             else
             {
-                this.DrawErrorText(bitmapGraphics, this.cw.a());
+                this.DrawErrorText(bitmapGraphics, this.errorMessage.Get());
             }
 
             a(savedEncoderOption);

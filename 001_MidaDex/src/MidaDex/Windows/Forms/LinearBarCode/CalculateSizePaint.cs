@@ -10,36 +10,36 @@ using System.Windows.Forms;
 namespace MidaDex.Windows.Forms.LinearBarCode
 {
     /// <summary>
-    /// The "main encode function" state that BarcodeGraphicsForms renews and clears with h()
+    /// The "main encode function" state that BarcodeGraphicsForms renews and clears with Clear()
     /// before each run. The encoders keep their working values in their own objects, so there is
     /// nothing here to clear.
     /// </summary>
-    internal class a
+    internal class EncodeState
     {
-        internal void h()
+        internal void Clear()
         {
         }
     }
 
     /// <summary>
-    /// The message of the last failed encoding or save. c() clears it, a() reads it and a(string)
+    /// The message of the last failed encoding or save. Clear() clears it, Get() reads it and Set(string)
     /// sets it.
     /// </summary>
-    internal class b
+    internal class ErrorMessage
     {
         private string message = "";
 
-        internal void c()
+        internal void Clear()
         {
             message = "";
         }
 
-        internal string a()
+        internal string Get()
         {
             return message;
         }
 
-        internal void a(string text)
+        internal void Set(string text)
         {
             message = text;
         }
@@ -120,9 +120,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         internal HRTextPositions textPosition = HRTextPositions.Bottom;
         /// <summary>Margin between the bars and the human readable text.</summary>
         internal float textMarginPixels = 0;
-        internal a dz = new a();
+        internal EncodeState encodeState = new EncodeState();
         /// <summary>Created here so the save methods can report an error before any paint.</summary>
-        internal b cw = new b();
+        internal ErrorMessage errorMessage = new ErrorMessage();
 
         //******************************************************************************
         // Sizes for the current output
@@ -210,7 +210,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// Encodes dataToEncode for the current symbology into one 'b' (bar) or 'w' (space) per
         /// element in bars and its width in pattern ('n' narrow, 'w' wide, '1'-'4' modules).
         /// encoded receives the encoded characters and hr the human readable text. Bad data
-        /// leaves all of them empty and the message in cw.
+        /// leaves all of them empty and the message in errorMessage.
         /// </summary>
         internal void a(StringBuilder source, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
@@ -253,7 +253,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 encoded.Length = 0;
                 hr.Length = 0;
                 humanReadable = "";
-                cw.a(message);
+                errorMessage.Set(message);
                 return;
             }
 
@@ -420,7 +420,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             {
                 Font errorFont = new Font(Font.FontFamily, Font.Size, Font.Style, GraphicsUnit.Pixel);
                 // Measured as DrawErrorText lays it out: wrapped at the control's width.
-                SizeF errorSize = grfx.MeasureString(cw.a() == "" ? " " : cw.a(), errorFont, Math.Max(Width, 1));
+                SizeF errorSize = grfx.MeasureString(errorMessage.Get() == "" ? " " : errorMessage.Get(), errorFont, Math.Max(Width, 1));
                 errorFont.Dispose();
                 dn.Width = (float)Math.Ceiling(errorSize.Width) + 2;
                 dn.Height = (float)Math.Ceiling(errorSize.Height) + 2;

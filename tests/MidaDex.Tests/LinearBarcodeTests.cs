@@ -71,13 +71,13 @@ namespace MidaDex.Tests
         }
 
         /// <summary>
-        /// Runs the control's encoding step (CalculateSizePaint.a) as a paint does; returns the
+        /// Runs the control's encoding step (CalculateSizePaint.Encode) as a paint does; returns the
         /// message for bad data, or null with the element strings, encoded and human readable text.
         /// </summary>
         internal static string Encode(Barcode barcode, out string bars, out string pattern, out string encoded, out string hr)
         {
             Type builder = typeof(StringBuilder);
-            MethodInfo encode = typeof(CalculateSizePaint).GetMethod("a", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { builder, builder, builder, builder, builder }, null);
+            MethodInfo encode = typeof(CalculateSizePaint).GetMethod("Encode", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { builder, builder, builder, builder, builder }, null);
             StringBuilder b = new StringBuilder(), p = new StringBuilder(), e = new StringBuilder(), h = new StringBuilder();
             encode.Invoke(barcode, new object[] { new StringBuilder(), b, p, e, h });
             bars = b.ToString();

@@ -93,10 +93,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         [Description("Prints the optional check character in the human readable text.")]
         public bool CheckCharacterInText
         {
-            get { return c(); }
+            get { return GetCheckCharacterInText(); }
             set
             {
-                a(value);
+                SetCheckCharacterInText(value);
                 Changed();
             }
         }

@@ -434,9 +434,9 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 else
                 {
                     // When oneBitPerPixel is set, the cached barcodeBitmap itself is replaced by the result of
-                    // a before saving, so later GetBitmap calls return that image too.
+                    // ToOneBitPerPixel before saving, so later GetBitmap calls return that image too.
                     if ((imageFmt == ImageFormat.Bmp & oneBitPerPixel == true))
-                        barcodeBitmap = a(barcodeBitmap);
+                        barcodeBitmap = ToOneBitPerPixel(barcodeBitmap);
 
                     barcodeBitmap.Save(FileNameAndPath, imageFmt);
                 }
@@ -593,34 +593,34 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             errorMessage.Clear();
 
             bool savedEncoderOption;
-            savedEncoderOption = c();
+            savedEncoderOption = GetCheckCharacterInText();
             bool savedEncodingState;
-            // c() and checkCharacter are saved here and restored at the end, so changes made while encoding do
+            // GetCheckCharacterInText() and checkCharacter are saved here and restored at the end, so changes made while encoding do
             // not outlast this paint.
             savedEncodingState = checkCharacter;
 
             if ((de != Color.Transparent) & paintingOnGraphics == false)
                 grfx.Clear(de);
 
-            // A dpi of 0 takes the h() path instead of a pixels-per-centimetre scale. For example,
+            // A dpi of 0 takes the SizeInInches() path instead of a pixels-per-centimetre scale. For example,
             // 600 dpi gives about 236.2 per centimetre.
             if (dpi != 0)
             {
                 float pixelsPerCm;
                 pixelsPerCm = dpi / 2.54f;
-                g(pixelsPerCm);
+                SizeInPixels(pixelsPerCm);
             }
             else
             {
-                h();
+                SizeInInches();
             }
-            a(sourceText, barBuffer, patternBuffer, encodedText, humanReadableText);
-            c(grfx, dpi);
-            a(grfx, dpi);
+            Encode(sourceText, barBuffer, patternBuffer, encodedText, humanReadableText);
+            SetCaptionFonts(grfx, dpi);
+            SetTextFont(grfx, dpi);
 
             if (encodedText.ToString() != "")
             {
-                a(grfx, encodedText, barBuffer, patternBuffer);
+                CalculateSize(grfx, encodedText, barBuffer, patternBuffer);
                 float savedTextPosition;
                 // currentY is put back to this value before the top text and before captionBelow is drawn, so each
                 // is placed from the same start.
@@ -649,16 +649,16 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     }
                 }
 
-                a(grfx, dn, rotationAngle);
+                Rotate(grfx, dn, rotationAngle);
                 if ((captionAbove != ""))
                 {
-                    a(grfx);
+                    DrawCaptionAbove(grfx);
                     currentY = currentY + captionAboveHeight + captionTopSpacePixels;
                 }
-                b(grfx, textFont, encodedText.ToString());
+                PositionDigitGroups(grfx, textFont, encodedText.ToString());
                 if (showText & textPosition == HRTextPositions.Top)
                 {
-                    base.a(grfx, humanReadableText.ToString());
+                    base.DrawText(grfx, humanReadableText.ToString());
                     currentY = savedTextPosition;
                     if (captionAbove != "")
                     {
@@ -666,16 +666,16 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     }
                     currentY = currentY + textHeight + textMarginPixels;
                 }
-                b(grfx, barBuffer, patternBuffer, encodedText);
+                DrawBars(grfx, barBuffer, patternBuffer, encodedText);
                 if (showText & textPosition == HRTextPositions.Bottom)
                 {
-                    base.a(grfx, humanReadableText.ToString());
+                    base.DrawText(grfx, humanReadableText.ToString());
                 }
 
                 if (captionBelow != "")
                 {
                     currentY = savedTextPosition;
-                    b(grfx);
+                    DrawCaptionBelow(grfx);
                 }
                 b(grfx, dpi);
             }
@@ -685,7 +685,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 DrawErrorText(grfx, errorMessage.Get());
             }
 
-            a(savedEncoderOption);
+            SetCheckCharacterInText(savedEncoderOption);
             checkCharacter = savedEncodingState;
             barBuffer = null;
             patternBuffer = null;
@@ -695,7 +695,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             encodedText = null;
 
 
-            b();
+            DisposeFonts();
         }
     
         private void CreateBitmap()
@@ -714,31 +714,31 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             this.errorMessage.Clear();
 
             bool savedEncoderOption;
-            savedEncoderOption = c();
+            savedEncoderOption = GetCheckCharacterInText();
             bool savedEncodingState;
             savedEncodingState = this.checkCharacter;
 
             // force encoding for D1, EAN13 EAN8, UPCA, UPCE
             if (this.symbology == Symbologies.Code128 || this.symbology == Symbologies.Ean13 || this.symbology == Symbologies.Ean8 || this.symbology == Symbologies.UPCa || this.symbology == Symbologies.UPCe)
             {
-                // These symbologies are always drawn with checkCharacter set: Code128 with a(false), and the
-                // EAN and UPC ones with a(true). Both settings are restored at the end.
+                // These symbologies are always drawn with checkCharacter set: Code128 with SetCheckCharacterInText(false), and the
+                // EAN and UPC ones with SetCheckCharacterInText(true). Both settings are restored at the end.
                 this.checkCharacter = true;
                 if (symbology == Symbologies.Code128)
                 {
-                    a(false);
+                    SetCheckCharacterInText(false);
                 }
                 else if (this.symbology == Symbologies.Ean13 || this.symbology == Symbologies.Ean8 || this.symbology == Symbologies.UPCa || this.symbology == Symbologies.UPCe)
                 {
-                    a(true);
+                    SetCheckCharacterInText(true);
                 }
             }
 
-            a(sourceText, barBuffer, patternBuffer, encodedText, humanReadableText);
+            Encode(sourceText, barBuffer, patternBuffer, encodedText, humanReadableText);
 
             float pixelsPerCm;
             pixelsPerCm = GetResolution() / 2.54f;
-            this.g(pixelsPerCm);
+            this.SizeInPixels(pixelsPerCm);
 
             Bitmap measureBitmap;
             // A 1 by 1 bitmap at the target resolution serves only for measuring, so dn is known
@@ -751,11 +751,11 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             bitmapGraphics.PageUnit = GraphicsUnit.Pixel;
             bitmapGraphics.PageScale = 1;
 
-            this.a(bitmapGraphics, GetResolution());
-            this.c(bitmapGraphics, GetResolution());
+            this.SetTextFont(bitmapGraphics, GetResolution());
+            this.SetCaptionFonts(bitmapGraphics, GetResolution());
 
             // Get actual size of text
-            this.a(bitmapGraphics, encodedText, barBuffer, patternBuffer);
+            this.CalculateSize(bitmapGraphics, encodedText, barBuffer, patternBuffer);
 
             measureBitmap = null;
             bitmapGraphics.Dispose();
@@ -785,13 +785,13 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 savedTextPosition = this.currentY;
                 if ((this.captionAbove != ""))
                 {
-                    this.a(bitmapGraphics);
+                    this.DrawCaptionAbove(bitmapGraphics);
                     this.currentY += this.captionAboveHeight + this.captionTopSpacePixels;
                 }
-                this.b(bitmapGraphics, this.textFont, encodedText.ToString());
+                this.PositionDigitGroups(bitmapGraphics, this.textFont, encodedText.ToString());
                 if (this.showText && this.textPosition == HRTextPositions.Top)
                 {
-                    this.a(bitmapGraphics, humanReadableText.ToString());
+                    this.DrawText(bitmapGraphics, humanReadableText.ToString());
                     currentY = savedTextPosition;
                     if (captionAbove != "")
                     {
@@ -799,16 +799,16 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                     }
                     currentY = currentY + textHeight + textMarginPixels;
                 }
-                b(bitmapGraphics, barBuffer, patternBuffer, encodedText);
+                DrawBars(bitmapGraphics, barBuffer, patternBuffer, encodedText);
                 if (showText & textPosition == HRTextPositions.Bottom)
                 {
-                    a(bitmapGraphics, humanReadableText.ToString());
+                    DrawText(bitmapGraphics, humanReadableText.ToString());
                 }
 
                 if (this.captionBelow != "")
                 {
                     this.currentY = savedTextPosition;
-                    this.b(bitmapGraphics);
+                    this.DrawCaptionBelow(bitmapGraphics);
                 }
                 this.b(bitmapGraphics, this.GetResolution());
 
@@ -833,7 +833,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 this.DrawErrorText(bitmapGraphics, this.errorMessage.Get());
             }
 
-            a(savedEncoderOption);
+            SetCheckCharacterInText(savedEncoderOption);
             this.checkCharacter = savedEncodingState;
             barBuffer = null;
             patternBuffer = null;
@@ -842,7 +842,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             humanReadableText = null;
             this.textFont.Dispose();
             this.textFont = null;
-            b();
+            DisposeFonts();
         }
     }
 }

@@ -48,7 +48,6 @@ namespace MidaDex.Windows.Forms.LinearBarCode
     /// <summary>
     /// Sizes and paints a linear barcode between the encoder and the control: sizes in pixels per
     /// centimetre, captions, human readable text, bars, rotation, 1-bit images and the demo mark.
-    /// The short member names are the ones BarcodeGraphicsForms calls.
     /// </summary>
     public class CalculateSizePaint : UserControl
     {
@@ -143,7 +142,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         private float leftTextWidth = 0;
         /// <summary>
         /// The human readable text of the last encoding, kept to measure it; the paint draws the
-        /// same text through a(Graphics, string).
+        /// same text through DrawText(Graphics, string).
         /// </summary>
         private string humanReadable = "";
 
@@ -156,12 +155,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         private float fourthCharacterStart = 0;
 
         /// <summary>CheckCharacterInText.</summary>
-        internal bool c()
+        internal bool GetCheckCharacterInText()
         {
             return checkCharacterInText;
         }
 
-        internal void a(bool showCheckInText)
+        internal void SetCheckCharacterInText(bool showCheckInText)
         {
             checkCharacterInText = showCheckInText;
         }
@@ -175,7 +174,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// Sizes in whole pixels for pixelsPerCm: at 600 dpi (236.2 px/cm) a 0.03 cm module is 7
         /// px. A module is never narrower than one pixel.
         /// </summary>
-        internal void g(float pixelsPerCm)
+        internal void SizeInPixels(float pixelsPerCm)
         {
             pixelUnits = true;
             xDimensionPixels = (float)Math.Round(xDimensionCM * pixelsPerCm);
@@ -194,7 +193,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// <summary>
         /// The same sizes in inches (no rounding), for surfaces measured in inches.
         /// </summary>
-        internal void h()
+        internal void SizeInInches()
         {
             pixelUnits = false;
             xDimensionPixels = xDimensionCM / 2.54f;
@@ -212,7 +211,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// encoded receives the encoded characters and hr the human readable text. Bad data
         /// leaves all of them empty and the message in errorMessage.
         /// </summary>
-        internal void a(StringBuilder source, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
+        internal void Encode(StringBuilder source, StringBuilder bars, StringBuilder pattern, StringBuilder encoded, StringBuilder hr)
         {
             source.Append(dataToEncode);
             string message;
@@ -307,7 +306,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// <summary>
         /// Caption fonts for the output, and captionAboveHeight, the height of the caption above.
         /// </summary>
-        internal void c(Graphics grfx, float resolution)
+        internal void SetCaptionFonts(Graphics grfx, float resolution)
         {
             if (actualCaptionFontAbove != null)
                 actualCaptionFontAbove.Dispose();
@@ -323,7 +322,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// The human readable text font textFont, from the control's Font at the output resolution
         /// (9 pt at 600 dpi gives 75 px), and its height textHeight.
         /// </summary>
-        internal void a(Graphics grfx, float resolution)
+        internal void SetTextFont(Graphics grfx, float resolution)
         {
             if (textFont != null)
             {
@@ -412,7 +411,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// of the bars, the bars, the text band and the captions. Text or captions wider than that
         /// widen the canvas and centre the bars.
         /// </summary>
-        internal void a(Graphics grfx, StringBuilder encoded, StringBuilder bars, StringBuilder pattern)
+        internal void CalculateSize(Graphics grfx, StringBuilder encoded, StringBuilder bars, StringBuilder pattern)
         {
             string encodedText = encoded.ToString();
             currentY = db + topMarginPixels;
@@ -478,7 +477,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// Rotates the surface so the canvas lands back in the positive quadrant: for 90 degrees
         /// the new width is the old height.
         /// </summary>
-        internal void a(Graphics grfx, SizeF canvasSize, RotationAngles angle)
+        internal void Rotate(Graphics grfx, SizeF canvasSize, RotationAngles angle)
         {
             switch (angle)
             {
@@ -516,7 +515,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         }
 
         /// <summary>Draws the caption above at currentY.</summary>
-        internal void a(Graphics grfx)
+        internal void DrawCaptionAbove(Graphics grfx)
         {
             DrawCaption(grfx, captionAbove, actualCaptionFontAbove, captionTopColor, captionTopAlignment, currentY, captionAboveHeight);
         }
@@ -525,7 +524,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// Draws the caption below. currentY is the top of the symbol block here, so the caption goes
         /// under the caption above, the text band, the bearer bars and the bars.
         /// </summary>
-        internal void b(Graphics grfx)
+        internal void DrawCaptionBelow(Graphics grfx)
         {
             float y = currentY;
             if (captionAbove != "")
@@ -540,7 +539,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// its first and last digit outside the guards, EAN-8 has two groups of 28 modules and
         /// UPC-E one group of 42. Other symbologies need no positions.
         /// </summary>
-        internal void b(Graphics grfx, Font font, string encodedText)
+        internal void PositionDigitGroups(Graphics grfx, Font font, string encodedText)
         {
             float x = xDimensionPixels;
             float barStart = barStartX;
@@ -578,7 +577,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// bars and bearer bars. EAN and UPC digits are placed in their groups; other text is
         /// centred across the canvas.
         /// </summary>
-        internal void a(Graphics grfx, string text)
+        internal void DrawText(Graphics grfx, string text)
         {
             if (textFont == null || text == null || text == "")
                 return;
@@ -693,7 +692,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// over and under the bars across the canvas, and the vertical ones close the box at its
         /// sides. EAN and UPC guard bars reach half a text line further down.
         /// </summary>
-        internal void b(Graphics grfx, StringBuilder bars, StringBuilder pattern, StringBuilder encoded)
+        internal void DrawBars(Graphics grfx, StringBuilder bars, StringBuilder pattern, StringBuilder encoded)
         {
             string colours = bars.ToString();
             string widths = pattern.ToString();
@@ -784,7 +783,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// <summary>
         /// Frees the fonts scaled for the last paint.
         /// </summary>
-        internal void b()
+        internal void DisposeFonts()
         {
             if (textFont != null)
             {
@@ -810,7 +809,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
         /// Thresholds each pixel on brightness above 0.5 into a 1bpp indexed bitmap. The bitmap
         /// passed in may be disposed when its format has to be converted.
         /// </summary>
-        internal Bitmap a(Bitmap picture)
+        internal Bitmap ToOneBitPerPixel(Bitmap picture)
         {
             Bitmap source = picture;
             if (source.PixelFormat != PixelFormat.Format32bppPArgb)

@@ -592,12 +592,12 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             errorMessage = new ErrorMessage();  // (LINEAR_ERRORSTRING = 0)
             errorMessage.Clear();
 
-            bool savedEncoderOption;
-            savedEncoderOption = GetCheckCharacterInText();
-            bool savedEncodingState;
+            bool savedCheckCharacterInText;
+            savedCheckCharacterInText = GetCheckCharacterInText();
+            bool savedCheckCharacter;
             // GetCheckCharacterInText() and checkCharacter are saved here and restored at the end, so changes made while encoding do
             // not outlast this paint.
-            savedEncodingState = checkCharacter;
+            savedCheckCharacter = checkCharacter;
 
             if ((de != Color.Transparent) & paintingOnGraphics == false)
                 grfx.Clear(de);
@@ -685,8 +685,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 DrawErrorText(grfx, errorMessage.Get());
             }
 
-            SetCheckCharacterInText(savedEncoderOption);
-            checkCharacter = savedEncodingState;
+            SetCheckCharacterInText(savedCheckCharacterInText);
+            checkCharacter = savedCheckCharacter;
             barBuffer = null;
             patternBuffer = null;
             sourceText = null;
@@ -713,10 +713,10 @@ namespace MidaDex.Windows.Forms.LinearBarCode
             this.errorMessage = new ErrorMessage();  // (LINEAR_ERRORSTRING = 0)
             this.errorMessage.Clear();
 
-            bool savedEncoderOption;
-            savedEncoderOption = GetCheckCharacterInText();
-            bool savedEncodingState;
-            savedEncodingState = this.checkCharacter;
+            bool savedCheckCharacterInText;
+            savedCheckCharacterInText = GetCheckCharacterInText();
+            bool savedCheckCharacter;
+            savedCheckCharacter = this.checkCharacter;
 
             // force encoding for D1, EAN13 EAN8, UPCA, UPCE
             if (this.symbology == Symbologies.Code128 || this.symbology == Symbologies.Ean13 || this.symbology == Symbologies.Ean8 || this.symbology == Symbologies.UPCa || this.symbology == Symbologies.UPCe)
@@ -833,8 +833,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                 this.DrawErrorText(bitmapGraphics, this.errorMessage.Get());
             }
 
-            SetCheckCharacterInText(savedEncoderOption);
-            this.checkCharacter = savedEncodingState;
+            SetCheckCharacterInText(savedCheckCharacterInText);
+            this.checkCharacter = savedCheckCharacter;
             barBuffer = null;
             patternBuffer = null;
             sourceText = null;

@@ -1941,17 +1941,17 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 					// example 0.0254 cm is 0.01 in, shown as 10.
 					if (units == PropertyPage.supportedUnits.inch)
 					{
-                        tmpValue = (float)System.Convert.ToDouble(CMToUnits(System.Convert.ToSingle(mBarcode.XDimensionCM), units));
+                        tmpValue = CMToUnits(mBarcode.XDimensionCM, units);
 						nbXdimension.Text = (tmpValue * 1000).ToString();
 					}
 					else
 					{
-                        tmpValue1 = (float)System.Convert.ToDouble(CMToUnits(System.Convert.ToSingle(mBarcode.XDimensionCM), units));
+                        tmpValue1 = CMToUnits(mBarcode.XDimensionCM, units);
 						nbXdimension.Text = tmpValue1.ToString();
 					}
-					tmpValue = (float)System.Convert.ToDouble(CMToUnits(System.Convert.ToSingle(mBarcode.LeftMarginCM), units));
+					tmpValue = CMToUnits(mBarcode.LeftMarginCM, units);
 					nbBarCodeLeftMargin.Text = tmpValue.ToString();
-					tmpValue = (float)System.Convert.ToDouble(CMToUnits(System.Convert.ToSingle(mBarcode.TopMarginCM), units));
+					tmpValue = CMToUnits(mBarcode.TopMarginCM, units);
 					nbBarCodeTopMargin.Text = tmpValue.ToString();
 					// The unit label follows the same rule as the value: "mils" for inches,
 					// otherwise the name of the units.
@@ -1979,11 +1979,11 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 					cmboBearerBarsHorizontal.Text = mBarcode.BearerBarHorizontal.ToString();
 					cmboBarCodeCharacterGrouping.Text = mBarcode.CharacterGrouping.ToString();
 
-                    nbTextMargins.Text = CMToUnits(System.Convert.ToSingle(mBarcode.TextMarginCM), units).ToString();
+                    nbTextMargins.Text = CMToUnits(mBarcode.TextMarginCM, units).ToString();
 					//Text
 					rbTextNone.Checked = mBarcode.ShowText;
 					tmpTextColor = mBarcode.TextFontColor;
-                    nbBarCodeHeight.Text = CMToUnits(System.Convert.ToSingle(mBarcode.BarHeightCM), units).ToString();
+                    nbBarCodeHeight.Text = CMToUnits(mBarcode.BarHeightCM, units).ToString();
 					ckApplyCode128Tilde.Checked = mBarcode.ApplyTilde;
 					lblApplyTilde.Visible = true;
 					ckApplyCode128Tilde.Visible = true;
@@ -2198,8 +2198,8 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 			lblTopCaptionSpaceUnit.Text = UnitConverter.UnitsName(units);
 			if (units == PropertyPage.supportedUnits.inch)
 			{
-				nbUpperSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionTopSpace), units).ToString();
-				nbBottomSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionBottomSpace), units).ToString();
+				nbUpperSpace.Text = CMToUnits(mBarcode.CaptionTopSpace, units).ToString();
+				nbBottomSpace.Text = CMToUnits(mBarcode.CaptionBottomSpace, units).ToString();
 			}
 			else
 			{
@@ -2223,7 +2223,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 			lblBottomCaptionColor.ForeColor = mBarcode.CaptionBottomColor;
 			lblBottomCaptionColor.BackColor = mBarcode.CaptionBottomColor;
 			// The bottom space shown is always this conversion, whichever branch ran above.
-			nbBottomSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionBottomSpace), units).ToString();
+			nbBottomSpace.Text = CMToUnits(mBarcode.CaptionBottomSpace, units).ToString();
 
 			toolTip1.SetToolTip(this.cmdCaptionFontBottom, "Currently bottom caption font is " + mBarcode.CaptionFontBelow.Name + ", " + mBarcode.CaptionFontBelow.Size);
 
@@ -2245,7 +2245,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 			lblUpperCaptionColor.BackColor = mBarcode.CaptionTopColor;
 
 			// As with the bottom space, this conversion is what finally remains in the box.
-			nbUpperSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionTopSpace), units).ToString();
+			nbUpperSpace.Text = CMToUnits(mBarcode.CaptionTopSpace, units).ToString();
 
 
 			toolTip1.SetToolTip(this.cmdUpperCaptionFont, "Currently upper caption font is " + mBarcode.CaptionFontAbove.Name + ", " + mBarcode.CaptionFontAbove.Size);
@@ -2694,7 +2694,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode.PropertyPage
 		{
 			StringFormat format = new StringFormat();
 			RectangleF rect = new RectangleF(0, 0, 1000, 1000);
-			CharacterRange[] ranges = {new CharacterRange(0, (int) text.Length)};
+			CharacterRange[] ranges = {new CharacterRange(0, text.Length)};
 			Region[] regions = new Region[1];
 			format.SetMeasurableCharacterRanges(ranges);
 			regions = graphics.MeasureCharacterRanges(text, font, rect, format);

@@ -17,7 +17,7 @@ namespace MidaDex.NetAssembly
         private Int32 wi;
         private Int32 wl;
         private Int32 wc;
-        private Int32 wk;
+        private Int32 checkCharacterValue;
         private Int32 wd;
         private Int32 wf;
         private Int32 wh;
@@ -27,10 +27,10 @@ namespace MidaDex.NetAssembly
         private Int32 PosCont;
         private Int32 NumCont;
         private Int32 Flag;
-        private long wg;
+        private long checksum;
         private long wp;
-        private string curkw;
-        private string wj;
+        private string code128Letters;
+        private string startLetters;
         private string wkText;
         private string AccNumeric;
         private string ConvertedData;
@@ -54,14 +54,14 @@ namespace MidaDex.NetAssembly
         public string MidaDex_Uni_C128a(string DataToEncode)
         {
 
-            curkw = "";
+            code128Letters = "";
 
             string[] C128_fnc_a = { "EFF", "FEF", "FFE", "BBG", "BCF", "CBF", "BFC", "BGB", "CFB", "FBC", "FCB", "GBB", "AFJ", "BEJ", "BFI", "AJF", "BIF", "BJE", "FJA", "FAJ", "FBI", "EJB", "FIB", "IEI", "IBF", "JAF", "JBE", "IFB", "JEB", "JFA", "EEG", "EGE", "GEE", "ACG", "CAG", "CCE", "AGC", "CEC", "CGA", "ECC", "GAC", "GCA", "AEK", "AGI", "CEI", "AIG", "AKE", "CIE", "IIE", "ECI", "GAI", "EIC", "EKA", "EII", "IAG", "ICE", "KAE", "IEC", "IGA", "KEA", "IMA", "FDA", "OAA", "ABH", "ADF", "BAH", "BDE", "DAF", "DBE", "AFD", "AHB", "BED", "BHA", "DEB", "DFA", "HBA", "FAD", "MIA", "HAB", "CMA", "ABN", "BAN", "BBM", "ANB", "BMB", "BNA", "MBB", "NAB", "NBA", "EEM", "EME", "MEE", "AAO", "ACM", "CAM", "AMC", "AOA", "MAC", "MCA", "AIM", "AMI", "IAM", "MAI", "EDB", "EBD", "EBJ" };
 
             //**Weighted check digit calculation.
             //First check digit weighting is 1 (Start character)
-            wg = 103;
-            curkw = C128_fnc_a[Convert.ToInt32(wg)];
+            checksum = 103;
+            code128Letters = C128_fnc_a[Convert.ToInt32(checksum)];
 
             wl = Convert.ToInt32(Strings.Len(DataToEncode));
 
@@ -73,16 +73,16 @@ namespace MidaDex.NetAssembly
                 // So only codes 32 through 138 can be looked up.
                 wc = Strings.AscW(Strings.Mid(DataToEncode, wi, 1)) - 32;
                 wp = wc * wi;
-                wg = wg + wp;
-                curkw = curkw + C128_fnc_a[Convert.ToInt32(wc)];
+                checksum = checksum + wp;
+                code128Letters = code128Letters + C128_fnc_a[Convert.ToInt32(wc)];
             }
-            wk = Convert.ToInt32(wg % 103);
-            curkw = curkw + C128_fnc_a[Convert.ToInt32(wk)];
+            checkCharacterValue = Convert.ToInt32(checksum % 103);
+            code128Letters = code128Letters + C128_fnc_a[Convert.ToInt32(checkCharacterValue)];
 
             //***Final***
-            string wcurkw = curkw + "GIAH";
+            string symbolLetters = code128Letters + "GIAH";
             DataToEncode = "";
-            return wcurkw;
+            return symbolLetters;
         }
         ///   <summary>
         ///   Encode data using Universal Font Standard Code 128 Function and return a string
@@ -93,14 +93,14 @@ namespace MidaDex.NetAssembly
         {
 
             // VARIABLE
-            curkw = "";
+            code128Letters = "";
 
             string[] C128_fnc_b = { "EFF", "FEF", "FFE", "BBG", "BCF", "CBF", "BFC", "BGB", "CFB", "FBC", "FCB", "GBB", "AFJ", "BEJ", "BFI", "AJF", "BIF", "BJE", "FJA", "FAJ", "FBI", "EJB", "FIB", "IEI", "IBF", "JAF", "JBE", "IFB", "JEB", "JFA", "EEG", "EGE", "GEE", "ACG", "CAG", "CCE", "AGC", "CEC", "CGA", "ECC", "GAC", "GCA", "AEK", "AGI", "CEI", "AIG", "AKE", "CIE", "IIE", "ECI", "GAI", "EIC", "EKA", "EII", "IAG", "ICE", "KAE", "IEC", "IGA", "KEA", "IMA", "FDA", "OAA", "ABH", "ADF", "BAH", "BDE", "DAF", "DBE", "AFD", "AHB", "BED", "BHA", "DEB", "DFA", "HBA", "FAD", "MIA", "HAB", "CMA", "ABN", "BAN", "BBM", "ANB", "BMB", "BNA", "MBB", "NAB", "NBA", "EEM", "EME", "MEE", "AAO", "ACM", "CAM", "AMC", "AOA", "MAC", "MCA", "AIM", "AMI", "IAM", "MAI", "EDB", "EBD", "EBJ" };
 
             //**Weighted check digit calculation.
             //First check digit weighting is 1 (Start character)
-            wg = 104;
-            curkw = C128_fnc_b[Convert.ToInt32(wg)];
+            checksum = 104;
+            code128Letters = C128_fnc_b[Convert.ToInt32(checksum)];
 
             wl = Convert.ToInt32(Strings.Len(DataToEncode));
             for (wi = 1; wi <= wl; ++wi)
@@ -108,16 +108,16 @@ namespace MidaDex.NetAssembly
                 wc = Strings.AscW(Strings.Mid(DataToEncode, wi, 1)) - 32;
                 // For example, "AB" gives 104 + 33*1 + 34*2 = 205, and mod 103 that is 102.
                 wp = wc * wi;
-                wg = wg + wp;
-                curkw = curkw + C128_fnc_b[Convert.ToInt32(wc)];
+                checksum = checksum + wp;
+                code128Letters = code128Letters + C128_fnc_b[Convert.ToInt32(wc)];
             }
-            wk = Convert.ToInt32(wg % 103);
-            curkw = curkw + C128_fnc_b[Convert.ToInt32(wk)];
+            checkCharacterValue = Convert.ToInt32(checksum % 103);
+            code128Letters = code128Letters + C128_fnc_b[Convert.ToInt32(checkCharacterValue)];
 
             //***Final***
-            string wcurkw = curkw + "GIAH";
+            string symbolLetters = code128Letters + "GIAH";
             DataToEncode = "";
-            return wcurkw;
+            return symbolLetters;
         }
 
         ///   <summary>
@@ -129,7 +129,7 @@ namespace MidaDex.NetAssembly
         {
 
             // VARIABLES
-            curkw = "";
+            code128Letters = "";
             AccNumeric = "";
 
             string[] C128_fnc_c = { "EFF", "FEF", "FFE", "BBG", "BCF", "CBF", "BFC", "BGB", "CFB", "FBC", "FCB", "GBB", "AFJ", "BEJ", "BFI", "AJF", "BIF", "BJE", "FJA", "FAJ", "FBI", "EJB", "FIB", "IEI", "IBF", "JAF", "JBE", "IFB", "JEB", "JFA", "EEG", "EGE", "GEE", "ACG", "CAG", "CCE", "AGC", "CEC", "CGA", "ECC", "GAC", "GCA", "AEK", "AGI", "CEI", "AIG", "AKE", "CIE", "IIE", "ECI", "GAI", "EIC", "EKA", "EII", "IAG", "ICE", "KAE", "IEC", "IGA", "KEA", "IMA", "FDA", "OAA", "ABH", "ADF", "BAH", "BDE", "DAF", "DBE", "AFD", "AHB", "BED", "BHA", "DEB", "DFA", "HBA", "FAD", "MIA", "HAB", "CMA", "ABN", "BAN", "BBM", "ANB", "BMB", "BNA", "MBB", "NAB", "NBA", "EEM", "EME", "MEE", "AAO", "ACM", "CAM", "AMC", "AOA", "MAC", "MCA", "AIM", "AMI", "IAM", "MAI", "EDB", "EBD", "EBJ" };
@@ -154,10 +154,10 @@ namespace MidaDex.NetAssembly
 
             //**Weighted check digit calculation.
             //First check digit weighting is 1 (Start character)
-            wg = 105;
+            checksum = 105;
             Weight = 1;
 
-            curkw = C128_fnc_c[105];
+            code128Letters = C128_fnc_c[105];
 
             wl = Convert.ToInt32(Strings.Len(DataToEncode));
             // wi also moves forward by one inside the body, so the loop steps two characters at a
@@ -165,19 +165,19 @@ namespace MidaDex.NetAssembly
             for (wi = 1; wi <= wl; ++wi)
             {
                 Int32 wPair = Convert.ToInt32(Strings.Mid(DataToEncode, wi, 2));
-                curkw = curkw + C128_fnc_c[wPair];
+                code128Letters = code128Letters + C128_fnc_c[wPair];
                 wp = wPair * Weight;
-                wg = wg + wp;
+                checksum = checksum + wp;
                 Weight = Weight + 1;
                 wi = wi + 1;
             }
-            wk = Convert.ToInt32(wg % 103);
-            curkw = curkw + C128_fnc_c[wk];
+            checkCharacterValue = Convert.ToInt32(checksum % 103);
+            code128Letters = code128Letters + C128_fnc_c[checkCharacterValue];
 
             //***Final***
-            string wcurkw = curkw + "GIAH";
+            string symbolLetters = code128Letters + "GIAH";
             DataToEncode = "";
-            return wcurkw;
+            return symbolLetters;
         }
 
         // MidaDex_Uni_UCC128
@@ -212,7 +212,7 @@ namespace MidaDex.NetAssembly
         public object MidaDex_Uni_C128(string DataToEncode, bool ApplyTilde = false)
         {
 
-            curkw = "";
+            code128Letters = "";
 
             // HANDLE TILDE
             if (ApplyTilde)
@@ -265,43 +265,43 @@ namespace MidaDex.NetAssembly
             wm = Strings.AscW(Strings.Mid(wSC128_Data, 1, 1));
             if (wm < 32)
             {
-                wj = "EDB";
+                startLetters = "EDB";
             }
             if (wm > 31 & wm < 127)
             {
-                wj = "EBD";
+                startLetters = "EBD";
             }
             if (wm == 197)
             {
-                wj = "EBD";
+                startLetters = "EBD";
             }
             if (wl > 3 & Information.IsNumeric(Strings.Mid(wSC128_Data, 1, 4)))
             {
-                wj = "EBJ";
+                startLetters = "EBJ";
             }
             if (wm == 202)
             {
-                wj = "EBJ";
+                startLetters = "EBJ";
             }
             if (wm > 211)
             {
-                wj = "EBJ";
+                startLetters = "EBJ";
             }
-            if (Strings.StrComp(wj, "EDB") == 0)
+            if (Strings.StrComp(startLetters, "EDB") == 0)
             {
                 AccCurrSubset = "A";
             }
-            if (Strings.StrComp(wj, "EBD") == 0)
+            if (Strings.StrComp(startLetters, "EBD") == 0)
             {
                 AccCurrSubset = "B";
             }
-            if (Strings.StrComp(wj, "EBJ") == 0)
+            if (Strings.StrComp(startLetters, "EBJ") == 0)
             {
                 AccCurrSubset = "C";
             }
 
-            // The start character is kept in wj, outside DataToEncode. Its value enters the
-            // checksum only through the initial wg (103, 104 or 105), with weight 1.
+            // The start character is kept in startLetters, outside DataToEncode. Its value enters the
+            // checksum only as its initial value (103, 104 or 105), with weight 1.
             for (wi = 1; wi <= wl; ++wi)
             {
                 AscChr = Strings.AscW(Strings.Mid(wSC128_Data, wi, 1));
@@ -390,17 +390,17 @@ namespace MidaDex.NetAssembly
             }
 
             //**Weighted check digit calculation.
-            if (Strings.StrComp(wj, "EDB") == 0)
+            if (Strings.StrComp(startLetters, "EDB") == 0)
             {
-                wg = 103;
+                checksum = 103;
             }
-            if (Strings.StrComp(wj, "EBD") == 0)
+            if (Strings.StrComp(startLetters, "EBD") == 0)
             {
-                wg = 104;
+                checksum = 104;
             }
-            if (Strings.StrComp(wj, "EBJ") == 0)
+            if (Strings.StrComp(startLetters, "EBJ") == 0)
             {
-                wg = 105;
+                checksum = 105;
             }
             wl = Convert.ToInt32(Strings.Len(DataToEncode));
 
@@ -423,18 +423,18 @@ namespace MidaDex.NetAssembly
                 {
                     wc = 0;
                 }
-                curkw = curkw + C128_fnc_c[Convert.ToInt32(wc)];
+                code128Letters = code128Letters + C128_fnc_c[Convert.ToInt32(wc)];
                 wp = wc * wi;
-                wg = wg + wp;
+                checksum = checksum + wp;
             }
             // The symbol check value is the weighted sum mod 103, so it is 0 to 102. The stop
             // pattern is appended after it.
-            wk = Convert.ToInt32(wg % 103);
+            checkCharacterValue = Convert.ToInt32(checksum % 103);
             DataToEncode = "";
 
             //***Final***
-            string wcurkw = wj + curkw + C128_fnc_c[Convert.ToInt32(wk)] + "GIAH";
-            return wcurkw;
+            string symbolLetters = startLetters + code128Letters + C128_fnc_c[Convert.ToInt32(checkCharacterValue)] + "GIAH";
+            return symbolLetters;
         }
 
         // MidaDex_Uni_C128HR
@@ -701,7 +701,7 @@ namespace MidaDex.NetAssembly
             }
             DataToEncode = AccNumeric;
             Int32 wWeight = 3;
-            wg = 0;
+            checksum = 0;
             wl = Convert.ToInt32(Strings.Len(DataToEncode));
             // The check digit uses weights 3 and 1 from the right. It is always computed but
             // appended only on request. For example, "1234" gives 4*3 + 3 + 2*3 + 1 = 22, so the
@@ -709,21 +709,21 @@ namespace MidaDex.NetAssembly
             for (wi = wl; wi >= 1; --wi)
             {
                 wm = Convert.ToInt32(Strings.Mid(DataToEncode, wi, 1));
-                wg = wg + wm * wWeight;
+                checksum = checksum + wm * wWeight;
                 wWeight = 4 - wWeight;
             }
-            wi = Convert.ToInt32(wg % 10);
+            wi = Convert.ToInt32(checksum % 10);
             if (wi != 0)
             {
-                wk = 10 - wi;
+                checkCharacterValue = 10 - wi;
             }
             else
             {
-                wk = 0;
+                checkCharacterValue = 0;
             }
             if (IncludeCheckDigit)
             {
-                DataToEncode = DataToEncode + Convert.ToString(wk);
+                DataToEncode = DataToEncode + Convert.ToString(checkCharacterValue);
             }
             // Digits are encoded in pairs, so odd-length data gets a leading zero after any check
             // digit is added. For example, "12348" becomes "012348".
@@ -877,15 +877,15 @@ namespace MidaDex.NetAssembly
             wi = Convert.ToInt32(mod % 10);
             if (wi != 0)
             {
-                wk = 10 - wi;
+                checkCharacterValue = 10 - wi;
             }
             else
             {
-                wk = 0;
+                checkCharacterValue = 0;
             }
             if (IncludeCheckDigit)
             {
-                post_ln = post_ln + Postnet_fnc[wk];
+                post_ln = post_ln + Postnet_fnc[checkCharacterValue];
             }
 
             // A frame character is written before and after the digits, including the check digit
@@ -933,15 +933,15 @@ namespace MidaDex.NetAssembly
             wi = Convert.ToInt32(mod % 10);
             if (wi != 0)
             {
-                wk = 10 - wi;
+                checkCharacterValue = 10 - wi;
             }
             else
             {
-                wk = 0;
+                checkCharacterValue = 0;
             }
             if (IncludeCheckDigit)
             {
-                post_ln = post_ln + Plant_fnc[wk];
+                post_ln = post_ln + Plant_fnc[checkCharacterValue];
             }
 
             StrText = "n" + post_ln + "n";
@@ -976,7 +976,7 @@ namespace MidaDex.NetAssembly
             DataToEncode = Strings.UCase(DataToEncode);
 
             wl = Convert.ToInt32(Strings.Len(DataToEncode));
-            wg = 0;
+            checksum = 0;
             for (wi = 1; wi <= wl; ++wi)
             {
                 wh = Strings.AscW(Strings.Mid(DataToEncode, wi, 1));
@@ -1026,7 +1026,7 @@ namespace MidaDex.NetAssembly
                 // the output and the check sum.
                 if (wd != Conversion.Val("99") & IncludeCheckDigit)
                 {
-                    wg = wg + wd;
+                    checksum = checksum + wd;
                 }
                 if (wd != Conversion.Val("99"))
                 {
@@ -1112,8 +1112,8 @@ namespace MidaDex.NetAssembly
             {
                 // The check character is the sum of the symbol values mod 43. For example, "AB"
                 // gives 10 + 11 = 21.
-                wk = Convert.ToInt32(wg % 43);
-                C39_curN_pattern = C39_N_Pattern[wk];
+                checkCharacterValue = Convert.ToInt32(checksum % 43);
+                C39_curN_pattern = C39_N_Pattern[checkCharacterValue];
                 // These tests reuse wd from the last input character. If that character was
                 // unsupported, or the input was empty, no check character is written.
                 if (N_Dimension == 3 & wd != Conversion.Val("99"))
@@ -1333,17 +1333,17 @@ namespace MidaDex.NetAssembly
 
             if (TotalNb != 0)
             {
-                wk = Convert.ToInt32(Strings.Format(10 - TotalNb, ""));
+                checkCharacterValue = Convert.ToInt32(Strings.Format(10 - TotalNb, ""));
             }
             else
             {
-                wk = Convert.ToInt32("0");
+                checkCharacterValue = Convert.ToInt32("0");
             }
 
 
             if (IncludeCheckDigit)
             {
-                DataToEncode = DataToEncode + Convert.ToString(wk);
+                DataToEncode = DataToEncode + Convert.ToString(checkCharacterValue);
             }
 
 

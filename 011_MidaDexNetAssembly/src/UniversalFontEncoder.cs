@@ -63,7 +63,7 @@ namespace MidaDex.NetAssembly
             checksum = 103;
             code128Letters = C128_fnc_a[Convert.ToInt32(checksum)];
 
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
 
             // The weight is the character position. For example, "AB" gives 103 + 33 + 34*2 = 204,
             // and mod 103 that is 101.
@@ -74,10 +74,10 @@ namespace MidaDex.NetAssembly
                 wc = Strings.AscW(Strings.Mid(DataToEncode, wi, 1)) - 32;
                 wp = wc * wi;
                 checksum = checksum + wp;
-                code128Letters = code128Letters + C128_fnc_a[Convert.ToInt32(wc)];
+                code128Letters = code128Letters + C128_fnc_a[wc];
             }
             checkCharacterValue = Convert.ToInt32(checksum % 103);
-            code128Letters = code128Letters + C128_fnc_a[Convert.ToInt32(checkCharacterValue)];
+            code128Letters = code128Letters + C128_fnc_a[checkCharacterValue];
 
             //***Final***
             string symbolLetters = code128Letters + "GIAH";
@@ -102,17 +102,17 @@ namespace MidaDex.NetAssembly
             checksum = 104;
             code128Letters = C128_fnc_b[Convert.ToInt32(checksum)];
 
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             for (wi = 1; wi <= wl; ++wi)
             {
                 wc = Strings.AscW(Strings.Mid(DataToEncode, wi, 1)) - 32;
                 // For example, "AB" gives 104 + 33*1 + 34*2 = 205, and mod 103 that is 102.
                 wp = wc * wi;
                 checksum = checksum + wp;
-                code128Letters = code128Letters + C128_fnc_b[Convert.ToInt32(wc)];
+                code128Letters = code128Letters + C128_fnc_b[wc];
             }
             checkCharacterValue = Convert.ToInt32(checksum % 103);
-            code128Letters = code128Letters + C128_fnc_b[Convert.ToInt32(checkCharacterValue)];
+            code128Letters = code128Letters + C128_fnc_b[checkCharacterValue];
 
             //***Final***
             string symbolLetters = code128Letters + "GIAH";
@@ -135,7 +135,7 @@ namespace MidaDex.NetAssembly
             string[] C128_fnc_c = { "EFF", "FEF", "FFE", "BBG", "BCF", "CBF", "BFC", "BGB", "CFB", "FBC", "FCB", "GBB", "AFJ", "BEJ", "BFI", "AJF", "BIF", "BJE", "FJA", "FAJ", "FBI", "EJB", "FIB", "IEI", "IBF", "JAF", "JBE", "IFB", "JEB", "JFA", "EEG", "EGE", "GEE", "ACG", "CAG", "CCE", "AGC", "CEC", "CGA", "ECC", "GAC", "GCA", "AEK", "AGI", "CEI", "AIG", "AKE", "CIE", "IIE", "ECI", "GAI", "EIC", "EKA", "EII", "IAG", "ICE", "KAE", "IEC", "IGA", "KEA", "IMA", "FDA", "OAA", "ABH", "ADF", "BAH", "BDE", "DAF", "DBE", "AFD", "AHB", "BED", "BHA", "DEB", "DFA", "HBA", "FAD", "MIA", "HAB", "CMA", "ABN", "BAN", "BBM", "ANB", "BMB", "BNA", "MBB", "NAB", "NBA", "EEM", "EME", "MEE", "AAO", "ACM", "CAM", "AMC", "AOA", "MAC", "MCA", "AIM", "AMI", "IAM", "MAI", "EDB", "EBD", "EBJ" };
 
             //Remove all non numeric characters
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             for (wi = 1; wi <= wl; ++wi)
             {
                 if (Information.IsNumeric(Strings.Mid(DataToEncode, wi, 1)))
@@ -159,7 +159,7 @@ namespace MidaDex.NetAssembly
 
             code128Letters = C128_fnc_c[105];
 
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             // wi also moves forward by one inside the body, so the loop steps two characters at a
             // time while Weight counts pairs.
             for (wi = 1; wi <= wl; ++wi)
@@ -218,7 +218,7 @@ namespace MidaDex.NetAssembly
             if (ApplyTilde)
             {
                 ConvertedData = "";
-                wl = Convert.ToInt32(Strings.Len(DataToEncode));
+                wl = Strings.Len(DataToEncode);
                 for (wi = 1; wi <= wl; ++wi)
                 {
                     // "~m" followed by two digits inserts a mod-10 check digit. It is computed
@@ -255,7 +255,7 @@ namespace MidaDex.NetAssembly
             string[] C128_fnc_c = { "EFF", "FEF", "FFE", "BBG", "BCF", "CBF", "BFC", "BGB", "CFB", "FBC", "FCB", "GBB", "AFJ", "BEJ", "BFI", "AJF", "BIF", "BJE", "FJA", "FAJ", "FBI", "EJB", "FIB", "IEI", "IBF", "JAF", "JBE", "IFB", "JEB", "JFA", "EEG", "EGE", "GEE", "ACG", "CAG", "CCE", "AGC", "CEC", "CGA", "ECC", "GAC", "GCA", "AEK", "AGI", "CEI", "AIG", "AKE", "CIE", "IIE", "ECI", "GAI", "EIC", "EKA", "EII", "IAG", "ICE", "KAE", "IEC", "IGA", "KEA", "IMA", "FDA", "OAA", "ABH", "ADF", "BAH", "BDE", "DAF", "DBE", "AFD", "AHB", "BED", "BHA", "DEB", "DFA", "HBA", "FAD", "MIA", "HAB", "CMA", "ABN", "BAN", "BBM", "ANB", "BMB", "BNA", "MBB", "NAB", "NBA", "EEM", "EME", "MEE", "AAO", "ACM", "CAM", "AMC", "AOA", "MAC", "MCA", "AIM", "AMI", "IAM", "MAI", "EDB", "EBD", "EBJ" };
 
             //**Start character processing before encoding. No check digit with this
-            wl = Convert.ToInt32(Strings.Len(wSC128_Data));
+            wl = Strings.Len(wSC128_Data);
 
             // The start subset comes from the first character. The checks run in this order and a
             // later match overrides an earlier one. Four leading digits, code 202, or any code
@@ -402,7 +402,7 @@ namespace MidaDex.NetAssembly
             {
                 checksum = 105;
             }
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
 
             // Check-value mapping. Codes below 135 give code minus 32. Codes from 135 up give code
             // minus 100, so the shift characters 199, 200, 201 and 202 give 99, 100, 101 and 102.
@@ -423,7 +423,7 @@ namespace MidaDex.NetAssembly
                 {
                     wc = 0;
                 }
-                code128Letters = code128Letters + C128_fnc_c[Convert.ToInt32(wc)];
+                code128Letters = code128Letters + C128_fnc_c[wc];
                 wp = wc * wi;
                 checksum = checksum + wp;
             }
@@ -433,7 +433,7 @@ namespace MidaDex.NetAssembly
             DataToEncode = "";
 
             //***Final***
-            string symbolLetters = startLetters + code128Letters + C128_fnc_c[Convert.ToInt32(checkCharacterValue)] + "GIAH";
+            string symbolLetters = startLetters + code128Letters + C128_fnc_c[checkCharacterValue] + "GIAH";
             return symbolLetters;
         }
 
@@ -455,7 +455,7 @@ namespace MidaDex.NetAssembly
             if (ApplyTilde)
             {
                 ConvertedData = "";
-                wl = Convert.ToInt32(Strings.Len(StrText));
+                wl = Strings.Len(StrText);
                 for (wi = 1; wi <= wl; ++wi)
                 {
                     if (wi < wl - 2 & Strings.StrComp(Strings.Mid(StrText, wi, 2), "~m") == 0 & Information.IsNumeric(Strings.Mid(StrText, wi + 2, 2)))
@@ -486,13 +486,13 @@ namespace MidaDex.NetAssembly
             ConvertedData = "";
 
             string BCHR = "";
-            wl = Convert.ToInt32(Strings.Len(DataToFormat));
+            wl = Strings.Len(DataToFormat);
             for (wi = 1; wi <= wl; ++wi)
             {
                 // Flag is reset for every character, so it is always 0 when the branches below are
                 // tested. Only the else-if chain decides which branch wins.
                 Flag = 0;
-                wh = Convert.ToInt32(Strings.AscW(Strings.Mid(DataToFormat, wi, 1)));
+                wh = Strings.AscW(Strings.Mid(DataToFormat, wi, 1));
                 // Codes 202 and 212 through 218 open an application identifier that is printed in
                 // parentheses. At least three more characters must follow, or else the marker is
                 // just dropped.
@@ -615,7 +615,7 @@ namespace MidaDex.NetAssembly
                 StrText = DataToFormat;
                 DataToFormat = "";
                 ConvertedData = "";
-                wl = Convert.ToInt32(Strings.Len(StrText));
+                wl = Strings.Len(StrText);
                 for (wi = 1; wi <= wl; ++wi)
                 {
                     if (wi < wl - 2 & Strings.StrComp(Strings.Mid(StrText, wi, 2), "~m") == 0 & Information.IsNumeric(Strings.Mid(StrText, wi + 2, 2)))
@@ -644,7 +644,7 @@ namespace MidaDex.NetAssembly
 
             bch = "";
 
-            wl = Convert.ToInt32(Strings.Len(DataToFormat));
+            wl = Strings.Len(DataToFormat);
             Int32 wz = 0;
             // The count includes only printable ASCII. A space is added whenever the count is a
             // multiple of SpacingNumber, which also happens before the first printable character
@@ -691,7 +691,7 @@ namespace MidaDex.NetAssembly
             }
             // removes all  none number chars
             string[] ILV_pattern = { "nnwwn", "wnnnw", "nwnnw", "wwnnn", "nnwnw", "wnwnn", "nwwnn", "nnnww", "wnnwn", "nwnwn" };
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             for (wi = 1; wi <= wl; ++wi)
             {
                 if (Information.IsNumeric(Strings.Mid(DataToEncode, wi, 1)))
@@ -702,7 +702,7 @@ namespace MidaDex.NetAssembly
             DataToEncode = AccNumeric;
             Int32 wWeight = 3;
             checksum = 0;
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             // The check digit uses weights 3 and 1 from the right. It is always computed but
             // appended only on request. For example, "1234" gives 4*3 + 3 + 2*3 + 1 = 22, so the
             // check digit is 8.
@@ -732,7 +732,7 @@ namespace MidaDex.NetAssembly
                 DataToEncode = "0" + DataToEncode;
             }
 
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
 
             // In each pair the first digit gives the bar widths and the second gives the space
             // widths. Each of the five positions becomes one font character chosen by the narrow
@@ -855,7 +855,7 @@ namespace MidaDex.NetAssembly
             long mod = 0;
 
             string[] Postnet_fnc = { "mjo", "jkn", "jln", "jmo", "kjn", "kko", "klo", "ljn", "lko", "llo" };
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             for (wi = 1; wi <= wl; ++wi)
             {
                 if (Information.IsNumeric(Strings.Mid(DataToEncode, wi, 1)))
@@ -865,7 +865,7 @@ namespace MidaDex.NetAssembly
             }
 
             DataToEncode = AccNumeric;
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             for (wi = 1; wi <= wl; ++wi)
             {
                 wc = Convert.ToInt32(Math.Round(Conversion.Val(Strings.Mid(DataToEncode, wi, 1))));
@@ -912,7 +912,7 @@ namespace MidaDex.NetAssembly
             long mod = 0;
 
             string[] Plant_fnc = { "jmn", "mlo", "mko", "mjn", "lmo", "lln", "lkn", "kmo", "kln", "kkn" };
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             for (wi = 1; wi <= wl; ++wi)
             {
                 if (Information.IsNumeric(Strings.Mid(DataToEncode, wi, 1)))
@@ -922,7 +922,7 @@ namespace MidaDex.NetAssembly
             }
 
             DataToEncode = AccNumeric;
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             for (wi = 1; wi <= wl; ++wi)
             {
                 wc = Convert.ToInt32(Math.Round(Conversion.Val(Strings.Mid(DataToEncode, wi, 1))));
@@ -975,7 +975,7 @@ namespace MidaDex.NetAssembly
             // have patterns.
             DataToEncode = Strings.UCase(DataToEncode);
 
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             checksum = 0;
             for (wi = 1; wi <= wl; ++wi)
             {
@@ -1294,7 +1294,7 @@ namespace MidaDex.NetAssembly
                 }
             }
             DataToEncode = AccNumeric;
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
 
             string wpStr = "";
             bool wpFlag = true;
@@ -1476,7 +1476,7 @@ namespace MidaDex.NetAssembly
             // accepted, and unsupported characters are silently skipped. No check character is
             // added.
             DataToEncode = CodabarStart + DataToEncode + CodabarStop;
-            wl = Convert.ToInt32(Strings.Len(DataToEncode));
+            wl = Strings.Len(DataToEncode);
             string wf = "";
 
             for (wi = 1; wi <= wl; ++wi)

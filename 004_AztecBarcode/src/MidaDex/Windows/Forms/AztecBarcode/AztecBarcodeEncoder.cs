@@ -74,11 +74,11 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             int i;
             int j = 0;
-            int d1 = UserDataToEncode.Length;
+            int dataLength = UserDataToEncode.Length;
             string buffer = "";
 
             //Assign a value to variables
-            for (i = 0; i < d1; i++)
+            for (i = 0; i < dataLength; i++)
             {
                 j = UserDataToEncode[i];
                 //If the character is a tilde, check for properties
@@ -92,13 +92,13 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                             // This always takes three characters after "~d". A short tail or a
                             // non-number throws and is caught below, which keeps the tilde.
                             string buffertilde = UserDataToEncode.Substring(i + 2, (i + 4 + 1) - (i + 2));
-                            int checkd = 0;
-                            checkd = int.Parse(buffertilde);
-                            if (checkd > 255)
+                            int charCode = 0;
+                            charCode = int.Parse(buffertilde);
+                            if (charCode > 255)
                             {
-                                checkd = 255;
+                                charCode = 255;
                             }
-                            buffer += (Char)checkd;
+                            buffer += (Char)charCode;
                             // This skips 'd' and the three digits; the loop's own i++ skips the
                             // tilde.
                             i = i + 4;
@@ -123,7 +123,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         }
 
         //Start Font Encoding
-        internal string FontEncodeAztec(string DataToEncode, bool ProcessTilde, int ErrorCorrectionLevel, bool ReadIntialization)
+        internal string FontEncodeAztec(string DataToEncode, bool ProcessTilde, int ErrorCorrectionLevel, bool ReaderInitialization)
         {
             if (DataToEncode == "")
             {
@@ -159,7 +159,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 ecLevel = ErrorCorrectionLevel;
             }
 
-            if (ReadIntialization == true)
+            if (ReaderInitialization == true)
             {
                 readerIni = true;
             }
@@ -432,7 +432,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         private int bmsk = 0;
         private int pix = 0;
 
-        private void SwitchSets(int src, int des)
+        private void SwitchSets(int src, int dest)
         {
             char[] tmp = new char[5];
             string[][] charset;
@@ -447,14 +447,14 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             mpat[5] = new string[] { "U", "L", "M", "P", "D", "" };
 
             charset = mpat;
-            pat[des] = pat[src];
+            pat[dest] = pat[src];
             if (ndat[src] != 0)
             {
                 stmp = ndat[src].ToString();
-                pat[des] = pat[des] + stmp;
+                pat[dest] = pat[dest] + stmp;
             }
-            pat[des] = pat[des] + charset[src][des];
-            ndat[des] = 0;
+            pat[dest] = pat[dest] + charset[src][dest];
+            ndat[dest] = 0;
         }
 
         private void SwitchShift(int cset, string s, int v)
@@ -1496,10 +1496,10 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     // Only an all-digit data string reaches here: Convert.ToInt32 throws on
                     // anything else, and the value mod 256 is split into two 4-bit words, e.g.
                     // "300" gives 44, so word[0]=2 and word[1]=12.
-                    int iDataLength = Convert.ToInt32(dataToEncode) % 256;
+                    int runeValue = Convert.ToInt32(dataToEncode) % 256;
 
-                    word[0] = iDataLength / 16;
-                    word[1] = iDataLength % 16;
+                    word[0] = runeValue / 16;
+                    word[1] = runeValue % 16;
                 }
                 ndata = 2;
                 ncheck = 5;
@@ -1535,13 +1535,13 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         private int[] AztecEncode(int fill, int show)
         {
             int i, n, tn;
-            int mydone = 0;
-            string lastT = " ";
+            int repeat = 0;
+            string idSeparator = " ";
             string tmp = "";
-            int temp = 0; ;
+            int savedEcLevel = 0; ;
 
             //frees buffers
-            temp = ecLevel;
+            savedEcLevel = ecLevel;
             tn = 1;
             for (i = 0; i < sah.Length; i++) sah[i] = '\0';
 
@@ -1556,7 +1556,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             {
                 do
                 {
-                    mydone = 0;
+                    repeat = 0;
                     tn = FindSize();
                     if (tn != 0 && nlayers != 0)
                     {
@@ -1573,7 +1573,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                                 {
                                     if (sah[i] == 0)
                                     {
-                                        lastT.ToCharArray().CopyTo(sah, i);
+                                        idSeparator.ToCharArray().CopyTo(sah, i);
                                         break;
                                     }
                                 }
@@ -1589,7 +1589,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                                 {
                                     if (sah[i] == 0)
                                     {
-                                        lastT.ToCharArray().CopyTo(sah, i);
+                                        idSeparator.ToCharArray().CopyTo(sah, i);
                                         break;
                                     }
                                 }
@@ -1643,7 +1643,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
                         do
                         {
-                            xin = mydone = 0;
+                            xin = repeat = 0;
                             if (numOfSymbols > 1)
                             {
                                 for (i = 1; i < numOfSymbols && tn != 0; i++)
@@ -1667,12 +1667,12 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                                     // set is encoded again.
                                     if ((ecLevel >= 100) && (numOfSymbols > 1))
                                     {
-                                        symmax++; mydone = 1;
+                                        symmax++; repeat = 1;
                                     }
                                     else tn = 0;
                                 }
                             }
-                        } while (mydone != 0);
+                        } while (repeat != 0);
                         nwords = n;
                     }
                     if (tn == 0 && ecLevel < 99)
@@ -1680,9 +1680,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         if (ecLevel != 0)
                             ecLevel += 1;
                         else ecLevel = 24; //Default of 24
-                        mydone = 1; //repeat
+                        repeat = 1;
                     }
-                } while (mydone != 0);
+                } while (repeat != 0);
             }
 
             int z;
@@ -1703,7 +1703,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                             {
                                 if (sah[i] == 0)
                                 {
-                                    lastT.ToCharArray().CopyTo(sah, i);
+                                    idSeparator.ToCharArray().CopyTo(sah, i);
                                     break;
                                 }
                             }
@@ -1719,7 +1719,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                             {
                                 if (sah[i] == 0)
                                 {
-                                    lastT.ToCharArray().CopyTo(sah, i);
+                                    idSeparator.ToCharArray().CopyTo(sah, i);
                                     break;
                                 }
                             }
@@ -1804,7 +1804,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     CreateBitMap(bitmap);
                 }
             }
-            ecLevel = temp;
+            ecLevel = savedEcLevel;
             return bitmap;
         }
 

@@ -275,16 +275,16 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     byte pixelR = Marshal.ReadByte(origData.Scan0, byteIndexOfCurrentPixelInOrigData + 2);
                     byte pixelG = Marshal.ReadByte(origData.Scan0, byteIndexOfCurrentPixelInOrigData + 1);
                     byte pixelB = Marshal.ReadByte(origData.Scan0, byteIndexOfCurrentPixelInOrigData + 0);
-                    Color x1 = Color.FromArgb(pixelR, pixelG, pixelB);
+                    Color pixelColor = Color.FromArgb(pixelR, pixelG, pixelB);
 
-                    bool tPixel;
+                    bool isBright;
 
-                    if (x1.GetBrightness() > 0.5f)
-                        tPixel = true;
+                    if (pixelColor.GetBrightness() > 0.5f)
+                        isBright = true;
                     else
-                        tPixel = false;
+                        isBright = false;
 
-                    if (tPixel == true)
+                    if (isBright == true)
                         SetIndexedPixel(x, y, newData, true);
                 }//Next x
             }//Next y
@@ -305,7 +305,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             else p &= (byte)(mask ^ 0xff);
             Marshal.WriteByte(bmd.Scan0, index, p);
         }
-        internal int GetFontDecentInPixels(Font FontToCheck)
+        internal int GetFontDescentInPixels(Font FontToCheck)
         {
             int desc = FontToCheck.FontFamily.GetCellDescent(FontStyle.Regular);
             // Gives the descent as a share of the em height times the font size, in the font's own
@@ -318,7 +318,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
             int height1 = (int)inFont.GetHeight(res);
 
-            return height1 + GetFontDecentInPixels(inFont);
+            return height1 + GetFontDescentInPixels(inFont);
 
         }
 
@@ -380,7 +380,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             if (grfx.PageUnit == GraphicsUnit.Pixel)
             {
                 CaptionTextFontHeightAbove = (int)actualCaptionFontAbove.GetHeight(fltResolution);
-                CaptionTextFontHeightAbove += GetFontDecentInPixels(actualCaptionFontAbove);
+                CaptionTextFontHeightAbove += GetFontDescentInPixels(actualCaptionFontAbove);
             }
             else
             {
@@ -436,7 +436,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             if (grfx.PageUnit == GraphicsUnit.Pixel)
             {
                 CaptionTextFontHeightBelow = (int)actualCaptionFontBelow.GetHeight(fltResolution);
-                CaptionTextFontHeightBelow += GetFontDecentInPixels(actualCaptionFontBelow);
+                CaptionTextFontHeightBelow += GetFontDescentInPixels(actualCaptionFontBelow);
             }
             else
             {
@@ -784,7 +784,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
 
             /////////////////
-            float Xdim = CanvasSize.Width - (2f * leftMarginPixels);
+            float symbolWidth = CanvasSize.Width - (2f * leftMarginPixels);
             float StringWidth = 0;
             //************************
             //ADD TO WIDTH IF too narrow
@@ -795,7 +795,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 if (CanvasSize.Width < (StringWidth = getStringSize(grfx, captionBelow, actualCaptionFontBelow).Width))
                 {
                     CanvasSize.Width = StringWidth;
-                    leftMarginPixels = (CanvasSize.Width - Xdim) / 2f;
+                    leftMarginPixels = (CanvasSize.Width - symbolWidth) / 2f;
 
                 }
 
@@ -805,7 +805,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 if (CanvasSize.Width < (StringWidth = getStringSize(grfx, captionAbove, actualCaptionFontAbove).Width))
                 {
                     CanvasSize.Width = StringWidth;
-                    leftMarginPixels = (CanvasSize.Width - Xdim) / 2f;
+                    leftMarginPixels = (CanvasSize.Width - symbolWidth) / 2f;
 
                 }
 

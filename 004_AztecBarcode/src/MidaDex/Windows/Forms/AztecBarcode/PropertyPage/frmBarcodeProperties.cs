@@ -372,7 +372,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			}
 		}
 
-		private void UpdatePictureBoxDataMatrix()
+		private void UpdatePictureBoxStretched()
 		{
 			// The preview bitmap is the picture box's size, and the EMF is stretched over all of
 			// it without keeping its aspect ratio.
@@ -415,26 +415,26 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			//This function is used to stretch preview bitmap to fit the picturebox
 			//It increses or decreases image size and centers it in picturebox
 			//Least margin of picturebox is used to stretch preview bitmap
-			float blackHeight;
-			float BlackWidth;
+			float drawnHeight;
+			float drawnWidth;
 
 			// The longer side of the EMF decides which side of the picture box is filled. The
 			// other side is scaled, and the result is centred using (box size - drawn size) / 2.
 			if (mBarcode.IndependentEMF.Width > mBarcode.IndependentEMF.Height)
 			{
-				BlackWidth = PictureBox1.Width;
-				if (BlackWidth > mBarcode.Width) //if picturebox width is greater than barcode width
-					blackHeight = ((BlackWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
+				drawnWidth = PictureBox1.Width;
+				if (drawnWidth > mBarcode.Width) //if picturebox width is greater than barcode width
+					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
 				else //if picturebox width is less than barcode width
-					blackHeight = ((BlackWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
+					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
 			}
 			else
 			{
-				blackHeight = PictureBox1.Height;
-				if (blackHeight > mBarcode.Height) //if picturebox height is greater than barcode height
-					BlackWidth = ((blackHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
+				drawnHeight = PictureBox1.Height;
+				if (drawnHeight > mBarcode.Height) //if picturebox height is greater than barcode height
+					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
 				else //if picturebox height is less than barcode height
-					BlackWidth = ((blackHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
+					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
 			}
 			Bitmap newImage = new Bitmap(PictureBox1.Width, PictureBox1.Height);
 			Graphics g = Graphics.FromImage(newImage);
@@ -445,7 +445,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 				{
 					// The image is centred. For example, in a 104 px box with a drawn width of 80,
 					// it starts at x = 12.
-					g.DrawImage(mBarcode.IndependentEMF, (PictureBox1.Width - BlackWidth) / 2, (PictureBox1.Height - blackHeight) / 2, BlackWidth, blackHeight);
+					g.DrawImage(mBarcode.IndependentEMF, (PictureBox1.Width - drawnWidth) / 2, (PictureBox1.Height - drawnHeight) / 2, drawnWidth, drawnHeight);
 				}
 				catch
 				{

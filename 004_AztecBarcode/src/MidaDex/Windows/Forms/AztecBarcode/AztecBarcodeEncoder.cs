@@ -637,11 +637,11 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             {
                 case 0:
                     if (c == ' ') return 2;
-                    if (c >= (int)'A' && c <= (int)'Z') return c - (int)'A' + 3;
+                    if (c >= 'A' && c <= 'Z') return c - 'A' + 3;
                     break;
                 case 1:
                     if (c == ' ') return 2;
-                    if (c >= (int)'a' && c <= (int)'z') return c - (int)'a' + 3;
+                    if (c >= 'a' && c <= 'z') return c - 'a' + 3;
                     break;
                 case 2:
                     if (c == ' ') return 2;
@@ -671,7 +671,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     break;
                 case 4:
                     if (c == ' ') return 2;
-                    if (c >= (int)'0' && c <= (int)'9') return c - (int)'0' + 3;
+                    if (c >= '0' && c <= '9') return c - '0' + 3;
                     if (c == ',') return 13;
                     if (c == '.') return 14;
                     if (c == 257) return 2 * 256 + 14;
@@ -1208,9 +1208,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         default: // Byte mode
                             if (c < 256)
                             {
-                                if (c == (int)'U') sett = 0;
-                                if (c == (int)'L') sett = 1;
-                                if (c == (int)'M') sett = 2;
+                                if (c == 'U') sett = 0;
+                                if (c == 'L') sett = 1;
+                                if (c == 'M') sett = 2;
                             }
                             else
                             {
@@ -1252,7 +1252,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
         private int prod(int x, int y, int gf)
         {
-            if (Convert.ToBoolean(x) == false || Convert.ToBoolean(y) == false)
+            if (x == 0 || y == 0)
                 return 0;
             return alog[(log[x] + log[y]) % (gf - 1)];
         }
@@ -1481,7 +1481,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             }
             else
             {
-                if (Convert.ToBoolean(nlayers))
+                if (nlayers != 0)
                 {
                     // Compact mode message: nlayers-1 sits in the top bits of word[0] and ndata-1
                     // fills the remaining six bits. For example, 2 layers and 20 data words give
@@ -1618,7 +1618,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         if (nlayers <= 2)
                         {
                             nwords /= 6;
-                            gfield = (int)(1 << 6);
+                            gfield = (1 << 6);
                             ppoly = 67;
                         }
                         else if (nlayers <= 8)
@@ -1630,13 +1630,13 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         else if (nlayers <= 22)
                         {
                             nwords /= 10;
-                            gfield = (int)(1 << 10);
+                            gfield = (1 << 10);
                             ppoly = 1033;
                         }
                         else
                         {
                             nwords /= 12;
-                            gfield = (int)(1 << 12);
+                            gfield = (1 << 12);
                             ppoly = 4201;
                         }
 
@@ -1741,7 +1741,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     if (nlayers <= 2)
                     {
                         nwords /= 6;
-                        gfield = (int)(1 << 6);
+                        gfield = (1 << 6);
                         ppoly = 67;
                     }
                     else if (nlayers <= 8)
@@ -1753,13 +1753,13 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     else if (nlayers <= 22)
                     {
                         nwords /= 10;
-                        gfield = (int)(1 << 10);
+                        gfield = (1 << 10);
                         ppoly = 1033;
                     }
                     else
                     {
                         nwords /= 12;
-                        gfield = (int)(1 << 12);
+                        gfield = (1 << 12);
                         ppoly = 4201;
                     }
 

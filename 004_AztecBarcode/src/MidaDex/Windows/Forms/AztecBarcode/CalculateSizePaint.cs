@@ -101,12 +101,12 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 if (value >= 1)
                 {
                     X_Dimension_Mils = value;
-                    X_Dimension = (float)X_Dimension_Mils * 0.00254f;
+                    X_Dimension = X_Dimension_Mils * 0.00254f;
                 }
                 else
                 {
                     X_Dimension_Mils = backValue;
-                    X_Dimension = (float)X_Dimension_Mils * 0.00254f;
+                    X_Dimension = X_Dimension_Mils * 0.00254f;
                 }
             }
         }
@@ -131,7 +131,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 else
                 {
                     X_Dimension = backValue;
-                    X_Dimension_Mils = (float)X_Dimension / 0.00254f;
+                    X_Dimension_Mils = X_Dimension / 0.00254f;
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             if (topMarginPixels < 0)
                 topMarginPixels = 0;
 
-            leftMarginPixels = (float)Math.Round((double)(((float)leftMarginCM) * PixelResolution), 0);
+            leftMarginPixels = (float)Math.Round((double)(leftMarginCM * PixelResolution), 0);
             if (leftMarginPixels < 0)
                 leftMarginPixels = 0;
 

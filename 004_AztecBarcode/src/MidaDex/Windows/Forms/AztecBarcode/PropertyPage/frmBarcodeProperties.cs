@@ -301,14 +301,14 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 					// example, 0.0254 cm is 0.01 inch and displays as 10.
 					if (units == supportedUnits.inch)
 					{
-						nbAztecXDim.Text = (CMToUnits(System.Convert.ToSingle(mBarcode.XDimensionCM), units) * 1000).ToString();
+						nbAztecXDim.Text = (CMToUnits(mBarcode.XDimensionCM, units) * 1000).ToString();
 					}
 					else
 					{
-						nbAztecXDim.Text = CMToUnits(System.Convert.ToSingle(mBarcode.XDimensionCM), units).ToString();
+						nbAztecXDim.Text = CMToUnits(mBarcode.XDimensionCM, units).ToString();
 					}
-					nbAztecLeftMargin.Text = CMToUnits(System.Convert.ToSingle(mBarcode.LeftMarginCM), units).ToString();
-					nbAztecTopMargin.Text = CMToUnits(System.Convert.ToSingle(mBarcode.TopMarginCM), units).ToString();
+					nbAztecLeftMargin.Text = CMToUnits(mBarcode.LeftMarginCM, units).ToString();
+					nbAztecTopMargin.Text = CMToUnits(mBarcode.TopMarginCM, units).ToString();
 					if (units == supportedUnits.inch)
 					{
 						lblAztecXDimUnits.Text = "mils";
@@ -424,17 +424,17 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			{
 				drawnWidth = PictureBox1.Width;
 				if (drawnWidth > mBarcode.Width) //if picturebox width is greater than barcode width
-					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
+					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / mBarcode.IndependentEMF.Width);
 				else //if picturebox width is less than barcode width
-					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
+					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / mBarcode.IndependentEMF.Width);
 			}
 			else
 			{
 				drawnHeight = PictureBox1.Height;
 				if (drawnHeight > mBarcode.Height) //if picturebox height is greater than barcode height
-					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
+					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / mBarcode.IndependentEMF.Height);
 				else //if picturebox height is less than barcode height
-					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
+					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / mBarcode.IndependentEMF.Height);
 			}
 			Bitmap newImage = new Bitmap(PictureBox1.Width, PictureBox1.Height);
 			Graphics g = Graphics.FromImage(newImage);
@@ -477,8 +477,8 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			//load captions with right unit
 			if (units == supportedUnits.inch)
 			{
-				this.nbUpperSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionTopSpace), units).ToString();
-				this.nbBottomSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionBottomSpace), units).ToString();
+				this.nbUpperSpace.Text = CMToUnits(mBarcode.CaptionTopSpace, units).ToString();
+				this.nbBottomSpace.Text = CMToUnits(mBarcode.CaptionBottomSpace, units).ToString();
 			}
 			else
 			{
@@ -504,7 +504,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			// apply_CaptionProperties reads it back from there.
 			this.lblBottomCaptionColor.ForeColor = mBarcode.CaptionBottomColor;
 			this.lblBottomCaptionColor.BackColor = mBarcode.CaptionBottomColor;
-			nbBottomSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionBottomSpace), units).ToString();
+			nbBottomSpace.Text = CMToUnits(mBarcode.CaptionBottomSpace, units).ToString();
 			toolTip1.SetToolTip(this.cmdCaptionFontBottom, "Currently bottom caption font is " + mBarcode.CaptionFontBelow.Name + ", " + mBarcode.CaptionFontBelow.Size);
 
 			this.txtUpperCaption.Text = mBarcode.CaptionAbove;
@@ -521,7 +521,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			this.cboUpperAlignment.SelectedIndex = iSelectedIndex;
 			this.lblUpperCaptionColor.ForeColor = mBarcode.CaptionTopColor;
 			this.lblUpperCaptionColor.BackColor = mBarcode.CaptionTopColor;
-			nbUpperSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionTopSpace), units).ToString();
+			nbUpperSpace.Text = CMToUnits(mBarcode.CaptionTopSpace, units).ToString();
 			toolTip1.SetToolTip(this.cmdUpperCaptionFont, "Currently upper caption font is " + mBarcode.CaptionFontAbove.Name + ", " + mBarcode.CaptionFontAbove.Size);
 		}
 
@@ -654,7 +654,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 				// Inch input is in mils, so dividing by 1000 gives inches before the cm
 				// conversion. For example, 10 mils gives 0.01 inch, which is 0.0254 cm.
 				if (mUnits == supportedUnits.inch)
-					mBarcode.XDimensionCM = UnitsToCM(System.Convert.ToSingle(nbAztecXDim.Value.Value), mUnits) / (float)1000;
+					mBarcode.XDimensionCM = UnitsToCM(System.Convert.ToSingle(nbAztecXDim.Value.Value), mUnits) / 1000f;
 				else
 					mBarcode.XDimensionCM = UnitsToCM(System.Convert.ToSingle(nbAztecXDim.Value.Value), mUnits);
 			}

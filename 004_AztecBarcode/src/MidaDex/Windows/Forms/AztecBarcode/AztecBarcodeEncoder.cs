@@ -434,10 +434,6 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
         private void SwitchSets(int src, int dest)
         {
-            char[] tmp = new char[5];
-            string[][] charset;
-            string stmp;
-
             string[][] mpat = new string[6][];
             mpat[0] = new string[] { "", "L", "M", "MP", "D", "B" };
             mpat[1] = new string[] { "MU", "", "M", "MP", "D", "B" };
@@ -446,25 +442,21 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             mpat[4] = new string[] { "U", "UL", "UM", "UMP", "", "UB" };
             mpat[5] = new string[] { "U", "L", "M", "P", "D", "" };
 
-            charset = mpat;
             pat[dest] = pat[src];
             if (ndat[src] != 0)
             {
-                stmp = ndat[src].ToString();
-                pat[dest] = pat[dest] + stmp;
+                pat[dest] = pat[dest] + ndat[src].ToString();
             }
-            pat[dest] = pat[dest] + charset[src][dest];
+            pat[dest] = pat[dest] + mpat[src][dest];
             ndat[dest] = 0;
         }
 
         private void SwitchShift(int cset, string s, int v)
         {
-            char[] tmp = new char[5];
             fpat[cset] = pat[cset];
             if (ndat[cset] != 0)
             {
-                string a = ndat[cset].ToString();
-                fpat[cset] = fpat[cset] + a;
+                fpat[cset] = fpat[cset] + ndat[cset].ToString();
             }
             fpat[cset] = fpat[cset] + s;
             fndat[cset] = 0;
@@ -701,21 +693,18 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             int i, k;
             int c = 0;
             int n, cn;
-            string tmp;
-            int[][] cost;
             int[] extra;
             char[] btmp;
             int z;
-            int[][] cst = new int[6][];
+            int[][] cost = new int[6][];
             // These are the latch costs in bits from row set to column set. Row 5 (byte) is all
             // zero because leaving byte mode is handled through backto.
-            cst[0] = new int[] { 0, 5, 5, 10, 5, 10 };
-            cst[1] = new int[] { 10, 0, 5, 10, 5, 10 };
-            cst[2] = new int[] { 5, 5, 0, 5, 10, 10 };
-            cst[3] = new int[] { 5, 10, 10, 0, 10, 15 };
-            cst[4] = new int[] { 4, 9, 9, 14, 0, 14 };
-            cst[5] = new int[6];
-            cost = cst;
+            cost[0] = new int[] { 0, 5, 5, 10, 5, 10 };
+            cost[1] = new int[] { 10, 0, 5, 10, 5, 10 };
+            cost[2] = new int[] { 5, 5, 0, 5, 10, 10 };
+            cost[3] = new int[] { 5, 10, 10, 0, 10, 15 };
+            cost[4] = new int[] { 4, 9, 9, 14, 0, 14 };
+            cost[5] = new int[6];
             // This is the bit width of one character in each set: 5 bits, 4 for digits, 8 for
             // bytes.
             extra = new int[] { 5, 5, 5, 5, 4, 8 };
@@ -846,12 +835,10 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             {
                 if (ndat[i] != 0)
                 {
-                    tmp = ndat[i].ToString();
-                    pat[i] = pat[i] + tmp;
+                    pat[i] = pat[i] + ndat[i].ToString();
                 }
-                // btmp is reassigned on the next line, so this allocation has no effect. bpat is
-                // cleared first so the NUL that follows the new pattern ends HLEncode's loop.
-                btmp = new char[(int)(4095 / 2) + 1];
+                // bpat is cleared first so the NUL that follows the new pattern ends HLEncode's
+                // loop.
                 btmp = pat[i].ToCharArray();
                 for (z = 0; z < bpat.Length; z++)
                 {

@@ -63,9 +63,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(topMarginCM, 1000, 1000);
-                return returnValue;
+                return getDeci(topMarginCM, 1000, 1000);
             }
             set
             {
@@ -76,9 +74,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(leftMarginCM, 1000, 1000);
-                return returnValue;
+                return getDeci(leftMarginCM, 1000, 1000);
             }
             set
             {
@@ -89,9 +85,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(X_Dimension_Mils, 10000, 10000);
-                return returnValue;
+                return getDeci(X_Dimension_Mils, 10000, 10000);
             }
             // Values below 1 mil are dropped and the old value is kept. The centimetre value is
             // always set along with it, at 0.00254 cm per mil: 30 mils gives 0.0762 cm.
@@ -114,9 +108,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(X_Dimension, 10000, 10000);
-                return returnValue;
+                return getDeci(X_Dimension, 10000, 10000);
             }
             // Values below 0.0001 cm are dropped. The mil value is always recomputed so the two
             // fields agree: 0.0762 cm gives 30 mils.
@@ -139,9 +131,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(captionBottomSpace, 100, 100);
-                return returnValue;
+                return getDeci(captionBottomSpace, 100, 100);
             }
             // Only spaces from 0 to 3 cm are accepted; anything else leaves the old value.
             set
@@ -157,9 +147,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(captionTopSpace, 100, 100);
-                return returnValue;
+                return getDeci(captionTopSpace, 100, 100);
             }
             set
             {
@@ -310,15 +298,12 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             int desc = FontToCheck.FontFamily.GetCellDescent(FontStyle.Regular);
             // Gives the descent as a share of the em height times the font size, in the font's own
             // unit; it is in pixels only for a pixel-sized font.
-            int h2 = (int)(FontToCheck.Size * desc / FontToCheck.FontFamily.GetEmHeight(FontStyle.Regular));
-            return h2;
+            return (int)(FontToCheck.Size * desc / FontToCheck.FontFamily.GetEmHeight(FontStyle.Regular));
         }
         internal int GetFontHeightPixels(Font inFont, float res)
         {
 
-            int height1 = (int)inFont.GetHeight(res);
-
-            return height1 + GetFontDescentInPixels(inFont);
+            return (int)inFont.GetHeight(res) + GetFontDescentInPixels(inFont);
 
         }
 
@@ -642,8 +627,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
             //************************
             //Calculate sizes in pixels
-            float PixelResolution = resolution / 2.54f;
-            CalculateSizesPixels(PixelResolution);
+            CalculateSizesPixels(resolution / 2.54f);
 
 
 
@@ -862,8 +846,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             StringFormat f = StringFormat.GenericTypographic;
             PointF x = new PointF(0, 0);
 
-            SizeF s = grfx.MeasureString(StrToMeasure, StrFont, x, f);
-            return s;
+            return grfx.MeasureString(StrToMeasure, StrFont, x, f);
 
 
         }

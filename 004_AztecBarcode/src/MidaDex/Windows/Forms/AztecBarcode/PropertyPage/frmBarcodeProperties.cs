@@ -498,8 +498,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			}
 			// FindString matches by prefix and returns -1 when nothing matches. Index -1 clears
 			// the selection, which apply_CaptionProperties cannot read.
-			int iSelectedIndex = this.cboBottomAlignment.FindString(alignment);
-			this.cboBottomAlignment.SelectedIndex = iSelectedIndex;
+			this.cboBottomAlignment.SelectedIndex = this.cboBottomAlignment.FindString(alignment);
 			// The color swatch label carries the chosen color in ForeColor.
 			// apply_CaptionProperties reads it back from there.
 			this.lblBottomCaptionColor.ForeColor = mBarcode.CaptionBottomColor;
@@ -517,8 +516,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			{
 				alignment = "Right";
 			}
-			iSelectedIndex = this.cboUpperAlignment.FindString(alignment);
-			this.cboUpperAlignment.SelectedIndex = iSelectedIndex;
+			this.cboUpperAlignment.SelectedIndex = this.cboUpperAlignment.FindString(alignment);
 			this.lblUpperCaptionColor.ForeColor = mBarcode.CaptionTopColor;
 			this.lblUpperCaptionColor.BackColor = mBarcode.CaptionTopColor;
 			nbUpperSpace.Text = CMToUnits(mBarcode.CaptionTopSpace, units).ToString();

@@ -145,13 +145,13 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 		/// <summary>
 		/// When true, the preview draws only the error text instead of the barcode.
 		/// </summary>
-		private System.Boolean bIsPreview = false;
+		private System.Boolean bInvalidDataToEncode = false;
 		/// <summary>
 		/// Font chosen for the top caption, or null if the user never picked one. Only a non-null
 		/// value is applied.
 		/// </summary>
-		private System.Drawing.Font clrUpper = null;
-		private System.Drawing.Font clrBottom = null;
+		private System.Drawing.Font fntUpper = null;
+		private System.Drawing.Font fntBottom = null;
 
         private MidaDex.Windows.Forms.Maxicode.Maxicode objBarCode = null;
 		/// <summary>
@@ -1163,14 +1163,14 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			private void UpdatePictureBox()
 			{
 				//First create a dummy bitmap this bitmap is draw into video
-				Bitmap dummyEMF = new Bitmap(PictureBox1.Width,PictureBox1.Height);
+				Bitmap dummyBitmap = new Bitmap(PictureBox1.Width,PictureBox1.Height);
 			    
 				//then we need a graphics object for that dummy bitmap so
 				//we can draw into it
-				Graphics dummyGraphic = Graphics.FromImage(dummyEMF);
-				// With bIsPreview set, only the error text is drawn and the barcode image is not
-				// touched.
-				if(!bIsPreview)
+				Graphics dummyGraphic = Graphics.FromImage(dummyBitmap);
+				// With bInvalidDataToEncode set, only the error text is drawn and the barcode
+				// image is not touched.
+				if(!bInvalidDataToEncode)
 				{
 					try
 					{
@@ -1193,7 +1193,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					}
 					//Then we set the image in the picturebox to the dummy bitmap which
 					//shows a representation of the barcode
-					PictureBox1.Image = dummyEMF;
+					PictureBox1.Image = dummyBitmap;
 				}
 				else
 				{
@@ -1205,7 +1205,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					}
 					//Then we set the image in the picturebox to the dummy bitmap which
 					//shows a representation of the barcode
-					PictureBox1.Image = dummyEMF;
+					PictureBox1.Image = dummyBitmap;
 				}
 			}
 
@@ -1272,12 +1272,12 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					}	
 						
 					//First create a dummy bitmap this bitmap is draw into video
-					Bitmap dummyEMF = new Bitmap(PictureBox1.Width,PictureBox1.Height);
+					Bitmap dummyBitmap = new Bitmap(PictureBox1.Width,PictureBox1.Height);
 			    
 					//then we need a graphics object for that dummy bitmap so
 					//we can draw into it
-					Graphics dummyGraphic = Graphics.FromImage(dummyEMF);
-					if(!bIsPreview)
+					Graphics dummyGraphic = Graphics.FromImage(dummyBitmap);
+					if(!bInvalidDataToEncode)
 					{
 						//Draw it centered with the adjWidthOfEMF and 
 						//heights respectively
@@ -1300,7 +1300,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						}
 						//Then we set the image in the picturebox to the dummy bitmap which
 						//shows a representation of the barcode
-						PictureBox1.Image = dummyEMF;
+						PictureBox1.Image = dummyBitmap;
 					}
 					else
 					{
@@ -1312,7 +1312,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						}
 						//Then we set the image in the picturebox to the dummy bitmap which
 						//shows a representation of the barcode
-						PictureBox1.Image = dummyEMF;
+						PictureBox1.Image = dummyBitmap;
 					}
 				}
 				catch(Exception Ex)
@@ -1434,7 +1434,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 		{
 			objBarCode.DoPaint = false;
 			// Reset so that the preview below draws the real barcode.
-			bIsPreview = false;
+			bInvalidDataToEncode = false;
 			try
 			{
 				apply_SizeProperites();
@@ -1568,9 +1568,9 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				// writes it there.
 				objBarCode.CaptionTopColor = lblUpperCaptionColor.ForeColor;
 
-				if(!(object.ReferenceEquals(clrUpper,null)))
+				if(!(object.ReferenceEquals(fntUpper,null)))
 				{
-					objBarCode.CaptionFontAbove = clrUpper;
+					objBarCode.CaptionFontAbove = fntUpper;
 					
 					toolTip1.SetToolTip(cmdUpperCaptionFont,"Currently top caption font is "+objBarCode.CaptionFontAbove.Name+", "+objBarCode.CaptionFontAbove.Size);
 				}
@@ -1595,9 +1595,9 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				objBarCode.CaptionBottomSpace = convertToCms(Convert.ToSingle(txtBottomSpace.Text),userDefUnits);
 				objBarCode.CaptionTopSpace = convertToCms(Convert.ToSingle(txtUpperSpace.Text),userDefUnits);
 				
-				if(!(object.ReferenceEquals(clrBottom,null)))
+				if(!(object.ReferenceEquals(fntBottom,null)))
 				{
-					objBarCode.CaptionFontBelow = clrBottom;
+					objBarCode.CaptionFontBelow = fntBottom;
 					toolTip1.SetToolTip(cmdCaptionFontBottom,"Currently bottom caption font is "+objBarCode.CaptionFontBelow.Name+", "+objBarCode.CaptionFontBelow.Size);
 				}
 			}
@@ -1662,7 +1662,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				dlgFont.ShowDialog();
 				// The pick is kept for apply_CaptionProperties. The tooltip below still reports
 				// the font that is on the barcode now.
-				clrUpper = dlgFont.Font;
+				fntUpper = dlgFont.Font;
 				toolTip1.SetToolTip(cmdUpperCaptionFont,"Sets the font of the top caption. Currently font is "+objBarCode.CaptionFontAbove.Name+", "+objBarCode.CaptionFontAbove.Size);
 				
 				
@@ -1679,7 +1679,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			 {
 				dlgFont.Font = objBarCode.CaptionFontBelow;
 				dlgFont.ShowDialog();
-				clrBottom = dlgFont.Font;
+				fntBottom = dlgFont.Font;
 				toolTip1.SetToolTip(cmdCaptionFontBottom,"Sets the font of the bottom caption. Currently font is "+objBarCode.CaptionFontBelow.Name+", "+objBarCode.CaptionFontBelow.Size);
 			 }
 		#endregion

@@ -127,7 +127,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					return;	//Do not do any thing go back
 
 				//digits and the decimal point are allowed either way
-				if (((System.IComparable)e.KeyChar).CompareTo('0') < 0 || ((System.IComparable)e.KeyChar).CompareTo('9') > 0) flgAcceptKeyEntry = false;
+				if (e.KeyChar.CompareTo('0') < 0 || e.KeyChar.CompareTo('9') > 0) flgAcceptKeyEntry = false;
 				if (e.KeyChar == '.' && this.Text.IndexOf('.') == -1) flgAcceptKeyEntry = true;
 
 				//if not positive then allow '-' sign

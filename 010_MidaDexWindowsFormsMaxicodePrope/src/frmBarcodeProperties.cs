@@ -1109,7 +1109,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						val = objBarCode.EncodingMode.ToString();
 						// FindString returns -1 when no item starts with the enum name, and index
 						// -1 leaves the combo with no selection.
-						i = cboMXEncodingMode.FindString(((System.String)(val)));
+						i = cboMXEncodingMode.FindString(val);
 						cboMXEncodingMode.SelectedIndex = i;
 						chkApplyTildeMX.Checked = objBarCode.ApplyTilde;
 						txtCountryCode.Text = objBarCode.CountryCode;
@@ -1247,8 +1247,8 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					if(objBarCode.IndependentEMF.Width > objBarCode.IndependentEMF.Height)
 					{
 						//then find ratio of width to adjWidth
-						adjWidthOfEMF = ((float)(PictureBox1.Width));
-						if(adjWidthOfEMF > (float)objBarCode.Width)
+						adjWidthOfEMF = PictureBox1.Width;
+						if(adjWidthOfEMF > objBarCode.Width)
 						{
 							adjHeightOfEMF = adjWidthOfEMF * objBarCode.IndependentEMF.Height / objBarCode.IndependentEMF.Width;		
 						}
@@ -1260,8 +1260,8 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					else
 					{
 						//find ratio of height to adjHeight
-						adjHeightOfEMF = ((float)PictureBox1.Height);
-						if(adjHeightOfEMF > (float)objBarCode.Height)
+						adjHeightOfEMF = PictureBox1.Height;
+						if(adjHeightOfEMF > objBarCode.Height)
 						{
 							adjWidthOfEMF = adjHeightOfEMF * objBarCode.IndependentEMF.Width / objBarCode.IndependentEMF.Height;
 						}
@@ -1336,13 +1336,13 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				// with a conversion for any unit.
 				if(units == supportedUnits.inch)
 				{
-					txtUpperSpace.Text = ((float)ConvertUnits(Convert.ToSingle(objBarCode.CaptionTopSpace),units)).ToString();
-					txtBottomSpace.Text = ((float)ConvertUnits(Convert.ToSingle(objBarCode.CaptionBottomSpace),units)).ToString();
+					txtUpperSpace.Text = ConvertUnits(objBarCode.CaptionTopSpace,units).ToString();
+					txtBottomSpace.Text = ConvertUnits(objBarCode.CaptionBottomSpace,units).ToString();
 				}
 				else
 				{
-					txtUpperSpace.Text = ((float)objBarCode.CaptionTopSpace).ToString();
-					txtBottomSpace.Text = ((float)objBarCode.CaptionBottomSpace).ToString();
+					txtUpperSpace.Text = objBarCode.CaptionTopSpace.ToString();
+					txtBottomSpace.Text = objBarCode.CaptionBottomSpace.ToString();
 				}
 				// The barcode stores StringAlignment, where Near and Far match the combo items
 				// Left and Right. Center has the same name in both.
@@ -1354,13 +1354,13 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				{
 					val = "Right";
 				}
-				int i = cboBottomAlignment.FindString(((System.String)(val)));
+				int i = cboBottomAlignment.FindString(val);
 				cboBottomAlignment.SelectedIndex = i;
 				lblBottomCaptionColor.ForeColor = objBarCode.CaptionBottomColor;
 				lblBottomCaptionColor.BackColor = objBarCode.CaptionBottomColor;
 				// Final text is the stored cm value in the user's units. For example, 2.54 cm
 				// shows as 1 when the units are inches.
-				txtBottomSpace.Text = ((float)(ConvertUnits(Convert.ToSingle(objBarCode.CaptionBottomSpace),userDefUnits))).ToString();
+				txtBottomSpace.Text = ConvertUnits(objBarCode.CaptionBottomSpace,userDefUnits).ToString();
 				// The tooltip reports the font currently on the barcode, not one picked but not
 				// yet applied.
 				toolTip1.SetToolTip(cmdCaptionFontBottom,"Currently bottom caption font is "+objBarCode.CaptionFontBelow.Name+", "+objBarCode.CaptionFontBelow.Size);
@@ -1377,11 +1377,11 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				}
 				
 			
-				i = cboUpperAlignment.FindString(((System.String)(val)));
+				i = cboUpperAlignment.FindString(val);
 				cboUpperAlignment.SelectedIndex = i;
 				lblUpperCaptionColor.ForeColor = objBarCode.CaptionTopColor;
 				lblUpperCaptionColor.BackColor = objBarCode.CaptionTopColor;
-				txtUpperSpace.Text = ((float)(ConvertUnits(Convert.ToSingle(objBarCode.CaptionTopSpace),userDefUnits))).ToString();
+				txtUpperSpace.Text = ConvertUnits(objBarCode.CaptionTopSpace,userDefUnits).ToString();
 				toolTip1.SetToolTip(cmdUpperCaptionFont,"Currently upper caption font is "+objBarCode.CaptionFontAbove.Name+", "+objBarCode.CaptionFontAbove.Size);
 			}
 
@@ -1554,15 +1554,15 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				objBarCode.CaptionAbove = txtUpperCaption.Text;						
 				if(cboUpperAlignment.SelectedItem.ToString() == "Center")
 				{
-					objBarCode.CaptionTopAlignment = (StringAlignment)StringAlignment.Center;					
+					objBarCode.CaptionTopAlignment = StringAlignment.Center;					
 				}
 				else if (cboUpperAlignment.SelectedItem.ToString() == "Left")
 				{
-					objBarCode.CaptionTopAlignment = (StringAlignment)StringAlignment.Near;
+					objBarCode.CaptionTopAlignment = StringAlignment.Near;
 				}
 				else if(cboUpperAlignment.SelectedItem.ToString() == "Right")
 				{
-					objBarCode.CaptionTopAlignment = (StringAlignment)StringAlignment.Far;
+					objBarCode.CaptionTopAlignment = StringAlignment.Far;
 				}
 				// The label's ForeColor holds the picked color, since cmdSetUpperColor_Click
 				// writes it there.
@@ -1578,15 +1578,15 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				objBarCode.CaptionBelow = txtBottomCaption.Text;
 				if(cboBottomAlignment.SelectedItem.ToString() == "Center")
 				{
-					objBarCode.CaptionBottomAlignment = (StringAlignment)StringAlignment.Center;					
+					objBarCode.CaptionBottomAlignment = StringAlignment.Center;					
 				}
 				else if(cboBottomAlignment.SelectedItem.ToString() == "Left")
 				{
-					objBarCode.CaptionBottomAlignment = (StringAlignment)StringAlignment.Near;
+					objBarCode.CaptionBottomAlignment = StringAlignment.Near;
 				}
 				else if(cboBottomAlignment.SelectedItem.ToString() == "Right")
 				{
-					objBarCode.CaptionBottomAlignment = (StringAlignment)StringAlignment.Far;
+					objBarCode.CaptionBottomAlignment = StringAlignment.Far;
 				}
 				objBarCode.CaptionBottomColor = lblBottomCaptionColor.ForeColor;
 

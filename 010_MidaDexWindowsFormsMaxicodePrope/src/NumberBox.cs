@@ -112,14 +112,11 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			/// </summary>
 			private void CheckKey(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
 			{
-				String tempString = String.Empty;
 				//keycode should be valid
 				if(((e.KeyChar + 0) != 0) == false) return;
 				//boolean variable used to keep track whether the new 
 				//entered charecter is a valid number or not.
 				Boolean flgAcceptKeyEntry = true;
-			    // The value is not used again below.
-			    int iKeyChar = Convert.ToInt32(e.KeyChar);
 				
 				//if the key code is a non displayable charecter then let it 'do the work.
 				//.i.e.: Control charecters

@@ -1103,14 +1103,9 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						//Encoding Properties
 						txDataToEncode.Text = objBarCode.DataToEncode;
 
-						string val;
-						int i;
-						
-						val = objBarCode.EncodingMode.ToString();
 						// FindString returns -1 when no item starts with the enum name, and index
 						// -1 leaves the combo with no selection.
-						i = cboMXEncodingMode.FindString(val);
-						cboMXEncodingMode.SelectedIndex = i;
+						cboMXEncodingMode.SelectedIndex = cboMXEncodingMode.FindString(objBarCode.EncodingMode.ToString());
 						chkApplyTildeMX.Checked = objBarCode.ApplyTilde;
 						txtCountryCode.Text = objBarCode.CountryCode;
 						txtServiceClass.Text = objBarCode.ServiceClass;
@@ -1354,8 +1349,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				{
 					val = "Right";
 				}
-				int i = cboBottomAlignment.FindString(val);
-				cboBottomAlignment.SelectedIndex = i;
+				cboBottomAlignment.SelectedIndex = cboBottomAlignment.FindString(val);
 				lblBottomCaptionColor.ForeColor = objBarCode.CaptionBottomColor;
 				lblBottomCaptionColor.BackColor = objBarCode.CaptionBottomColor;
 				// Final text is the stored cm value in the user's units. For example, 2.54 cm
@@ -1377,8 +1371,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				}
 				
 			
-				i = cboUpperAlignment.FindString(val);
-				cboUpperAlignment.SelectedIndex = i;
+				cboUpperAlignment.SelectedIndex = cboUpperAlignment.FindString(val);
 				lblUpperCaptionColor.ForeColor = objBarCode.CaptionTopColor;
 				lblUpperCaptionColor.BackColor = objBarCode.CaptionTopColor;
 				txtUpperSpace.Text = ConvertUnits(objBarCode.CaptionTopSpace,userDefUnits).ToString();

@@ -392,7 +392,7 @@ namespace MidaDex.Windows.Forms.Maxicode
 		{
 			float w = dpi * ModuleWidthCM / 2.54f;
 			float q = w * QuietZoneModules;
-			float width = 30f * w + 2 * q;
+			float width = MaxiCodeEncoder.Columns * w + 2 * q;
 			float height = SymbolHeight(w) + 2 * q;
 			topCaption = 0;
 			bottomCaption = 0;

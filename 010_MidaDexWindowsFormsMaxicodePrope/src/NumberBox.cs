@@ -112,14 +112,11 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			/// </summary>
 			private void CheckKey(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
 			{
-				String tempString = String.Empty;
 				//keycode should be valid
 				if(((e.KeyChar + 0) != 0) == false) return;
 				//boolean variable used to keep track whether the new 
 				//entered charecter is a valid number or not.
 				Boolean flgAcceptKeyEntry = true;
-			    // The value is not used again below.
-			    int iKeyChar = Convert.ToInt32(e.KeyChar);
 				
 				//if the key code is a non displayable charecter then let it 'do the work.
 				//.i.e.: Control charecters
@@ -127,7 +124,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					return;	//Do not do any thing go back
 
 				//digits and the decimal point are allowed either way
-				if (((System.IComparable)e.KeyChar).CompareTo('0') < 0 || ((System.IComparable)e.KeyChar).CompareTo('9') > 0) flgAcceptKeyEntry = false;
+				if (e.KeyChar.CompareTo('0') < 0 || e.KeyChar.CompareTo('9') > 0) flgAcceptKeyEntry = false;
 				if (e.KeyChar == '.' && this.Text.IndexOf('.') == -1) flgAcceptKeyEntry = true;
 
 				//if not positive then allow '-' sign

@@ -145,13 +145,13 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 		/// <summary>
 		/// When true, the preview draws only the error text instead of the barcode.
 		/// </summary>
-		private System.Boolean bIsPreview = false;
+		private System.Boolean bInvalidDataToEncode = false;
 		/// <summary>
 		/// Font chosen for the top caption, or null if the user never picked one. Only a non-null
 		/// value is applied.
 		/// </summary>
-		private System.Drawing.Font clrUpper = null;
-		private System.Drawing.Font clrBottom = null;
+		private System.Drawing.Font fntUpper = null;
+		private System.Drawing.Font fntBottom = null;
 
         private MidaDex.Windows.Forms.Maxicode.Maxicode objBarCode = null;
 		/// <summary>
@@ -1103,14 +1103,9 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						//Encoding Properties
 						txDataToEncode.Text = objBarCode.DataToEncode;
 
-						string val;
-						int i;
-						
-						val = objBarCode.EncodingMode.ToString();
 						// FindString returns -1 when no item starts with the enum name, and index
 						// -1 leaves the combo with no selection.
-						i = cboMXEncodingMode.FindString(((System.String)(val)));
-						cboMXEncodingMode.SelectedIndex = i;
+						cboMXEncodingMode.SelectedIndex = cboMXEncodingMode.FindString(objBarCode.EncodingMode.ToString());
 						chkApplyTildeMX.Checked = objBarCode.ApplyTilde;
 						txtCountryCode.Text = objBarCode.CountryCode;
 						txtServiceClass.Text = objBarCode.ServiceClass;
@@ -1163,14 +1158,14 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			private void UpdatePictureBox()
 			{
 				//First create a dummy bitmap this bitmap is draw into video
-				Bitmap dummyEMF = new Bitmap(PictureBox1.Width,PictureBox1.Height);
+				Bitmap dummyBitmap = new Bitmap(PictureBox1.Width,PictureBox1.Height);
 			    
 				//then we need a graphics object for that dummy bitmap so
 				//we can draw into it
-				Graphics dummyGraphic = Graphics.FromImage(dummyEMF);
-				// With bIsPreview set, only the error text is drawn and the barcode image is not
-				// touched.
-				if(!bIsPreview)
+				Graphics dummyGraphic = Graphics.FromImage(dummyBitmap);
+				// With bInvalidDataToEncode set, only the error text is drawn and the barcode
+				// image is not touched.
+				if(!bInvalidDataToEncode)
 				{
 					try
 					{
@@ -1193,7 +1188,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					}
 					//Then we set the image in the picturebox to the dummy bitmap which
 					//shows a representation of the barcode
-					PictureBox1.Image = dummyEMF;
+					PictureBox1.Image = dummyBitmap;
 				}
 				else
 				{
@@ -1205,7 +1200,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					}
 					//Then we set the image in the picturebox to the dummy bitmap which
 					//shows a representation of the barcode
-					PictureBox1.Image = dummyEMF;
+					PictureBox1.Image = dummyBitmap;
 				}
 			}
 
@@ -1247,8 +1242,8 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					if(objBarCode.IndependentEMF.Width > objBarCode.IndependentEMF.Height)
 					{
 						//then find ratio of width to adjWidth
-						adjWidthOfEMF = ((float)(PictureBox1.Width));
-						if(adjWidthOfEMF > (float)objBarCode.Width)
+						adjWidthOfEMF = PictureBox1.Width;
+						if(adjWidthOfEMF > objBarCode.Width)
 						{
 							adjHeightOfEMF = adjWidthOfEMF * objBarCode.IndependentEMF.Height / objBarCode.IndependentEMF.Width;		
 						}
@@ -1260,8 +1255,8 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					else
 					{
 						//find ratio of height to adjHeight
-						adjHeightOfEMF = ((float)PictureBox1.Height);
-						if(adjHeightOfEMF > (float)objBarCode.Height)
+						adjHeightOfEMF = PictureBox1.Height;
+						if(adjHeightOfEMF > objBarCode.Height)
 						{
 							adjWidthOfEMF = adjHeightOfEMF * objBarCode.IndependentEMF.Width / objBarCode.IndependentEMF.Height;
 						}
@@ -1272,12 +1267,12 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 					}	
 						
 					//First create a dummy bitmap this bitmap is draw into video
-					Bitmap dummyEMF = new Bitmap(PictureBox1.Width,PictureBox1.Height);
+					Bitmap dummyBitmap = new Bitmap(PictureBox1.Width,PictureBox1.Height);
 			    
 					//then we need a graphics object for that dummy bitmap so
 					//we can draw into it
-					Graphics dummyGraphic = Graphics.FromImage(dummyEMF);
-					if(!bIsPreview)
+					Graphics dummyGraphic = Graphics.FromImage(dummyBitmap);
+					if(!bInvalidDataToEncode)
 					{
 						//Draw it centered with the adjWidthOfEMF and 
 						//heights respectively
@@ -1300,7 +1295,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						}
 						//Then we set the image in the picturebox to the dummy bitmap which
 						//shows a representation of the barcode
-						PictureBox1.Image = dummyEMF;
+						PictureBox1.Image = dummyBitmap;
 					}
 					else
 					{
@@ -1312,7 +1307,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 						}
 						//Then we set the image in the picturebox to the dummy bitmap which
 						//shows a representation of the barcode
-						PictureBox1.Image = dummyEMF;
+						PictureBox1.Image = dummyBitmap;
 					}
 				}
 				catch(Exception Ex)
@@ -1336,13 +1331,13 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				// with a conversion for any unit.
 				if(units == supportedUnits.inch)
 				{
-					txtUpperSpace.Text = ((float)ConvertUnits(Convert.ToSingle(objBarCode.CaptionTopSpace),units)).ToString();
-					txtBottomSpace.Text = ((float)ConvertUnits(Convert.ToSingle(objBarCode.CaptionBottomSpace),units)).ToString();
+					txtUpperSpace.Text = ConvertUnits(objBarCode.CaptionTopSpace,units).ToString();
+					txtBottomSpace.Text = ConvertUnits(objBarCode.CaptionBottomSpace,units).ToString();
 				}
 				else
 				{
-					txtUpperSpace.Text = ((float)objBarCode.CaptionTopSpace).ToString();
-					txtBottomSpace.Text = ((float)objBarCode.CaptionBottomSpace).ToString();
+					txtUpperSpace.Text = objBarCode.CaptionTopSpace.ToString();
+					txtBottomSpace.Text = objBarCode.CaptionBottomSpace.ToString();
 				}
 				// The barcode stores StringAlignment, where Near and Far match the combo items
 				// Left and Right. Center has the same name in both.
@@ -1354,13 +1349,12 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				{
 					val = "Right";
 				}
-				int i = cboBottomAlignment.FindString(((System.String)(val)));
-				cboBottomAlignment.SelectedIndex = i;
+				cboBottomAlignment.SelectedIndex = cboBottomAlignment.FindString(val);
 				lblBottomCaptionColor.ForeColor = objBarCode.CaptionBottomColor;
 				lblBottomCaptionColor.BackColor = objBarCode.CaptionBottomColor;
 				// Final text is the stored cm value in the user's units. For example, 2.54 cm
 				// shows as 1 when the units are inches.
-				txtBottomSpace.Text = ((float)(ConvertUnits(Convert.ToSingle(objBarCode.CaptionBottomSpace),userDefUnits))).ToString();
+				txtBottomSpace.Text = ConvertUnits(objBarCode.CaptionBottomSpace,userDefUnits).ToString();
 				// The tooltip reports the font currently on the barcode, not one picked but not
 				// yet applied.
 				toolTip1.SetToolTip(cmdCaptionFontBottom,"Currently bottom caption font is "+objBarCode.CaptionFontBelow.Name+", "+objBarCode.CaptionFontBelow.Size);
@@ -1377,11 +1371,10 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				}
 				
 			
-				i = cboUpperAlignment.FindString(((System.String)(val)));
-				cboUpperAlignment.SelectedIndex = i;
+				cboUpperAlignment.SelectedIndex = cboUpperAlignment.FindString(val);
 				lblUpperCaptionColor.ForeColor = objBarCode.CaptionTopColor;
 				lblUpperCaptionColor.BackColor = objBarCode.CaptionTopColor;
-				txtUpperSpace.Text = ((float)(ConvertUnits(Convert.ToSingle(objBarCode.CaptionTopSpace),userDefUnits))).ToString();
+				txtUpperSpace.Text = ConvertUnits(objBarCode.CaptionTopSpace,userDefUnits).ToString();
 				toolTip1.SetToolTip(cmdUpperCaptionFont,"Currently upper caption font is "+objBarCode.CaptionFontAbove.Name+", "+objBarCode.CaptionFontAbove.Size);
 			}
 
@@ -1434,7 +1427,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 		{
 			objBarCode.DoPaint = false;
 			// Reset so that the preview below draws the real barcode.
-			bIsPreview = false;
+			bInvalidDataToEncode = false;
 			try
 			{
 				apply_SizeProperites();
@@ -1554,23 +1547,23 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				objBarCode.CaptionAbove = txtUpperCaption.Text;						
 				if(cboUpperAlignment.SelectedItem.ToString() == "Center")
 				{
-					objBarCode.CaptionTopAlignment = (StringAlignment)StringAlignment.Center;					
+					objBarCode.CaptionTopAlignment = StringAlignment.Center;					
 				}
 				else if (cboUpperAlignment.SelectedItem.ToString() == "Left")
 				{
-					objBarCode.CaptionTopAlignment = (StringAlignment)StringAlignment.Near;
+					objBarCode.CaptionTopAlignment = StringAlignment.Near;
 				}
 				else if(cboUpperAlignment.SelectedItem.ToString() == "Right")
 				{
-					objBarCode.CaptionTopAlignment = (StringAlignment)StringAlignment.Far;
+					objBarCode.CaptionTopAlignment = StringAlignment.Far;
 				}
 				// The label's ForeColor holds the picked color, since cmdSetUpperColor_Click
 				// writes it there.
 				objBarCode.CaptionTopColor = lblUpperCaptionColor.ForeColor;
 
-				if(!(object.ReferenceEquals(clrUpper,null)))
+				if(!(object.ReferenceEquals(fntUpper,null)))
 				{
-					objBarCode.CaptionFontAbove = clrUpper;
+					objBarCode.CaptionFontAbove = fntUpper;
 					
 					toolTip1.SetToolTip(cmdUpperCaptionFont,"Currently top caption font is "+objBarCode.CaptionFontAbove.Name+", "+objBarCode.CaptionFontAbove.Size);
 				}
@@ -1578,15 +1571,15 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				objBarCode.CaptionBelow = txtBottomCaption.Text;
 				if(cboBottomAlignment.SelectedItem.ToString() == "Center")
 				{
-					objBarCode.CaptionBottomAlignment = (StringAlignment)StringAlignment.Center;					
+					objBarCode.CaptionBottomAlignment = StringAlignment.Center;					
 				}
 				else if(cboBottomAlignment.SelectedItem.ToString() == "Left")
 				{
-					objBarCode.CaptionBottomAlignment = (StringAlignment)StringAlignment.Near;
+					objBarCode.CaptionBottomAlignment = StringAlignment.Near;
 				}
 				else if(cboBottomAlignment.SelectedItem.ToString() == "Right")
 				{
-					objBarCode.CaptionBottomAlignment = (StringAlignment)StringAlignment.Far;
+					objBarCode.CaptionBottomAlignment = StringAlignment.Far;
 				}
 				objBarCode.CaptionBottomColor = lblBottomCaptionColor.ForeColor;
 
@@ -1595,9 +1588,9 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				objBarCode.CaptionBottomSpace = convertToCms(Convert.ToSingle(txtBottomSpace.Text),userDefUnits);
 				objBarCode.CaptionTopSpace = convertToCms(Convert.ToSingle(txtUpperSpace.Text),userDefUnits);
 				
-				if(!(object.ReferenceEquals(clrBottom,null)))
+				if(!(object.ReferenceEquals(fntBottom,null)))
 				{
-					objBarCode.CaptionFontBelow = clrBottom;
+					objBarCode.CaptionFontBelow = fntBottom;
 					toolTip1.SetToolTip(cmdCaptionFontBottom,"Currently bottom caption font is "+objBarCode.CaptionFontBelow.Name+", "+objBarCode.CaptionFontBelow.Size);
 				}
 			}
@@ -1662,7 +1655,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				dlgFont.ShowDialog();
 				// The pick is kept for apply_CaptionProperties. The tooltip below still reports
 				// the font that is on the barcode now.
-				clrUpper = dlgFont.Font;
+				fntUpper = dlgFont.Font;
 				toolTip1.SetToolTip(cmdUpperCaptionFont,"Sets the font of the top caption. Currently font is "+objBarCode.CaptionFontAbove.Name+", "+objBarCode.CaptionFontAbove.Size);
 				
 				
@@ -1679,7 +1672,7 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 			 {
 				dlgFont.Font = objBarCode.CaptionFontBelow;
 				dlgFont.ShowDialog();
-				clrBottom = dlgFont.Font;
+				fntBottom = dlgFont.Font;
 				toolTip1.SetToolTip(cmdCaptionFontBottom,"Sets the font of the bottom caption. Currently font is "+objBarCode.CaptionFontBelow.Name+", "+objBarCode.CaptionFontBelow.Size);
 			 }
 		#endregion

@@ -74,11 +74,11 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             int i;
             int j = 0;
-            int d1 = UserDataToEncode.Length;
+            int dataLength = UserDataToEncode.Length;
             string buffer = "";
 
             //Assign a value to variables
-            for (i = 0; i < d1; i++)
+            for (i = 0; i < dataLength; i++)
             {
                 j = UserDataToEncode[i];
                 //If the character is a tilde, check for properties
@@ -92,13 +92,13 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                             // This always takes three characters after "~d". A short tail or a
                             // non-number throws and is caught below, which keeps the tilde.
                             string buffertilde = UserDataToEncode.Substring(i + 2, (i + 4 + 1) - (i + 2));
-                            int checkd = 0;
-                            checkd = int.Parse(buffertilde);
-                            if (checkd > 255)
+                            int charCode = 0;
+                            charCode = int.Parse(buffertilde);
+                            if (charCode > 255)
                             {
-                                checkd = 255;
+                                charCode = 255;
                             }
-                            buffer += (Char)checkd;
+                            buffer += (Char)charCode;
                             // This skips 'd' and the three digits; the loop's own i++ skips the
                             // tilde.
                             i = i + 4;
@@ -123,7 +123,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         }
 
         //Start Font Encoding
-        internal string FontEncodeAztec(string DataToEncode, bool ProcessTilde, int ErrorCorrectionLevel, bool ReadIntialization)
+        internal string FontEncodeAztec(string DataToEncode, bool ProcessTilde, int ErrorCorrectionLevel, bool ReaderInitialization)
         {
             if (DataToEncode == "")
             {
@@ -159,7 +159,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 ecLevel = ErrorCorrectionLevel;
             }
 
-            if (ReadIntialization == true)
+            if (ReaderInitialization == true)
             {
                 readerIni = true;
             }
@@ -432,12 +432,8 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         private int bmsk = 0;
         private int pix = 0;
 
-        private void SwitchSets(int src, int des)
+        private void SwitchSets(int src, int dest)
         {
-            char[] tmp = new char[5];
-            string[][] charset;
-            string stmp;
-
             string[][] mpat = new string[6][];
             mpat[0] = new string[] { "", "L", "M", "MP", "D", "B" };
             mpat[1] = new string[] { "MU", "", "M", "MP", "D", "B" };
@@ -446,25 +442,21 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             mpat[4] = new string[] { "U", "UL", "UM", "UMP", "", "UB" };
             mpat[5] = new string[] { "U", "L", "M", "P", "D", "" };
 
-            charset = mpat;
-            pat[des] = pat[src];
+            pat[dest] = pat[src];
             if (ndat[src] != 0)
             {
-                stmp = ndat[src].ToString();
-                pat[des] = pat[des] + stmp;
+                pat[dest] = pat[dest] + ndat[src].ToString();
             }
-            pat[des] = pat[des] + charset[src][des];
-            ndat[des] = 0;
+            pat[dest] = pat[dest] + mpat[src][dest];
+            ndat[dest] = 0;
         }
 
         private void SwitchShift(int cset, string s, int v)
         {
-            char[] tmp = new char[5];
             fpat[cset] = pat[cset];
             if (ndat[cset] != 0)
             {
-                string a = ndat[cset].ToString();
-                fpat[cset] = fpat[cset] + a;
+                fpat[cset] = fpat[cset] + ndat[cset].ToString();
             }
             fpat[cset] = fpat[cset] + s;
             fndat[cset] = 0;
@@ -637,11 +629,11 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             {
                 case 0:
                     if (c == ' ') return 2;
-                    if (c >= (int)'A' && c <= (int)'Z') return c - (int)'A' + 3;
+                    if (c >= 'A' && c <= 'Z') return c - 'A' + 3;
                     break;
                 case 1:
                     if (c == ' ') return 2;
-                    if (c >= (int)'a' && c <= (int)'z') return c - (int)'a' + 3;
+                    if (c >= 'a' && c <= 'z') return c - 'a' + 3;
                     break;
                 case 2:
                     if (c == ' ') return 2;
@@ -671,7 +663,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     break;
                 case 4:
                     if (c == ' ') return 2;
-                    if (c >= (int)'0' && c <= (int)'9') return c - (int)'0' + 3;
+                    if (c >= '0' && c <= '9') return c - '0' + 3;
                     if (c == ',') return 13;
                     if (c == '.') return 14;
                     if (c == 257) return 2 * 256 + 14;
@@ -701,21 +693,18 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             int i, k;
             int c = 0;
             int n, cn;
-            string tmp;
-            int[][] cost;
             int[] extra;
             char[] btmp;
             int z;
-            int[][] cst = new int[6][];
+            int[][] cost = new int[6][];
             // These are the latch costs in bits from row set to column set. Row 5 (byte) is all
             // zero because leaving byte mode is handled through backto.
-            cst[0] = new int[] { 0, 5, 5, 10, 5, 10 };
-            cst[1] = new int[] { 10, 0, 5, 10, 5, 10 };
-            cst[2] = new int[] { 5, 5, 0, 5, 10, 10 };
-            cst[3] = new int[] { 5, 10, 10, 0, 10, 15 };
-            cst[4] = new int[] { 4, 9, 9, 14, 0, 14 };
-            cst[5] = new int[6];
-            cost = cst;
+            cost[0] = new int[] { 0, 5, 5, 10, 5, 10 };
+            cost[1] = new int[] { 10, 0, 5, 10, 5, 10 };
+            cost[2] = new int[] { 5, 5, 0, 5, 10, 10 };
+            cost[3] = new int[] { 5, 10, 10, 0, 10, 15 };
+            cost[4] = new int[] { 4, 9, 9, 14, 0, 14 };
+            cost[5] = new int[6];
             // This is the bit width of one character in each set: 5 bits, 4 for digits, 8 for
             // bytes.
             extra = new int[] { 5, 5, 5, 5, 4, 8 };
@@ -846,12 +835,10 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             {
                 if (ndat[i] != 0)
                 {
-                    tmp = ndat[i].ToString();
-                    pat[i] = pat[i] + tmp;
+                    pat[i] = pat[i] + ndat[i].ToString();
                 }
-                // btmp is reassigned on the next line, so this allocation has no effect. bpat is
-                // cleared first so the NUL that follows the new pattern ends HLEncode's loop.
-                btmp = new char[(int)(4095 / 2) + 1];
+                // bpat is cleared first so the NUL that follows the new pattern ends HLEncode's
+                // loop.
                 btmp = pat[i].ToCharArray();
                 for (z = 0; z < bpat.Length; z++)
                 {
@@ -1208,9 +1195,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         default: // Byte mode
                             if (c < 256)
                             {
-                                if (c == (int)'U') sett = 0;
-                                if (c == (int)'L') sett = 1;
-                                if (c == (int)'M') sett = 2;
+                                if (c == 'U') sett = 0;
+                                if (c == 'L') sett = 1;
+                                if (c == 'M') sett = 2;
                             }
                             else
                             {
@@ -1252,7 +1239,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
         private int prod(int x, int y, int gf)
         {
-            if (Convert.ToBoolean(x) == false || Convert.ToBoolean(y) == false)
+            if (x == 0 || y == 0)
                 return 0;
             return alog[(log[x] + log[y]) % (gf - 1)];
         }
@@ -1481,7 +1468,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             }
             else
             {
-                if (Convert.ToBoolean(nlayers))
+                if (nlayers != 0)
                 {
                     // Compact mode message: nlayers-1 sits in the top bits of word[0] and ndata-1
                     // fills the remaining six bits. For example, 2 layers and 20 data words give
@@ -1496,10 +1483,10 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     // Only an all-digit data string reaches here: Convert.ToInt32 throws on
                     // anything else, and the value mod 256 is split into two 4-bit words, e.g.
                     // "300" gives 44, so word[0]=2 and word[1]=12.
-                    int iDataLength = Convert.ToInt32(dataToEncode) % 256;
+                    int runeValue = Convert.ToInt32(dataToEncode) % 256;
 
-                    word[0] = iDataLength / 16;
-                    word[1] = iDataLength % 16;
+                    word[0] = runeValue / 16;
+                    word[1] = runeValue % 16;
                 }
                 ndata = 2;
                 ncheck = 5;
@@ -1535,13 +1522,13 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         private int[] AztecEncode(int fill, int show)
         {
             int i, n, tn;
-            int mydone = 0;
-            string lastT = " ";
+            int repeat = 0;
+            string idSeparator = " ";
             string tmp = "";
-            int temp = 0; ;
+            int savedEcLevel = 0; ;
 
             //frees buffers
-            temp = ecLevel;
+            savedEcLevel = ecLevel;
             tn = 1;
             for (i = 0; i < sah.Length; i++) sah[i] = '\0';
 
@@ -1556,7 +1543,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             {
                 do
                 {
-                    mydone = 0;
+                    repeat = 0;
                     tn = FindSize();
                     if (tn != 0 && nlayers != 0)
                     {
@@ -1573,7 +1560,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                                 {
                                     if (sah[i] == 0)
                                     {
-                                        lastT.ToCharArray().CopyTo(sah, i);
+                                        idSeparator.ToCharArray().CopyTo(sah, i);
                                         break;
                                     }
                                 }
@@ -1589,7 +1576,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                                 {
                                     if (sah[i] == 0)
                                     {
-                                        lastT.ToCharArray().CopyTo(sah, i);
+                                        idSeparator.ToCharArray().CopyTo(sah, i);
                                         break;
                                     }
                                 }
@@ -1618,7 +1605,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         if (nlayers <= 2)
                         {
                             nwords /= 6;
-                            gfield = (int)(1 << 6);
+                            gfield = (1 << 6);
                             ppoly = 67;
                         }
                         else if (nlayers <= 8)
@@ -1630,20 +1617,20 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         else if (nlayers <= 22)
                         {
                             nwords /= 10;
-                            gfield = (int)(1 << 10);
+                            gfield = (1 << 10);
                             ppoly = 1033;
                         }
                         else
                         {
                             nwords /= 12;
-                            gfield = (int)(1 << 12);
+                            gfield = (1 << 12);
                             ppoly = 4201;
                         }
 
 
                         do
                         {
-                            xin = mydone = 0;
+                            xin = repeat = 0;
                             if (numOfSymbols > 1)
                             {
                                 for (i = 1; i < numOfSymbols && tn != 0; i++)
@@ -1667,12 +1654,12 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                                     // set is encoded again.
                                     if ((ecLevel >= 100) && (numOfSymbols > 1))
                                     {
-                                        symmax++; mydone = 1;
+                                        symmax++; repeat = 1;
                                     }
                                     else tn = 0;
                                 }
                             }
-                        } while (mydone != 0);
+                        } while (repeat != 0);
                         nwords = n;
                     }
                     if (tn == 0 && ecLevel < 99)
@@ -1680,9 +1667,9 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                         if (ecLevel != 0)
                             ecLevel += 1;
                         else ecLevel = 24; //Default of 24
-                        mydone = 1; //repeat
+                        repeat = 1;
                     }
-                } while (mydone != 0);
+                } while (repeat != 0);
             }
 
             int z;
@@ -1703,7 +1690,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                             {
                                 if (sah[i] == 0)
                                 {
-                                    lastT.ToCharArray().CopyTo(sah, i);
+                                    idSeparator.ToCharArray().CopyTo(sah, i);
                                     break;
                                 }
                             }
@@ -1719,7 +1706,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                             {
                                 if (sah[i] == 0)
                                 {
-                                    lastT.ToCharArray().CopyTo(sah, i);
+                                    idSeparator.ToCharArray().CopyTo(sah, i);
                                     break;
                                 }
                             }
@@ -1741,7 +1728,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     if (nlayers <= 2)
                     {
                         nwords /= 6;
-                        gfield = (int)(1 << 6);
+                        gfield = (1 << 6);
                         ppoly = 67;
                     }
                     else if (nlayers <= 8)
@@ -1753,13 +1740,13 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     else if (nlayers <= 22)
                     {
                         nwords /= 10;
-                        gfield = (int)(1 << 10);
+                        gfield = (1 << 10);
                         ppoly = 1033;
                     }
                     else
                     {
                         nwords /= 12;
-                        gfield = (int)(1 << 12);
+                        gfield = (1 << 12);
                         ppoly = 4201;
                     }
 
@@ -1804,7 +1791,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     CreateBitMap(bitmap);
                 }
             }
-            ecLevel = temp;
+            ecLevel = savedEcLevel;
             return bitmap;
         }
 

@@ -63,9 +63,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(topMarginCM, 1000, 1000);
-                return returnValue;
+                return getDeci(topMarginCM, 1000, 1000);
             }
             set
             {
@@ -76,9 +74,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(leftMarginCM, 1000, 1000);
-                return returnValue;
+                return getDeci(leftMarginCM, 1000, 1000);
             }
             set
             {
@@ -89,9 +85,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(X_Dimension_Mils, 10000, 10000);
-                return returnValue;
+                return getDeci(X_Dimension_Mils, 10000, 10000);
             }
             // Values below 1 mil are dropped and the old value is kept. The centimetre value is
             // always set along with it, at 0.00254 cm per mil: 30 mils gives 0.0762 cm.
@@ -101,12 +95,12 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 if (value >= 1)
                 {
                     X_Dimension_Mils = value;
-                    X_Dimension = (float)X_Dimension_Mils * 0.00254f;
+                    X_Dimension = X_Dimension_Mils * 0.00254f;
                 }
                 else
                 {
                     X_Dimension_Mils = backValue;
-                    X_Dimension = (float)X_Dimension_Mils * 0.00254f;
+                    X_Dimension = X_Dimension_Mils * 0.00254f;
                 }
             }
         }
@@ -114,9 +108,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(X_Dimension, 10000, 10000);
-                return returnValue;
+                return getDeci(X_Dimension, 10000, 10000);
             }
             // Values below 0.0001 cm are dropped. The mil value is always recomputed so the two
             // fields agree: 0.0762 cm gives 30 mils.
@@ -131,7 +123,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 else
                 {
                     X_Dimension = backValue;
-                    X_Dimension_Mils = (float)X_Dimension / 0.00254f;
+                    X_Dimension_Mils = X_Dimension / 0.00254f;
                 }
             }
         }
@@ -139,9 +131,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(captionBottomSpace, 100, 100);
-                return returnValue;
+                return getDeci(captionBottomSpace, 100, 100);
             }
             // Only spaces from 0 to 3 cm are accepted; anything else leaves the old value.
             set
@@ -157,9 +147,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
         {
             get
             {
-                float returnValue;
-                returnValue = getDeci(captionTopSpace, 100, 100);
-                return returnValue;
+                return getDeci(captionTopSpace, 100, 100);
             }
             set
             {
@@ -197,7 +185,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             if (topMarginPixels < 0)
                 topMarginPixels = 0;
 
-            leftMarginPixels = (float)Math.Round((double)(((float)leftMarginCM) * PixelResolution), 0);
+            leftMarginPixels = (float)Math.Round((double)(leftMarginCM * PixelResolution), 0);
             if (leftMarginPixels < 0)
                 leftMarginPixels = 0;
 
@@ -275,16 +263,16 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                     byte pixelR = Marshal.ReadByte(origData.Scan0, byteIndexOfCurrentPixelInOrigData + 2);
                     byte pixelG = Marshal.ReadByte(origData.Scan0, byteIndexOfCurrentPixelInOrigData + 1);
                     byte pixelB = Marshal.ReadByte(origData.Scan0, byteIndexOfCurrentPixelInOrigData + 0);
-                    Color x1 = Color.FromArgb(pixelR, pixelG, pixelB);
+                    Color pixelColor = Color.FromArgb(pixelR, pixelG, pixelB);
 
-                    bool tPixel;
+                    bool isBright;
 
-                    if (x1.GetBrightness() > 0.5f)
-                        tPixel = true;
+                    if (pixelColor.GetBrightness() > 0.5f)
+                        isBright = true;
                     else
-                        tPixel = false;
+                        isBright = false;
 
-                    if (tPixel == true)
+                    if (isBright == true)
                         SetIndexedPixel(x, y, newData, true);
                 }//Next x
             }//Next y
@@ -305,20 +293,17 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             else p &= (byte)(mask ^ 0xff);
             Marshal.WriteByte(bmd.Scan0, index, p);
         }
-        internal int GetFontDecentInPixels(Font FontToCheck)
+        internal int GetFontDescentInPixels(Font FontToCheck)
         {
             int desc = FontToCheck.FontFamily.GetCellDescent(FontStyle.Regular);
             // Gives the descent as a share of the em height times the font size, in the font's own
             // unit; it is in pixels only for a pixel-sized font.
-            int h2 = (int)(FontToCheck.Size * desc / FontToCheck.FontFamily.GetEmHeight(FontStyle.Regular));
-            return h2;
+            return (int)(FontToCheck.Size * desc / FontToCheck.FontFamily.GetEmHeight(FontStyle.Regular));
         }
         internal int GetFontHeightPixels(Font inFont, float res)
         {
 
-            int height1 = (int)inFont.GetHeight(res);
-
-            return height1 + GetFontDecentInPixels(inFont);
+            return (int)inFont.GetHeight(res) + GetFontDescentInPixels(inFont);
 
         }
 
@@ -380,7 +365,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             if (grfx.PageUnit == GraphicsUnit.Pixel)
             {
                 CaptionTextFontHeightAbove = (int)actualCaptionFontAbove.GetHeight(fltResolution);
-                CaptionTextFontHeightAbove += GetFontDecentInPixels(actualCaptionFontAbove);
+                CaptionTextFontHeightAbove += GetFontDescentInPixels(actualCaptionFontAbove);
             }
             else
             {
@@ -436,7 +421,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             if (grfx.PageUnit == GraphicsUnit.Pixel)
             {
                 CaptionTextFontHeightBelow = (int)actualCaptionFontBelow.GetHeight(fltResolution);
-                CaptionTextFontHeightBelow += GetFontDecentInPixels(actualCaptionFontBelow);
+                CaptionTextFontHeightBelow += GetFontDescentInPixels(actualCaptionFontBelow);
             }
             else
             {
@@ -642,8 +627,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
             //************************
             //Calculate sizes in pixels
-            float PixelResolution = resolution / 2.54f;
-            CalculateSizesPixels(PixelResolution);
+            CalculateSizesPixels(resolution / 2.54f);
 
 
 
@@ -784,7 +768,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
 
 
             /////////////////
-            float Xdim = CanvasSize.Width - (2f * leftMarginPixels);
+            float symbolWidth = CanvasSize.Width - (2f * leftMarginPixels);
             float StringWidth = 0;
             //************************
             //ADD TO WIDTH IF too narrow
@@ -795,7 +779,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 if (CanvasSize.Width < (StringWidth = getStringSize(grfx, captionBelow, actualCaptionFontBelow).Width))
                 {
                     CanvasSize.Width = StringWidth;
-                    leftMarginPixels = (CanvasSize.Width - Xdim) / 2f;
+                    leftMarginPixels = (CanvasSize.Width - symbolWidth) / 2f;
 
                 }
 
@@ -805,7 +789,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
                 if (CanvasSize.Width < (StringWidth = getStringSize(grfx, captionAbove, actualCaptionFontAbove).Width))
                 {
                     CanvasSize.Width = StringWidth;
-                    leftMarginPixels = (CanvasSize.Width - Xdim) / 2f;
+                    leftMarginPixels = (CanvasSize.Width - symbolWidth) / 2f;
 
                 }
 
@@ -862,8 +846,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode
             StringFormat f = StringFormat.GenericTypographic;
             PointF x = new PointF(0, 0);
 
-            SizeF s = grfx.MeasureString(StrToMeasure, StrFont, x, f);
-            return s;
+            return grfx.MeasureString(StrToMeasure, StrFont, x, f);
 
 
         }

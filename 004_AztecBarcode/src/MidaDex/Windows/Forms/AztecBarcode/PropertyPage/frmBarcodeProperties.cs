@@ -301,14 +301,14 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 					// example, 0.0254 cm is 0.01 inch and displays as 10.
 					if (units == supportedUnits.inch)
 					{
-						nbAztecXDim.Text = (CMToUnits(System.Convert.ToSingle(mBarcode.XDimensionCM), units) * 1000).ToString();
+						nbAztecXDim.Text = (CMToUnits(mBarcode.XDimensionCM, units) * 1000).ToString();
 					}
 					else
 					{
-						nbAztecXDim.Text = CMToUnits(System.Convert.ToSingle(mBarcode.XDimensionCM), units).ToString();
+						nbAztecXDim.Text = CMToUnits(mBarcode.XDimensionCM, units).ToString();
 					}
-					nbAztecLeftMargin.Text = CMToUnits(System.Convert.ToSingle(mBarcode.LeftMarginCM), units).ToString();
-					nbAztecTopMargin.Text = CMToUnits(System.Convert.ToSingle(mBarcode.TopMarginCM), units).ToString();
+					nbAztecLeftMargin.Text = CMToUnits(mBarcode.LeftMarginCM, units).ToString();
+					nbAztecTopMargin.Text = CMToUnits(mBarcode.TopMarginCM, units).ToString();
 					if (units == supportedUnits.inch)
 					{
 						lblAztecXDimUnits.Text = "mils";
@@ -372,7 +372,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			}
 		}
 
-		private void UpdatePictureBoxDataMatrix()
+		private void UpdatePictureBoxStretched()
 		{
 			// The preview bitmap is the picture box's size, and the EMF is stretched over all of
 			// it without keeping its aspect ratio.
@@ -415,26 +415,26 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			//This function is used to stretch preview bitmap to fit the picturebox
 			//It increses or decreases image size and centers it in picturebox
 			//Least margin of picturebox is used to stretch preview bitmap
-			float blackHeight;
-			float BlackWidth;
+			float drawnHeight;
+			float drawnWidth;
 
 			// The longer side of the EMF decides which side of the picture box is filled. The
 			// other side is scaled, and the result is centred using (box size - drawn size) / 2.
 			if (mBarcode.IndependentEMF.Width > mBarcode.IndependentEMF.Height)
 			{
-				BlackWidth = PictureBox1.Width;
-				if (BlackWidth > mBarcode.Width) //if picturebox width is greater than barcode width
-					blackHeight = ((BlackWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
+				drawnWidth = PictureBox1.Width;
+				if (drawnWidth > mBarcode.Width) //if picturebox width is greater than barcode width
+					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / mBarcode.IndependentEMF.Width);
 				else //if picturebox width is less than barcode width
-					blackHeight = ((BlackWidth * mBarcode.IndependentEMF.Height) / (float) mBarcode.IndependentEMF.Width);
+					drawnHeight = ((drawnWidth * mBarcode.IndependentEMF.Height) / mBarcode.IndependentEMF.Width);
 			}
 			else
 			{
-				blackHeight = PictureBox1.Height;
-				if (blackHeight > mBarcode.Height) //if picturebox height is greater than barcode height
-					BlackWidth = ((blackHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
+				drawnHeight = PictureBox1.Height;
+				if (drawnHeight > mBarcode.Height) //if picturebox height is greater than barcode height
+					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / mBarcode.IndependentEMF.Height);
 				else //if picturebox height is less than barcode height
-					BlackWidth = ((blackHeight * mBarcode.IndependentEMF.Width) / (float) mBarcode.IndependentEMF.Height);
+					drawnWidth = ((drawnHeight * mBarcode.IndependentEMF.Width) / mBarcode.IndependentEMF.Height);
 			}
 			Bitmap newImage = new Bitmap(PictureBox1.Width, PictureBox1.Height);
 			Graphics g = Graphics.FromImage(newImage);
@@ -445,7 +445,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 				{
 					// The image is centred. For example, in a 104 px box with a drawn width of 80,
 					// it starts at x = 12.
-					g.DrawImage(mBarcode.IndependentEMF, (PictureBox1.Width - BlackWidth) / 2, (PictureBox1.Height - blackHeight) / 2, BlackWidth, blackHeight);
+					g.DrawImage(mBarcode.IndependentEMF, (PictureBox1.Width - drawnWidth) / 2, (PictureBox1.Height - drawnHeight) / 2, drawnWidth, drawnHeight);
 				}
 				catch
 				{
@@ -477,8 +477,8 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			//load captions with right unit
 			if (units == supportedUnits.inch)
 			{
-				this.nbUpperSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionTopSpace), units).ToString();
-				this.nbBottomSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionBottomSpace), units).ToString();
+				this.nbUpperSpace.Text = CMToUnits(mBarcode.CaptionTopSpace, units).ToString();
+				this.nbBottomSpace.Text = CMToUnits(mBarcode.CaptionBottomSpace, units).ToString();
 			}
 			else
 			{
@@ -498,13 +498,12 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			}
 			// FindString matches by prefix and returns -1 when nothing matches. Index -1 clears
 			// the selection, which apply_CaptionProperties cannot read.
-			int iSelectedIndex = this.cboBottomAlignment.FindString(alignment);
-			this.cboBottomAlignment.SelectedIndex = iSelectedIndex;
+			this.cboBottomAlignment.SelectedIndex = this.cboBottomAlignment.FindString(alignment);
 			// The color swatch label carries the chosen color in ForeColor.
 			// apply_CaptionProperties reads it back from there.
 			this.lblBottomCaptionColor.ForeColor = mBarcode.CaptionBottomColor;
 			this.lblBottomCaptionColor.BackColor = mBarcode.CaptionBottomColor;
-			nbBottomSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionBottomSpace), units).ToString();
+			nbBottomSpace.Text = CMToUnits(mBarcode.CaptionBottomSpace, units).ToString();
 			toolTip1.SetToolTip(this.cmdCaptionFontBottom, "Currently bottom caption font is " + mBarcode.CaptionFontBelow.Name + ", " + mBarcode.CaptionFontBelow.Size);
 
 			this.txtUpperCaption.Text = mBarcode.CaptionAbove;
@@ -517,11 +516,10 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 			{
 				alignment = "Right";
 			}
-			iSelectedIndex = this.cboUpperAlignment.FindString(alignment);
-			this.cboUpperAlignment.SelectedIndex = iSelectedIndex;
+			this.cboUpperAlignment.SelectedIndex = this.cboUpperAlignment.FindString(alignment);
 			this.lblUpperCaptionColor.ForeColor = mBarcode.CaptionTopColor;
 			this.lblUpperCaptionColor.BackColor = mBarcode.CaptionTopColor;
-			nbUpperSpace.Text = CMToUnits(System.Convert.ToSingle(mBarcode.CaptionTopSpace), units).ToString();
+			nbUpperSpace.Text = CMToUnits(mBarcode.CaptionTopSpace, units).ToString();
 			toolTip1.SetToolTip(this.cmdUpperCaptionFont, "Currently upper caption font is " + mBarcode.CaptionFontAbove.Name + ", " + mBarcode.CaptionFontAbove.Size);
 		}
 
@@ -654,7 +652,7 @@ namespace MidaDex.Windows.Forms.AztecBarcode.PropertyPage
 				// Inch input is in mils, so dividing by 1000 gives inches before the cm
 				// conversion. For example, 10 mils gives 0.01 inch, which is 0.0254 cm.
 				if (mUnits == supportedUnits.inch)
-					mBarcode.XDimensionCM = UnitsToCM(System.Convert.ToSingle(nbAztecXDim.Value.Value), mUnits) / (float)1000;
+					mBarcode.XDimensionCM = UnitsToCM(System.Convert.ToSingle(nbAztecXDim.Value.Value), mUnits) / 1000f;
 				else
 					mBarcode.XDimensionCM = UnitsToCM(System.Convert.ToSingle(nbAztecXDim.Value.Value), mUnits);
 			}

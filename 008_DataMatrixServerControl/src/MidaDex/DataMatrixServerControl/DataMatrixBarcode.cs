@@ -25,12 +25,12 @@ namespace MidaDex.DataMatrixServerControl
         private DataMatrixEncoder bc = new DataMatrixEncoder();
         private LayoutMetrics counts = new LayoutMetrics();
 
-        private string CatImageFilePath = "";        // file path and name for saving image
+        private string imageFilePath = "";        // file path and name for saving image
 
         /// <summary>
         /// Set by prepareDiskFile. When true, the img src is a local file path instead of a URL.
         /// </summary>
-        private bool CatuseTempFolder = false;
+        private bool useTempFolder = false;
         /// <summary>
         /// Holds the last rendered image. AddAttributesToRender reads its size after SaveImageAs
         /// and then clears it.
@@ -40,13 +40,13 @@ namespace MidaDex.DataMatrixServerControl
         private Bitmap bitmap2 = null;
         // temporary reference used while swapping Image.Bitmaps
 
-        private int CatresolutionCM = 37;
+        private int pixelsPerCM = 37;
         // Hold count of resolution in CM per Pixel
 
         private System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
         private bool propImageAutoDelete = true;
         private string propImageFileName = "";
-        private ImageTypes CatImageType = ImageTypes.GIF;
+        private ImageTypes imageType = ImageTypes.GIF;
         /// <summary>
         /// At most five old files are deleted per Dispose.
         /// </summary>
@@ -94,9 +94,9 @@ namespace MidaDex.DataMatrixServerControl
             {
                 bc.fallbackText += "TestData";
             }
-            if (CatImageFilePath == null || CatImageFilePath == "")
+            if (imageFilePath == null || imageFilePath == "")
             {
-                CatImageFilePath = "C:\\BarcodeJpeg01.jpg";
+                imageFilePath = "C:\\BarcodeJpeg01.jpg";
             }
         }
 
@@ -104,7 +104,7 @@ namespace MidaDex.DataMatrixServerControl
         {
             if (propImageAutoDelete && !propStreamImage)
             {
-                deleteExpiredFiles(CatImageFilePath, propImageConcurrentDeletions, propImageTimeToLive);
+                deleteExpiredFiles(imageFilePath, propImageConcurrentDeletions, propImageTimeToLive);
             }
 
             base.Dispose();
@@ -123,8 +123,8 @@ namespace MidaDex.DataMatrixServerControl
                 {
                     // Every file in the folder of the last written image is a candidate, not only
                     // files this control made.
-                    string CatPath = System.IO.Path.GetDirectoryName(imageFilePath);
-                    System.String[] strFileNames = System.IO.Directory.GetFiles(CatPath);
+                    string imageFolder = System.IO.Path.GetDirectoryName(imageFilePath);
+                    System.String[] strFileNames = System.IO.Directory.GetFiles(imageFolder);
 
                     int count = 0;
                     System.DateTime myDateTime = DateTime.Now;
@@ -197,7 +197,7 @@ namespace MidaDex.DataMatrixServerControl
             graph.SmoothingMode = SmoothingMode.AntiAlias;
             graph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 
-            SolidBrush CatBrush = new SolidBrush(this.BackColor);
+            SolidBrush backBrush = new SolidBrush(this.BackColor);
 
             System.Drawing.StringFormat stringFormat = StringFormat.GenericTypographic;
             // Assigning FormatFlags replaces the typographic flags instead of adding to them. The
@@ -210,8 +210,8 @@ namespace MidaDex.DataMatrixServerControl
             RectangleF drawR = new RectangleF(0, sngNextStartPosTmp, wid, capBelowHeight);
             graph.DrawString(propCaptionBelow, capBelowFont, forebrush, drawR, stringFormat);
 
-            CatBrush.Dispose();
-            CatBrush = null;
+            backBrush.Dispose();
+            backBrush = null;
 
             stringFormat.Dispose();
 
@@ -239,7 +239,7 @@ namespace MidaDex.DataMatrixServerControl
             graph.SmoothingMode = SmoothingMode.AntiAlias;
             graph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 
-            SolidBrush CatBrush = new SolidBrush(this.BackColor);
+            SolidBrush backBrush = new SolidBrush(this.BackColor);
 
             System.Drawing.StringFormat stringFormat = StringFormat.GenericTypographic;
             // As in CaptionBottom, this assignment drops the typographic flags, so the text is
@@ -250,8 +250,8 @@ namespace MidaDex.DataMatrixServerControl
             RectangleF drawR = new RectangleF(0, sngNextStartPosTmp, wid, capAboveHeight);
             graph.DrawString(this.propCaptionAbove, capAboveFont, forebrush, drawR, stringFormat);
 
-            CatBrush.Dispose();
-            CatBrush = null;
+            backBrush.Dispose();
+            backBrush = null;
 
             stringFormat.Dispose();
 
@@ -345,7 +345,7 @@ namespace MidaDex.DataMatrixServerControl
         /// <returns>Returns True if the image is generated, false otherwise</returns>
         public bool SaveImageAs(string FileNameAndPath, System.Drawing.Imaging.ImageFormat imageFmt)
         {
-            counts.ApplyScale(CatresolutionCM);
+            counts.ApplyScale(pixelsPerCM);
             int[][] Mat = bc.EncodeSymbol();
 
             // Layout in pixels, with each cell counts.TopMargin on a side. With a 3 px cell, 12
@@ -490,20 +490,20 @@ namespace MidaDex.DataMatrixServerControl
                 // branch.
                 if (imageFmt == System.Drawing.Imaging.ImageFormat.Jpeg)
                 {
-                    ImageCodecInfo[] CatArryImageCodecInfo;
-                    int CatEncoderParameter;
-                    EncoderParameters CatEncoderParameters;
-                    EncoderParameter CatBCEncoderParameter;
+                    ImageCodecInfo[] imageCodecs;
+                    int jpegQuality;
+                    EncoderParameters encoderParameters;
+                    EncoderParameter qualityParameter;
 
-                    CatArryImageCodecInfo = ImageCodecInfo.GetImageEncoders();
+                    imageCodecs = ImageCodecInfo.GetImageEncoders();
                     // jpeg image codec
                     // The Quality of the image can only be used with the image/jpeg Mime Type
                     // Quality (0 - 100);
-                    CatEncoderParameter = 100;
-                    CatEncoderParameters = new EncoderParameters();
-                    CatBCEncoderParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, CatEncoderParameter);
-                    CatEncoderParameters.Param[0] = CatBCEncoderParameter;
-                    bitmap.Save(FileNameAndPath, CatArryImageCodecInfo[1], CatEncoderParameters);
+                    jpegQuality = 100;
+                    encoderParameters = new EncoderParameters();
+                    qualityParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, jpegQuality);
+                    encoderParameters.Param[0] = qualityParameter;
+                    bitmap.Save(FileNameAndPath, imageCodecs[1], encoderParameters);
                 }
                 else
                 {
@@ -526,7 +526,7 @@ namespace MidaDex.DataMatrixServerControl
         /// </summary>
         public System.Drawing.Bitmap GetBitmapImageForBinaryStream()
         {
-            counts.ApplyScale(CatresolutionCM);
+            counts.ApplyScale(pixelsPerCM);
             int[][] Mat = bc.EncodeSymbol();
 
             float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.ModuleWidth * 2);
@@ -926,18 +926,18 @@ namespace MidaDex.DataMatrixServerControl
 
         private string prepareDiskFile()
         {
-            string path = prepareDiskFile(propImageFileName, propAllowCustomPaths, propImageLocalPath, CatImageType, out CatuseTempFolder);
+            string path = prepareDiskFile(propImageFileName, propAllowCustomPaths, propImageLocalPath, imageType, out useTempFolder);
             propImageFileName = System.IO.Path.GetFileName(path);
             return path;
         }
 
         /// <summary>
         /// The path for the image file propImageFileName: in the application's MidaDex folder, in
-        /// propImageLocalPath, or outside a hosted application in the temp folder (CatuseTempFolder).
+        /// propImageLocalPath, or outside a hosted application in the temp folder (useTempFolder).
         /// A name that is taken is replaced by a new one. The DataBar server control saves through
         /// it too.
         /// </summary>
-        internal static string prepareDiskFile(string propImageFileName, bool propAllowCustomPaths, string propImageLocalPath, ImageTypes CatImageType, out bool CatuseTempFolder)
+        internal static string prepareDiskFile(string propImageFileName, bool propAllowCustomPaths, string propImageLocalPath, ImageTypes imageType, out bool useTempFolder)
         {
             System.Text.StringBuilder sbUniqueID = null;
             string TempPath = "";
@@ -948,7 +948,7 @@ namespace MidaDex.DataMatrixServerControl
                 try
                 {
                     // AppDomainAppPath throws outside a hosted ASP.NET application. The catch then
-                    // writes to the system temp folder and sets CatuseTempFolder.
+                    // writes to the system temp folder and sets useTempFolder.
                     TempPath = System.Web.HttpRuntime.AppDomainAppPath;
                     if (!propAllowCustomPaths)
                     {
@@ -962,12 +962,12 @@ namespace MidaDex.DataMatrixServerControl
                         // separator this concatenation needs.
                         TempPath = propImageLocalPath;
                     }
-                    CatuseTempFolder = false;
+                    useTempFolder = false;
                 }
                 catch (System.Exception)
                 {
                     TempPath = System.IO.Path.GetTempPath() + System.IO.Path.DirectorySeparatorChar;
-                    CatuseTempFolder = true;
+                    useTempFolder = true;
                 }
                 sbUniqueID.Append(TempPath);
                 sbUniqueID.Append(propImageFileName.ToString());
@@ -977,7 +977,7 @@ namespace MidaDex.DataMatrixServerControl
                 if (System.IO.File.Exists(sbUniqueID.ToString()))
                 {
                     flag = true;
-                    propImageFileName = generateUniqueFileName(CatImageType);
+                    propImageFileName = generateUniqueFileName(imageType);
                 }
                 else
                 {
@@ -996,15 +996,15 @@ namespace MidaDex.DataMatrixServerControl
         private string generateUniqueFileName()
         {
             // Stores the name as a side effect; prepareDiskFile reads it from this field.
-            propImageFileName = generateUniqueFileName(CatImageType);
+            propImageFileName = generateUniqueFileName(imageType);
             return propImageFileName;
         }
 
         /// <summary>
-        /// "BC" + day + ticks + a random number + the extension of CatImageType. The DataBar
+        /// "BC" + day + ticks + a random number + the extension of imageType. The DataBar
         /// server control names its files through it too.
         /// </summary>
-        internal static string generateUniqueFileName(ImageTypes CatImageType)
+        internal static string generateUniqueFileName(ImageTypes imageType)
         {
             System.Text.StringBuilder sbUniqueName = new System.Text.StringBuilder(256);
             sbUniqueName.Append("BC");
@@ -1021,15 +1021,15 @@ namespace MidaDex.DataMatrixServerControl
 
             // The extension must match the format chosen in AddAttributesToRender. Both treat any
             // type other than JPEG, GIF or BMP as PNG.
-            if (CatImageType == ImageTypes.JPEG)
+            if (imageType == ImageTypes.JPEG)
             {
                 sbUniqueName.Append(".jpg");
             }
-            else if (CatImageType == ImageTypes.GIF)
+            else if (imageType == ImageTypes.GIF)
             {
                 sbUniqueName.Append(".gif");
             }
-            else if (CatImageType == ImageTypes.BMP)
+            else if (imageType == ImageTypes.BMP)
             {
                 sbUniqueName.Append(".bmp");
             }
@@ -1194,7 +1194,7 @@ namespace MidaDex.DataMatrixServerControl
                 this.propImageResolution = value;
                 // Pixels per centimetre, truncated. 96 dpi gives 96 / 2.54 = 37.8, stored as 37,
                 // the field's default; 300 dpi gives 118.
-                this.CatresolutionCM = (int)(this.propImageResolution / 2.54F);
+                this.pixelsPerCM = (int)(this.propImageResolution / 2.54F);
 
             }
         }
@@ -1554,11 +1554,11 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                return this.CatImageType;
+                return this.imageType;
             }
             set
             {
-                this.CatImageType = (ImageTypes)value;
+                this.imageType = (ImageTypes)value;
             }
         }
 
@@ -1636,22 +1636,22 @@ namespace MidaDex.DataMatrixServerControl
                 // prepareDiskFile appends propImageFileName to the folder, so a fresh name must be
                 // generated before this call; otherwise the first render would get a path with no
                 // file name.
-                this.CatImageFilePath = prepareDiskFile();
-                if (CatImageType == ImageTypes.JPEG)
+                this.imageFilePath = prepareDiskFile();
+                if (imageType == ImageTypes.JPEG)
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
-                else if (CatImageType == ImageTypes.GIF)
+                else if (imageType == ImageTypes.GIF)
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Gif);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Gif);
                 }
-                else if (CatImageType == ImageTypes.BMP)
+                else if (imageType == ImageTypes.BMP)
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Bmp);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Bmp);
                 }
                 else
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Png);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Png);
                 }
 
                 if (savedFile)
@@ -1680,13 +1680,13 @@ namespace MidaDex.DataMatrixServerControl
                         output.AddAttribute(HtmlTextWriterAttribute.Width, (outSize.Width).ToString() + "px");
                     }
 
-                    if (!CatuseTempFolder)
+                    if (!useTempFolder)
                     {
                         // The disk folder built in prepareDiskFile and the URL prefix here must
                         // name the same folder, or the page links to a file that is not there.
                         if (!propAllowCustomPaths)
                         {
-                            output.AddAttribute(HtmlTextWriterAttribute.Src, (("MidaDex/") + (System.IO.Path.GetFileName(CatImageFilePath))));
+                            output.AddAttribute(HtmlTextWriterAttribute.Src, (("MidaDex/") + (System.IO.Path.GetFileName(imageFilePath))));
                         }
                         else
                         {
@@ -1694,7 +1694,7 @@ namespace MidaDex.DataMatrixServerControl
                             // back straight after the attribute is written.
                             string tmpDir = System.IO.Directory.GetCurrentDirectory();
                             System.IO.Directory.SetCurrentDirectory(System.Web.HttpRuntime.AppDomainAppPath.ToString());
-                            output.AddAttribute(HtmlTextWriterAttribute.Src, propImageRelativePath + System.IO.Path.GetFileName(CatImageFilePath), true);
+                            output.AddAttribute(HtmlTextWriterAttribute.Src, propImageRelativePath + System.IO.Path.GetFileName(imageFilePath), true);
                             System.IO.Directory.SetCurrentDirectory(tmpDir);
                         }
                     }
@@ -1702,7 +1702,7 @@ namespace MidaDex.DataMatrixServerControl
                     {
                         // In the temp-folder fallback, src carries the server's local file path
                         // rather than a URL.
-                        output.AddAttribute(HtmlTextWriterAttribute.Src, CatImageFilePath);
+                        output.AddAttribute(HtmlTextWriterAttribute.Src, imageFilePath);
                     }
                 }
                 else
@@ -1734,7 +1734,7 @@ namespace MidaDex.DataMatrixServerControl
         /// </summary>
         private void CreateMetafile()
         {
-            counts.ApplyScale(CatresolutionCM);
+            counts.ApplyScale(pixelsPerCM);
             // The 1×1 bitmap only supplies a reference device context for the Metafile. The handle
             // is released before any drawing.
             System.Drawing.Bitmap imageData = new System.Drawing.Bitmap(1, 1);

@@ -90,9 +90,9 @@ namespace MidaDex.DataMatrixServerControl
         {
             // Appending to a null string yields just "TestData", so the encoder never starts with
             // null data.
-            if (bc.fallbackText == null)
+            if (bc.dataToEncode == null)
             {
-                bc.fallbackText += "TestData";
+                bc.dataToEncode += "TestData";
             }
             if (imageFilePath == null || imageFilePath == "")
             {
@@ -1204,11 +1204,11 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                return bc.fallbackText;
+                return bc.dataToEncode;
             }
             set
             {
-                bc.fallbackText = value;
+                bc.dataToEncode = value;
             }
         }
         [Description("Determines if data after the tilde character should be interpreted as an ASCII code.")]
@@ -1216,11 +1216,11 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                return bc.parseGs1Codes;
+                return bc.applyTilde;
             }
             set
             {
-                bc.parseGs1Codes = value;
+                bc.applyTilde = value;
             }
         }
 

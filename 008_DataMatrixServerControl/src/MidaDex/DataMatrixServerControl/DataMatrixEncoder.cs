@@ -43,12 +43,12 @@ namespace MidaDex.DataMatrixServerControl
         /// <summary>
         /// The data to encode. Starts null; the control's OnInit puts "TestData" in its place.
         /// </summary>
-        public string fallbackText = null;
+        public string dataToEncode = null;
         /// <summary>
         /// When true, "~NNN" in the data is replaced by the character with decimal code NNN (and
         /// "~mNN" by a MOD10 digit): FontEncoder.ProcessTilde does it.
         /// </summary>
-        public bool parseGs1Codes = false;
+        public bool applyTilde = false;
         /// <summary>
         /// The encodation the symbol starts in. ZXing's look-ahead (ISO/IEC 16022 annex P) may
         /// latch to another one later in the data; Auto asks ZXing for its shortest encodation.
@@ -72,8 +72,8 @@ namespace MidaDex.DataMatrixServerControl
         /// </summary>
         public int[][] EncodeSymbol()
         {
-            string data = fallbackText ?? "";
-            if (parseGs1Codes)
+            string data = dataToEncode ?? "";
+            if (applyTilde)
             {
                 // ProcessTilde gives null for empty data.
                 data = new MidaDex.NetAssembly.FontEncoder().ProcessTilde(data) ?? "";

@@ -72,8 +72,8 @@ namespace MidaDex.DataMatrixServerControl
         private string propCaptionBelow = "";
         private StringAlignment propCaptionTopAlignment = StringAlignment.Center;   // Caption alignment
         private StringAlignment propCaptionBottomAlignment = StringAlignment.Center;
-        private Font propCaptionFontAbove = new Font("Times New Roman", System.Convert.ToSingle(10), GraphicsUnit.Pixel);     // Caption font above
-        private Font propCaptionFontBelow = new Font("Times New Roman", System.Convert.ToSingle(10), GraphicsUnit.Pixel);     // Caption font below
+        private Font propCaptionFontAbove = new Font("Times New Roman", 10f, GraphicsUnit.Pixel);     // Caption font above
+        private Font propCaptionFontBelow = new Font("Times New Roman", 10f, GraphicsUnit.Pixel);     // Caption font below
         private Color propCaptionTopColor = Color.Black;         // Caption foreground color above
         private Color propCaptionBottomColor = Color.Black;      // Caption foregorund color below
         private RotationAngles propRotationAngle = RotationAngles.Zero_Degrees;
@@ -202,7 +202,7 @@ namespace MidaDex.DataMatrixServerControl
             System.Drawing.StringFormat stringFormat = StringFormat.GenericTypographic;
             // Assigning FormatFlags replaces the typographic flags instead of adding to them. The
             // text can wrap and is clipped to drawR.
-            stringFormat.FormatFlags = (StringFormatFlags)StringFormatFlags.MeasureTrailingSpaces;
+            stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             stringFormat.Alignment = propCaptionBottomAlignment;
             System.Drawing.Brush forebrush = new SolidBrush(propCaptionBottomColor);
             // The rectangle spans the whole image width, so alignment positions the text across
@@ -244,7 +244,7 @@ namespace MidaDex.DataMatrixServerControl
             System.Drawing.StringFormat stringFormat = StringFormat.GenericTypographic;
             // As in CaptionBottom, this assignment drops the typographic flags, so the text is
             // clipped to drawR.
-            stringFormat.FormatFlags = (StringFormatFlags)StringFormatFlags.MeasureTrailingSpaces;
+            stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             stringFormat.Alignment = propCaptionTopAlignment;
             System.Drawing.Brush forebrush = new SolidBrush(propCaptionTopColor);
             RectangleF drawR = new RectangleF(0, sngNextStartPosTmp, wid, capAboveHeight);
@@ -432,7 +432,7 @@ namespace MidaDex.DataMatrixServerControl
             System.Web.UI.WebControls.Unit temp_setToUnitHeight = new System.Web.UI.WebControls.Unit((double)barcodeimgHeight);
             // RotateFlip by 90 or 270 swaps the bitmap's sides, so the control's Width and Height
             // are swapped to match.
-            if ((int)propRotationAngle == (int)RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
+            if (propRotationAngle == RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
             {
                 this.Width = temp_setToUnitWidth;
                 this.Height = temp_setToUnitHeight;
@@ -601,7 +601,7 @@ namespace MidaDex.DataMatrixServerControl
             // Width and height are swapped for 90/270 rotation
             System.Web.UI.WebControls.Unit temp_setToUnitWidth = new System.Web.UI.WebControls.Unit((double)barcodeimgWidth);
             System.Web.UI.WebControls.Unit temp_setToUnitHeight = new System.Web.UI.WebControls.Unit((double)barcodeimgHeight);
-            if ((int)propRotationAngle == (int)RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
+            if (propRotationAngle == RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
             {
                 this.Width = temp_setToUnitWidth;
                 this.Height = temp_setToUnitHeight;
@@ -867,12 +867,12 @@ namespace MidaDex.DataMatrixServerControl
                     // cell.
                     if (outputImage[X][Y] != 0)
                     {
-                        graph.FillRectangle(new System.Drawing.SolidBrush(this.ForeColor), (int)HPos + counts.TopMargin * X, (int)VPos + counts.TopMargin * Y,
+                        graph.FillRectangle(new System.Drawing.SolidBrush(this.ForeColor), HPos + counts.TopMargin * X, VPos + counts.TopMargin * Y,
                                counts.TopMargin, counts.TopMargin);
                     }
                     else
                     {
-                        graph.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), (int)HPos + counts.TopMargin * X, (int)VPos + counts.TopMargin * Y,
+                        graph.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), HPos + counts.TopMargin * X, VPos + counts.TopMargin * Y,
                                counts.TopMargin, counts.TopMargin);
                     }
                 }
@@ -1509,14 +1509,14 @@ namespace MidaDex.DataMatrixServerControl
                     else
                     {
                         this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, ci);
-                        this.counts.Offset = (float)this.counts.BaseTopMargin / 0.00254f;
+                        this.counts.Offset = this.counts.BaseTopMargin / 0.00254f;
                     }
                 }
                 catch (System.Exception)
                 {
                     // we didn't get what we wanted, reset
                     this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, ci);
-                    this.counts.Offset = (float)this.counts.BaseTopMargin / 0.00254f;
+                    this.counts.Offset = this.counts.BaseTopMargin / 0.00254f;
                 }
             }
         }
@@ -1544,7 +1544,7 @@ namespace MidaDex.DataMatrixServerControl
                 else
                 {
                     this.counts.Offset = (float)System.Convert.ToDouble(backUpWidth, ci);
-                    this.counts.BaseTopMargin = (float)this.counts.Offset * 0.00254f;
+                    this.counts.BaseTopMargin = this.counts.Offset * 0.00254f;
                 }
             }
         }
@@ -1558,7 +1558,7 @@ namespace MidaDex.DataMatrixServerControl
             }
             set
             {
-                this.imageType = (ImageTypes)value;
+                this.imageType = value;
             }
         }
 

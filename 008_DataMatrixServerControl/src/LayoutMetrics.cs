@@ -130,7 +130,6 @@ class LayoutMetrics
 	internal int MeasureFontHeight(Font font)
 	{
 		int descent = font.FontFamily.GetCellDescent(FontStyle.Regular);
-		int result = (int)(font.Size * descent / font.FontFamily.GetEmHeight(FontStyle.Regular));
-		return result;
+		return (int)(font.Size * descent / font.FontFamily.GetEmHeight(FontStyle.Regular));
 	}
 }

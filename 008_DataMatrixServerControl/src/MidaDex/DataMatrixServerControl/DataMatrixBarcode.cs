@@ -1249,8 +1249,7 @@ namespace MidaDex.DataMatrixServerControl
             {
                 try
                 {
-                    double temp = System.Convert.ToDouble(value, ci);
-                    this.counts.BaseLeftMargin = (float)temp;
+                    this.counts.BaseLeftMargin = (float)System.Convert.ToDouble(value, ci);
                 }
                 catch (System.Exception)
                 {
@@ -1273,8 +1272,7 @@ namespace MidaDex.DataMatrixServerControl
             {
                 try
                 {
-                    double temp = System.Convert.ToDouble(value, ci);
-                    this.counts.BaseModuleWidth = (float)temp;
+                    this.counts.BaseModuleWidth = (float)System.Convert.ToDouble(value, ci);
                 }
                 catch (System.Exception)
                 {
@@ -1486,8 +1484,7 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 // get the present size (in case they gave us a bad size)
-                string backUpWidth = this.counts.BaseTopMargin.ToString("0.0000", ci);
-                return backUpWidth;
+                return this.counts.BaseTopMargin.ToString("0.0000", ci);
             }
             set
             {
@@ -1526,8 +1523,7 @@ namespace MidaDex.DataMatrixServerControl
           get
             {
                 // get the present size (in case they gave us a bad size)
-                string backUpWidth = this.counts.Offset.ToString("0.0000", ci);
-                return backUpWidth;
+                return this.counts.Offset.ToString("0.0000", ci);
             }
             set
             {

@@ -44,7 +44,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 		/// <summary>
 		/// A value of -1 means nothing is stored yet; GetResolutionDpi fills it in on demand.
 		/// </summary>
-		private float pxCM = -1f;
+		private float resolutionDpi = -1f;
 		internal bool ResolutionChanged = false;
 
 		internal MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.Resolutions ResolutionMode = Resolutions.Printer;
@@ -64,7 +64,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 		/// <summary>
 		/// At 96 DPI this is 96 / 2.54 = 37.80 pixels per cm, until the real screen DPI is known.
 		/// </summary>
-		internal float DpiPerCm = 96f / 2.54f;
+		internal float PixelsPerCm = 96f / 2.54f;
 
 		internal bool FitToBarcodeEnabled = true;
 		internal bool DoPaintEnabled = true;
@@ -107,7 +107,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 		/// </summary>
 		internal float GetResolutionDpi()
 		{
-			if (pxCM == -1)
+			if (resolutionDpi == -1)
 			{
 				if (ResolutionMode == Resolutions.Printer)
 				{
@@ -120,23 +120,23 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					grfx.Dispose();
 					// This keeps the per-cm figure in step with the DPI: 96 DPI gives 96 / 2.54 =
 					// 37.80.
-					DpiPerCm = (float)(scrDPI / 2.54f);
+					PixelsPerCm = (float)(scrDPI / 2.54f);
 
-					pxCM = scrDPI;
+					resolutionDpi = scrDPI;
 
 				}
 				else if (ResolutionMode == Resolutions.Custom)
 				{
-					pxCM = 96;
+					resolutionDpi = 96;
 				}
 			}
 
-			return pxCM;
+			return resolutionDpi;
 		}
 
 		internal void SetResolutionDpi(float resolution)
 		{
-			pxCM = resolution;
+			resolutionDpi = resolution;
 		}
 		#endregion
 		#region "Refresh Image with FitControlToBarcode, Etc"
@@ -687,12 +687,12 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			}
 			set
 			{
-				float save_pxCM = GetResolutionDpi();
+				float savedDpi = GetResolutionDpi();
 				// Outside Custom mode the value is ignored and the current resolution is kept, but
 				// the caches are still invalidated.
 				if (ResolutionMode == Resolutions.Printer || ResolutionMode == Resolutions.Screen)
 				{
-					SetResolutionDpi(save_pxCM);
+					SetResolutionDpi(savedDpi);
 				}
 				else if (ResolutionMode == Resolutions.Custom)
 				{
@@ -702,7 +702,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					}
 					catch (System.Exception ex)
 					{
-						SetResolutionDpi(save_pxCM);
+						SetResolutionDpi(savedDpi);
 					}
 				}
 
@@ -743,7 +743,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					Graphics grfx = this.CreateGraphics();
 					float scrDPI = grfx.DpiX;
 					grfx.Dispose();
-					DpiPerCm = (float)(scrDPI / 2.54f);
+					PixelsPerCm = (float)(scrDPI / 2.54f);
 					SetResolutionDpi(scrDPI);
 				}
 				else if (value == Resolutions.Custom && ResolutionMode != Resolutions.Custom)
@@ -1575,7 +1575,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			// Printer, so the printer is not read until RefreshPrinterDPI runs.
 			SetResolutionDpi(scrDPI);
 
-			DpiPerCm = scrDPI / 2.54f;
+			PixelsPerCm = scrDPI / 2.54f;
 
 		}
 

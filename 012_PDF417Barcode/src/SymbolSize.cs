@@ -8,8 +8,8 @@ using Microsoft.Win32;
 /// </summary>
 internal class SymbolSize
 {
-	float _barcodeHeightCM = 0.0f;
-	float _barcodeWidthCM = 0.0f;
+	float _heightPixels = 0.0f;
+	float _widthPixels = 0.0f;
 
 	internal SymbolSize()
 	{
@@ -17,22 +17,22 @@ internal class SymbolSize
 
 	internal float GetWidth()
 	{
-		return _barcodeWidthCM;
+		return _widthPixels;
 	}
 
 	internal void SetWidth(float d)
 	{
-		_barcodeWidthCM = d;
+		_widthPixels = d;
 	}
 
 	internal float GetHeight()
 	{
-		return _barcodeHeightCM;
+		return _heightPixels;
 	}
 
 	internal void SetHeight(float d)
 	{
-		_barcodeHeightCM = d;
+		_heightPixels = d;
 	}
 }
 #endregion

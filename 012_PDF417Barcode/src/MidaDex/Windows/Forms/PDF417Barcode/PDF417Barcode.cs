@@ -120,7 +120,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					grfx.Dispose();
 					// This keeps the per-cm figure in step with the DPI: 96 DPI gives 96 / 2.54 =
 					// 37.80.
-					PixelsPerCm = (float)(scrDPI / 2.54f);
+					PixelsPerCm = scrDPI / 2.54f;
 
 					resolutionDpi = scrDPI;
 
@@ -276,7 +276,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			// Callers receive the clone; the recorded original is disposed straight away.
 			picture = (Metafile)emf.Clone();
 
-			((System.Drawing.Image)emf).Dispose();
+			emf.Dispose();
 			ms = null;
 			emf = null;
 			System.GC.Collect();
@@ -743,7 +743,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					Graphics grfx = this.CreateGraphics();
 					float scrDPI = grfx.DpiX;
 					grfx.Dispose();
-					PixelsPerCm = (float)(scrDPI / 2.54f);
+					PixelsPerCm = scrDPI / 2.54f;
 					SetResolutionDpi(scrDPI);
 				}
 				else if (value == Resolutions.Custom && ResolutionMode != Resolutions.Custom)

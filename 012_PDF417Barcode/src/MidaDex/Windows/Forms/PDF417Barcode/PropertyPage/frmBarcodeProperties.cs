@@ -1186,12 +1186,12 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
                     // inch value is multiplied by 1000. Example: 0.0254 cm is 0.01 inch, shown as
                     // 10.
                     if (units == supportedUnits.inch)
-                        XDimensionBox.Text = (ConvertLenghts(Convert.ToSingle(_SrcBarCode.XDimensionCM), units) * 1000).ToString();
+                        XDimensionBox.Text = (ConvertLenghts(_SrcBarCode.XDimensionCM, units) * 1000).ToString();
                     else
-                        XDimensionBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.XDimensionCM), units).ToString();
+                        XDimensionBox.Text = ConvertLenghts(_SrcBarCode.XDimensionCM, units).ToString();
 
-                    LeftMarginBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.LeftMarginCM), units).ToString();
-                    TopMarginBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.TopMarginCM), units).ToString();
+                    LeftMarginBox.Text = ConvertLenghts(_SrcBarCode.LeftMarginCM, units).ToString();
+                    TopMarginBox.Text = ConvertLenghts(_SrcBarCode.TopMarginCM, units).ToString();
                     if (units == supportedUnits.inch)
                         this.XDimensionUnitsLabel.Text = "mils";
                     else
@@ -1334,8 +1334,8 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
 
             if (units == supportedUnits.inch)
             {
-                UpperSpaceTextBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionTopSpace), units).ToString();
-                txtBottomSpace.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionBottomSpace), units).ToString();
+                UpperSpaceTextBox.Text = ConvertLenghts(_SrcBarCode.CaptionTopSpace, units).ToString();
+                txtBottomSpace.Text = ConvertLenghts(_SrcBarCode.CaptionBottomSpace, units).ToString();
             }
             else
             {
@@ -1358,7 +1358,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             lblBottomCaptionColor.BackColor = _SrcBarCode.CaptionBottomColor;
             // This overwrites the value set in the unit-specific branch above, so the space is
             // always converted from centimetres.
-            txtBottomSpace.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionBottomSpace), units).ToString();
+            txtBottomSpace.Text = ConvertLenghts(_SrcBarCode.CaptionBottomSpace, units).ToString();
             this.toolTip1.SetToolTip(BottomCaptionFontButton, "Currently bottom caption font is " + _SrcBarCode.CaptionFontBelow.Name + ", " + _SrcBarCode.CaptionFontBelow.Size);
 
             UpperCaptionTextBox.Text = _SrcBarCode.CaptionAbove;
@@ -1374,7 +1374,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             UpperAlignmentComboBox.SelectedIndex = n;
             UpperCaptionSwatchLabel.ForeColor = _SrcBarCode.CaptionTopColor;
             UpperCaptionSwatchLabel.BackColor = _SrcBarCode.CaptionTopColor;
-            UpperSpaceTextBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionTopSpace), units).ToString();
+            UpperSpaceTextBox.Text = ConvertLenghts(_SrcBarCode.CaptionTopSpace, units).ToString();
             this.toolTip1.SetToolTip(UpperCaptionFontButton, "Currently upper caption font is " + _SrcBarCode.CaptionFontAbove.Name + ", " + _SrcBarCode.CaptionFontAbove.Size);
 
         }

@@ -682,8 +682,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			get
 			{
 				// The value is truncated to two decimals, so 600.456 reads as 600.45.
-				float f = ((Int32)(GetResolutionDpi() * 100)) / 100.0f;
-				return f;
+				return ((Int32)(GetResolutionDpi() * 100)) / 100.0f;
 			}
 			set
 			{
@@ -1667,8 +1666,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			this.EnablePainting = false;
 			string s = "";
 			
-			Graphics grfx = null;
-			s = PaintPDF417(grfx);
+			s = PaintPDF417(null);
 			this.EnablePainting = true;
 
 			PDFErrorCorrectionLevel = _tmp_pdf_ecc;

@@ -1614,10 +1614,8 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
         // Converts a length in cm to the given units
         static float ConvertLenghts(float val, supportedUnits themode)
         {
-            float returnvalue;
             // The value is read as centimetres, converted to points, then to the target unit.
-            returnvalue = UnitConverter.PointsToUnits(UnitConverter.UnitsToPoints(val, supportedUnits.cm), themode);
-            return returnvalue;
+            return UnitConverter.PointsToUnits(UnitConverter.UnitsToPoints(val, supportedUnits.cm), themode);
 
         }
 

@@ -1653,33 +1653,33 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
         /// labels the measured text width plus half the unused label width is used; otherwise the
         /// full label width.
         /// </summary>
-        private static void alignRightOfLabel(Label l2, Control control)
+        private static void alignRightOfLabel(Label label, Control control)
         {
-            int gap1 = ConstantGapSizeBetweenControls;
-            if ((l2.AutoSize == true))
+            int gap = ConstantGapSizeBetweenControls;
+            if ((label.AutoSize == true))
             {
-                Graphics myg1 = l2.CreateGraphics();
-                int i1 = GetStrWidth(myg1, l2.Text, l2.Font);
-                gap1 = gap1 + i1 + (l2.Width - i1) / 2;
-                myg1.Dispose();
+                Graphics g = label.CreateGraphics();
+                int textWidth = GetStrWidth(g, label.Text, label.Font);
+                gap = gap + textWidth + (label.Width - textWidth) / 2;
+                g.Dispose();
             }
             else
             {
-                gap1 += l2.Width;
+                gap += label.Width;
             }
-            l2.Left = (control.Left - gap1);
+            label.Left = (control.Left - gap);
         }
         /// <summary>
         /// Places the units label just right of the control, shifted left by half its unused width
         /// so the text starts at the gap.
         /// </summary>
-        private static void alignCenterOfLabelOverControl(Label l2, Control control)
+        private static void alignCenterOfLabelOverControl(Label label, Control control)
         {
-            int gap1 = ConstantGapSizeBetweenControls;
+            int gap = ConstantGapSizeBetweenControls;
 
-            Graphics myg1 = l2.CreateGraphics();
-            l2.Left = (control.Left + control.Width + gap1 - (l2.Width - GetStrWidth(myg1, l2.Text, l2.Font)) / 2);
-            myg1.Dispose();
+            Graphics g = label.CreateGraphics();
+            label.Left = (control.Left + control.Width + gap - (label.Width - GetStrWidth(g, label.Text, label.Font)) / 2);
+            g.Dispose();
         }
         #endregion
 

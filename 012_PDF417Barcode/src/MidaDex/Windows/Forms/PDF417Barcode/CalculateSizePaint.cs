@@ -572,7 +572,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 		/// <summary>
 		/// A 1 bit-per-pixel copy: pixels brighter than 0.5 become white, the rest black.
 		/// </summary>
-		internal Bitmap NeedOneBitPerPixelBitmep(Bitmap bmpPicture)
+		internal Bitmap OneBitPerPixelBitmap(Bitmap bmpPicture)
 		{
 			Bitmap source = bmpPicture;
 			if (source.PixelFormat != PixelFormat.Format32bppPArgb)

@@ -496,16 +496,16 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 				}
 				if (imageFmt == System.Drawing.Imaging.ImageFormat.Jpeg)
 				{
-					System.Drawing.Imaging.ImageCodecInfo[] ImgCodecInfo;
-					ImgCodecInfo = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
+					System.Drawing.Imaging.ImageCodecInfo[] imageCodecs;
+					imageCodecs = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
 
 					// JPEG output uses the top quality level of 100.
-					long lqslevel = 100;
+					long jpegQuality = 100;
 
-					System.Drawing.Imaging.EncoderParameters enpms = new System.Drawing.Imaging.EncoderParameters();
-					System.Drawing.Imaging.EncoderParameter enpm = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, lqslevel);
-					enpms.Param[0] = enpm;
-					this.BitmapCache.Save(FileNameAndPath, ImgCodecInfo[1], enpms);
+					System.Drawing.Imaging.EncoderParameters encoderParameters = new System.Drawing.Imaging.EncoderParameters();
+					System.Drawing.Imaging.EncoderParameter qualityParameter = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, jpegQuality);
+					encoderParameters.Param[0] = qualityParameter;
+					this.BitmapCache.Save(FileNameAndPath, imageCodecs[1], encoderParameters);
 				}
 				else
 				{
@@ -513,7 +513,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					// bitmap.
 					if (imageFmt == System.Drawing.Imaging.ImageFormat.Bmp && _OneBitPerPixel == true)
 					{
-						this.BitmapCache = NeedOneBitPerPixelBitmep(this.BitmapCache);
+						this.BitmapCache = OneBitPerPixelBitmap(this.BitmapCache);
 					}
 					this.BitmapCache.Save(FileNameAndPath, imageFmt);
 				}

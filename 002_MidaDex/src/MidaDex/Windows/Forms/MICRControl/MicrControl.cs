@@ -74,7 +74,7 @@ namespace MidaDex.Windows.Forms.MICRControl
         #endregion
 
         //MICR properties
-        private bool GetNewBitmap = true;
+        private bool rebuildBitmap = true;
         private bool oneBitPerPixelImage = false; //convert a RGB image to 1 bit-per-pixel monochrome
         private RotationAngles rotationAngle = RotationAngles.Zero_Degrees;
         private string UserData = "C101C  A123456789A 123456C"; //Testing Data
@@ -183,7 +183,7 @@ namespace MidaDex.Windows.Forms.MICRControl
                 // Setters mark the image stale before Refresh, because Refresh paints
                 // synchronously and must see the flag.
                 UserData = value;
-                GetNewBitmap = true;
+                rebuildBitmap = true;
                 this.Refresh();
             }
         }
@@ -197,7 +197,7 @@ namespace MidaDex.Windows.Forms.MICRControl
             set
             {
                 leftMarginIN = value;
-                GetNewBitmap = true;
+                rebuildBitmap = true;
                 this.Refresh();
             }
         }
@@ -211,7 +211,7 @@ namespace MidaDex.Windows.Forms.MICRControl
             set
             {
                 topMarginIN = value;
-                GetNewBitmap = true;
+                rebuildBitmap = true;
                 this.Refresh();
             }
         }
@@ -266,7 +266,7 @@ namespace MidaDex.Windows.Forms.MICRControl
             set
             {
                 rotationAngle = value;
-                GetNewBitmap = true;
+                rebuildBitmap = true;
                 this.Refresh();
             }
         }
@@ -277,7 +277,7 @@ namespace MidaDex.Windows.Forms.MICRControl
             set
             {
                 characterSpacing = value;
-                GetNewBitmap = true;
+                rebuildBitmap = true;
                 this.Refresh();
             }
         }
@@ -288,7 +288,7 @@ namespace MidaDex.Windows.Forms.MICRControl
             set
             {
                 printIntensity = value;
-                GetNewBitmap = true;
+                rebuildBitmap = true;
                 this.Refresh();
             }
         }
@@ -329,7 +329,7 @@ namespace MidaDex.Windows.Forms.MICRControl
 
         private void PaintEntryPoint(Graphics grfx, bool DoAutoSize)
         {
-            // Empty data draws nothing and leaves GetNewBitmap set.
+            // Empty data draws nothing and leaves rebuildBitmap set.
             if ((UserData == ""))
             {
                 return;
@@ -376,7 +376,7 @@ namespace MidaDex.Windows.Forms.MICRControl
 
             // A font made for another resolution (a printer's after the screen, or the screen's
             // after a printout) is made again, so the pitch is right on every surface.
-            if (GetNewBitmap || FontToDraw== null || !FontToDraw.IsFor(gfx.DpiX, gfx.DpiY))
+            if (rebuildBitmap || FontToDraw== null || !FontToDraw.IsFor(gfx.DpiX, gfx.DpiY))
             {
                 FontToDraw = new MicrFont(this.ForeColor, this.BackColor, charSpacingPixels, toDraw, printIntensity, gfx.DpiX, gfx.DpiY);
             }
@@ -386,14 +386,14 @@ namespace MidaDex.Windows.Forms.MICRControl
                 SizeControlArea(gfx);
                 
             Bitmap myBitmap = FontToDraw.GetMICRBitmap(StripInvalidCharacters(), leftMarginIN, topMarginIN,
-                                                        GetNewBitmap);
+                                                        rebuildBitmap);
             if (myBitmap != null)
             {
                 gfx.DrawImage((Image)myBitmap, new PointF(mXOffset, mYOffset));
             }
 					   					 	
             // Cleared only after a full paint.
-            GetNewBitmap = false;
+            rebuildBitmap = false;
         }
 
 		/// <summary>
@@ -419,13 +419,13 @@ namespace MidaDex.Windows.Forms.MICRControl
         /// </summary>
         protected override void OnForeColorChanged(EventArgs e)
         {
-            GetNewBitmap = true;
+            rebuildBitmap = true;
             base.OnForeColorChanged(e);
         }
 
         protected override void OnBackColorChanged(EventArgs e)
         {
-            GetNewBitmap = true;
+            rebuildBitmap = true;
             base.OnBackColorChanged(e);
         }
        
@@ -541,19 +541,19 @@ namespace MidaDex.Windows.Forms.MICRControl
             leftMarginPixels = (int)(leftMarginIN * 480);
             topMarginPixels = (int) (topMarginIN * 480);
             
-            int bmpsize = ((topMarginPixels * 2) + 60);            
-            bmpsize = (int) (bmpsize * characterHeight);
+            int bmpHeight = ((topMarginPixels * 2) + 60);            
+            bmpHeight = (int) (bmpHeight * characterHeight);
             
-            int bmpsize2 = 55 * UserData.Length + charSpacingPixels * UserData.Length + leftMarginPixels * 2;            
-            bmpsize2 = Math.Max(1, (int) (bmpsize2 * characterWidth));
+            int bmpWidth = 55 * UserData.Length + charSpacingPixels * UserData.Length + leftMarginPixels * 2;            
+            bmpWidth = Math.Max(1, (int) (bmpWidth * characterWidth));
 
             if ((rotationAngle == RotationAngles.Zero_Degrees) || (rotationAngle == RotationAngles.One_Hundred_Eighty_Degrees))
             {
-                MICR_bmp = new Bitmap(bmpsize2, bmpsize);
+                MICR_bmp = new Bitmap(bmpWidth, bmpHeight);
             }
             else
             {
-                MICR_bmp = new Bitmap(bmpsize, bmpsize2);
+                MICR_bmp = new Bitmap(bmpHeight, bmpWidth);
             }
             MICR_bmp.SetResolution(480, 480);
             gfx = Graphics.FromImage(MICR_bmp);

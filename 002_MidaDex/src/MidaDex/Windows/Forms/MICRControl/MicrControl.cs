@@ -389,7 +389,7 @@ namespace MidaDex.Windows.Forms.MICRControl
                                                         rebuildBitmap);
             if (myBitmap != null)
             {
-                gfx.DrawImage((Image)myBitmap, new PointF(mXOffset, mYOffset));
+                gfx.DrawImage(myBitmap, new PointF(mXOffset, mYOffset));
             }
 					   					 	
             // Cleared only after a full paint.

@@ -43,7 +43,7 @@ namespace MidaDex.DataMatrixServerControl
         private int pixelsPerCM = 37;
         // Hold count of resolution in CM per Pixel
 
-        private System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
+        private System.Globalization.CultureInfo usCulture = new System.Globalization.CultureInfo("en-US");
         private bool propImageAutoDelete = true;
         private string propImageFileName = "";
         private ImageTypes imageType = ImageTypes.GIF;
@@ -1243,13 +1243,13 @@ namespace MidaDex.DataMatrixServerControl
             {
                 // Backed by counts.BaseLeftMargin and formatted with en-US, so the decimal
                 // separator is always a point.
-                return this.counts.BaseLeftMargin.ToString("0.000", ci);
+                return this.counts.BaseLeftMargin.ToString("0.000", usCulture);
             }
             set
             {
                 try
                 {
-                    this.counts.BaseLeftMargin = (float)System.Convert.ToDouble(value, ci);
+                    this.counts.BaseLeftMargin = (float)System.Convert.ToDouble(value, usCulture);
                 }
                 catch (System.Exception)
                 {
@@ -1266,13 +1266,13 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 // This property reads and writes counts.BaseModuleWidth, not BaseTopMargin.
-                return this.counts.BaseModuleWidth.ToString("0.000", ci);
+                return this.counts.BaseModuleWidth.ToString("0.000", usCulture);
             }
             set
             {
                 try
                 {
-                    this.counts.BaseModuleWidth = (float)System.Convert.ToDouble(value, ci);
+                    this.counts.BaseModuleWidth = (float)System.Convert.ToDouble(value, usCulture);
                 }
                 catch (System.Exception)
                 {
@@ -1484,15 +1484,15 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 // get the present size (in case they gave us a bad size)
-                return this.counts.BaseTopMargin.ToString("0.0000", ci);
+                return this.counts.BaseTopMargin.ToString("0.0000", usCulture);
             }
             set
             {
                 // get the present size (in case they gave us a bad size)
-                string backUpWidth = this.counts.BaseTopMargin.ToString("0.0000", ci);
+                string backUpWidth = this.counts.BaseTopMargin.ToString("0.0000", usCulture);
                 try
                 {
-                    double newWidth = System.Convert.ToDouble(value, ci);
+                    double newWidth = System.Convert.ToDouble(value, usCulture);
                     // At least 0.0001 cm is accepted. Smaller values, or unparsable text, keep the
                     // previous width rounded to four decimals.
                     if (newWidth >= .0001)
@@ -1505,14 +1505,14 @@ namespace MidaDex.DataMatrixServerControl
                     }
                     else
                     {
-                        this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, ci);
+                        this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, usCulture);
                         this.counts.Offset = this.counts.BaseTopMargin / 0.00254f;
                     }
                 }
                 catch (System.Exception)
                 {
                     // we didn't get what we wanted, reset
-                    this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, ci);
+                    this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, usCulture);
                     this.counts.Offset = this.counts.BaseTopMargin / 0.00254f;
                 }
             }
@@ -1523,13 +1523,13 @@ namespace MidaDex.DataMatrixServerControl
           get
             {
                 // get the present size (in case they gave us a bad size)
-                return this.counts.Offset.ToString("0.0000", ci);
+                return this.counts.Offset.ToString("0.0000", usCulture);
             }
             set
             {
                 // get the present size (in case they gave us a bad size)
-                double newWidth = System.Convert.ToDouble(value, ci);
-                string backUpWidth = this.counts.Offset.ToString("0.0", ci);
+                double newWidth = System.Convert.ToDouble(value, usCulture);
+                string backUpWidth = this.counts.Offset.ToString("0.0", usCulture);
                 // At least 1 mil is accepted; smaller values keep the current width rounded to one
                 // decimal. 10 mils sets 10 × 0.00254 = 0.0254 cm.
                 if (newWidth >= 1)
@@ -1539,7 +1539,7 @@ namespace MidaDex.DataMatrixServerControl
                 }
                 else
                 {
-                    this.counts.Offset = (float)System.Convert.ToDouble(backUpWidth, ci);
+                    this.counts.Offset = (float)System.Convert.ToDouble(backUpWidth, usCulture);
                     this.counts.BaseTopMargin = this.counts.Offset * 0.00254f;
                 }
             }

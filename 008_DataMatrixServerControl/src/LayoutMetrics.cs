@@ -8,12 +8,12 @@ class LayoutMetrics
 	{
 	}
 
-	public float ModuleWidth = default;
-	public float LeftMargin = default;
 	public float TopMargin = default;
+	public float LeftMargin = default;
+	public float XDimension = default;
 	public float Height = default;
-	public float RightMargin = default;
-	public float BottomMargin = default;
+	public float CaptionTopSpace = default;
+	public float CaptionBottomSpace = default;
 	public float Width = default;
 	public float Spacing = default;
 	public float Gap = default;
@@ -24,16 +24,16 @@ class LayoutMetrics
 	public float BaseCellHeight = 0.127f;
 	public float BaseBorderWidth = 0.066f;
 	public float BaseLeftMargin = 0.2f;
-	public float BaseModuleWidth = 0.2f;
+	public float BaseTopMargin = 0.2f;
 	public float BaseHeight = 0.1f;
 	public float BaseWidth = 1f;
-	public float DefaultTopMargin = 0.03f;
-	public float BaseTopMargin = 0.06f;
-	public float Offset = 0.07619999f;
+	public float DefaultXDimension = 0.03f;
+	public float BaseXDimension = 0.06f;
+	public float XDimensionMils = 0.07619999f;
 	public float Multiplier = 2f;
 	public float BaseGap = 0.5f;
-	public float BaseRightMargin = 0.1f;
-	public float BaseBottomMargin = 0.1f;
+	public float BaseCaptionTopSpace = 0.1f;
+	public float BaseCaptionBottomSpace = 0.1f;
 
 	/// <summary>
 	/// Each value is cut to a whole number, then raised to at least 1; for example, a scale of 100
@@ -52,18 +52,18 @@ class LayoutMetrics
 		{
 			this.Width = 1f;
 		}
+		this.XDimension = (int)(this.BaseXDimension * scale);
+		if (this.XDimension < 1f)
+		{
+			this.XDimension = 1f;
+		}
+		// Spacing is not clamped, but it follows XDimension's clamp, so with Multiplier 2 it is at
+		// least 2. Keep it after that clamp.
+		this.Spacing = (int)(this.XDimension * this.Multiplier);
 		this.TopMargin = (int)(this.BaseTopMargin * scale);
 		if (this.TopMargin < 1f)
 		{
 			this.TopMargin = 1f;
-		}
-		// Spacing is not clamped, but it follows TopMargin's clamp, so with Multiplier 2 it is at
-		// least 2. Keep it after that clamp.
-		this.Spacing = (int)(this.TopMargin * this.Multiplier);
-		this.ModuleWidth = (int)(this.BaseModuleWidth * scale);
-		if (this.ModuleWidth < 1f)
-		{
-			this.ModuleWidth = 1f;
 		}
 		this.LeftMargin = (int)(this.BaseLeftMargin * scale);
 		if (this.LeftMargin < 1f)
@@ -90,15 +90,15 @@ class LayoutMetrics
 		{
 			this.Gap = 1f;
 		}
-		this.RightMargin = (int)(this.BaseRightMargin * scale);
-		if (this.RightMargin < 1f)
+		this.CaptionTopSpace = (int)(this.BaseCaptionTopSpace * scale);
+		if (this.CaptionTopSpace < 1f)
 		{
-			this.RightMargin = 1f;
+			this.CaptionTopSpace = 1f;
 		}
-		this.BottomMargin = (int)(this.BaseBottomMargin * scale);
-		if (this.BottomMargin < 1f)
+		this.CaptionBottomSpace = (int)(this.BaseCaptionBottomSpace * scale);
+		if (this.CaptionBottomSpace < 1f)
 		{
-			this.BottomMargin = 1f;
+			this.CaptionBottomSpace = 1f;
 		}
 	}
 
@@ -109,18 +109,18 @@ class LayoutMetrics
 	internal void ConvertToInches()
 	{
 		this.Width = this.BaseWidth / 2.54f;
-		// This uses DefaultTopMargin rather than BaseTopMargin, and Spacing must follow it.
-		this.TopMargin = this.DefaultTopMargin / 2.54f;
-		this.Spacing = this.TopMargin * this.Multiplier;
-		this.ModuleWidth = this.BaseModuleWidth / 2.54f;
+		// This uses DefaultXDimension rather than BaseXDimension, and Spacing must follow it.
+		this.XDimension = this.DefaultXDimension / 2.54f;
+		this.Spacing = this.XDimension * this.Multiplier;
+		this.TopMargin = this.BaseTopMargin / 2.54f;
 		this.LeftMargin = this.BaseLeftMargin / 2.54f;
 		this.CellWidth = this.BaseCellWidth / 2.54f;
 		this.CellHeight = this.BaseCellHeight / 2.54f;
 		this.BorderWidth = this.BaseBorderWidth / 2.54f;
 		this.Gap = this.BaseGap / 2.54f;
 		this.Height = this.BaseHeight / 2.54f;
-		this.RightMargin = this.BaseRightMargin / 2.54f;
-		this.BottomMargin = this.BaseBottomMargin / 2.54f;
+		this.CaptionTopSpace = this.BaseCaptionTopSpace / 2.54f;
+		this.CaptionBottomSpace = this.BaseCaptionBottomSpace / 2.54f;
 	}
 
 	/// <summary>

@@ -167,7 +167,7 @@ namespace MidaDex.DataMatrixServerControl
             float sngNextStartPosTmp = 0;
             SizeF measure = graph.MeasureString(propCaptionBelow, capBelowFont);
 
-            sngNextStartPosTmp += counts.ModuleWidth;
+            sngNextStartPosTmp += counts.TopMargin;
             sngNextStartPosTmp += (float)botSpace;   // Text on level of Barcode RTB
 
             if (propCaptionBelow == "")
@@ -182,13 +182,13 @@ namespace MidaDex.DataMatrixServerControl
             if (propCaptionBelow != "")
             {
                 // we have a larger caption, so add the spacing first
-                sngNextStartPosTmp += counts.BottomMargin;
+                sngNextStartPosTmp += counts.CaptionBottomSpace;
             }
 
 
             if (this.propCaptionAbove != "")
             {
-                sngNextStartPosTmp += counts.RightMargin + capAboveHeight;
+                sngNextStartPosTmp += counts.CaptionTopSpace + capAboveHeight;
             }
 
             SmoothingMode oldMode = graph.SmoothingMode;
@@ -231,7 +231,7 @@ namespace MidaDex.DataMatrixServerControl
 
             SizeF measure = graph.MeasureString(this.propCaptionAbove, capAboveFont);
 
-            sngNextStartPosTmp += counts.ModuleWidth;
+            sngNextStartPosTmp += counts.TopMargin;
 
             SmoothingMode oldMode = graph.SmoothingMode;
             System.Drawing.Text.TextRenderingHint oldHint = graph.TextRenderingHint;
@@ -348,14 +348,14 @@ namespace MidaDex.DataMatrixServerControl
             counts.ApplyScale(pixelsPerCM);
             int[][] Mat = bc.EncodeSymbol();
 
-            // Layout in pixels, with each cell counts.TopMargin on a side. With a 3 px cell, 12
-            // rows, 12 columns, LeftMargin 4 and ModuleWidth 4, the image is 36 + 8 = 44 px wide
+            // Layout in pixels, with each cell counts.XDimension on a side. With a 3 px cell, 12
+            // rows, 12 columns, LeftMargin 4 and TopMargin 4, the image is 36 + 8 = 44 px wide
             // and 44 px high before captions.
-            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.ModuleWidth * 2);
-            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
+            float barcodeimgHeight = counts.XDimension * bc.symbolInfo.NumRows() + (counts.TopMargin * 2);
+            float barcodeimgWidth = counts.XDimension * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
 
-            double HGapSpace = counts.TopMargin * bc.symbolInfo.NumCols();
-            double VGapSpace = counts.TopMargin * bc.symbolInfo.NumRows();
+            double HGapSpace = counts.XDimension * bc.symbolInfo.NumCols();
+            double VGapSpace = counts.XDimension * bc.symbolInfo.NumRows();
 
             bitmap2 = new Bitmap((int)barcodeimgWidth, (int)barcodeimgHeight);
             bitmap2.SetResolution((float)this.propImageResolution, (float)this.propImageResolution);
@@ -420,11 +420,11 @@ namespace MidaDex.DataMatrixServerControl
 
             if (this.propCaptionAbove != "")
             {
-                barcodeimgHeight += capAboveHeight + counts.RightMargin;
+                barcodeimgHeight += capAboveHeight + counts.CaptionTopSpace;
             }
             if (propCaptionBelow != "")
             {
-                barcodeimgHeight += capBelowHeight + counts.BottomMargin;
+                barcodeimgHeight += capBelowHeight + counts.CaptionBottomSpace;
             }
 
             // Width and height are swapped for 90/270 rotation
@@ -529,11 +529,11 @@ namespace MidaDex.DataMatrixServerControl
             counts.ApplyScale(pixelsPerCM);
             int[][] Mat = bc.EncodeSymbol();
 
-            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.ModuleWidth * 2);
-            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
+            float barcodeimgHeight = counts.XDimension * bc.symbolInfo.NumRows() + (counts.TopMargin * 2);
+            float barcodeimgWidth = counts.XDimension * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
 
-            double HGapSpace = counts.TopMargin * bc.symbolInfo.NumCols();
-            double VGapSpace = counts.TopMargin * bc.symbolInfo.NumRows();
+            double HGapSpace = counts.XDimension * bc.symbolInfo.NumCols();
+            double VGapSpace = counts.XDimension * bc.symbolInfo.NumRows();
 
             bitmap2 = new Bitmap((int)barcodeimgWidth, (int)barcodeimgHeight);
             bitmap2.SetResolution((float)this.propImageResolution, (float)this.propImageResolution);
@@ -591,11 +591,11 @@ namespace MidaDex.DataMatrixServerControl
 
             if (this.propCaptionAbove != "")
             {
-                barcodeimgHeight += capAboveHeight + counts.RightMargin;
+                barcodeimgHeight += capAboveHeight + counts.CaptionTopSpace;
             }
             if (propCaptionBelow != "")
             {
-                barcodeimgHeight += capBelowHeight + counts.BottomMargin;
+                barcodeimgHeight += capBelowHeight + counts.CaptionBottomSpace;
             }
 
             // Width and height are swapped for 90/270 rotation
@@ -837,8 +837,8 @@ namespace MidaDex.DataMatrixServerControl
             {
                 graph.Clear(this.BackColor);
             }
-            float sngWidth = (counts.TopMargin * bc.symbolInfo.NumCols()) + counts.LeftMargin;
-            float sngHeight = (counts.TopMargin * bc.symbolInfo.NumRows()) + counts.ModuleWidth;
+            float sngWidth = (counts.XDimension * bc.symbolInfo.NumCols()) + counts.LeftMargin;
+            float sngHeight = (counts.XDimension * bc.symbolInfo.NumRows()) + counts.TopMargin;
 
             // Only the metafile path passes true. It rotates with a transform because a Metafile
             // cannot be RotateFlipped like the bitmaps.
@@ -850,9 +850,9 @@ namespace MidaDex.DataMatrixServerControl
             int X;
             int Y;
             int HPos = (int)counts.LeftMargin;
-            // The symbol starts at LeftMargin and ModuleWidth from the top-left corner, and lower
+            // The symbol starts at LeftMargin and TopMargin from the top-left corner, and lower
             // still by capAboveHeight when there is a top caption.
-            int VPos = (int)counts.ModuleWidth;
+            int VPos = (int)counts.TopMargin;
 
             if (this.propCaptionAbove != "")
             {
@@ -867,13 +867,13 @@ namespace MidaDex.DataMatrixServerControl
                     // cell.
                     if (outputImage[X][Y] != 0)
                     {
-                        graph.FillRectangle(new System.Drawing.SolidBrush(this.ForeColor), HPos + counts.TopMargin * X, VPos + counts.TopMargin * Y,
-                               counts.TopMargin, counts.TopMargin);
+                        graph.FillRectangle(new System.Drawing.SolidBrush(this.ForeColor), HPos + counts.XDimension * X, VPos + counts.XDimension * Y,
+                               counts.XDimension, counts.XDimension);
                     }
                     else
                     {
-                        graph.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), HPos + counts.TopMargin * X, VPos + counts.TopMargin * Y,
-                               counts.TopMargin, counts.TopMargin);
+                        graph.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), HPos + counts.XDimension * X, VPos + counts.XDimension * Y,
+                               counts.XDimension, counts.XDimension);
                     }
                 }
             }
@@ -895,7 +895,7 @@ namespace MidaDex.DataMatrixServerControl
                     graph.ResetTransform();
                     // RotateTransform(90) maps (x, y) to (-y, x), which pushes the drawing to
                     // negative x. Translating by the height first brings it back onto the surface.
-                    newX += height + counts.ModuleWidth;
+                    newX += height + counts.TopMargin;
                     graph.TranslateTransform(newX, 0);
                     // set the rotation
                     graph.RotateTransform(90);
@@ -904,7 +904,7 @@ namespace MidaDex.DataMatrixServerControl
                     graph.ResetTransform();
                     // calculate the new starting position
                     newX = counts.LeftMargin + width;
-                    newY = height + counts.ModuleWidth;
+                    newY = height + counts.TopMargin;
                     graph.TranslateTransform(newX, newY);
                     // set the rotation
                     graph.RotateTransform(180);
@@ -1265,18 +1265,18 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                // This property reads and writes counts.BaseModuleWidth, not BaseTopMargin.
-                return this.counts.BaseModuleWidth.ToString("0.000", usCulture);
+                // This property reads and writes counts.BaseTopMargin, not BaseXDimension.
+                return this.counts.BaseTopMargin.ToString("0.000", usCulture);
             }
             set
             {
                 try
                 {
-                    this.counts.BaseModuleWidth = (float)System.Convert.ToDouble(value, usCulture);
+                    this.counts.BaseTopMargin = (float)System.Convert.ToDouble(value, usCulture);
                 }
                 catch (System.Exception)
                 {
-                    this.counts.BaseModuleWidth = 0.1f;
+                    this.counts.BaseTopMargin = 0.1f;
                 }
             }
         }
@@ -1339,14 +1339,14 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseRightMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionTopSpace.ToString("0.00", local);
                 local = null;
                 return backPosition;
             }
             set
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseRightMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionTopSpace.ToString("0.00", local);
                 try
                 {
                     double temp = System.Convert.ToDouble(value, local);
@@ -1355,20 +1355,20 @@ namespace MidaDex.DataMatrixServerControl
                     // "0.00" round trip.
                     if (temp >= 0.01 && temp <= 3)
                     {
-                        this.counts.BaseRightMargin = (float)temp;
+                        this.counts.BaseCaptionTopSpace = (float)temp;
                     }
                     else if (temp == 0)
                     {
-                        this.counts.BaseRightMargin = 0.1f;
+                        this.counts.BaseCaptionTopSpace = 0.1f;
                     }
                     else
                     {
-                        this.counts.BaseRightMargin = (float)System.Convert.ToDouble(backPosition, local);
+                        this.counts.BaseCaptionTopSpace = (float)System.Convert.ToDouble(backPosition, local);
                     }
                 }
                 catch
                 {
-                    this.counts.BaseRightMargin = (float)System.Convert.ToDouble(backPosition, local);
+                    this.counts.BaseCaptionTopSpace = (float)System.Convert.ToDouble(backPosition, local);
                 }
                 local = null;
             }
@@ -1380,34 +1380,34 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseBottomMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionBottomSpace.ToString("0.00", local);
                 local = null;
                 return backPosition;
             }
             set
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseBottomMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionBottomSpace.ToString("0.00", local);
                 try
                 {
                     double temp = System.Convert.ToDouble(value, local);
-                    // Same rule as CaptionTopSpace, applied to counts.BaseBottomMargin.
+                    // Same rule as CaptionTopSpace, applied to counts.BaseCaptionBottomSpace.
                     if (temp >= 0.01 && temp <= 3)
                     {
-                        this.counts.BaseBottomMargin = (float)temp;
+                        this.counts.BaseCaptionBottomSpace = (float)temp;
                     }
                     else if (temp == 0)
                     {
-                        this.counts.BaseBottomMargin = 0.1f;
+                        this.counts.BaseCaptionBottomSpace = 0.1f;
                     }
                     else
                     {
-                        this.counts.BaseBottomMargin = (float)System.Convert.ToDouble(backPosition, local);
+                        this.counts.BaseCaptionBottomSpace = (float)System.Convert.ToDouble(backPosition, local);
                     }
                 }
                 catch
                 {
-                    this.counts.BaseBottomMargin = (float)System.Convert.ToDouble(backPosition, local);
+                    this.counts.BaseCaptionBottomSpace = (float)System.Convert.ToDouble(backPosition, local);
                 }
                 local = null;
             }
@@ -1484,12 +1484,12 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 // get the present size (in case they gave us a bad size)
-                return this.counts.BaseTopMargin.ToString("0.0000", usCulture);
+                return this.counts.BaseXDimension.ToString("0.0000", usCulture);
             }
             set
             {
                 // get the present size (in case they gave us a bad size)
-                string backUpWidth = this.counts.BaseTopMargin.ToString("0.0000", usCulture);
+                string backUpWidth = this.counts.BaseXDimension.ToString("0.0000", usCulture);
                 try
                 {
                     double newWidth = System.Convert.ToDouble(value, usCulture);
@@ -1498,22 +1498,22 @@ namespace MidaDex.DataMatrixServerControl
                     if (newWidth >= .0001)
                     {
 
-                        this.counts.BaseTopMargin = (float)newWidth;
+                        this.counts.BaseXDimension = (float)newWidth;
                         // Converts centimetres to mils (1 mil = 0.00254 cm), so 0.0254 cm gives 10
                         // mils. Both fields are kept in step.
-                        this.counts.Offset = (float)newWidth / 0.00254f;
+                        this.counts.XDimensionMils = (float)newWidth / 0.00254f;
                     }
                     else
                     {
-                        this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, usCulture);
-                        this.counts.Offset = this.counts.BaseTopMargin / 0.00254f;
+                        this.counts.BaseXDimension = (float)System.Convert.ToDouble(backUpWidth, usCulture);
+                        this.counts.XDimensionMils = this.counts.BaseXDimension / 0.00254f;
                     }
                 }
                 catch (System.Exception)
                 {
                     // we didn't get what we wanted, reset
-                    this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, usCulture);
-                    this.counts.Offset = this.counts.BaseTopMargin / 0.00254f;
+                    this.counts.BaseXDimension = (float)System.Convert.ToDouble(backUpWidth, usCulture);
+                    this.counts.XDimensionMils = this.counts.BaseXDimension / 0.00254f;
                 }
             }
         }
@@ -1523,24 +1523,24 @@ namespace MidaDex.DataMatrixServerControl
           get
             {
                 // get the present size (in case they gave us a bad size)
-                return this.counts.Offset.ToString("0.0000", usCulture);
+                return this.counts.XDimensionMils.ToString("0.0000", usCulture);
             }
             set
             {
                 // get the present size (in case they gave us a bad size)
                 double newWidth = System.Convert.ToDouble(value, usCulture);
-                string backUpWidth = this.counts.Offset.ToString("0.0", usCulture);
+                string backUpWidth = this.counts.XDimensionMils.ToString("0.0", usCulture);
                 // At least 1 mil is accepted; smaller values keep the current width rounded to one
                 // decimal. 10 mils sets 10 × 0.00254 = 0.0254 cm.
                 if (newWidth >= 1)
                 {
-                    this.counts.Offset = (float)newWidth;
-                    this.counts.BaseTopMargin = (float)newWidth * 0.00254f;
+                    this.counts.XDimensionMils = (float)newWidth;
+                    this.counts.BaseXDimension = (float)newWidth * 0.00254f;
                 }
                 else
                 {
-                    this.counts.Offset = (float)System.Convert.ToDouble(backUpWidth, usCulture);
-                    this.counts.BaseTopMargin = this.counts.Offset * 0.00254f;
+                    this.counts.XDimensionMils = (float)System.Convert.ToDouble(backUpWidth, usCulture);
+                    this.counts.BaseXDimension = this.counts.XDimensionMils * 0.00254f;
                 }
             }
         }

@@ -25,12 +25,12 @@ namespace MidaDex.DataMatrixServerControl
         private DataMatrixEncoder bc = new DataMatrixEncoder();
         private LayoutMetrics counts = new LayoutMetrics();
 
-        private string CatImageFilePath = "";        // file path and name for saving image
+        private string imageFilePath = "";        // file path and name for saving image
 
         /// <summary>
         /// Set by prepareDiskFile. When true, the img src is a local file path instead of a URL.
         /// </summary>
-        private bool CatuseTempFolder = false;
+        private bool useTempFolder = false;
         /// <summary>
         /// Holds the last rendered image. AddAttributesToRender reads its size after SaveImageAs
         /// and then clears it.
@@ -40,13 +40,13 @@ namespace MidaDex.DataMatrixServerControl
         private Bitmap bitmap2 = null;
         // temporary reference used while swapping Image.Bitmaps
 
-        private int CatresolutionCM = 37;
+        private int pixelsPerCM = 37;
         // Hold count of resolution in CM per Pixel
 
-        private System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
+        private System.Globalization.CultureInfo usCulture = new System.Globalization.CultureInfo("en-US");
         private bool propImageAutoDelete = true;
         private string propImageFileName = "";
-        private ImageTypes CatImageType = ImageTypes.GIF;
+        private ImageTypes imageType = ImageTypes.GIF;
         /// <summary>
         /// At most five old files are deleted per Dispose.
         /// </summary>
@@ -72,8 +72,8 @@ namespace MidaDex.DataMatrixServerControl
         private string propCaptionBelow = "";
         private StringAlignment propCaptionTopAlignment = StringAlignment.Center;   // Caption alignment
         private StringAlignment propCaptionBottomAlignment = StringAlignment.Center;
-        private Font propCaptionFontAbove = new Font("Times New Roman", System.Convert.ToSingle(10), GraphicsUnit.Pixel);     // Caption font above
-        private Font propCaptionFontBelow = new Font("Times New Roman", System.Convert.ToSingle(10), GraphicsUnit.Pixel);     // Caption font below
+        private Font propCaptionFontAbove = new Font("Times New Roman", 10f, GraphicsUnit.Pixel);     // Caption font above
+        private Font propCaptionFontBelow = new Font("Times New Roman", 10f, GraphicsUnit.Pixel);     // Caption font below
         private Color propCaptionTopColor = Color.Black;         // Caption foreground color above
         private Color propCaptionBottomColor = Color.Black;      // Caption foregorund color below
         private RotationAngles propRotationAngle = RotationAngles.Zero_Degrees;
@@ -90,13 +90,13 @@ namespace MidaDex.DataMatrixServerControl
         {
             // Appending to a null string yields just "TestData", so the encoder never starts with
             // null data.
-            if (bc.fallbackText == null)
+            if (bc.dataToEncode == null)
             {
-                bc.fallbackText += "TestData";
+                bc.dataToEncode += "TestData";
             }
-            if (CatImageFilePath == null || CatImageFilePath == "")
+            if (imageFilePath == null || imageFilePath == "")
             {
-                CatImageFilePath = "C:\\BarcodeJpeg01.jpg";
+                imageFilePath = "C:\\BarcodeJpeg01.jpg";
             }
         }
 
@@ -104,7 +104,7 @@ namespace MidaDex.DataMatrixServerControl
         {
             if (propImageAutoDelete && !propStreamImage)
             {
-                deleteExpiredFiles(CatImageFilePath, propImageConcurrentDeletions, propImageTimeToLive);
+                deleteExpiredFiles(imageFilePath, propImageConcurrentDeletions, propImageTimeToLive);
             }
 
             base.Dispose();
@@ -123,8 +123,8 @@ namespace MidaDex.DataMatrixServerControl
                 {
                     // Every file in the folder of the last written image is a candidate, not only
                     // files this control made.
-                    string CatPath = System.IO.Path.GetDirectoryName(imageFilePath);
-                    System.String[] strFileNames = System.IO.Directory.GetFiles(CatPath);
+                    string imageFolder = System.IO.Path.GetDirectoryName(imageFilePath);
+                    System.String[] strFileNames = System.IO.Directory.GetFiles(imageFolder);
 
                     int count = 0;
                     System.DateTime myDateTime = DateTime.Now;
@@ -167,7 +167,7 @@ namespace MidaDex.DataMatrixServerControl
             float sngNextStartPosTmp = 0;
             SizeF measure = graph.MeasureString(propCaptionBelow, capBelowFont);
 
-            sngNextStartPosTmp += counts.ModuleWidth;
+            sngNextStartPosTmp += counts.TopMargin;
             sngNextStartPosTmp += (float)botSpace;   // Text on level of Barcode RTB
 
             if (propCaptionBelow == "")
@@ -182,13 +182,13 @@ namespace MidaDex.DataMatrixServerControl
             if (propCaptionBelow != "")
             {
                 // we have a larger caption, so add the spacing first
-                sngNextStartPosTmp += counts.BottomMargin;
+                sngNextStartPosTmp += counts.CaptionBottomSpace;
             }
 
 
             if (this.propCaptionAbove != "")
             {
-                sngNextStartPosTmp += counts.RightMargin + capAboveHeight;
+                sngNextStartPosTmp += counts.CaptionTopSpace + capAboveHeight;
             }
 
             SmoothingMode oldMode = graph.SmoothingMode;
@@ -197,12 +197,12 @@ namespace MidaDex.DataMatrixServerControl
             graph.SmoothingMode = SmoothingMode.AntiAlias;
             graph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 
-            SolidBrush CatBrush = new SolidBrush(this.BackColor);
+            SolidBrush backBrush = new SolidBrush(this.BackColor);
 
             System.Drawing.StringFormat stringFormat = StringFormat.GenericTypographic;
             // Assigning FormatFlags replaces the typographic flags instead of adding to them. The
             // text can wrap and is clipped to drawR.
-            stringFormat.FormatFlags = (StringFormatFlags)StringFormatFlags.MeasureTrailingSpaces;
+            stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             stringFormat.Alignment = propCaptionBottomAlignment;
             System.Drawing.Brush forebrush = new SolidBrush(propCaptionBottomColor);
             // The rectangle spans the whole image width, so alignment positions the text across
@@ -210,8 +210,8 @@ namespace MidaDex.DataMatrixServerControl
             RectangleF drawR = new RectangleF(0, sngNextStartPosTmp, wid, capBelowHeight);
             graph.DrawString(propCaptionBelow, capBelowFont, forebrush, drawR, stringFormat);
 
-            CatBrush.Dispose();
-            CatBrush = null;
+            backBrush.Dispose();
+            backBrush = null;
 
             stringFormat.Dispose();
 
@@ -231,7 +231,7 @@ namespace MidaDex.DataMatrixServerControl
 
             SizeF measure = graph.MeasureString(this.propCaptionAbove, capAboveFont);
 
-            sngNextStartPosTmp += counts.ModuleWidth;
+            sngNextStartPosTmp += counts.TopMargin;
 
             SmoothingMode oldMode = graph.SmoothingMode;
             System.Drawing.Text.TextRenderingHint oldHint = graph.TextRenderingHint;
@@ -239,19 +239,19 @@ namespace MidaDex.DataMatrixServerControl
             graph.SmoothingMode = SmoothingMode.AntiAlias;
             graph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 
-            SolidBrush CatBrush = new SolidBrush(this.BackColor);
+            SolidBrush backBrush = new SolidBrush(this.BackColor);
 
             System.Drawing.StringFormat stringFormat = StringFormat.GenericTypographic;
             // As in CaptionBottom, this assignment drops the typographic flags, so the text is
             // clipped to drawR.
-            stringFormat.FormatFlags = (StringFormatFlags)StringFormatFlags.MeasureTrailingSpaces;
+            stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             stringFormat.Alignment = propCaptionTopAlignment;
             System.Drawing.Brush forebrush = new SolidBrush(propCaptionTopColor);
             RectangleF drawR = new RectangleF(0, sngNextStartPosTmp, wid, capAboveHeight);
             graph.DrawString(this.propCaptionAbove, capAboveFont, forebrush, drawR, stringFormat);
 
-            CatBrush.Dispose();
-            CatBrush = null;
+            backBrush.Dispose();
+            backBrush = null;
 
             stringFormat.Dispose();
 
@@ -345,17 +345,17 @@ namespace MidaDex.DataMatrixServerControl
         /// <returns>Returns True if the image is generated, false otherwise</returns>
         public bool SaveImageAs(string FileNameAndPath, System.Drawing.Imaging.ImageFormat imageFmt)
         {
-            counts.ApplyScale(CatresolutionCM);
+            counts.ApplyScale(pixelsPerCM);
             int[][] Mat = bc.EncodeSymbol();
 
-            // Layout in pixels, with each cell counts.TopMargin on a side. With a 3 px cell, 12
-            // rows, 12 columns, LeftMargin 4 and ModuleWidth 4, the image is 36 + 8 = 44 px wide
+            // Layout in pixels, with each cell counts.XDimension on a side. With a 3 px cell, 12
+            // rows, 12 columns, LeftMargin 4 and TopMargin 4, the image is 36 + 8 = 44 px wide
             // and 44 px high before captions.
-            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.ModuleWidth * 2);
-            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
+            float barcodeimgHeight = counts.XDimension * bc.symbolInfo.NumRows() + (counts.TopMargin * 2);
+            float barcodeimgWidth = counts.XDimension * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
 
-            double HGapSpace = counts.TopMargin * bc.symbolInfo.NumCols();
-            double VGapSpace = counts.TopMargin * bc.symbolInfo.NumRows();
+            double HGapSpace = counts.XDimension * bc.symbolInfo.NumCols();
+            double VGapSpace = counts.XDimension * bc.symbolInfo.NumRows();
 
             bitmap2 = new Bitmap((int)barcodeimgWidth, (int)barcodeimgHeight);
             bitmap2.SetResolution((float)this.propImageResolution, (float)this.propImageResolution);
@@ -420,11 +420,11 @@ namespace MidaDex.DataMatrixServerControl
 
             if (this.propCaptionAbove != "")
             {
-                barcodeimgHeight += capAboveHeight + counts.RightMargin;
+                barcodeimgHeight += capAboveHeight + counts.CaptionTopSpace;
             }
             if (propCaptionBelow != "")
             {
-                barcodeimgHeight += capBelowHeight + counts.BottomMargin;
+                barcodeimgHeight += capBelowHeight + counts.CaptionBottomSpace;
             }
 
             // Width and height are swapped for 90/270 rotation
@@ -432,7 +432,7 @@ namespace MidaDex.DataMatrixServerControl
             System.Web.UI.WebControls.Unit temp_setToUnitHeight = new System.Web.UI.WebControls.Unit((double)barcodeimgHeight);
             // RotateFlip by 90 or 270 swaps the bitmap's sides, so the control's Width and Height
             // are swapped to match.
-            if ((int)propRotationAngle == (int)RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
+            if (propRotationAngle == RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
             {
                 this.Width = temp_setToUnitWidth;
                 this.Height = temp_setToUnitHeight;
@@ -490,20 +490,20 @@ namespace MidaDex.DataMatrixServerControl
                 // branch.
                 if (imageFmt == System.Drawing.Imaging.ImageFormat.Jpeg)
                 {
-                    ImageCodecInfo[] CatArryImageCodecInfo;
-                    int CatEncoderParameter;
-                    EncoderParameters CatEncoderParameters;
-                    EncoderParameter CatBCEncoderParameter;
+                    ImageCodecInfo[] imageCodecs;
+                    int jpegQuality;
+                    EncoderParameters encoderParameters;
+                    EncoderParameter qualityParameter;
 
-                    CatArryImageCodecInfo = ImageCodecInfo.GetImageEncoders();
+                    imageCodecs = ImageCodecInfo.GetImageEncoders();
                     // jpeg image codec
                     // The Quality of the image can only be used with the image/jpeg Mime Type
                     // Quality (0 - 100);
-                    CatEncoderParameter = 100;
-                    CatEncoderParameters = new EncoderParameters();
-                    CatBCEncoderParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, CatEncoderParameter);
-                    CatEncoderParameters.Param[0] = CatBCEncoderParameter;
-                    bitmap.Save(FileNameAndPath, CatArryImageCodecInfo[1], CatEncoderParameters);
+                    jpegQuality = 100;
+                    encoderParameters = new EncoderParameters();
+                    qualityParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, jpegQuality);
+                    encoderParameters.Param[0] = qualityParameter;
+                    bitmap.Save(FileNameAndPath, imageCodecs[1], encoderParameters);
                 }
                 else
                 {
@@ -526,14 +526,14 @@ namespace MidaDex.DataMatrixServerControl
         /// </summary>
         public System.Drawing.Bitmap GetBitmapImageForBinaryStream()
         {
-            counts.ApplyScale(CatresolutionCM);
+            counts.ApplyScale(pixelsPerCM);
             int[][] Mat = bc.EncodeSymbol();
 
-            float barcodeimgHeight = counts.TopMargin * bc.symbolInfo.NumRows() + (counts.ModuleWidth * 2);
-            float barcodeimgWidth = counts.TopMargin * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
+            float barcodeimgHeight = counts.XDimension * bc.symbolInfo.NumRows() + (counts.TopMargin * 2);
+            float barcodeimgWidth = counts.XDimension * bc.symbolInfo.NumCols() + (counts.LeftMargin * 2);
 
-            double HGapSpace = counts.TopMargin * bc.symbolInfo.NumCols();
-            double VGapSpace = counts.TopMargin * bc.symbolInfo.NumRows();
+            double HGapSpace = counts.XDimension * bc.symbolInfo.NumCols();
+            double VGapSpace = counts.XDimension * bc.symbolInfo.NumRows();
 
             bitmap2 = new Bitmap((int)barcodeimgWidth, (int)barcodeimgHeight);
             bitmap2.SetResolution((float)this.propImageResolution, (float)this.propImageResolution);
@@ -591,17 +591,17 @@ namespace MidaDex.DataMatrixServerControl
 
             if (this.propCaptionAbove != "")
             {
-                barcodeimgHeight += capAboveHeight + counts.RightMargin;
+                barcodeimgHeight += capAboveHeight + counts.CaptionTopSpace;
             }
             if (propCaptionBelow != "")
             {
-                barcodeimgHeight += capBelowHeight + counts.BottomMargin;
+                barcodeimgHeight += capBelowHeight + counts.CaptionBottomSpace;
             }
 
             // Width and height are swapped for 90/270 rotation
             System.Web.UI.WebControls.Unit temp_setToUnitWidth = new System.Web.UI.WebControls.Unit((double)barcodeimgWidth);
             System.Web.UI.WebControls.Unit temp_setToUnitHeight = new System.Web.UI.WebControls.Unit((double)barcodeimgHeight);
-            if ((int)propRotationAngle == (int)RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
+            if (propRotationAngle == RotationAngles.Zero_Degrees || propRotationAngle == RotationAngles.One_Hundred_Eighty_Degrees)
             {
                 this.Width = temp_setToUnitWidth;
                 this.Height = temp_setToUnitHeight;
@@ -837,8 +837,8 @@ namespace MidaDex.DataMatrixServerControl
             {
                 graph.Clear(this.BackColor);
             }
-            float sngWidth = (counts.TopMargin * bc.symbolInfo.NumCols()) + counts.LeftMargin;
-            float sngHeight = (counts.TopMargin * bc.symbolInfo.NumRows()) + counts.ModuleWidth;
+            float sngWidth = (counts.XDimension * bc.symbolInfo.NumCols()) + counts.LeftMargin;
+            float sngHeight = (counts.XDimension * bc.symbolInfo.NumRows()) + counts.TopMargin;
 
             // Only the metafile path passes true. It rotates with a transform because a Metafile
             // cannot be RotateFlipped like the bitmaps.
@@ -850,9 +850,9 @@ namespace MidaDex.DataMatrixServerControl
             int X;
             int Y;
             int HPos = (int)counts.LeftMargin;
-            // The symbol starts at LeftMargin and ModuleWidth from the top-left corner, and lower
+            // The symbol starts at LeftMargin and TopMargin from the top-left corner, and lower
             // still by capAboveHeight when there is a top caption.
-            int VPos = (int)counts.ModuleWidth;
+            int VPos = (int)counts.TopMargin;
 
             if (this.propCaptionAbove != "")
             {
@@ -867,13 +867,13 @@ namespace MidaDex.DataMatrixServerControl
                     // cell.
                     if (outputImage[X][Y] != 0)
                     {
-                        graph.FillRectangle(new System.Drawing.SolidBrush(this.ForeColor), (int)HPos + counts.TopMargin * X, (int)VPos + counts.TopMargin * Y,
-                               counts.TopMargin, counts.TopMargin);
+                        graph.FillRectangle(new System.Drawing.SolidBrush(this.ForeColor), HPos + counts.XDimension * X, VPos + counts.XDimension * Y,
+                               counts.XDimension, counts.XDimension);
                     }
                     else
                     {
-                        graph.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), (int)HPos + counts.TopMargin * X, (int)VPos + counts.TopMargin * Y,
-                               counts.TopMargin, counts.TopMargin);
+                        graph.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), HPos + counts.XDimension * X, VPos + counts.XDimension * Y,
+                               counts.XDimension, counts.XDimension);
                     }
                 }
             }
@@ -895,7 +895,7 @@ namespace MidaDex.DataMatrixServerControl
                     graph.ResetTransform();
                     // RotateTransform(90) maps (x, y) to (-y, x), which pushes the drawing to
                     // negative x. Translating by the height first brings it back onto the surface.
-                    newX += height + counts.ModuleWidth;
+                    newX += height + counts.TopMargin;
                     graph.TranslateTransform(newX, 0);
                     // set the rotation
                     graph.RotateTransform(90);
@@ -904,7 +904,7 @@ namespace MidaDex.DataMatrixServerControl
                     graph.ResetTransform();
                     // calculate the new starting position
                     newX = counts.LeftMargin + width;
-                    newY = height + counts.ModuleWidth;
+                    newY = height + counts.TopMargin;
                     graph.TranslateTransform(newX, newY);
                     // set the rotation
                     graph.RotateTransform(180);
@@ -926,18 +926,18 @@ namespace MidaDex.DataMatrixServerControl
 
         private string prepareDiskFile()
         {
-            string path = prepareDiskFile(propImageFileName, propAllowCustomPaths, propImageLocalPath, CatImageType, out CatuseTempFolder);
+            string path = prepareDiskFile(propImageFileName, propAllowCustomPaths, propImageLocalPath, imageType, out useTempFolder);
             propImageFileName = System.IO.Path.GetFileName(path);
             return path;
         }
 
         /// <summary>
         /// The path for the image file propImageFileName: in the application's MidaDex folder, in
-        /// propImageLocalPath, or outside a hosted application in the temp folder (CatuseTempFolder).
+        /// propImageLocalPath, or outside a hosted application in the temp folder (useTempFolder).
         /// A name that is taken is replaced by a new one. The DataBar server control saves through
         /// it too.
         /// </summary>
-        internal static string prepareDiskFile(string propImageFileName, bool propAllowCustomPaths, string propImageLocalPath, ImageTypes CatImageType, out bool CatuseTempFolder)
+        internal static string prepareDiskFile(string propImageFileName, bool propAllowCustomPaths, string propImageLocalPath, ImageTypes imageType, out bool useTempFolder)
         {
             System.Text.StringBuilder sbUniqueID = null;
             string TempPath = "";
@@ -948,7 +948,7 @@ namespace MidaDex.DataMatrixServerControl
                 try
                 {
                     // AppDomainAppPath throws outside a hosted ASP.NET application. The catch then
-                    // writes to the system temp folder and sets CatuseTempFolder.
+                    // writes to the system temp folder and sets useTempFolder.
                     TempPath = System.Web.HttpRuntime.AppDomainAppPath;
                     if (!propAllowCustomPaths)
                     {
@@ -962,12 +962,12 @@ namespace MidaDex.DataMatrixServerControl
                         // separator this concatenation needs.
                         TempPath = propImageLocalPath;
                     }
-                    CatuseTempFolder = false;
+                    useTempFolder = false;
                 }
                 catch (System.Exception)
                 {
                     TempPath = System.IO.Path.GetTempPath() + System.IO.Path.DirectorySeparatorChar;
-                    CatuseTempFolder = true;
+                    useTempFolder = true;
                 }
                 sbUniqueID.Append(TempPath);
                 sbUniqueID.Append(propImageFileName.ToString());
@@ -977,7 +977,7 @@ namespace MidaDex.DataMatrixServerControl
                 if (System.IO.File.Exists(sbUniqueID.ToString()))
                 {
                     flag = true;
-                    propImageFileName = generateUniqueFileName(CatImageType);
+                    propImageFileName = generateUniqueFileName(imageType);
                 }
                 else
                 {
@@ -996,15 +996,15 @@ namespace MidaDex.DataMatrixServerControl
         private string generateUniqueFileName()
         {
             // Stores the name as a side effect; prepareDiskFile reads it from this field.
-            propImageFileName = generateUniqueFileName(CatImageType);
+            propImageFileName = generateUniqueFileName(imageType);
             return propImageFileName;
         }
 
         /// <summary>
-        /// "BC" + day + ticks + a random number + the extension of CatImageType. The DataBar
+        /// "BC" + day + ticks + a random number + the extension of imageType. The DataBar
         /// server control names its files through it too.
         /// </summary>
-        internal static string generateUniqueFileName(ImageTypes CatImageType)
+        internal static string generateUniqueFileName(ImageTypes imageType)
         {
             System.Text.StringBuilder sbUniqueName = new System.Text.StringBuilder(256);
             sbUniqueName.Append("BC");
@@ -1021,15 +1021,15 @@ namespace MidaDex.DataMatrixServerControl
 
             // The extension must match the format chosen in AddAttributesToRender. Both treat any
             // type other than JPEG, GIF or BMP as PNG.
-            if (CatImageType == ImageTypes.JPEG)
+            if (imageType == ImageTypes.JPEG)
             {
                 sbUniqueName.Append(".jpg");
             }
-            else if (CatImageType == ImageTypes.GIF)
+            else if (imageType == ImageTypes.GIF)
             {
                 sbUniqueName.Append(".gif");
             }
-            else if (CatImageType == ImageTypes.BMP)
+            else if (imageType == ImageTypes.BMP)
             {
                 sbUniqueName.Append(".bmp");
             }
@@ -1194,7 +1194,7 @@ namespace MidaDex.DataMatrixServerControl
                 this.propImageResolution = value;
                 // Pixels per centimetre, truncated. 96 dpi gives 96 / 2.54 = 37.8, stored as 37,
                 // the field's default; 300 dpi gives 118.
-                this.CatresolutionCM = (int)(this.propImageResolution / 2.54F);
+                this.pixelsPerCM = (int)(this.propImageResolution / 2.54F);
 
             }
         }
@@ -1204,11 +1204,11 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                return bc.fallbackText;
+                return bc.dataToEncode;
             }
             set
             {
-                bc.fallbackText = value;
+                bc.dataToEncode = value;
             }
         }
         [Description("Determines if data after the tilde character should be interpreted as an ASCII code.")]
@@ -1216,11 +1216,11 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                return bc.parseGs1Codes;
+                return bc.applyTilde;
             }
             set
             {
-                bc.parseGs1Codes = value;
+                bc.applyTilde = value;
             }
         }
 
@@ -1243,14 +1243,13 @@ namespace MidaDex.DataMatrixServerControl
             {
                 // Backed by counts.BaseLeftMargin and formatted with en-US, so the decimal
                 // separator is always a point.
-                return this.counts.BaseLeftMargin.ToString("0.000", ci);
+                return this.counts.BaseLeftMargin.ToString("0.000", usCulture);
             }
             set
             {
                 try
                 {
-                    double temp = System.Convert.ToDouble(value, ci);
-                    this.counts.BaseLeftMargin = (float)temp;
+                    this.counts.BaseLeftMargin = (float)System.Convert.ToDouble(value, usCulture);
                 }
                 catch (System.Exception)
                 {
@@ -1266,19 +1265,18 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                // This property reads and writes counts.BaseModuleWidth, not BaseTopMargin.
-                return this.counts.BaseModuleWidth.ToString("0.000", ci);
+                // This property reads and writes counts.BaseTopMargin, not BaseXDimension.
+                return this.counts.BaseTopMargin.ToString("0.000", usCulture);
             }
             set
             {
                 try
                 {
-                    double temp = System.Convert.ToDouble(value, ci);
-                    this.counts.BaseModuleWidth = (float)temp;
+                    this.counts.BaseTopMargin = (float)System.Convert.ToDouble(value, usCulture);
                 }
                 catch (System.Exception)
                 {
-                    this.counts.BaseModuleWidth = 0.1f;
+                    this.counts.BaseTopMargin = 0.1f;
                 }
             }
         }
@@ -1341,14 +1339,14 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseRightMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionTopSpace.ToString("0.00", local);
                 local = null;
                 return backPosition;
             }
             set
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseRightMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionTopSpace.ToString("0.00", local);
                 try
                 {
                     double temp = System.Convert.ToDouble(value, local);
@@ -1357,20 +1355,20 @@ namespace MidaDex.DataMatrixServerControl
                     // "0.00" round trip.
                     if (temp >= 0.01 && temp <= 3)
                     {
-                        this.counts.BaseRightMargin = (float)temp;
+                        this.counts.BaseCaptionTopSpace = (float)temp;
                     }
                     else if (temp == 0)
                     {
-                        this.counts.BaseRightMargin = 0.1f;
+                        this.counts.BaseCaptionTopSpace = 0.1f;
                     }
                     else
                     {
-                        this.counts.BaseRightMargin = (float)System.Convert.ToDouble(backPosition, local);
+                        this.counts.BaseCaptionTopSpace = (float)System.Convert.ToDouble(backPosition, local);
                     }
                 }
                 catch
                 {
-                    this.counts.BaseRightMargin = (float)System.Convert.ToDouble(backPosition, local);
+                    this.counts.BaseCaptionTopSpace = (float)System.Convert.ToDouble(backPosition, local);
                 }
                 local = null;
             }
@@ -1382,34 +1380,34 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseBottomMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionBottomSpace.ToString("0.00", local);
                 local = null;
                 return backPosition;
             }
             set
             {
                 System.Globalization.CultureInfo local = new System.Globalization.CultureInfo("en-US");
-                string backPosition = this.counts.BaseBottomMargin.ToString("0.00", local);
+                string backPosition = this.counts.BaseCaptionBottomSpace.ToString("0.00", local);
                 try
                 {
                     double temp = System.Convert.ToDouble(value, local);
-                    // Same rule as CaptionTopSpace, applied to counts.BaseBottomMargin.
+                    // Same rule as CaptionTopSpace, applied to counts.BaseCaptionBottomSpace.
                     if (temp >= 0.01 && temp <= 3)
                     {
-                        this.counts.BaseBottomMargin = (float)temp;
+                        this.counts.BaseCaptionBottomSpace = (float)temp;
                     }
                     else if (temp == 0)
                     {
-                        this.counts.BaseBottomMargin = 0.1f;
+                        this.counts.BaseCaptionBottomSpace = 0.1f;
                     }
                     else
                     {
-                        this.counts.BaseBottomMargin = (float)System.Convert.ToDouble(backPosition, local);
+                        this.counts.BaseCaptionBottomSpace = (float)System.Convert.ToDouble(backPosition, local);
                     }
                 }
                 catch
                 {
-                    this.counts.BaseBottomMargin = (float)System.Convert.ToDouble(backPosition, local);
+                    this.counts.BaseCaptionBottomSpace = (float)System.Convert.ToDouble(backPosition, local);
                 }
                 local = null;
             }
@@ -1486,37 +1484,36 @@ namespace MidaDex.DataMatrixServerControl
             get
             {
                 // get the present size (in case they gave us a bad size)
-                string backUpWidth = this.counts.BaseTopMargin.ToString("0.0000", ci);
-                return backUpWidth;
+                return this.counts.BaseXDimension.ToString("0.0000", usCulture);
             }
             set
             {
                 // get the present size (in case they gave us a bad size)
-                string backUpWidth = this.counts.BaseTopMargin.ToString("0.0000", ci);
+                string backUpWidth = this.counts.BaseXDimension.ToString("0.0000", usCulture);
                 try
                 {
-                    double newWidth = System.Convert.ToDouble(value, ci);
+                    double newWidth = System.Convert.ToDouble(value, usCulture);
                     // At least 0.0001 cm is accepted. Smaller values, or unparsable text, keep the
                     // previous width rounded to four decimals.
                     if (newWidth >= .0001)
                     {
 
-                        this.counts.BaseTopMargin = (float)newWidth;
+                        this.counts.BaseXDimension = (float)newWidth;
                         // Converts centimetres to mils (1 mil = 0.00254 cm), so 0.0254 cm gives 10
                         // mils. Both fields are kept in step.
-                        this.counts.Offset = (float)newWidth / 0.00254f;
+                        this.counts.XDimensionMils = (float)newWidth / 0.00254f;
                     }
                     else
                     {
-                        this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, ci);
-                        this.counts.Offset = (float)this.counts.BaseTopMargin / 0.00254f;
+                        this.counts.BaseXDimension = (float)System.Convert.ToDouble(backUpWidth, usCulture);
+                        this.counts.XDimensionMils = this.counts.BaseXDimension / 0.00254f;
                     }
                 }
                 catch (System.Exception)
                 {
                     // we didn't get what we wanted, reset
-                    this.counts.BaseTopMargin = (float)System.Convert.ToDouble(backUpWidth, ci);
-                    this.counts.Offset = (float)this.counts.BaseTopMargin / 0.00254f;
+                    this.counts.BaseXDimension = (float)System.Convert.ToDouble(backUpWidth, usCulture);
+                    this.counts.XDimensionMils = this.counts.BaseXDimension / 0.00254f;
                 }
             }
         }
@@ -1526,25 +1523,24 @@ namespace MidaDex.DataMatrixServerControl
           get
             {
                 // get the present size (in case they gave us a bad size)
-                string backUpWidth = this.counts.Offset.ToString("0.0000", ci);
-                return backUpWidth;
+                return this.counts.XDimensionMils.ToString("0.0000", usCulture);
             }
             set
             {
                 // get the present size (in case they gave us a bad size)
-                double newWidth = System.Convert.ToDouble(value, ci);
-                string backUpWidth = this.counts.Offset.ToString("0.0", ci);
+                double newWidth = System.Convert.ToDouble(value, usCulture);
+                string backUpWidth = this.counts.XDimensionMils.ToString("0.0", usCulture);
                 // At least 1 mil is accepted; smaller values keep the current width rounded to one
                 // decimal. 10 mils sets 10 × 0.00254 = 0.0254 cm.
                 if (newWidth >= 1)
                 {
-                    this.counts.Offset = (float)newWidth;
-                    this.counts.BaseTopMargin = (float)newWidth * 0.00254f;
+                    this.counts.XDimensionMils = (float)newWidth;
+                    this.counts.BaseXDimension = (float)newWidth * 0.00254f;
                 }
                 else
                 {
-                    this.counts.Offset = (float)System.Convert.ToDouble(backUpWidth, ci);
-                    this.counts.BaseTopMargin = (float)this.counts.Offset * 0.00254f;
+                    this.counts.XDimensionMils = (float)System.Convert.ToDouble(backUpWidth, usCulture);
+                    this.counts.BaseXDimension = this.counts.XDimensionMils * 0.00254f;
                 }
             }
         }
@@ -1554,11 +1550,11 @@ namespace MidaDex.DataMatrixServerControl
         {
             get
             {
-                return this.CatImageType;
+                return this.imageType;
             }
             set
             {
-                this.CatImageType = (ImageTypes)value;
+                this.imageType = value;
             }
         }
 
@@ -1636,22 +1632,22 @@ namespace MidaDex.DataMatrixServerControl
                 // prepareDiskFile appends propImageFileName to the folder, so a fresh name must be
                 // generated before this call; otherwise the first render would get a path with no
                 // file name.
-                this.CatImageFilePath = prepareDiskFile();
-                if (CatImageType == ImageTypes.JPEG)
+                this.imageFilePath = prepareDiskFile();
+                if (imageType == ImageTypes.JPEG)
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
-                else if (CatImageType == ImageTypes.GIF)
+                else if (imageType == ImageTypes.GIF)
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Gif);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Gif);
                 }
-                else if (CatImageType == ImageTypes.BMP)
+                else if (imageType == ImageTypes.BMP)
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Bmp);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Bmp);
                 }
                 else
                 {
-                    savedFile = SaveImageAs(CatImageFilePath, System.Drawing.Imaging.ImageFormat.Png);
+                    savedFile = SaveImageAs(imageFilePath, System.Drawing.Imaging.ImageFormat.Png);
                 }
 
                 if (savedFile)
@@ -1680,13 +1676,13 @@ namespace MidaDex.DataMatrixServerControl
                         output.AddAttribute(HtmlTextWriterAttribute.Width, (outSize.Width).ToString() + "px");
                     }
 
-                    if (!CatuseTempFolder)
+                    if (!useTempFolder)
                     {
                         // The disk folder built in prepareDiskFile and the URL prefix here must
                         // name the same folder, or the page links to a file that is not there.
                         if (!propAllowCustomPaths)
                         {
-                            output.AddAttribute(HtmlTextWriterAttribute.Src, (("MidaDex/") + (System.IO.Path.GetFileName(CatImageFilePath))));
+                            output.AddAttribute(HtmlTextWriterAttribute.Src, (("MidaDex/") + (System.IO.Path.GetFileName(imageFilePath))));
                         }
                         else
                         {
@@ -1694,7 +1690,7 @@ namespace MidaDex.DataMatrixServerControl
                             // back straight after the attribute is written.
                             string tmpDir = System.IO.Directory.GetCurrentDirectory();
                             System.IO.Directory.SetCurrentDirectory(System.Web.HttpRuntime.AppDomainAppPath.ToString());
-                            output.AddAttribute(HtmlTextWriterAttribute.Src, propImageRelativePath + System.IO.Path.GetFileName(CatImageFilePath), true);
+                            output.AddAttribute(HtmlTextWriterAttribute.Src, propImageRelativePath + System.IO.Path.GetFileName(imageFilePath), true);
                             System.IO.Directory.SetCurrentDirectory(tmpDir);
                         }
                     }
@@ -1702,7 +1698,7 @@ namespace MidaDex.DataMatrixServerControl
                     {
                         // In the temp-folder fallback, src carries the server's local file path
                         // rather than a URL.
-                        output.AddAttribute(HtmlTextWriterAttribute.Src, CatImageFilePath);
+                        output.AddAttribute(HtmlTextWriterAttribute.Src, imageFilePath);
                     }
                 }
                 else
@@ -1734,7 +1730,7 @@ namespace MidaDex.DataMatrixServerControl
         /// </summary>
         private void CreateMetafile()
         {
-            counts.ApplyScale(CatresolutionCM);
+            counts.ApplyScale(pixelsPerCM);
             // The 1×1 bitmap only supplies a reference device context for the Metafile. The handle
             // is released before any drawing.
             System.Drawing.Bitmap imageData = new System.Drawing.Bitmap(1, 1);

@@ -44,7 +44,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 		/// <summary>
 		/// A value of -1 means nothing is stored yet; GetResolutionDpi fills it in on demand.
 		/// </summary>
-		private float pxCM = -1f;
+		private float resolutionDpi = -1f;
 		internal bool ResolutionChanged = false;
 
 		internal MidaDex.Windows.Forms.PDF417Barcode.PropertyPage.Resolutions ResolutionMode = Resolutions.Printer;
@@ -64,7 +64,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 		/// <summary>
 		/// At 96 DPI this is 96 / 2.54 = 37.80 pixels per cm, until the real screen DPI is known.
 		/// </summary>
-		internal float DpiPerCm = 96f / 2.54f;
+		internal float PixelsPerCm = 96f / 2.54f;
 
 		internal bool FitToBarcodeEnabled = true;
 		internal bool DoPaintEnabled = true;
@@ -107,7 +107,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 		/// </summary>
 		internal float GetResolutionDpi()
 		{
-			if (pxCM == -1)
+			if (resolutionDpi == -1)
 			{
 				if (ResolutionMode == Resolutions.Printer)
 				{
@@ -120,23 +120,23 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					grfx.Dispose();
 					// This keeps the per-cm figure in step with the DPI: 96 DPI gives 96 / 2.54 =
 					// 37.80.
-					DpiPerCm = (float)(scrDPI / 2.54f);
+					PixelsPerCm = scrDPI / 2.54f;
 
-					pxCM = scrDPI;
+					resolutionDpi = scrDPI;
 
 				}
 				else if (ResolutionMode == Resolutions.Custom)
 				{
-					pxCM = 96;
+					resolutionDpi = 96;
 				}
 			}
 
-			return pxCM;
+			return resolutionDpi;
 		}
 
 		internal void SetResolutionDpi(float resolution)
 		{
-			pxCM = resolution;
+			resolutionDpi = resolution;
 		}
 		#endregion
 		#region "Refresh Image with FitControlToBarcode, Etc"
@@ -276,7 +276,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			// Callers receive the clone; the recorded original is disposed straight away.
 			picture = (Metafile)emf.Clone();
 
-			((System.Drawing.Image)emf).Dispose();
+			emf.Dispose();
 			ms = null;
 			emf = null;
 			System.GC.Collect();
@@ -496,16 +496,16 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 				}
 				if (imageFmt == System.Drawing.Imaging.ImageFormat.Jpeg)
 				{
-					System.Drawing.Imaging.ImageCodecInfo[] ImgCodecInfo;
-					ImgCodecInfo = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
+					System.Drawing.Imaging.ImageCodecInfo[] imageCodecs;
+					imageCodecs = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders();
 
 					// JPEG output uses the top quality level of 100.
-					long lqslevel = 100;
+					long jpegQuality = 100;
 
-					System.Drawing.Imaging.EncoderParameters enpms = new System.Drawing.Imaging.EncoderParameters();
-					System.Drawing.Imaging.EncoderParameter enpm = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, lqslevel);
-					enpms.Param[0] = enpm;
-					this.BitmapCache.Save(FileNameAndPath, ImgCodecInfo[1], enpms);
+					System.Drawing.Imaging.EncoderParameters encoderParameters = new System.Drawing.Imaging.EncoderParameters();
+					System.Drawing.Imaging.EncoderParameter qualityParameter = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, jpegQuality);
+					encoderParameters.Param[0] = qualityParameter;
+					this.BitmapCache.Save(FileNameAndPath, imageCodecs[1], encoderParameters);
 				}
 				else
 				{
@@ -513,7 +513,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					// bitmap.
 					if (imageFmt == System.Drawing.Imaging.ImageFormat.Bmp && _OneBitPerPixel == true)
 					{
-						this.BitmapCache = NeedOneBitPerPixelBitmep(this.BitmapCache);
+						this.BitmapCache = OneBitPerPixelBitmap(this.BitmapCache);
 					}
 					this.BitmapCache.Save(FileNameAndPath, imageFmt);
 				}
@@ -682,17 +682,16 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			get
 			{
 				// The value is truncated to two decimals, so 600.456 reads as 600.45.
-				float f = ((Int32)(GetResolutionDpi() * 100)) / 100.0f;
-				return f;
+				return ((Int32)(GetResolutionDpi() * 100)) / 100.0f;
 			}
 			set
 			{
-				float save_pxCM = GetResolutionDpi();
+				float savedDpi = GetResolutionDpi();
 				// Outside Custom mode the value is ignored and the current resolution is kept, but
 				// the caches are still invalidated.
 				if (ResolutionMode == Resolutions.Printer || ResolutionMode == Resolutions.Screen)
 				{
-					SetResolutionDpi(save_pxCM);
+					SetResolutionDpi(savedDpi);
 				}
 				else if (ResolutionMode == Resolutions.Custom)
 				{
@@ -702,7 +701,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					}
 					catch (System.Exception ex)
 					{
-						SetResolutionDpi(save_pxCM);
+						SetResolutionDpi(savedDpi);
 					}
 				}
 
@@ -743,7 +742,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 					Graphics grfx = this.CreateGraphics();
 					float scrDPI = grfx.DpiX;
 					grfx.Dispose();
-					DpiPerCm = (float)(scrDPI / 2.54f);
+					PixelsPerCm = scrDPI / 2.54f;
 					SetResolutionDpi(scrDPI);
 				}
 				else if (value == Resolutions.Custom && ResolutionMode != Resolutions.Custom)
@@ -1575,7 +1574,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			// Printer, so the printer is not read until RefreshPrinterDPI runs.
 			SetResolutionDpi(scrDPI);
 
-			DpiPerCm = scrDPI / 2.54f;
+			PixelsPerCm = scrDPI / 2.54f;
 
 		}
 
@@ -1667,8 +1666,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 			this.EnablePainting = false;
 			string s = "";
 			
-			Graphics grfx = null;
-			s = PaintPDF417(grfx);
+			s = PaintPDF417(null);
 			this.EnablePainting = true;
 
 			PDFErrorCorrectionLevel = _tmp_pdf_ecc;

@@ -1186,12 +1186,12 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
                     // inch value is multiplied by 1000. Example: 0.0254 cm is 0.01 inch, shown as
                     // 10.
                     if (units == supportedUnits.inch)
-                        XDimensionBox.Text = (ConvertLenghts(Convert.ToSingle(_SrcBarCode.XDimensionCM), units) * 1000).ToString();
+                        XDimensionBox.Text = (ConvertLenghts(_SrcBarCode.XDimensionCM, units) * 1000).ToString();
                     else
-                        XDimensionBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.XDimensionCM), units).ToString();
+                        XDimensionBox.Text = ConvertLenghts(_SrcBarCode.XDimensionCM, units).ToString();
 
-                    LeftMarginBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.LeftMarginCM), units).ToString();
-                    TopMarginBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.TopMarginCM), units).ToString();
+                    LeftMarginBox.Text = ConvertLenghts(_SrcBarCode.LeftMarginCM, units).ToString();
+                    TopMarginBox.Text = ConvertLenghts(_SrcBarCode.TopMarginCM, units).ToString();
                     if (units == supportedUnits.inch)
                         this.XDimensionUnitsLabel.Text = "mils";
                     else
@@ -1334,8 +1334,8 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
 
             if (units == supportedUnits.inch)
             {
-                UpperSpaceTextBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionTopSpace), units).ToString();
-                txtBottomSpace.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionBottomSpace), units).ToString();
+                UpperSpaceTextBox.Text = ConvertLenghts(_SrcBarCode.CaptionTopSpace, units).ToString();
+                txtBottomSpace.Text = ConvertLenghts(_SrcBarCode.CaptionBottomSpace, units).ToString();
             }
             else
             {
@@ -1358,7 +1358,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             lblBottomCaptionColor.BackColor = _SrcBarCode.CaptionBottomColor;
             // This overwrites the value set in the unit-specific branch above, so the space is
             // always converted from centimetres.
-            txtBottomSpace.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionBottomSpace), units).ToString();
+            txtBottomSpace.Text = ConvertLenghts(_SrcBarCode.CaptionBottomSpace, units).ToString();
             this.toolTip1.SetToolTip(BottomCaptionFontButton, "Currently bottom caption font is " + _SrcBarCode.CaptionFontBelow.Name + ", " + _SrcBarCode.CaptionFontBelow.Size);
 
             UpperCaptionTextBox.Text = _SrcBarCode.CaptionAbove;
@@ -1374,7 +1374,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
             UpperAlignmentComboBox.SelectedIndex = n;
             UpperCaptionSwatchLabel.ForeColor = _SrcBarCode.CaptionTopColor;
             UpperCaptionSwatchLabel.BackColor = _SrcBarCode.CaptionTopColor;
-            UpperSpaceTextBox.Text = ConvertLenghts(Convert.ToSingle(_SrcBarCode.CaptionTopSpace), units).ToString();
+            UpperSpaceTextBox.Text = ConvertLenghts(_SrcBarCode.CaptionTopSpace, units).ToString();
             this.toolTip1.SetToolTip(UpperCaptionFontButton, "Currently upper caption font is " + _SrcBarCode.CaptionFontAbove.Name + ", " + _SrcBarCode.CaptionFontAbove.Size);
 
         }
@@ -1614,10 +1614,8 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
         // Converts a length in cm to the given units
         static float ConvertLenghts(float val, supportedUnits themode)
         {
-            float returnvalue;
             // The value is read as centimetres, converted to points, then to the target unit.
-            returnvalue = UnitConverter.PointsToUnits(UnitConverter.UnitsToPoints(val, supportedUnits.cm), themode);
-            return returnvalue;
+            return UnitConverter.PointsToUnits(UnitConverter.UnitsToPoints(val, supportedUnits.cm), themode);
 
         }
 
@@ -1655,33 +1653,33 @@ namespace MidaDex.Windows.Forms.PDF417Barcode.PropertyPage
         /// labels the measured text width plus half the unused label width is used; otherwise the
         /// full label width.
         /// </summary>
-        private static void alignRightOfLabel(Label l2, Control control)
+        private static void alignRightOfLabel(Label label, Control control)
         {
-            int gap1 = ConstantGapSizeBetweenControls;
-            if ((l2.AutoSize == true))
+            int gap = ConstantGapSizeBetweenControls;
+            if ((label.AutoSize == true))
             {
-                Graphics myg1 = l2.CreateGraphics();
-                int i1 = GetStrWidth(myg1, l2.Text, l2.Font);
-                gap1 = gap1 + i1 + (l2.Width - i1) / 2;
-                myg1.Dispose();
+                Graphics g = label.CreateGraphics();
+                int textWidth = GetStrWidth(g, label.Text, label.Font);
+                gap = gap + textWidth + (label.Width - textWidth) / 2;
+                g.Dispose();
             }
             else
             {
-                gap1 += l2.Width;
+                gap += label.Width;
             }
-            l2.Left = (control.Left - gap1);
+            label.Left = (control.Left - gap);
         }
         /// <summary>
         /// Places the units label just right of the control, shifted left by half its unused width
         /// so the text starts at the gap.
         /// </summary>
-        private static void alignCenterOfLabelOverControl(Label l2, Control control)
+        private static void alignCenterOfLabelOverControl(Label label, Control control)
         {
-            int gap1 = ConstantGapSizeBetweenControls;
+            int gap = ConstantGapSizeBetweenControls;
 
-            Graphics myg1 = l2.CreateGraphics();
-            l2.Left = (control.Left + control.Width + gap1 - (l2.Width - GetStrWidth(myg1, l2.Text, l2.Font)) / 2);
-            myg1.Dispose();
+            Graphics g = label.CreateGraphics();
+            label.Left = (control.Left + control.Width + gap - (label.Width - GetStrWidth(g, label.Text, label.Font)) / 2);
+            g.Dispose();
         }
         #endregion
 

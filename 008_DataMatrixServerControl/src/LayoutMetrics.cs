@@ -29,7 +29,7 @@ class LayoutMetrics
 	public float BaseWidth = 1f;
 	public float DefaultXDimension = 0.03f;
 	public float BaseXDimension = 0.06f;
-	public float XDimensionMils = 0.07619999f;
+	public float XDimensionMils = 0.06f / 0.00254f;
 	public float Multiplier = 2f;
 	public float BaseGap = 0.5f;
 	public float BaseCaptionTopSpace = 0.1f;

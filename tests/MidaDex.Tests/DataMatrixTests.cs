@@ -93,6 +93,17 @@ namespace MidaDex.Tests
             }
         }
 
+        // Before any set, the X dimension's 0.06 cm is 23.622 mils; a set below 1 mil keeps it, to
+        // a tenth of a mil.
+        [Fact]
+        public void XDimensionMilsBelowOneKeepsTheXDimension()
+        {
+            var barcode = new DataMatrixBarcode();
+            Assert.Equal("23.6221", barcode.XDimensionMILS);
+            barcode.XDimensionMILS = "0.5";
+            Assert.Equal("0.0599", barcode.XDimensionCM);
+        }
+
         // The same data and size in each named encodation: the symbols all decode back, and no
         // two are alike, since each mode starts the data with other codewords.
         [Fact]

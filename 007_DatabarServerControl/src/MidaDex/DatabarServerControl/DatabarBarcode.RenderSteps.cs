@@ -10,7 +10,7 @@ using MidaDex.Windows.Forms.LinearBarCode;
 namespace MidaDex.DatabarServerControl
 {
 	/// <summary>
-	/// The render steps that SaveImageAs (.3) and GetBitmapImageForBinaryStream (.4) call. Each
+	/// The render steps that SaveImageAs and GetBitmapImageForBinaryStream call. Each
 	/// step is written once; the name the other routine uses for it forwards here.
 	/// </summary>
 	public partial class DatabarBarcode : WebControl

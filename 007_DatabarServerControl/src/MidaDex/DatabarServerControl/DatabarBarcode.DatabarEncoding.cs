@@ -856,7 +856,7 @@ namespace MidaDex.DatabarServerControl
 		{
 			// The cast truncates, so 3 * 0.5 gives 1 and 1 * 0.5 gives 0, which is raised to 1 so
 			// no module disappears.
-			scaledModuleWidth = (int) (moduleWidth * Multiplier);
+			scaledModuleWidth = (int) (textMarginCm * Multiplier);
 			if (scaledModuleWidth < 1)
 			{
 				scaledModuleWidth = 1;
@@ -868,7 +868,7 @@ namespace MidaDex.DatabarServerControl
 				barHeight2 = 1;
 			}
 
-			barSegmentHeight = (int) (separatorHeight * Multiplier);
+			barSegmentHeight = (int) (xDimensionCm * Multiplier);
 			if (barSegmentHeight < 1)
 			{
 				barSegmentHeight = 1;
@@ -878,16 +878,16 @@ namespace MidaDex.DatabarServerControl
 			// step. It is not clamped and can be 0.
 			scaledSecondaryHeight = (int) (barSegmentHeight * secondaryRatio);
 
-			scaledQuietZoneHeight = (int) (quietZoneHeight * Multiplier);
+			scaledQuietZoneHeight = (int) (topMarginCm * Multiplier);
 			if (scaledQuietZoneHeight < 1)
 			{
 				scaledQuietZoneHeight = 1;
 			}
 
 			// Unlike scaledLeftMargin, this margin is not clamped and can be 0.
-			leftMargin = (int) (leftMargin3 * Multiplier);
+			leftMargin = (int) (leftMarginCm * Multiplier);
 
-			scaledLeftMargin = (int) (leftMargin2 * Multiplier);
+			scaledLeftMargin = (int) (suppSeparationCm * Multiplier);
 			if (scaledLeftMargin < 1)
 			{
 				scaledLeftMargin = 1;

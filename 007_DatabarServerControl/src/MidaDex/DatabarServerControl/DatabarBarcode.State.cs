@@ -21,17 +21,17 @@ namespace MidaDex.DatabarServerControl
 		private int xToYRatio = 3;
 		private string parityMode = "0";
 		/// <summary>SuppSeparationCM: gap between a UPC/EAN symbol and its add-on.</summary>
-		private float leftMargin2 = 0.3f;
+		private float suppSeparationCm = 0.3f;
 		/// <summary>LeftMarginCM.</summary>
-		private float leftMargin3 = 0.2f;
+		private float leftMarginCm = 0.2f;
 		/// <summary>TopMarginCM.</summary>
-		private float quietZoneHeight = 0.2f;
+		private float topMarginCm = 0.2f;
 		/// <summary>TextMarginCM: gap between the bars and the human readable text.</summary>
-		private float moduleWidth = 0.05f;
+		private float textMarginCm = 0.05f;
 		/// <summary>BarHeightCM.</summary>
 		private float barHeight = 1.5f;
 		/// <summary>XDimensionCM (10 mils).</summary>
-		private float separatorHeight = 0.0254f;
+		private float xDimensionCm = 0.0254f;
 		private float xDimensionMils = 10f;
 		private bool isDemo = true;
 		private bool applyEncodingOffset = false;

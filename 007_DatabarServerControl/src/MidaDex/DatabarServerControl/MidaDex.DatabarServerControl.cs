@@ -223,7 +223,7 @@ namespace MidaDex.DatabarServerControl
 			get
 			{
 				System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
-				string val = leftMargin2.ToString("0.000", cult);
+				string val = suppSeparationCm.ToString("0.000", cult);
 				cult = null;
 				return val;
 			}
@@ -232,24 +232,24 @@ namespace MidaDex.DatabarServerControl
 			// value.
 			set
 			{
-				float prv = leftMargin2;
+				float prv = suppSeparationCm;
 				try
 				{
 					if (value != "")
 					{
 						System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
 						double v = Convert.ToDouble(value, cult);
-						leftMargin2 = (float)v;
+						suppSeparationCm = (float)v;
 						cult = null;
 					}
 					else
 					{
-						leftMargin2 = prv;
+						suppSeparationCm = prv;
 					}
 				}
 				catch
 				{
-					leftMargin2 = prv;
+					suppSeparationCm = prv;
 				}
 
 				if (doPaint == false) return;
@@ -282,7 +282,7 @@ namespace MidaDex.DatabarServerControl
 			}
 			// When DataBarSuggestedHeight is true, choosing a DataBar symbology saves the current
 			// bar height in that symbology's own field. It then replaces the height with a fixed
-			// multiple of the X dimension (separatorHeight, in cm). At an X dimension of 0.0254 cm
+			// multiple of the X dimension (xDimensionCm, in cm). At an X dimension of 0.0254 cm
 			// (10 mils), Databar gets 33 * 0.0254 = 0.8382 cm and DatabarLimited gets 10 * 0.0254
 			// = 0.254 cm. Set XDimensionCM or XDimensionMILS before this property, because the
 			// height is computed once, here.
@@ -294,7 +294,7 @@ namespace MidaDex.DatabarServerControl
 					{
 						stackedOmnidirectionalBarHeight = barHeight;
 						barHeight = 0;
-						barHeight = 34 * separatorHeight;
+						barHeight = 34 * xDimensionCm;
 					}
 					symbology = value;
 
@@ -304,7 +304,7 @@ namespace MidaDex.DatabarServerControl
 					{
 						expandedBarHeight = barHeight;
 						barHeight = 0;
-						barHeight = 34 * separatorHeight;
+						barHeight = 34 * xDimensionCm;
 					}
 					symbology = value;
 
@@ -314,7 +314,7 @@ namespace MidaDex.DatabarServerControl
 					{
 						stackedBarHeight = barHeight;
 						barHeight = 0;
-						barHeight = 13 * separatorHeight;
+						barHeight = 13 * xDimensionCm;
 					}
 					symbology = value;
 
@@ -324,7 +324,7 @@ namespace MidaDex.DatabarServerControl
 					{
 						labelLength = barHeight;
 						barHeight = 0;
-						barHeight = 10 * separatorHeight;
+						barHeight = 10 * xDimensionCm;
 					}
 					symbology = value;
 
@@ -334,7 +334,7 @@ namespace MidaDex.DatabarServerControl
 					{
 						databarBarHeight = barHeight;
 						barHeight = 0;
-						barHeight = 33 * separatorHeight;
+						barHeight = 33 * xDimensionCm;
 					}
 					symbology = value;
 
@@ -344,7 +344,7 @@ namespace MidaDex.DatabarServerControl
 					{
 						truncatedBarHeight = barHeight;
 						barHeight = 0;
-						barHeight = 13 * separatorHeight;
+						barHeight = 13 * xDimensionCm;
 					}
 					symbology = value;
 
@@ -437,30 +437,30 @@ namespace MidaDex.DatabarServerControl
 			get
 			{
 				System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
-				string val = leftMargin3.ToString("0.000", cult);
+				string val = leftMarginCm.ToString("0.000", cult);
 				cult = null;
 				return val;
 			}
 			set
 			{
-				float prv = leftMargin3;
+				float prv = leftMarginCm;
 				try
 				{
 					if (value != "")
 					{
 						System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
 						double v = Convert.ToDouble(value, cult);
-						leftMargin3 = (float)v;
+						leftMarginCm = (float)v;
 						cult = null;
 					}
 					else
 					{
-						leftMargin3 = prv;
+						leftMarginCm = prv;
 					}
 				}
 				catch
 				{
-					leftMargin3 = prv;
+					leftMarginCm = prv;
 				}
 
 				if (doPaint == false) return;
@@ -475,30 +475,30 @@ namespace MidaDex.DatabarServerControl
 			get
 			{
 				System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
-				string val = quietZoneHeight.ToString("0.000", cult);
+				string val = topMarginCm.ToString("0.000", cult);
 				cult = null;
 				return val;
 			}
 			set
 			{
-				float prv = quietZoneHeight;
+				float prv = topMarginCm;
 				try
 				{
 					if (value != "")
 					{
 						System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
 						double v = Convert.ToDouble(value, cult);
-						quietZoneHeight = (float)v;
+						topMarginCm = (float)v;
 						cult = null;
 					}
 					else
 					{
-						quietZoneHeight = prv;
+						topMarginCm = prv;
 					}
 				}
 				catch
 				{
-					quietZoneHeight = prv;
+					topMarginCm = prv;
 				}
 
 				if (doPaint == false) return;
@@ -530,7 +530,7 @@ namespace MidaDex.DatabarServerControl
 			get
 			{
 				System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
-				string val = moduleWidth.ToString("0.000", cult);
+				string val = textMarginCm.ToString("0.000", cult);
 				cult = null;
 				return val;
 			}
@@ -538,27 +538,27 @@ namespace MidaDex.DatabarServerControl
 			// leaves the margin unchanged.
 			set
 			{
-				double prv = moduleWidth;
+				double prv = textMarginCm;
 				try
 				{
 					if (value != "")
 					{
 						if (value == ".")
 						{
-							moduleWidth = 0;
+							textMarginCm = 0;
 						}
 						else
 						{
 							System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
 							prv = Convert.ToDouble(value, cult);
-							moduleWidth = (float)prv;
+							textMarginCm = (float)prv;
 							cult = null;
 						}
 					}
 				}
 				catch (Exception)
 				{
-					moduleWidth = (float)prv;
+					textMarginCm = (float)prv;
 				}
 
 				if (doPaint == false) return;
@@ -612,7 +612,7 @@ namespace MidaDex.DatabarServerControl
 			get
 			{
 				System.Globalization.CultureInfo cult = new System.Globalization.CultureInfo("en-US");
-				string val = separatorHeight.ToString("0.0000", cult);
+				string val = xDimensionCm.ToString("0.0000", cult);
 				cult = null;
 				return val;
 			}
@@ -621,7 +621,7 @@ namespace MidaDex.DatabarServerControl
 			// and text that does not parse, keep the previous pair.
 			set
 			{
-				float prvCM = separatorHeight;
+				float prvCM = xDimensionCm;
 				float prvMils = xDimensionMils;
 				try
 				{
@@ -630,16 +630,16 @@ namespace MidaDex.DatabarServerControl
 					if (value == "")
 					{
 						xDimensionMils = prvMils;
-						separatorHeight = prvCM;
+						xDimensionCm = prvCM;
 					}
 					else if (v >= .0001)
 					{
-						separatorHeight = (float)v;
+						xDimensionCm = (float)v;
 						xDimensionMils = (float)v / .00254f;
 					}
 					else
 					{
-						separatorHeight = prvCM;
+						xDimensionCm = prvCM;
 						xDimensionMils = prvMils;
 					}
 					cult = null;
@@ -647,7 +647,7 @@ namespace MidaDex.DatabarServerControl
 				catch
 				{
 					xDimensionMils = prvMils;
-					separatorHeight = prvCM;
+					xDimensionCm = prvCM;
 				}
 
 				if (doPaint == false) return;
@@ -670,7 +670,7 @@ namespace MidaDex.DatabarServerControl
 			// 0.0254 cm. Any other input keeps both fields unchanged.
 			set
 			{
-				float prvCM = separatorHeight;
+				float prvCM = xDimensionCm;
 				float prvMils = xDimensionMils;
 				try
 				{
@@ -679,24 +679,24 @@ namespace MidaDex.DatabarServerControl
 					if (value == "")
 					{
 						xDimensionMils = prvMils;
-						separatorHeight = prvCM;
+						xDimensionCm = prvCM;
 					}
 					else if (v >= 1)
 					{
 						xDimensionMils = (float)v;
-						separatorHeight = (float)v * .00254f;
+						xDimensionCm = (float)v * .00254f;
 					}
 					else
 					{
 						xDimensionMils = prvMils;
-						separatorHeight = prvCM;
+						xDimensionCm = prvCM;
 					}
 					cult = null;
 				}
 				catch
 				{
 					xDimensionMils = prvMils;
-					separatorHeight = prvCM;
+					xDimensionCm = prvCM;
 				}
 
 				if (doPaint == false) return;

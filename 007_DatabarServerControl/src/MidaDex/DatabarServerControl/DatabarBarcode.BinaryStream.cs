@@ -247,12 +247,12 @@ namespace MidaDex.DatabarServerControl
                     // Code 128 hosts get a full PDF417 composite, starting 7 modules left of the
                     // bar margin. barScale is a field, so setting it to 0 also drops it from the
                     // caption offsets added later in this call.
-                    pdfLeft = leftMargin - 7f * barSegmentHeight;
+                    pdfLeft = leftMargin - 7f * scaledXDimension;
                     barScale = 0f;
-                    compositePdf417 = new PDF417((scaledQuietZoneHeight + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
-                    compositeWidth = ((float)((compositePdf417.SymbolWidth * barSegmentHeight)));
+                    compositePdf417 = new PDF417((scaledTopMargin + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                    compositeWidth = ((float)((compositePdf417.SymbolWidth * scaledXDimension)));
                     // hrTextGap holds the CC-C and the one-module separator row under it.
-                    hrTextGap = (compositePdf417.SymbolHeight + 1) * barSegmentHeight;
+                    hrTextGap = (compositePdf417.SymbolHeight + 1) * scaledXDimension;
                     barcodeHeight += hrTextGap;
                 }
                 else
@@ -276,34 +276,34 @@ namespace MidaDex.DatabarServerControl
                         // EAN-8 and 95 for EAN-13/UPC-A. EAN/UPC leave a 6-module gap under the
                         // composite; DataBar leaves 1 module.
                         microColumns = 2;
-                        compositeGap = 6f * barSegmentHeight;
+                        compositeGap = 6f * scaledXDimension;
                         guardSpan = 50;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean8)
                     {
                         microColumns = 3;
-                        compositeGap = 6f * barSegmentHeight;
+                        compositeGap = 6f * scaledXDimension;
                         guardSpan = 66;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean13 || symbology == DatabarBarcode.Symbologies.UPCa)
                     {
                         microColumns = 4;
-                        compositeGap = 6f * barSegmentHeight;
+                        compositeGap = 6f * scaledXDimension;
                         guardSpan = 94;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.DatabarStacked || symbology == DatabarBarcode.Symbologies.DatabarStackedOmnidirectional)
                     {
                         microColumns = 2;
                         compositeLeft = leftMargin;
-                        compositeGap = barSegmentHeight;
+                        compositeGap = scaledXDimension;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.DatabarLimited)
                     {
                         microColumns = 3;
                         // DataBar Limited anchors the composite from the right; it is moved left
                         // by its own width once it is built.
-                        compositeLeft = barcodeWidth - barSegmentHeight - leftMargin;
-                        compositeGap = barSegmentHeight;
+                        compositeLeft = barcodeWidth - scaledXDimension - leftMargin;
+                        compositeGap = scaledXDimension;
 
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Databar || symbology == DatabarBarcode.Symbologies.DatabarTruncated)
@@ -319,40 +319,40 @@ namespace MidaDex.DatabarServerControl
                         // the constructor result is then shifted left by the composite width.
                         // Example: width 200, margin 10, module 2 gives 200 + 2 - 10 - 4 = 188
                         // before that shift.
-                        compositeLeft = ((barcodeWidth + barSegmentHeight) - leftMargin);
-                        compositeLeft -= (2f * barSegmentHeight);
-                        compositeGap = barSegmentHeight;
+                        compositeLeft = ((barcodeWidth + scaledXDimension) - leftMargin);
+                        compositeLeft -= (2f * scaledXDimension);
+                        compositeGap = scaledXDimension;
                         culture = null;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.DatabarExpanded)
                     {
                         microColumns = 4;
-                        compositeLeft = (barSegmentHeight + leftMargin);
-                        compositeGap = barSegmentHeight;
+                        compositeLeft = (scaledXDimension + leftMargin);
+                        compositeGap = scaledXDimension;
                     }
 
                     // The composite starts below the top quiet zone, and below the top caption
                     // when there is one.
-                    compositeTop = scaledQuietZoneHeight;
+                    compositeTop = scaledTopMargin;
                     if (captionAbove != "")
                     {
                         compositeTop += (barScale + captionSpacing);
                     }
 
 
-                    compositePdf = new MicroPDF417(compositeLeft + originX, compositeTop + moduleSpacing, barSegmentHeight, xToYRatio, compositeCodewords, ForeColor, BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                    compositePdf = new MicroPDF417(compositeLeft + originX, compositeTop + moduleSpacing, scaledXDimension, xToYRatio, compositeCodewords, ForeColor, BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
                     if (((symbology == DatabarBarcode.Symbologies.Databar) || (symbology == DatabarBarcode.Symbologies.DatabarTruncated)) || (symbology == DatabarBarcode.Symbologies.DatabarLimited))
                     {
-                        compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * barSegmentHeight);
+                        compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * scaledXDimension);
                     }
                     else if ((symbology == DatabarBarcode.Symbologies.UPCe) || (symbology == DatabarBarcode.Symbologies.UPCa))
                     {
-                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - firstDigitWidth) - barSegmentHeight) - (compositePdf.SymbolWidth * barSegmentHeight);
+                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - firstDigitWidth) - scaledXDimension) - (compositePdf.SymbolWidth * scaledXDimension);
                         compositePdf.LeftMarginPixels += originX;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean13)
                     {
-                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - (barSegmentHeight * 3f)) - (compositePdf.SymbolWidth * barSegmentHeight));
+                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - (scaledXDimension * 3f)) - (compositePdf.SymbolWidth * scaledXDimension));
                         compositePdf.LeftMarginPixels += originX;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean8)
@@ -362,9 +362,9 @@ namespace MidaDex.DatabarServerControl
                         // composite and every EAN-8 layout x position move right by that amount,
                         // so the bars stay under the composite. Example: composite 99 modules at 2
                         // px gives (99 - 66) × 2 = 66 px.
-                        compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight) - (compositePdf.SymbolWidth * barSegmentHeight);
+                        compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension) - (compositePdf.SymbolWidth * scaledXDimension);
                         compositePdf.LeftMarginPixels += originX;
-                        widthDelta = ((compositePdf.SymbolWidth * barSegmentHeight) - (guardSpan * barSegmentHeight));
+                        widthDelta = ((compositePdf.SymbolWidth * scaledXDimension) - (guardSpan * scaledXDimension));
                         barcodeWidth += widthDelta;
                         leftMargin += widthDelta;
                         compositePdf.LeftMarginPixels += widthDelta;
@@ -376,21 +376,21 @@ namespace MidaDex.DatabarServerControl
                         layout.RightGuardX += widthDelta;
                     }
 
-                    // A 2-digit add-on adds 20 modules plus scaledLeftMargin, and a 5-digit add-on
-                    // adds 47 modules plus scaledLeftMargin. These are the same amounts the
+                    // A 2-digit add-on adds 20 modules plus scaledSuppSeparation, and a 5-digit add-on
+                    // adds 47 modules plus scaledSuppSeparation. These are the same amounts the
                     // EAN/UPC width calculation adds, so the composite is moved left by them to
                     // stay over the main bars.
                     if (hasSupplementTwo == true)
                     {
-                        compositePdf.LeftMarginPixels -= scaledLeftMargin + 20f * barSegmentHeight;
+                        compositePdf.LeftMarginPixels -= scaledSuppSeparation + 20f * scaledXDimension;
                     }
                     else if (hasSupplementFive == true)
                     {
-                        compositePdf.LeftMarginPixels -= scaledLeftMargin + 47f * barSegmentHeight;
+                        compositePdf.LeftMarginPixels -= scaledSuppSeparation + 47f * scaledXDimension;
                     }
 
-                    compositeWidth = ((float)((compositePdf.SymbolWidth * barSegmentHeight)));
-                    barcodeHeight += ((compositePdf.SymbolHeight * barSegmentHeight) + compositeGap);
+                    compositeWidth = ((float)((compositePdf.SymbolWidth * scaledXDimension)));
+                    barcodeHeight += ((compositePdf.SymbolHeight * scaledXDimension) + compositeGap);
                     barcodeWidth += compositeWidth;
                     if (captionAbove != "")
                     {
@@ -398,11 +398,11 @@ namespace MidaDex.DatabarServerControl
                     }
 
                     // With the LeftAlign text position, the composite moves down by the text
-                    // height plus scaledModuleWidth. For Expanded it also moves down by the
+                    // height plus scaledTextMargin. For Expanded it also moves down by the
                     // wrapped-text height, and expandedStackHeight is cleared after that use.
                     if (showBottomText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
                     {
-                        compositePdf.TopMarginPixels += (scaledModuleWidth + measuredTextHeight);
+                        compositePdf.TopMarginPixels += (scaledTextMargin + measuredTextHeight);
                         if ((symbology == DatabarBarcode.Symbologies.DatabarExpanded))
                         {
                             compositePdf.TopMarginPixels += expandedStackHeight + measuredTextHeight;
@@ -414,10 +414,10 @@ namespace MidaDex.DatabarServerControl
                     // marks, and the middle row steps one module outward on each side. 3 rows × 2
                     // modules = 6 modules, which is exactly the compositeGap set for these
                     // symbologies.
-                    hrTextGap = ((float)((compositePdf.SymbolHeight * barSegmentHeight)));
+                    hrTextGap = ((float)((compositePdf.SymbolHeight * scaledXDimension)));
                     if ((symbology == DatabarBarcode.Symbologies.UPCe) || (symbology == DatabarBarcode.Symbologies.Ean8) || (symbology == DatabarBarcode.Symbologies.Ean13) || (symbology == DatabarBarcode.Symbologies.UPCa))
                     {
-                        guardTop = scaledQuietZoneHeight + hrTextGap;
+                        guardTop = scaledTopMargin + hrTextGap;
                         guardLeft = 0f;
 
                         if (captionAbove != "")
@@ -428,7 +428,7 @@ namespace MidaDex.DatabarServerControl
 
                         if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showBottomText)
                         {
-                            guardTop += (measuredTextHeight + scaledModuleWidth);
+                            guardTop += (measuredTextHeight + scaledTextMargin);
                         }
 
                         if ((symbology == DatabarBarcode.Symbologies.UPCa) || (symbology == DatabarBarcode.Symbologies.Ean8))
@@ -439,31 +439,31 @@ namespace MidaDex.DatabarServerControl
                         {
                             if (showBottomText)
                             {
-                                guardLeft = ((leftMargin + firstDigitWidth) + barSegmentHeight);
+                                guardLeft = ((leftMargin + firstDigitWidth) + scaledXDimension);
                             }
                             else
                             {
-                                guardLeft = leftMargin + barSegmentHeight;
+                                guardLeft = leftMargin + scaledXDimension;
                             }
                         }
                         else
                         {
-                            guardLeft = ((leftMargin + firstDigitWidth) + barSegmentHeight);
+                            guardLeft = ((leftMargin + firstDigitWidth) + scaledXDimension);
                         }
                         guardLeft += originX;
                         guardTop += moduleSpacing;
 
                         SolidBrush guardBrush;
                         guardBrush = new SolidBrush(ForeColor);
-                        graphics.FillRectangle(guardBrush, guardLeft, guardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        graphics.FillRectangle(guardBrush, guardLeft + (guardSpan * barSegmentHeight), guardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        guardTop += (2f * barSegmentHeight);
-                        graphics.FillRectangle(guardBrush, guardLeft - barSegmentHeight, guardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        graphics.FillRectangle(guardBrush, guardLeft + ((guardSpan + 1) * barSegmentHeight), guardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        guardTop += (2 * barSegmentHeight);
-                        graphics.FillRectangle(guardBrush, guardLeft, guardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        graphics.FillRectangle(guardBrush, guardLeft + (guardSpan * barSegmentHeight), guardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        guardTop += (2f * barSegmentHeight);
+                        graphics.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2f * scaledXDimension);
+                        graphics.FillRectangle(guardBrush, guardLeft + (guardSpan * scaledXDimension), guardTop, scaledXDimension, 2f * scaledXDimension);
+                        guardTop += (2f * scaledXDimension);
+                        graphics.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, 2f * scaledXDimension);
+                        graphics.FillRectangle(guardBrush, guardLeft + ((guardSpan + 1) * scaledXDimension), guardTop, scaledXDimension, 2f * scaledXDimension);
+                        guardTop += (2 * scaledXDimension);
+                        graphics.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2f * scaledXDimension);
+                        graphics.FillRectangle(guardBrush, guardLeft + (guardSpan * scaledXDimension), guardTop, scaledXDimension, 2f * scaledXDimension);
+                        guardTop += (2f * scaledXDimension);
                         guardBrush.Dispose();
                         guardBrush = null;
                     }
@@ -480,13 +480,13 @@ namespace MidaDex.DatabarServerControl
             float leadingDigitWidth;
             leadingDigitWidth = 0f;
             // Quiet zone at both top and bottom.
-            barcodeHeight += scaledQuietZoneHeight * 2;
+            barcodeHeight += scaledTopMargin * 2;
 
             if (showBottomText)
             {
                 if (symbology != DatabarBarcode.Symbologies.PDF417 || symbology != DatabarBarcode.Symbologies.MicroPDF417)
                 {
-                    barcodeHeight += scaledModuleWidth;
+                    barcodeHeight += scaledTextMargin;
                 }
             }
 
@@ -511,7 +511,7 @@ namespace MidaDex.DatabarServerControl
                 barcodeWidth += 2f * leftMargin;
                 if (code128Set != DatabarBarcode.Code128CharacterSets.SetC)
                 {
-                    barcodeWidth += 11f * barSegmentHeight * (float)dataDigits.Length;
+                    barcodeWidth += 11f * scaledXDimension * (float)dataDigits.Length;
                 }
                 else
                 {
@@ -519,11 +519,11 @@ namespace MidaDex.DatabarServerControl
                     // pairs, using integer division. 13 characters: 3 + 5 = 8 symbols, so 88
                     // modules.
                     setCPairs = ((int)((dataDigits.Length - 3) / 2));
-                    barcodeWidth += 11f * barSegmentHeight * 3f;
-                    barcodeWidth += 11f * barSegmentHeight * setCPairs;
+                    barcodeWidth += 11f * scaledXDimension * 3f;
+                    barcodeWidth += 11f * scaledXDimension * setCPairs;
                 }
-                barcodeWidth += 3f * barSegmentHeight;
-                barcodeHeight += barHeight2;
+                barcodeWidth += 3f * scaledXDimension;
+                barcodeHeight += scaledBarHeight;
             }
             else if (symbology == DatabarBarcode.Symbologies.Ean13)
             {
@@ -541,26 +541,26 @@ namespace MidaDex.DatabarServerControl
                 // EAN-13: 23 + 11 × 7 = 100 modules, which is 200 px at 2 px per module, plus both
                 // margins and the leading digit width.
                 barcodeWidth = leadingDigitWidth + 2f * leftMargin;
-                barcodeWidth += 23f * barSegmentHeight;
-                barcodeWidth += 11f * (7f * barSegmentHeight);
+                barcodeWidth += 23f * scaledXDimension;
+                barcodeWidth += 11f * (7f * scaledXDimension);
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (20f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (20f * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (47f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
-                barcodeHeight += barHeight2;
+                barcodeHeight += scaledBarHeight;
                 if (showBottomText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
                 else
                 {
-                    // Without text the height is replaced outright by 1.75 × barHeight2,
-                    // discarding what was accumulated above: a barHeight2 of 100 gives 175.
-                    barcodeHeight = barHeight2 + ((barHeight2 * 0.75f));
+                    // Without text the height is replaced outright by 1.75 × scaledBarHeight,
+                    // discarding what was accumulated above: a scaledBarHeight of 100 gives 175.
+                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.Ean8)
@@ -568,24 +568,24 @@ namespace MidaDex.DatabarServerControl
                 // EAN-8: 11 modules plus 7 per digit. 8 digits at 2 px: 22 + 112 = 134 px, plus
                 // margins.
                 barcodeWidth = 2f * leftMargin;
-                barcodeWidth += 11f * barSegmentHeight;
-                barcodeWidth += ((dataDigits.Length * (7f * barSegmentHeight)));
+                barcodeWidth += 11f * scaledXDimension;
+                barcodeWidth += ((dataDigits.Length * (7f * scaledXDimension)));
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (20f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (20f * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (47f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
-                barcodeHeight += barHeight2;
+                barcodeHeight += scaledBarHeight;
                 if (showBottomText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + ((barHeight2 * 0.75f));
+                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.UPCe)
@@ -594,24 +594,24 @@ namespace MidaDex.DatabarServerControl
                 // UPC-E leaves room for a digit on each side: 12 modules plus 7 per digit,
                 // excluding two. 8 digits: 12 + 42 = 54 modules.
                 barcodeWidth = ((2f * leadingDigitWidth)) + 2f * leftMargin;
-                barcodeWidth += 12f * barSegmentHeight;
-                barcodeWidth += ((7f * barSegmentHeight)) * (dataDigits.Length - 2);
+                barcodeWidth += 12f * scaledXDimension;
+                barcodeWidth += ((7f * scaledXDimension)) * (dataDigits.Length - 2);
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (20f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (20f * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (47f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
-                barcodeHeight += barHeight2;
+                barcodeHeight += scaledBarHeight;
                 if (showBottomText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + ((barHeight2 * 0.75f));
+                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.UPCa)
@@ -620,24 +620,24 @@ namespace MidaDex.DatabarServerControl
                 // UPC-A: digit room on both sides plus 13 modules plus 7 per digit. 12 digits: 13
                 // + 84 = 97 modules.
                 barcodeWidth = ((2f * leadingDigitWidth)) + 2f * leftMargin;
-                barcodeWidth += 13f * barSegmentHeight;
-                barcodeWidth += ((7f * barSegmentHeight)) * dataDigits.Length;
+                barcodeWidth += 13f * scaledXDimension;
+                barcodeWidth += ((7f * scaledXDimension)) * dataDigits.Length;
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (20f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (20f * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth += ((scaledLeftMargin + (47f * barSegmentHeight)));
+                    barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
-                barcodeHeight += barHeight2;
+                barcodeHeight += scaledBarHeight;
                 if (showBottomText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + ((barHeight2 * 0.75f));
+                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.Databar || symbology == DatabarBarcode.Symbologies.DatabarTruncated || (symbology == DatabarBarcode.Symbologies.DatabarLimited || symbology == DatabarBarcode.Symbologies.DatabarExpanded || symbology == DatabarBarcode.Symbologies.DatabarStacked || symbology == DatabarBarcode.Symbologies.DatabarStackedOmnidirectional))
@@ -674,7 +674,7 @@ namespace MidaDex.DatabarServerControl
                     }
                     bitsPerRow = (segmentsPerRow / 2) * 21;
 
-                    barcodeHeight += barSegmentHeight * 1;
+                    barcodeHeight += scaledXDimension * 1;
 
                     rowWidth = 0;
                     maxRowWidth = 0;
@@ -696,7 +696,7 @@ namespace MidaDex.DatabarServerControl
                         for (bitIndex = 0; bitIndex <= rowBits.Length - 1; bitIndex++)
                         {
                             // The width of the row is the sum of all the bits in the row
-                            rowWidth += barSegmentHeight * int.Parse(rowBits.Substring(bitIndex, 1));
+                            rowWidth += scaledXDimension * int.Parse(rowBits.Substring(bitIndex, 1));
                         }
 
                         // get the longest bit string
@@ -708,7 +708,7 @@ namespace MidaDex.DatabarServerControl
 
                         rowCount++;
 
-                        barcodeHeight += barHeight2;
+                        barcodeHeight += scaledBarHeight;
 
                         position += bitsPerRow;
                     }
@@ -716,8 +716,8 @@ namespace MidaDex.DatabarServerControl
                     expandedRowCount = rowCount;
 
                     // Height is one module, plus one bar height per row, plus 3 modules between
-                    // rows. With 3 rows, barHeight2 60 and a 2 px module: 2 + 180 + 12 = 194 px.
-                    barcodeHeight += ((((float)(rowCount - 1)) * 3 * barSegmentHeight));
+                    // rows. With 3 rows, scaledBarHeight 60 and a 2 px module: 2 + 180 + 12 = 194 px.
+                    barcodeHeight += ((((float)(rowCount - 1)) * 3 * scaledXDimension));
 
                     symbolWidth += maxRowWidth;
                 }
@@ -727,9 +727,9 @@ namespace MidaDex.DatabarServerControl
                     {
                         // Width is the sum of element widths: the pattern "3111" at 2 px per
                         // module is 12 px.
-                        symbolWidth += barSegmentHeight * int.Parse(dataDigits.Substring(elementIndex, 1));
+                        symbolWidth += scaledXDimension * int.Parse(dataDigits.Substring(elementIndex, 1));
                     }
-                    barcodeHeight += barHeight2;
+                    barcodeHeight += scaledBarHeight;
                 }
 
                 // Margins on both sides; the stacked types add 4 more modules.
@@ -737,7 +737,7 @@ namespace MidaDex.DatabarServerControl
 
                 if (symbology == DatabarBarcode.Symbologies.DatabarStacked || symbology == DatabarBarcode.Symbologies.DatabarStackedOmnidirectional)
                 {
-                    symbolWidth += ((float)((4 * barSegmentHeight)));
+                    symbolWidth += ((float)((4 * scaledXDimension)));
                 }
                 barcodeWidth = symbolWidth;
 
@@ -755,10 +755,10 @@ namespace MidaDex.DatabarServerControl
 
                     if (graphics.PageUnit == GraphicsUnit.Pixel)
                     {
-                        // In pixel units the row unit is barHeight2/13 rounded down, and at least
+                        // In pixel units the row unit is scaledBarHeight/13 rounded down, and at least
                         // 1. The upper row is 5 units, the separator 1 and the lower row 7.
-                        // barHeight2 40 gives unit 3 and rows 15 + 3 + 21 = 39 px.
-                        rowUnit = (int)(barHeight2 / 13f);
+                        // scaledBarHeight 40 gives unit 3 and rows 15 + 3 + 21 = 39 px.
+                        rowUnit = (int)(scaledBarHeight / 13f);
                         if (rowUnit < 1)
                         {
                             rowUnit = 1;
@@ -769,17 +769,17 @@ namespace MidaDex.DatabarServerControl
                     }
                     else
                     {
-                        rowUnit = ((float)(barHeight2 / 13f));
+                        rowUnit = ((float)(scaledBarHeight / 13f));
                         upperRowHeight = ((float)(rowUnit * 5f));
                         lowerRowHeight = ((float)(rowUnit * 7f));
                         separatorRowHeight = ((float)rowUnit);
                     }
                     // Stacked height is rebuilt from the rows, quiet zones and text gap; any
                     // composite comes back in through hrTextGap.
-                    barcodeHeight = separatorRowHeight + upperRowHeight + lowerRowHeight + 2 * scaledQuietZoneHeight;
+                    barcodeHeight = separatorRowHeight + upperRowHeight + lowerRowHeight + 2 * scaledTopMargin;
                     if (showBottomText)
                     {
-                        barcodeHeight += scaledModuleWidth;
+                        barcodeHeight += scaledTextMargin;
                     }
                     barcodeHeight += hrTextGap;
                 }
@@ -787,10 +787,10 @@ namespace MidaDex.DatabarServerControl
                 {
                     // Stacked Omnidirectional uses two full-height rows with a 3-module separator
                     // between them.
-                    barcodeHeight = barHeight2 * 2 + 3 * barSegmentHeight + 2 * scaledQuietZoneHeight;
+                    barcodeHeight = scaledBarHeight * 2 + 3 * scaledXDimension + 2 * scaledTopMargin;
                     if (showBottomText)
                     {
-                        barcodeHeight += scaledModuleWidth;
+                        barcodeHeight += scaledTextMargin;
                     }
                     barcodeHeight += hrTextGap;
                 }
@@ -821,22 +821,22 @@ namespace MidaDex.DatabarServerControl
                 }
 
                 pdf417 = null;
-                pdf417 = new PDF417((scaledQuietZoneHeight + moduleSpacing), (leftMargin + originX), dataDigits, applyTilde, pdf417Mode, barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                pdf417 = new PDF417((scaledTopMargin + moduleSpacing), (leftMargin + originX), dataDigits, applyTilde, pdf417Mode, scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                 pdf417.PDFGraphics = graphics;
                 if (graphics.PageUnit == GraphicsUnit.Pixel)
                 {
-                    barcodeWidth = (int)(pdf417.SymbolWidth * barSegmentHeight) + 2f * leftMargin;
+                    barcodeWidth = (int)(pdf417.SymbolWidth * scaledXDimension) + 2f * leftMargin;
                 }
                 else
                 {
-                    barcodeWidth = ((float)(pdf417.SymbolWidth * barSegmentHeight + 2 * leftMargin));
+                    barcodeWidth = ((float)(pdf417.SymbolWidth * scaledXDimension + 2 * leftMargin));
                 }
 
 
-                // barHeight2 now holds the whole symbol height, so later code that reads it as a
+                // scaledBarHeight now holds the whole symbol height, so later code that reads it as a
                 // bar height uses the PDF417 height.
-                barHeight2 = pdf417.SymbolHeight * barSegmentHeight;
-                barcodeHeight += (pdf417.SymbolHeight * barSegmentHeight + scaledQuietZoneHeight * 2);
+                scaledBarHeight = pdf417.SymbolHeight * scaledXDimension;
+                barcodeHeight += (pdf417.SymbolHeight * scaledXDimension + scaledTopMargin * 2);
 
             }
             else if (symbology == DatabarBarcode.Symbologies.MicroPDF417)
@@ -848,14 +848,14 @@ namespace MidaDex.DatabarServerControl
                 }
 
                 dataDigits = inputData;
-                microTop = scaledQuietZoneHeight;
+                microTop = scaledTopMargin;
 
                 microPdf = null;
-                microPdf = new MicroPDF417(leftMargin + originX, microTop + moduleSpacing, barSegmentHeight, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
-                barcodeWidth = ((float)((microPdf.SymbolWidth * barSegmentHeight + 2 * leftMargin)));
-                barcodeHeight += (microPdf.SymbolHeight * barSegmentHeight);
-                // As with PDF417, barHeight2 becomes the full symbol height.
-                barHeight2 = microPdf.SymbolHeight * barSegmentHeight;
+                microPdf = new MicroPDF417(leftMargin + originX, microTop + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                barcodeWidth = ((float)((microPdf.SymbolWidth * scaledXDimension + 2 * leftMargin)));
+                barcodeHeight += (microPdf.SymbolHeight * scaledXDimension);
+                // As with PDF417, scaledBarHeight becomes the full symbol height.
+                scaledBarHeight = microPdf.SymbolHeight * scaledXDimension;
             }
 
             if (symbology == DatabarBarcode.Symbologies.UPCa || symbology == DatabarBarcode.Symbologies.UPCe)
@@ -950,10 +950,10 @@ namespace MidaDex.DatabarServerControl
             CalculateTextMargins(graphics);
             if (!showBottomText)
             {
-                // Without text, neither hrTextWidth nor scaledModuleWidth may widen or heighten
+                // Without text, neither hrTextWidth nor scaledTextMargin may widen or heighten
                 // anything further down.
                 hrTextWidth = 0;
-                scaledModuleWidth = 0;
+                scaledTextMargin = 0;
             }
 
             float demoTextWidth;
@@ -1030,8 +1030,8 @@ namespace MidaDex.DatabarServerControl
             // the bars move right by 7 modules.
             if (applyEncodingOffset && symbology == DatabarBarcode.Symbologies.Code128)
             {
-                barcodeWidth += Math.Max(7f * barSegmentHeight, compositeWidth - (float)barsWidth);
-                leftMargin += 7f * barSegmentHeight;
+                barcodeWidth += Math.Max(7f * scaledXDimension, compositeWidth - (float)barsWidth);
+                leftMargin += 7f * scaledXDimension;
             }
 
             if (compositeWidth > barcodeWidth)
@@ -1153,11 +1153,11 @@ namespace MidaDex.DatabarServerControl
                 {
                     // Code 128 composite: PDF417 placed 7 modules left of the bar margin, drawn
                     // before the linear bars.
-                    drawPdfLeft = leftMargin - 7 * barSegmentHeight;
+                    drawPdfLeft = leftMargin - 7 * scaledXDimension;
                     barScale = 0;
 
-                    drawPdf417 = new PDF417(scaledQuietZoneHeight + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
-                    hrTextGap = (drawPdf417.SymbolHeight + 1) * barSegmentHeight;
+                    drawPdf417 = new PDF417(scaledTopMargin + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                    hrTextGap = (drawPdf417.SymbolHeight + 1) * scaledXDimension;
 
                     barcodeHeight += hrTextGap;
                     drawPdf417.DrawPDF417Barcode(graphics);
@@ -1178,34 +1178,34 @@ namespace MidaDex.DatabarServerControl
                     if (symbology == DatabarBarcode.Symbologies.UPCe)
                     {
                         drawMicroColumns = 2;
-                        drawCompositeGap = 6 * barSegmentHeight;
+                        drawCompositeGap = 6 * scaledXDimension;
                         drawGuardSpan = 50;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean8)
                     {
                         drawMicroColumns = 3;
-                        drawCompositeGap = 6 * barSegmentHeight;
+                        drawCompositeGap = 6 * scaledXDimension;
                         drawGuardSpan = 66;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean13 || symbology == DatabarBarcode.Symbologies.UPCa)
                     {
                         drawMicroColumns = 4;
-                        drawCompositeGap = 6 * barSegmentHeight;
+                        drawCompositeGap = 6 * scaledXDimension;
                         drawGuardSpan = 94;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.DatabarStacked || symbology == DatabarBarcode.Symbologies.DatabarStackedOmnidirectional)
                     {
                         drawMicroColumns = 2;
                         drawCompositeLeft = leftMargin;
-                        drawCompositeGap = barSegmentHeight;
+                        drawCompositeGap = scaledXDimension;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.DatabarLimited)
                     {
                         drawMicroColumns = 3;
                         // Unlike the measuring pass, barcodeWidth is final here, so the
                         // right-anchored composite lands on the bars.
-                        drawCompositeLeft = ((float)(barcodeWidth - barSegmentHeight - leftMargin));
-                        drawCompositeGap = barSegmentHeight;
+                        drawCompositeLeft = ((float)(barcodeWidth - scaledXDimension - leftMargin));
+                        drawCompositeGap = scaledXDimension;
 
 
                     }
@@ -1219,47 +1219,47 @@ namespace MidaDex.DatabarServerControl
                         }
                         drawMicroColumns = 4;
 
-                        drawCompositeLeft = (((barcodeWidth + barSegmentHeight) - leftMargin));
-                        drawCompositeLeft -= (2 * barSegmentHeight);
-                        drawCompositeGap = barSegmentHeight;
+                        drawCompositeLeft = (((barcodeWidth + scaledXDimension) - leftMargin));
+                        drawCompositeLeft -= (2 * scaledXDimension);
+                        drawCompositeGap = scaledXDimension;
 
                         drawCulture = null;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.DatabarExpanded)
                     {
                         drawMicroColumns = 4;
-                        drawCompositeLeft = ((float)barSegmentHeight + leftMargin);
-                        drawCompositeGap = barSegmentHeight;
+                        drawCompositeLeft = ((float)scaledXDimension + leftMargin);
+                        drawCompositeGap = scaledXDimension;
                     }
 
 
-                    drawCompositeTop = scaledQuietZoneHeight;
+                    drawCompositeTop = scaledTopMargin;
                     if (captionAbove != "")
                     {
                         drawCompositeTop += (barScale + captionSpacing);
                     }
 
 
-                    compositePdf = new MicroPDF417(drawCompositeLeft + originX, drawCompositeTop + moduleSpacing, barSegmentHeight, xToYRatio, drawCodewords, ForeColor, BackColor, drawMicroColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                    compositePdf = new MicroPDF417(drawCompositeLeft + originX, drawCompositeTop + moduleSpacing, scaledXDimension, xToYRatio, drawCodewords, ForeColor, BackColor, drawMicroColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
                     if ((symbology == DatabarBarcode.Symbologies.Databar) || (symbology == DatabarBarcode.Symbologies.DatabarTruncated) || (symbology == DatabarBarcode.Symbologies.DatabarLimited))
                     {
-                        compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * barSegmentHeight);
+                        compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * scaledXDimension);
                     }
                     else if ((symbology == DatabarBarcode.Symbologies.UPCe) || (symbology == DatabarBarcode.Symbologies.UPCa))
                     {
-                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - drawFirstDigitWidth) - barSegmentHeight) - (compositePdf.SymbolWidth * barSegmentHeight);
+                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - drawFirstDigitWidth) - scaledXDimension) - (compositePdf.SymbolWidth * scaledXDimension);
                         compositePdf.LeftMarginPixels += originX;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean13)
                     {
-                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - (barSegmentHeight * 3f)) - (compositePdf.SymbolWidth * barSegmentHeight));
+                        compositePdf.LeftMarginPixels = (((barcodeWidth - leftMargin) - (scaledXDimension * 3f)) - (compositePdf.SymbolWidth * scaledXDimension));
                         compositePdf.LeftMarginPixels += originX;
                     }
                     else if (symbology == DatabarBarcode.Symbologies.Ean8)
                     {
-                        compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight) - (compositePdf.SymbolWidth * barSegmentHeight);
+                        compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension) - (compositePdf.SymbolWidth * scaledXDimension);
                         compositePdf.LeftMarginPixels += originX;
-                        drawWidthDelta = ((compositePdf.SymbolWidth * barSegmentHeight) - (drawGuardSpan * barSegmentHeight));
+                        drawWidthDelta = ((compositePdf.SymbolWidth * scaledXDimension) - (drawGuardSpan * scaledXDimension));
                         barcodeWidth += drawWidthDelta;
                         leftMargin += drawWidthDelta;
                         compositePdf.LeftMarginPixels += drawWidthDelta;
@@ -1271,14 +1271,14 @@ namespace MidaDex.DatabarServerControl
                     }
                     if (hasSupplementTwo == true)
                     {
-                        compositePdf.LeftMarginPixels -= scaledLeftMargin + 20f * barSegmentHeight;
+                        compositePdf.LeftMarginPixels -= scaledSuppSeparation + 20f * scaledXDimension;
                     }
                     else if (hasSupplementFive == true)
                     {
-                        compositePdf.LeftMarginPixels -= scaledLeftMargin + 47f * barSegmentHeight;
+                        compositePdf.LeftMarginPixels -= scaledSuppSeparation + 47f * scaledXDimension;
                     }
 
-                    barcodeHeight += ((compositePdf.SymbolHeight * barSegmentHeight) + drawCompositeGap);
+                    barcodeHeight += ((compositePdf.SymbolHeight * scaledXDimension) + drawCompositeGap);
                     if (captionAbove != "")
                     {
                         DrawTopText(graphics);
@@ -1287,7 +1287,7 @@ namespace MidaDex.DatabarServerControl
 
                     if (showBottomText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
                     {
-                        compositePdf.TopMarginPixels += (scaledModuleWidth + measuredTextHeight);
+                        compositePdf.TopMarginPixels += (scaledTextMargin + measuredTextHeight);
                         if ((symbology == DatabarBarcode.Symbologies.DatabarExpanded))
                         {
                             compositePdf.TopMarginPixels += expandedStackHeight + measuredTextHeight;
@@ -1300,10 +1300,10 @@ namespace MidaDex.DatabarServerControl
 
                     // composite
                     compositePdf.PaintMicroPDF417(graphics);
-                    hrTextGap = ((float)((compositePdf.SymbolHeight * barSegmentHeight)));
+                    hrTextGap = ((float)((compositePdf.SymbolHeight * scaledXDimension)));
                     if ((symbology == DatabarBarcode.Symbologies.UPCe) || (symbology == DatabarBarcode.Symbologies.Ean8) || (symbology == DatabarBarcode.Symbologies.Ean13) || (symbology == DatabarBarcode.Symbologies.UPCa))
                     {
-                        drawGuardTop = scaledQuietZoneHeight + hrTextGap;
+                        drawGuardTop = scaledTopMargin + hrTextGap;
                         drawGuardLeft = 0;
 
                         if (captionAbove != "")
@@ -1313,7 +1313,7 @@ namespace MidaDex.DatabarServerControl
 
                         if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showBottomText)
                         {
-                            drawGuardTop += (measuredTextHeight + scaledModuleWidth);
+                            drawGuardTop += (measuredTextHeight + scaledTextMargin);
                         }
 
                         if ((symbology == DatabarBarcode.Symbologies.UPCa) || (symbology == DatabarBarcode.Symbologies.Ean8))
@@ -1324,16 +1324,16 @@ namespace MidaDex.DatabarServerControl
                         {
                             if (showBottomText)
                             {
-                                drawGuardLeft = ((float)leftMargin + drawFirstDigitWidth + barSegmentHeight);
+                                drawGuardLeft = ((float)leftMargin + drawFirstDigitWidth + scaledXDimension);
                             }
                             else
                             {
-                                drawGuardLeft = ((float)leftMargin + barSegmentHeight);
+                                drawGuardLeft = ((float)leftMargin + scaledXDimension);
                             }
                         }
                         else
                         {
-                            drawGuardLeft = ((float)leftMargin + drawFirstDigitWidth + barSegmentHeight);
+                            drawGuardLeft = ((float)leftMargin + drawFirstDigitWidth + scaledXDimension);
                         }
 
                         drawGuardLeft += originX;
@@ -1341,15 +1341,15 @@ namespace MidaDex.DatabarServerControl
 
                         SolidBrush drawGuardBrush;
                         drawGuardBrush = new SolidBrush(ForeColor);
-                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft, drawGuardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft + (drawGuardSpan * barSegmentHeight), drawGuardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        drawGuardTop += (2 * barSegmentHeight);
-                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft - barSegmentHeight, drawGuardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft + ((drawGuardSpan + 1) * barSegmentHeight), drawGuardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        drawGuardTop += (2 * barSegmentHeight);
-                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft, drawGuardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft + (drawGuardSpan * barSegmentHeight), drawGuardTop, barSegmentHeight, 2f * barSegmentHeight);
-                        drawGuardTop += (2 * barSegmentHeight);
+                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft, drawGuardTop, scaledXDimension, 2f * scaledXDimension);
+                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft + (drawGuardSpan * scaledXDimension), drawGuardTop, scaledXDimension, 2f * scaledXDimension);
+                        drawGuardTop += (2 * scaledXDimension);
+                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft - scaledXDimension, drawGuardTop, scaledXDimension, 2f * scaledXDimension);
+                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft + ((drawGuardSpan + 1) * scaledXDimension), drawGuardTop, scaledXDimension, 2f * scaledXDimension);
+                        drawGuardTop += (2 * scaledXDimension);
+                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft, drawGuardTop, scaledXDimension, 2f * scaledXDimension);
+                        graphics.FillRectangle(drawGuardBrush, drawGuardLeft + (drawGuardSpan * scaledXDimension), drawGuardTop, scaledXDimension, 2f * scaledXDimension);
+                        drawGuardTop += (2 * scaledXDimension);
                         drawGuardBrush.Dispose();
                         drawGuardBrush = null;
                     }
@@ -1383,7 +1383,7 @@ namespace MidaDex.DatabarServerControl
             PDF417 finalPdf417;
             if (symbology == DatabarBarcode.Symbologies.PDF417)
             {
-                finalPdf417 = new PDF417(scaledQuietZoneHeight, ((float)(leftMargin + originX)), (string)dataDigits, applyTilde, PDF417Mode(), barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                finalPdf417 = new PDF417(scaledTopMargin, ((float)(leftMargin + originX)), (string)dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                 finalPdf417.DrawPDF417Barcode(graphics);
 
             }
@@ -1391,7 +1391,7 @@ namespace MidaDex.DatabarServerControl
             MicroPDF417 finalMicroPdf;
             if (symbology == DatabarBarcode.Symbologies.MicroPDF417)
             {
-                finalMicroPdf = new MicroPDF417(leftMargin + originX, scaledQuietZoneHeight + moduleSpacing, barSegmentHeight, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                finalMicroPdf = new MicroPDF417(leftMargin + originX, scaledTopMargin + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
                 finalMicroPdf.PaintMicroPDF417(graphics);
             }
 

@@ -856,41 +856,41 @@ namespace MidaDex.DatabarServerControl
 		{
 			// The cast truncates, so 3 * 0.5 gives 1 and 1 * 0.5 gives 0, which is raised to 1 so
 			// no module disappears.
-			scaledModuleWidth = (int) (textMarginCm * Multiplier);
-			if (scaledModuleWidth < 1)
+			scaledTextMargin = (int) (textMarginCm * Multiplier);
+			if (scaledTextMargin < 1)
 			{
-				scaledModuleWidth = 1;
+				scaledTextMargin = 1;
 			}
 
-			barHeight2 = (int) (barHeight * Multiplier);
-			if (barHeight2 < 1)
+			scaledBarHeight = (int) (barHeight * Multiplier);
+			if (scaledBarHeight < 1)
 			{
-				barHeight2 = 1;
+				scaledBarHeight = 1;
 			}
 
-			barSegmentHeight = (int) (xDimensionCm * Multiplier);
-			if (barSegmentHeight < 1)
+			scaledXDimension = (int) (xDimensionCm * Multiplier);
+			if (scaledXDimension < 1)
 			{
-				barSegmentHeight = 1;
+				scaledXDimension = 1;
 			}
 
-			// This is derived from the already scaled barSegmentHeight, so it must follow that
+			// This is derived from the already scaled scaledXDimension, so it must follow that
 			// step. It is not clamped and can be 0.
-			scaledSecondaryHeight = (int) (barSegmentHeight * secondaryRatio);
+			scaledSecondaryHeight = (int) (scaledXDimension * secondaryRatio);
 
-			scaledQuietZoneHeight = (int) (topMarginCm * Multiplier);
-			if (scaledQuietZoneHeight < 1)
+			scaledTopMargin = (int) (topMarginCm * Multiplier);
+			if (scaledTopMargin < 1)
 			{
-				scaledQuietZoneHeight = 1;
+				scaledTopMargin = 1;
 			}
 
-			// Unlike scaledLeftMargin, this margin is not clamped and can be 0.
+			// Unlike scaledSuppSeparation, this margin is not clamped and can be 0.
 			leftMargin = (int) (leftMarginCm * Multiplier);
 
-			scaledLeftMargin = (int) (suppSeparationCm * Multiplier);
-			if (scaledLeftMargin < 1)
+			scaledSuppSeparation = (int) (suppSeparationCm * Multiplier);
+			if (scaledSuppSeparation < 1)
 			{
-				scaledLeftMargin = 1;
+				scaledSuppSeparation = 1;
 			}
 
 			captionSpacing = (int) (captionTopSpace * Multiplier);

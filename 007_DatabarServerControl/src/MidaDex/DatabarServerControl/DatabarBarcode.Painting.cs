@@ -176,7 +176,7 @@ using System.Security.Permissions;
 			};
             if (hrTextPosition == HRTextPositions.Bottom)
             {
-                sglCurY = sglCurY + scaledQuietZoneHeight;
+                sglCurY = sglCurY + scaledTopMargin;
                 if (captionAbove != "")
                 {
                     sglCurY = sglCurY + barScale + captionSpacing;
@@ -190,7 +190,7 @@ using System.Security.Permissions;
                 }
                 if (symbology == Symbologies.DatabarStackedOmnidirectional)
                 {
-                    sglCurY = sglCurY + (barHeight2 * 2) + (3 * barSegmentHeight) + stackedOffset;
+                    sglCurY = sglCurY + (scaledBarHeight * 2) + (3 * scaledXDimension) + stackedOffset;
                 }
                 else if (symbology == Symbologies.DatabarStacked)
                 {
@@ -198,10 +198,10 @@ using System.Security.Permissions;
                     if (g.PageUnit == GraphicsUnit.Pixel)
                     {
                         // In pixel units the module is truncated and kept at least 1, so the 5 + 7
-                        // + 1 module stack can come out shorter than barHeight2. For example,
-                        // barHeight2 = 40 gives module 3 and 15 + 21 + 3 = 39. In other units the
-                        // three parts add up to exactly barHeight2.
-                        module = (int)(barHeight2 / 13);
+                        // + 1 module stack can come out shorter than scaledBarHeight. For example,
+                        // scaledBarHeight = 40 gives module 3 and 15 + 21 + 3 = 39. In other units the
+                        // three parts add up to exactly scaledBarHeight.
+                        module = (int)(scaledBarHeight / 13);
                         if (module < 1)
                         {
                             module = 1;
@@ -212,7 +212,7 @@ using System.Security.Permissions;
                     }
                     else
                     {
-                        module = barHeight2 / 13;
+                        module = scaledBarHeight / 13;
                         over = module * 5;
                         binary = module * 7;
                         separator = module;
@@ -221,14 +221,14 @@ using System.Security.Permissions;
                 }
                 else
                 {
-                    sglCurY = sglCurY + barHeight2;
+                    sglCurY = sglCurY + scaledBarHeight;
                 }
-                sglCurY = sglCurY + scaledModuleWidth;
+                sglCurY = sglCurY + scaledTextMargin;
             }
             //HR text positioned on Top
             else
             {
-                sglCurY = scaledQuietZoneHeight + moduleSpacing;
+                sglCurY = scaledTopMargin + moduleSpacing;
                 if (captionAbove != "")
                 {
                     sglCurY = sglCurY + barScale + captionSpacing;
@@ -239,14 +239,14 @@ using System.Security.Permissions;
             // top caption, and below the top text when that is shown.
             if (hasSupplementTwo || hasSupplementFive)
             {
-                position = scaledQuietZoneHeight + moduleSpacing;
+                position = scaledTopMargin + moduleSpacing;
                 if (captionAbove != "")
                 {
                     position = position + barScale + captionSpacing;
                 }
                 if (hrTextPosition == HRTextPositions.Top)
                 {
-                    position = position + scaledModuleWidth + measuredTextHeight;
+                    position = position + scaledTextMargin + measuredTextHeight;
                 }
                 if (applyEncodingOffset)
                 {
@@ -341,9 +341,9 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX;
                     if (captionAbove != "")
-                        points[0].Y = scaledQuietZoneHeight + barScale + captionSpacing;
+                        points[0].Y = scaledTopMargin + barScale + captionSpacing;
                     else
-                        points[0].Y = scaledQuietZoneHeight;
+                        points[0].Y = scaledTopMargin;
 
                     g.DrawString(dataBuffer, textFont, new SolidBrush(foreColor), points[0]);
                 }
@@ -429,7 +429,7 @@ using System.Security.Permissions;
             // The brush starts in BackColor and is recoloured to the caption colour before use.
             // TextContrast is not restored afterwards.
             SolidBrush Brush1 = new SolidBrush(BackColor);
-            RectangleF rect = new RectangleF(originX, scaledQuietZoneHeight + moduleSpacing, barcodeWidth, barScale);
+            RectangleF rect = new RectangleF(originX, scaledTopMargin + moduleSpacing, barcodeWidth, barScale);
             StringFormat format = StringFormat.GenericTypographic;
             format.Alignment = captionTopAlignment;
             format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
@@ -453,7 +453,7 @@ using System.Security.Permissions;
 
             measuredTextHeight = g.MeasureString(digitBuilder.ToString(), textFont).Height;
             float sglY = moduleSpacing;
-            sglY = sglY + scaledQuietZoneHeight;
+            sglY = sglY + scaledTopMargin;
             if (captionAbove != "")
             {
                 sglY = sglY + captionSpacing + barScale;
@@ -467,17 +467,17 @@ using System.Security.Permissions;
                 sglY = stackedOffset;
                 if (showBottomText && hrTextPosition == HRTextPositions.Top)
                 {
-                    sglY = sglY - scaledModuleWidth - measuredTextHeight;
+                    sglY = sglY - scaledTextMargin - measuredTextHeight;
                 }
             }
 
             //HR text for Omnidirectional and Stacked binary data is moved further down
             if (symbology == Symbologies.DatabarStackedOmnidirectional)
             {
-                sglY = sglY + (barHeight2 * 2) + (3 * barSegmentHeight);
+                sglY = sglY + (scaledBarHeight * 2) + (3 * scaledXDimension);
                 if (showBottomText)
                 {
-                    sglY = sglY + scaledModuleWidth + measuredTextHeight;
+                    sglY = sglY + scaledTextMargin + measuredTextHeight;
                 }
             }
             else if (symbology == Symbologies.DatabarStacked)
@@ -485,7 +485,7 @@ using System.Security.Permissions;
                 float module = 0, over = 0, binary = 0, separator = 0;
                 if (g.PageUnit == GraphicsUnit.Pixel)
                 {
-                    module = (int)(barHeight2 / 13);
+                    module = (int)(scaledBarHeight / 13);
                     if (module < 1)
                     {
                         module = 1;
@@ -495,12 +495,12 @@ using System.Security.Permissions;
                     separator = (int)(module);
                     if (ShowText)
                     {
-                        sglY = sglY + scaledModuleWidth + measuredTextHeight;
+                        sglY = sglY + scaledTextMargin + measuredTextHeight;
                     }
                 }
                 else
                 {
-                    module = barHeight2 / 13;
+                    module = scaledBarHeight / 13;
                     over = module * 5;
                     binary = module * 7;
                     separator = module;
@@ -509,7 +509,7 @@ using System.Security.Permissions;
             }
             else
             {
-                sglY = sglY + barHeight2;
+                sglY = sglY + scaledBarHeight;
             }
 
             // The gap is added for every symbology except expanded layouts with fewer than 22
@@ -523,7 +523,7 @@ using System.Security.Permissions;
                 symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417 && symbology != Symbologies.DatabarExpanded)
             {
                 sglY = sglY + measuredTextHeight;
-                sglY = sglY + scaledModuleWidth;
+                sglY = sglY + scaledTextMargin;
                 // Retail symbologies pull the caption up by a quarter of the text height.
                 if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13)
                 {
@@ -536,7 +536,7 @@ using System.Security.Permissions;
             // starts from nothing.
             if (showBottomText && symbology == Symbologies.DatabarExpanded)
             {
-                sglY = sglY + expandedStackHeight + measuredTextHeight + scaledModuleWidth;
+                sglY = sglY + expandedStackHeight + measuredTextHeight + scaledTextMargin;
                 expandedStackHeight = 0;
             }
 

@@ -463,9 +463,9 @@ namespace MidaDex.DatabarServerControl
 			originX = 0;
 			moduleSpacing = 0;
 			layout.ResetPositions();
-			float m = barSegmentHeight;
+			float m = scaledXDimension;
 			float top = BarTop();
-			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + (expandedRowCount - 1) * (barHeight2 + 3 * m);
+			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + (expandedRowCount - 1) * (scaledBarHeight + 3 * m);
 			float start = leftMargin;
 			if (data.Length > 1 && (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showBottomText)))
 			{
@@ -480,27 +480,27 @@ namespace MidaDex.DatabarServerControl
 					layout.MiddleX = start + 50 * m;
 					layout.RightGuardX = start + 85 * m;
 					layout.LastX = start + 96 * m;
-					layout.TextX = start + 95 * m + scaledLeftMargin;
+					layout.TextX = start + 95 * m + scaledSuppSeparation;
 					break;
 				case Symbologies.Ean13:
 					layout.FirstGuardX = start + 3 * m;
 					layout.CenterGuardX = start + 45 * m;
 					layout.MiddleX = start + 50 * m;
 					layout.RightGuardX = start + 92 * m;
-					layout.TextX = start + 95 * m + scaledLeftMargin;
+					layout.TextX = start + 95 * m + scaledSuppSeparation;
 					break;
 				case Symbologies.Ean8:
 					layout.FirstGuardX = start + 3 * m;
 					layout.CenterGuardX = start + 31 * m;
 					layout.MiddleX = start + 36 * m;
 					layout.RightGuardX = start + 64 * m;
-					layout.TextX = start + 67 * m + scaledLeftMargin;
+					layout.TextX = start + 67 * m + scaledSuppSeparation;
 					break;
 				case Symbologies.UPCe:
 					layout.FirstGuardX = start + 3 * m;
 					layout.CenterGuardX = start + 45 * m;
 					layout.MiddleX = start + 52 * m;
-					layout.TextX = start + 51 * m + scaledLeftMargin;
+					layout.TextX = start + 51 * m + scaledSuppSeparation;
 					break;
 			}
 		}
@@ -511,14 +511,14 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private float BarTop()
 		{
-			float top = scaledQuietZoneHeight + moduleSpacing + hrTextGap;
+			float top = scaledTopMargin + moduleSpacing + hrTextGap;
 			if (captionAbove != "")
 			{
 				top += barScale + captionSpacing;
 			}
 			if (showBottomText && hrTextPosition == HRTextPositions.Top)
 			{
-				top += measuredTextHeight + scaledModuleWidth;
+				top += measuredTextHeight + scaledTextMargin;
 			}
 			return top;
 		}
@@ -534,7 +534,7 @@ namespace MidaDex.DatabarServerControl
 		private void DrawBars(Graphics g, string colours, string widths, bool guard, bool supplement)
 		{
 			float top = BarTop();
-			float height = barHeight2;
+			float height = scaledBarHeight;
 			if ((guard || supplement) && showBottomText)
 			{
 				height += measuredTextHeight * 0.5f;
@@ -548,7 +548,7 @@ namespace MidaDex.DatabarServerControl
 			{
 				for (int k = 0; k < colours.Length; k++)
 				{
-					float width = (widths[k] == 'n' ? 1 : widths[k] - '0') * barSegmentHeight;
+					float width = (widths[k] == 'n' ? 1 : widths[k] - '0') * scaledXDimension;
 					if (colours[k] == 'b')
 					{
 						g.FillRectangle(brush, currentX, top, width, height);
@@ -605,7 +605,7 @@ namespace MidaDex.DatabarServerControl
 			// above the bars (as 006).
 			if (symbology == Symbologies.Code128 && applyEncodingOffset)
 			{
-				DrawModuleRow(g, Modules(linearWidths.ToString(), false), BarTop() - barSegmentHeight, barSegmentHeight);
+				DrawModuleRow(g, Modules(linearWidths.ToString(), false), BarTop() - scaledXDimension, scaledXDimension);
 			}
 			int first = 0;
 			for (int k = 0; k < segments.Length; k++)
@@ -682,7 +682,7 @@ namespace MidaDex.DatabarServerControl
 			{
 				string row = Modules(dataDigits, false);
 				DrawCompositeSeparator(g, row, 18, 45, top);
-				DrawModuleRow(g, row, top, barHeight2);
+				DrawModuleRow(g, row, top, scaledBarHeight);
 				return;
 			}
 			int pairsPerRow = (expandedColumns + (expandedColumns & 1)) / 2;
@@ -717,16 +717,16 @@ namespace MidaDex.DatabarServerControl
 					{
 						middle.Append(k >= 5 && k % 2 == 1 ? '1' : '0');
 					}
-					DrawModuleRow(g, above, top - 3 * barSegmentHeight, barSegmentHeight);
-					DrawModuleRow(g, middle.ToString(), top - 2 * barSegmentHeight, barSegmentHeight);
+					DrawModuleRow(g, above, top - 3 * scaledXDimension, scaledXDimension);
+					DrawModuleRow(g, middle.ToString(), top - 2 * scaledXDimension, scaledXDimension);
 					// A last row whose last pair has no second character starts with its finder
 					// when mirrored.
 					bool finderFirst = r == rows && dataDigits.Length % 21 == 13;
-					DrawModuleRow(g, ExpandedSeparator(row, count, lastOddRow ? 1 : 0, leftToRight, evenFinderFirst, finderFirst), top - barSegmentHeight, barSegmentHeight);
+					DrawModuleRow(g, ExpandedSeparator(row, count, lastOddRow ? 1 : 0, leftToRight, evenFinderFirst, finderFirst), top - scaledXDimension, scaledXDimension);
 				}
 				above = ExpandedSeparator(row, count, 0, leftToRight, evenFinderFirst, false);
-				DrawModuleRow(g, row, top, barHeight2);
-				top += barHeight2 + 3 * barSegmentHeight;
+				DrawModuleRow(g, row, top, scaledBarHeight);
+				top += scaledBarHeight + 3 * scaledXDimension;
 			}
 		}
 
@@ -782,13 +782,13 @@ namespace MidaDex.DatabarServerControl
 
 		/// <summary>
 		/// DataBar Stacked: the two halves of the pattern as an upper row of 5 and a lower row of
-		/// 7 parts of barHeight2 / 13 and a one-part separator between them (ISO/IEC 24724
+		/// 7 parts of scaledBarHeight / 13 and a one-part separator between them (ISO/IEC 24724
 		/// 5.3.2.1): the complement where the rows agree, else the opposite of the separator
 		/// module to the left; the first and last 4 modules light.
 		/// </summary>
 		private void DrawDatabarStacked(Graphics g)
 		{
-			float part = g.PageUnit == GraphicsUnit.Pixel ? Math.Max(1, (int)(barHeight2 / 13)) : barHeight2 / 13;
+			float part = g.PageUnit == GraphicsUnit.Pixel ? Math.Max(1, (int)(scaledBarHeight / 13)) : scaledBarHeight / 13;
 			float top = BarTop();
 			string upper = Modules(dataDigits.Substring(0, 23) + "11", false);
 			string lower = Modules("11" + dataDigits.Substring(23), true);
@@ -818,7 +818,7 @@ namespace MidaDex.DatabarServerControl
 		private void DrawDatabarStackedOmni(Graphics g)
 		{
 			float top = BarTop();
-			float m = barSegmentHeight;
+			float m = scaledXDimension;
 			string upper = Modules(dataDigits.Substring(0, 23) + "11", false);
 			string lower = Modules("11" + dataDigits.Substring(23), true);
 			StringBuilder middle = new StringBuilder();
@@ -832,11 +832,11 @@ namespace MidaDex.DatabarServerControl
 				overLower = overLower.Substring(0, 19) + "0000000000100" + overLower.Substring(32);
 			}
 			DrawCompositeSeparator(g, upper, 18, 50, top);
-			DrawModuleRow(g, upper, top, barHeight2);
-			DrawModuleRow(g, Separator(upper, 18, 50), top + barHeight2, m);
-			DrawModuleRow(g, middle.ToString(), top + barHeight2 + m, m);
-			DrawModuleRow(g, overLower, top + barHeight2 + 2 * m, m);
-			DrawModuleRow(g, lower, top + barHeight2 + 3 * m, barHeight2);
+			DrawModuleRow(g, upper, top, scaledBarHeight);
+			DrawModuleRow(g, Separator(upper, 18, 50), top + scaledBarHeight, m);
+			DrawModuleRow(g, middle.ToString(), top + scaledBarHeight + m, m);
+			DrawModuleRow(g, overLower, top + scaledBarHeight + 2 * m, m);
+			DrawModuleRow(g, lower, top + scaledBarHeight + 3 * m, scaledBarHeight);
 		}
 
 		/// <summary>
@@ -877,7 +877,7 @@ namespace MidaDex.DatabarServerControl
 		{
 			if (applyEncodingOffset)
 			{
-				DrawModuleRow(g, Separator(row, symbology == Symbologies.DatabarLimited ? row.Length : firstFinder, finderStep), top - barSegmentHeight, barSegmentHeight);
+				DrawModuleRow(g, Separator(row, symbology == Symbologies.DatabarLimited ? row.Length : firstFinder, finderStep), top - scaledXDimension, scaledXDimension);
 			}
 		}
 
@@ -890,7 +890,7 @@ namespace MidaDex.DatabarServerControl
 				{
 					if (modules[k] == '1')
 					{
-						g.FillRectangle(brush, x + k * barSegmentHeight, top, barSegmentHeight, height);
+						g.FillRectangle(brush, x + k * scaledXDimension, top, scaledXDimension, height);
 					}
 				}
 			}

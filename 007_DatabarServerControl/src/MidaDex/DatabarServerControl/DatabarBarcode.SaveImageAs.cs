@@ -186,16 +186,16 @@ namespace MidaDex.DatabarServerControl
                     // Start Draw PDF417 for any 1 dimensional barcode
                     if (symbology == Symbologies.Code128)
                     {
-                        desYPDF = (float)(leftMargin - ((float)7 * barSegmentHeight));
+                        desYPDF = (float)(leftMargin - ((float)7 * scaledXDimension));
                         // This also zeroes barScale for the rest of the call, so every later
                         // caption offset that adds barScale adds nothing once a Code 128 composite
                         // has been built.
                         barScale = 0;
-                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
-                        compositeWidth = PDF.SymbolWidth * barSegmentHeight;
+                        compositeWidth = PDF.SymbolWidth * scaledXDimension;
                         // hrTextGap holds the CC-C and the one-module separator row under it.
-                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
+                        hrTextGap = (PDF.SymbolHeight + 1) * scaledXDimension;
 
                         barcodeHeight = barcodeHeight + hrTextGap;
 
@@ -235,7 +235,7 @@ namespace MidaDex.DatabarServerControl
                             PDFType = 2;
                             // UPC/EAN reserve six modules under the composite for the tick rows;
                             // DataBar forms reserve one.
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            PDF417_Y = (float)((float)6 * scaledXDimension);
                             // desPDFS2 is the distance in modules between the left and right tick
                             // columns. For example, with a two-pixel module the EAN-13 right
                             // column sits 94 × 2 = 188 pixels right of the left one.
@@ -244,13 +244,13 @@ namespace MidaDex.DatabarServerControl
                         else if (symbology == Symbologies.Ean8)
                         {
                             PDFType = 3;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            PDF417_Y = (float)((float)6 * scaledXDimension);
                             desPDFS2 = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                             PDFType = 4;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            PDF417_Y = (float)((float)6 * scaledXDimension);
                             desPDFS2 = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
@@ -258,14 +258,14 @@ namespace MidaDex.DatabarServerControl
                             PDFType = 2;
 
                             PDFLeft = leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDF417_Y = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
                             PDFType = 3;
 
-                            PDFLeft = (float)(barcodeWidth - barSegmentHeight - leftMargin);
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDFLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
+                            PDF417_Y = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
@@ -280,9 +280,9 @@ namespace MidaDex.DatabarServerControl
 
                             // This is one module left of the right margin. Example: width 300,
                             // margin 20 and a two-pixel module give 300 + 2 − 20 − 4 = 278.
-                            PDFLeft = barcodeWidth + barSegmentHeight - leftMargin;
-                            PDFLeft = PDFLeft - (float)2 * barSegmentHeight;
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDFLeft = barcodeWidth + scaledXDimension - leftMargin;
+                            PDFLeft = PDFLeft - (float)2 * scaledXDimension;
+                            PDF417_Y = (float)scaledXDimension;
 
                             myCI = null;
 
@@ -290,15 +290,15 @@ namespace MidaDex.DatabarServerControl
                         else if (symbology == Symbologies.DatabarExpanded)
                         {
                             PDFType = 4;
-                            PDFLeft = barSegmentHeight + leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDFLeft = scaledXDimension + leftMargin;
+                            PDF417_Y = (float)scaledXDimension;
                         }
 
                         // End add quiet zones
 
                         // Start normal 2D barcodes
                         float normal2D_Top;
-                        normal2D_Top = scaledQuietZoneHeight;
+                        normal2D_Top = scaledTopMargin;
 
                         // A top caption moves the composite down by the caption band.
                         if (captionAbove != "")
@@ -310,29 +310,29 @@ namespace MidaDex.DatabarServerControl
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), barSegmentHeight, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
                                                 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
                             // MC is built at PDFLeft and then moved left by its own width, so its
                             // right edge, not its left, falls at PDFLeft.
-                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * barSegmentHeight;
+                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * scaledXDimension;
                         }
                         else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
                         {
                             // The composite's right edge sits one module plus the width of the
                             // first digit inside the right margin.
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - scaledXDimension - MC.SymbolWidth * scaledXDimension);
                             MC.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * barSegmentHeight) - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - MC.SymbolWidth * scaledXDimension);
                             MC.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - MC.SymbolWidth * scaledXDimension);
                             MC.LeftMarginPixels += originX;
 
                             float desDiff;
@@ -341,7 +341,7 @@ namespace MidaDex.DatabarServerControl
                             // so everything moves right by the overhang. Example: SymbolWidth 70
                             // and a two-pixel module give 140 − 132 = 8 pixels added to the width,
                             // the margin, the composite and every guard position.
-                            desDiff = MC.SymbolWidth * barSegmentHeight - (float)((float)desPDFS2 * barSegmentHeight);
+                            desDiff = MC.SymbolWidth * scaledXDimension - (float)((float)desPDFS2 * scaledXDimension);
 
                             barcodeWidth = barcodeWidth + desDiff;
                             leftMargin = leftMargin + desDiff;
@@ -356,18 +356,18 @@ namespace MidaDex.DatabarServerControl
 
                         if (hasSupplementTwo == true)
                         {
-                            // A supplement widens the symbol by scaledLeftMargin plus 20 or 47
+                            // A supplement widens the symbol by scaledSuppSeparation plus 20 or 47
                             // modules; the composite is moved back by the same amount so it stays
                             // over the main symbol.
-                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledLeftMargin + (float)(20 * barSegmentHeight)));
+                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledSuppSeparation + (float)(20 * scaledXDimension)));
                         }
                         else if (hasSupplementFive == true)
                         {
-                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledLeftMargin + (float)(47 * barSegmentHeight)));
+                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledSuppSeparation + (float)(47 * scaledXDimension)));
                         }
 
-                        compositeWidth = MC.SymbolWidth * barSegmentHeight;
-                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * barSegmentHeight + PDF417_Y);
+                        compositeWidth = MC.SymbolWidth * scaledXDimension;
+                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * scaledXDimension + PDF417_Y);
 
                         if (captionAbove != "")
                         {
@@ -380,7 +380,7 @@ namespace MidaDex.DatabarServerControl
                         {
                             // Human-readable text placed above the bars pushes the composite down
                             // by the text height plus one module gap.
-                            MC.TopMarginPixels = MC.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+                            MC.TopMarginPixels = MC.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
                             if (symbology == Symbologies.DatabarExpanded)
                             {
@@ -392,14 +392,14 @@ namespace MidaDex.DatabarServerControl
 
                         }
 
-                        hrTextGap = MC.SymbolHeight * barSegmentHeight;
+                        hrTextGap = MC.SymbolHeight * scaledXDimension;
                         
                         // Start Paint aXCD
                                             
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                            float PDF417_TopTick;
-                           PDF417_TopTick = scaledQuietZoneHeight + hrTextGap;
+                           PDF417_TopTick = scaledTopMargin + hrTextGap;
                             
                             float PDF417_Left;
                             PDF417_Left = 0;
@@ -412,7 +412,7 @@ namespace MidaDex.DatabarServerControl
                             
                            if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
                            {
-                               PDF417_TopTick = PDF417_TopTick + measuredTextHeight + scaledModuleWidth;
+                               PDF417_TopTick = PDF417_TopTick + measuredTextHeight + scaledTextMargin;
                            }
                             
                            if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
@@ -423,16 +423,16 @@ namespace MidaDex.DatabarServerControl
                            {
                                if (showBottomText == true)
                                {
-                                   PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                                   PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
                                }
                                else
                                {
-                                   PDF417_Left = leftMargin + barSegmentHeight;
+                                   PDF417_Left = leftMargin + scaledXDimension;
                                }
                            }
                            else
                            {
-                               PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                               PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
                            }
 
                            PDF417_Left = PDF417_Left + originX;
@@ -443,15 +443,15 @@ namespace MidaDex.DatabarServerControl
                             SolidBrush TickColor = new SolidBrush(this.ForeColor);
                             // These ticks go onto the scratch bitmap and are thrown away; only the
                             // second pass paints the visible ones.
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
-                            dcGfx.FillRectangle(TickColor, PDF417_Left - barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + (desPDFS2 + 1) * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * scaledXDimension);
+                            dcGfx.FillRectangle(TickColor, PDF417_Left - scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + (desPDFS2 + 1) * scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * scaledXDimension);
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * scaledXDimension);
 
                             TickColor.Dispose();
                             TickColor = null;                                                     
@@ -473,13 +473,13 @@ namespace MidaDex.DatabarServerControl
 
             float dq_Width = 0;
 
-            barcodeHeight = barcodeHeight + (float)((float)2 * scaledQuietZoneHeight);
+            barcodeHeight = barcodeHeight + (float)((float)2 * scaledTopMargin);
 
             if (showBottomText == true)
             {
                 if (symbology != Symbologies.PDF417 || symbology != Symbologies.MicroPDF417)
                 {
-                    barcodeHeight = barcodeHeight + scaledModuleWidth;
+                    barcodeHeight = barcodeHeight + scaledTextMargin;
                 }
             }
 
@@ -491,7 +491,7 @@ namespace MidaDex.DatabarServerControl
                if (code128Set != (Code128CharacterSets.SetC))
                {
                     // In sets A and B every character counts as 11 modules.
-                    barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(dataDigits.Length));
+                    barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)) * System.Convert.ToSingle(dataDigits.Length));
                }
                else
                {
@@ -501,12 +501,12 @@ namespace MidaDex.DatabarServerControl
                    // 11 modules each, 99 modules, plus the 3 modules added below. Integer division
                    // drops an odd leftover digit.
                    barWidth = (dataDigits.Length - 3) / 2;
-                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(3));
-                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(barWidth));                    
+                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)) * System.Convert.ToSingle(3));
+                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)) * System.Convert.ToSingle(barWidth));                    
                }
                                     
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(3) * barSegmentHeight)));
-                barcodeHeight = barcodeHeight + barHeight2;
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(3) * scaledXDimension)));
+                barcodeHeight = barcodeHeight + scaledBarHeight;
             }
             else if (symbology == Symbologies.Ean13)
             {
@@ -524,20 +524,20 @@ namespace MidaDex.DatabarServerControl
                 
                 // The EAN-13 bar area is 23 + 11 × 7 = 100 modules. With a two-pixel module that
                 // is 200 pixels, before the margins and the first-digit text width.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(23) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(23) * scaledXDimension)));
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * (System.Convert.ToInt64(7) * barSegmentHeight))));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * (System.Convert.ToInt64(7) * scaledXDimension))));
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
+                barcodeHeight = barcodeHeight + scaledBarHeight;
                 if (showBottomText == true)
                 {
                    barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
@@ -547,7 +547,7 @@ namespace MidaDex.DatabarServerControl
                    // Without human-readable text the height is set to 1.75 times the bar height,
                    // in place of everything accumulated above, including quiet zones and any
                    // composite.
-                   barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                   barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
 
             }
@@ -556,29 +556,29 @@ namespace MidaDex.DatabarServerControl
                 
                 barcodeWidth = (leftMargin * System.Convert.ToSingle(2));
 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)));
                 
                 // EAN-8 is 11 modules plus 7 per digit. Eight digits give 67 modules.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle(((dataDigits.Length) * (System.Convert.ToInt64(7) * barSegmentHeight))));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle(((dataDigits.Length) * (System.Convert.ToInt64(7) * scaledXDimension))));
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
+                barcodeHeight = barcodeHeight + scaledBarHeight;
                 if (showBottomText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
@@ -589,30 +589,30 @@ namespace MidaDex.DatabarServerControl
                 
                 barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(12) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(12) * scaledXDimension)));
                 
                 // UPC-E counts 7 modules for all but two digits, plus 12 modules, with a digit
                 // width of text added on each side.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * barSegmentHeight)) * System.Convert.ToSingle(((dataDigits.Length) - 2)));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * scaledXDimension)) * System.Convert.ToSingle(((dataDigits.Length) - 2)));
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
+                barcodeHeight = barcodeHeight + scaledBarHeight;
                 if (showBottomText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
@@ -623,30 +623,30 @@ namespace MidaDex.DatabarServerControl
             
                 barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(13) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(13) * scaledXDimension)));
                 
                 // UPC-A is 13 modules plus 7 per digit, with a digit width of text added on each
                 // side.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * barSegmentHeight)) * System.Convert.ToSingle((dataDigits.Length)));
+                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * scaledXDimension)) * System.Convert.ToSingle((dataDigits.Length)));
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
+                barcodeHeight = barcodeHeight + scaledBarHeight;
                 if (showBottomText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
@@ -702,7 +702,7 @@ namespace MidaDex.DatabarServerControl
                     DataStringLen = (int)Math.Round(System.Convert.ToDouble((columns / 2) * 21));
 
                     // One module is added above the Expanded rows.
-                    barcodeHeight = barcodeHeight + (float)(barSegmentHeight * 1f);
+                    barcodeHeight = barcodeHeight + (float)(scaledXDimension * 1f);
 
                     float Iteration_Width;
                     Iteration_Width = 0;
@@ -735,7 +735,7 @@ namespace MidaDex.DatabarServerControl
                             // Each digit is an element width in modules, so a row's width is the
                             // digit sum times the module size. The widest row sets the symbol
                             // width.
-                            Iteration_Width = Iteration_Width + (System.Convert.ToSingle(barSegmentHeight * int.Parse(DataPart.Substring(iLoopW, 1))));                           
+                            Iteration_Width = Iteration_Width + (System.Convert.ToSingle(scaledXDimension * int.Parse(DataPart.Substring(iLoopW, 1))));                           
                         }
 
                         if (Iteration_Width > Max_Iteration_Width)
@@ -746,14 +746,14 @@ namespace MidaDex.DatabarServerControl
                         Iteration_Width = 0;
 
                         desrows = desrows + 1;
-                        barcodeHeight = barcodeHeight + barHeight2;
+                        barcodeHeight = barcodeHeight + scaledBarHeight;
                     }
 
                     expandedRowCount = desrows;
 
                     // Rows are separated by three modules each. For example, 3 rows with a
                     // two-pixel module add 2 × 6 = 12 pixels.
-                    barcodeHeight = barcodeHeight + (float)((desrows - 1) * (3 * barSegmentHeight));
+                    barcodeHeight = barcodeHeight + (float)((desrows - 1) * (3 * scaledXDimension));
                     Databar_Height = Databar_Height + Max_Iteration_Width;
                    
                 }
@@ -762,10 +762,10 @@ namespace MidaDex.DatabarServerControl
 
                     for (iLoop0 = 0; iLoop0 <= (DataCount - 1); iLoop0++)
                     {                        
-                        Databar_Height = Databar_Height + (barSegmentHeight * System.Convert.ToSingle(dataDigits.Substring(iLoop0, 1)));
+                        Databar_Height = Databar_Height + (scaledXDimension * System.Convert.ToSingle(dataDigits.Substring(iLoop0, 1)));
                     }
 
-                    barcodeHeight = barcodeHeight + barHeight2;
+                    barcodeHeight = barcodeHeight + scaledBarHeight;
 
                 }
 
@@ -777,7 +777,7 @@ namespace MidaDex.DatabarServerControl
                 // Stacked and Omni widths are always 4 modules wider
                 if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                 {
-                    Databar_Height = (float)(Databar_Height + ((float)((float)4 * barSegmentHeight)));
+                    Databar_Height = (float)(Databar_Height + ((float)((float)4 * scaledXDimension)));
                 }
 
 
@@ -807,7 +807,7 @@ namespace MidaDex.DatabarServerControl
                         // bottom row and 1 for the separator. In pixel units each part is a whole
                         // pixel, at least 1. For example, a bar height of 40 gives a unit of 3,
                         // and 3 + 15 + 21 = 39.
-                        unit = (int)(barHeight2 / (float)13);
+                        unit = (int)(scaledBarHeight / (float)13);
                         if (unit < 1)
                         {
                             unit = 1;
@@ -820,17 +820,17 @@ namespace MidaDex.DatabarServerControl
                     }
                     else
                     {
-                        unit = barHeight2 / (float)13;
+                        unit = scaledBarHeight / (float)13;
                         topRow = (float)(unit * 5);
                         bottomRow = (float)(unit * 7);
                         separator = unit;
                     }
 
-                    barcodeHeight = (float)(separator + topRow + bottomRow + (2 * scaledQuietZoneHeight));
+                    barcodeHeight = (float)(separator + topRow + bottomRow + (2 * scaledTopMargin));
 
                     if (showBottomText == true)
                     {
-                        barcodeHeight = barcodeHeight + scaledModuleWidth;
+                        barcodeHeight = barcodeHeight + scaledTextMargin;
                     }
 
                     barcodeHeight = barcodeHeight + hrTextGap;
@@ -839,11 +839,11 @@ namespace MidaDex.DatabarServerControl
                 else if (symbology == Symbologies.DatabarStackedOmnidirectional)
                 {
                     // Omnidirectional stacks two full-height rows with a three-module separator.
-                    barcodeHeight = (float)((barHeight2 * 2) + (3 * barSegmentHeight) + (2 * scaledQuietZoneHeight));
+                    barcodeHeight = (float)((scaledBarHeight * 2) + (3 * scaledXDimension) + (2 * scaledTopMargin));
 
                     if (showBottomText == true)
                     {
-                        barcodeHeight = barcodeHeight + scaledModuleWidth;
+                        barcodeHeight = barcodeHeight + scaledTextMargin;
                     }
 
                     barcodeHeight = barcodeHeight + hrTextGap;
@@ -880,23 +880,23 @@ namespace MidaDex.DatabarServerControl
                 }
                 
                 PDF417 PC417;
-                PC417 = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                PC417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                 PC417.PDFGraphics = dcGfx;
 
                 if (dcGfx.PageUnit == System.Drawing.GraphicsUnit.Pixel)
                 {
-                    barcodeWidth = ((int)(PC417.SymbolWidth * barSegmentHeight) + (2 * leftMargin));
+                    barcodeWidth = ((int)(PC417.SymbolWidth * scaledXDimension) + (2 * leftMargin));
                 }
                 else
                 {
-                    barcodeWidth = PC417.SymbolWidth * barSegmentHeight + (2 * leftMargin);
+                    barcodeWidth = PC417.SymbolWidth * scaledXDimension + (2 * leftMargin);
                 }
                 
-                // For PDF417, barHeight2 is replaced by the symbol height so later steps treat the
+                // For PDF417, scaledBarHeight is replaced by the symbol height so later steps treat the
                 // whole symbol as the bar area.
-                barHeight2 = PC417.SymbolHeight * barSegmentHeight;
+                scaledBarHeight = PC417.SymbolHeight * scaledXDimension;
                 
-                barcodeHeight = barcodeHeight + PC417.SymbolHeight * barSegmentHeight + scaledQuietZoneHeight * 2;
+                barcodeHeight = barcodeHeight + PC417.SymbolHeight * scaledXDimension + scaledTopMargin * 2;
 
             }
             else if (symbology == Symbologies.MicroPDF417)
@@ -913,14 +913,14 @@ namespace MidaDex.DatabarServerControl
 
                 float PDF417_TopMargin;
                 
-                PDF417_TopMargin = scaledQuietZoneHeight;
+                PDF417_TopMargin = scaledTopMargin;
 
                 MicroPDF417 MC17;
-                MC17 = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), barSegmentHeight, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                MC17 = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
 
-                barcodeWidth = MC17.SymbolWidth * barSegmentHeight + (2 * leftMargin);
-                barcodeHeight = barcodeHeight + (MC17.SymbolHeight * barSegmentHeight);
-                barHeight2 = MC17.SymbolHeight * barSegmentHeight;
+                barcodeWidth = MC17.SymbolWidth * scaledXDimension + (2 * leftMargin);
+                barcodeHeight = barcodeHeight + (MC17.SymbolHeight * scaledXDimension);
+                scaledBarHeight = MC17.SymbolHeight * scaledXDimension;
 
             }
 
@@ -1123,8 +1123,8 @@ namespace MidaDex.DatabarServerControl
             // the bars move right by 7 modules.
             if (applyEncodingOffset == true && symbology == Symbologies.Code128)
             {
-                barcodeWidth = barcodeWidth + Math.Max(7 * barSegmentHeight, compositeWidth - (float)countSize);
-                leftMargin = leftMargin + 7 * barSegmentHeight;
+                barcodeWidth = barcodeWidth + Math.Max(7 * scaledXDimension, compositeWidth - (float)countSize);
+                leftMargin = leftMargin + 7 * scaledXDimension;
             }
 
             if (compositeWidth > barcodeWidth)
@@ -1257,12 +1257,12 @@ namespace MidaDex.DatabarServerControl
 
                     if (symbology == Symbologies.Code128)
                     {
-                        desY = (float)(leftMargin - (7 * barSegmentHeight));
+                        desY = (float)(leftMargin - (7 * scaledXDimension));
 
                         barScale = 0;
-                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
                         
-                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
+                        hrTextGap = (PDF.SymbolHeight + 1) * scaledXDimension;
                         barcodeHeight = barcodeHeight + hrTextGap;
 
                         // The composite is painted before the linear symbol, so where the two
@@ -1295,19 +1295,19 @@ namespace MidaDex.DatabarServerControl
                         if (symbology == Symbologies.UPCe)
                         {
                             PDFType = 2;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            PDF417_Y = (float)((float)6 * scaledXDimension);
                             desPDFS2 = 50;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
                             PDFType = 3;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            PDF417_Y = (float)((float)6 * scaledXDimension);
                             desPDFS2 = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                             PDFType = 4;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
+                            PDF417_Y = (float)((float)6 * scaledXDimension);
                             desPDFS2 = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
@@ -1315,14 +1315,14 @@ namespace MidaDex.DatabarServerControl
                             PDFType = 2;
 
                             PDFLeft = leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDF417_Y = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
                             PDFType = 3;
 
-                            PDFLeft = (float)(barcodeWidth - barSegmentHeight - leftMargin);
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDFLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
+                            PDF417_Y = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
@@ -1335,17 +1335,17 @@ namespace MidaDex.DatabarServerControl
 
                             PDFType = 4;
 
-                            PDFLeft = barcodeWidth + barSegmentHeight - leftMargin;
-                            PDFLeft = PDFLeft - (float)2 * barSegmentHeight;
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDFLeft = barcodeWidth + scaledXDimension - leftMargin;
+                            PDFLeft = PDFLeft - (float)2 * scaledXDimension;
+                            PDF417_Y = (float)scaledXDimension;
 
                             myCI = null;
                         }
                         else if (symbology == Symbologies.DatabarExpanded)
                         {
                             PDFType = 4;
-                            PDFLeft = barSegmentHeight + leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            PDFLeft = scaledXDimension + leftMargin;
+                            PDF417_Y = (float)scaledXDimension;
                         }
 
                         // End 1D specific bar heights
@@ -1353,7 +1353,7 @@ namespace MidaDex.DatabarServerControl
                         // Start normal 2D barcodes
                         float normal2D_Top;
 
-                        normal2D_Top = scaledQuietZoneHeight;
+                        normal2D_Top = scaledTopMargin;
 
                         if (captionAbove != "")
                         {
@@ -1363,25 +1363,25 @@ namespace MidaDex.DatabarServerControl
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), barSegmentHeight, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
-                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * barSegmentHeight;
+                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * scaledXDimension;
                         }
                         else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - scaledXDimension - MC.SymbolWidth * scaledXDimension);
                             MC.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * barSegmentHeight) - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - MC.SymbolWidth * scaledXDimension);
                             MC.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
+                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - MC.SymbolWidth * scaledXDimension);
                             MC.LeftMarginPixels += originX;
 
                             float desDiff;
@@ -1389,7 +1389,7 @@ namespace MidaDex.DatabarServerControl
                             // This must match the shift made in the measuring pass, or the guard
                             // positions from LayoutElements no longer line up with the widened
                             // image.
-                            desDiff = MC.SymbolWidth * barSegmentHeight - (float)((float)desPDFS2 * barSegmentHeight);
+                            desDiff = MC.SymbolWidth * scaledXDimension - (float)((float)desPDFS2 * scaledXDimension);
 
                             barcodeWidth = barcodeWidth + desDiff;
                             leftMargin = leftMargin + desDiff;
@@ -1405,14 +1405,14 @@ namespace MidaDex.DatabarServerControl
 
                         if (hasSupplementTwo == true)
                         {
-                            MC.LeftMarginPixels -= (scaledLeftMargin + (float)(20 * barSegmentHeight));
+                            MC.LeftMarginPixels -= (scaledSuppSeparation + (float)(20 * scaledXDimension));
                         }
                         else  if (hasSupplementFive == true)
                         {
-                            MC.LeftMarginPixels -= (scaledLeftMargin + (float)(47 * barSegmentHeight));
+                            MC.LeftMarginPixels -= (scaledSuppSeparation + (float)(47 * scaledXDimension));
                         }
                         
-                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * barSegmentHeight + PDF417_Y);
+                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * scaledXDimension + PDF417_Y);
 
                         if (captionAbove != "")
                         {
@@ -1423,7 +1423,7 @@ namespace MidaDex.DatabarServerControl
 
                         if (showBottomText == true && hrTextPosition == Text_Location.AboveBarcode)
                         {
-                            MC.TopMarginPixels = MC.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+                            MC.TopMarginPixels = MC.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
                             if (symbology == Symbologies.DatabarExpanded)
                             {
@@ -1434,14 +1434,14 @@ namespace MidaDex.DatabarServerControl
 
                         MC.PaintMicroPDF417(dcGfx);
                         
-                        hrTextGap = MC.SymbolHeight * barSegmentHeight;
+                        hrTextGap = MC.SymbolHeight * scaledXDimension;
 
                         // Start Paint aXCD                        
                       
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                             float FakeTopTick;
-                            FakeTopTick = scaledQuietZoneHeight + hrTextGap;
+                            FakeTopTick = scaledTopMargin + hrTextGap;
 
                             float PDF417_Left;
                             PDF417_Left = 0;                            
@@ -1453,7 +1453,7 @@ namespace MidaDex.DatabarServerControl
 
                             if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
                             {
-                                FakeTopTick = FakeTopTick + measuredTextHeight + scaledModuleWidth;
+                                FakeTopTick = FakeTopTick + measuredTextHeight + scaledTextMargin;
                             }
 
                             if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
@@ -1464,16 +1464,16 @@ namespace MidaDex.DatabarServerControl
                             {
                                 if (showBottomText == true)
                                 {
-                                    PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                                    PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
                                 }
                                 else
                                 {
-                                    PDF417_Left = leftMargin + barSegmentHeight;
+                                    PDF417_Left = leftMargin + scaledXDimension;
                                 }
                             }
                             else
                             {
-                                PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                                PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
                             }
 
                             PDF417_Left = PDF417_Left + originX;
@@ -1489,20 +1489,20 @@ namespace MidaDex.DatabarServerControl
                             // rows of two modules each; the middle row moves out one module on
                             // both sides. The three rows fill the six modules reserved in PDF417_Y
                             // for UPC/EAN.
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2* barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, FakeTopTick, scaledXDimension, (float)(2* scaledXDimension));
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+                            FakeTopTick = (float)(FakeTopTick + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(TickColor, PDF417_Left - barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor,  PDF417_Left + (desPDFS2 + 1) * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left - scaledXDimension, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(TickColor,  PDF417_Left + (desPDFS2 + 1) * scaledXDimension, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+                            FakeTopTick = (float)(FakeTopTick + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+                            FakeTopTick = (float)(FakeTopTick + 2 * scaledXDimension);
                                                         
                             TickColor.Dispose();
                             TickColor = null;
@@ -1552,7 +1552,7 @@ namespace MidaDex.DatabarServerControl
 
                 PDF417 Compacted;
 
-                Compacted = new PDF417((float)(scaledQuietZoneHeight), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                Compacted = new PDF417((float)(scaledTopMargin), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                 Compacted.DrawPDF417Barcode(dcGfx);
 
                 // end pdf 417
@@ -1564,7 +1564,7 @@ namespace MidaDex.DatabarServerControl
             if (symbology == Symbologies.MicroPDF417)
             {
                 MicroPDF417 MC417;
-                MC417 = new MicroPDF417((float)(leftMargin + originX), (float)(scaledQuietZoneHeight + moduleSpacing), barSegmentHeight, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                MC417 = new MicroPDF417((float)(leftMargin + originX), (float)(scaledTopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
                 MC417.PaintMicroPDF417(dcGfx);
             }
 

@@ -85,8 +85,8 @@ namespace MidaDex.DatabarServerControl
 		private Bitmap barcodeImage;
 		private float barcodeWidth, barcodeHeight;
 		/// <summary>The module (X dimension) in pixels.</summary>
-		private float barSegmentHeight;
-		private float barHeight2, scaledModuleWidth, scaledQuietZoneHeight, scaledLeftMargin, scaledSecondaryHeight;
+		private float scaledXDimension;
+		private float scaledBarHeight, scaledTextMargin, scaledTopMargin, scaledSuppSeparation, scaledSecondaryHeight;
 		private float secondaryRatio = 0;
 		private float leftMargin, captionSpacing, bottomPadding;
 		/// <summary>Heights of the caption above and the caption below.</summary>

@@ -196,16 +196,16 @@ namespace MidaDex.DatabarServerControl
                         if (symbology == Symbologies.Autodetect)
                         {
                             float yTMP;
-                            yTMP = leftMargin - (6 * barSegmentHeight);
+                            yTMP = leftMargin - (6 * scaledXDimension);
                             barScale = 0;
-                            pdf417CC = new PDF417(scaledQuietZoneHeight + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, 
-                                                           PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, 
+                            pdf417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, 
+                                                           PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, 
                                                            pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
 
-                            DatabarBarcodeTotalWidth = pdf417CC.SymbolWidth * barSegmentHeight;
+                            DatabarBarcodeTotalWidth = pdf417CC.SymbolWidth * scaledXDimension;
 
-                            hrTextGap = pdf417CC.SymbolHeight * barSegmentHeight;
-                            barcodeHeight = barcodeHeight + (hrTextGap + barSegmentHeight);
+                            hrTextGap = pdf417CC.SymbolHeight * scaledXDimension;
+                            barcodeHeight = barcodeHeight + (hrTextGap + scaledXDimension);
                         }
                         else
                         {
@@ -233,19 +233,19 @@ namespace MidaDex.DatabarServerControl
                             if (symbology == Symbologies.UPCe)
                             {
                                 AddonGuardSpaceModul = 2;
-                                AddonBarHeightPixels = 6 * barSegmentHeight;
+                                AddonBarHeightPixels = 6 * scaledXDimension;
                                 GuardSpaceModul = 50;
                             }
                             else if (symbology == Symbologies.Ean8)
                             {
                                 AddonGuardSpaceModul = 3;
-                                AddonBarHeightPixels = 6 * barSegmentHeight;
+                                AddonBarHeightPixels = 6 * scaledXDimension;
                                 GuardSpaceModul = 66;
                             }
                             else if (symbology == Symbologies.Ean13 | symbology == Symbologies.UPCa)
                             {
                                 AddonGuardSpaceModul = 4;
-                                AddonBarHeightPixels = 6 * barSegmentHeight;
+                                AddonBarHeightPixels = 6 * scaledXDimension;
                                 GuardSpaceModul = 94;
                             }
                             else if (symbology == Symbologies.DatabarStacked | symbology == Symbologies.DatabarStackedOmnidirectional)
@@ -254,13 +254,13 @@ namespace MidaDex.DatabarServerControl
                                 // In the composite branches AddonBarHeight holds the composite's x
                                 // position rather than a height.
                                 AddonBarHeight = leftMargin;
-                                AddonBarHeightPixels = barSegmentHeight;
+                                AddonBarHeightPixels = scaledXDimension;
                             }
                             else if (symbology == Symbologies.DatabarLimited)
                             {
                                 AddonGuardSpaceModul = 3;
-                                AddonBarHeight = barcodeWidth - barSegmentHeight - leftMargin;
-                                AddonBarHeightPixels = barSegmentHeight;
+                                AddonBarHeight = barcodeWidth - scaledXDimension - leftMargin;
+                                AddonBarHeightPixels = scaledXDimension;
                             }
                             else if (symbology == Symbologies.Databar | symbology == Symbologies.DatabarTruncated)
                             {
@@ -275,21 +275,21 @@ namespace MidaDex.DatabarServerControl
                                 }
 
                                 AddonGuardSpaceModul = 4;
-                                AddonBarHeight = barcodeWidth + barSegmentHeight - leftMargin;
-                                AddonBarHeight = AddonBarHeight - (2 * barSegmentHeight);
-                                AddonBarHeightPixels = barSegmentHeight;
+                                AddonBarHeight = barcodeWidth + scaledXDimension - leftMargin;
+                                AddonBarHeight = AddonBarHeight - (2 * scaledXDimension);
+                                AddonBarHeightPixels = scaledXDimension;
 
                                 ci = null;
                             }
                             else if (symbology == Symbologies.DatabarExpanded)
                             {
                                 AddonGuardSpaceModul = 4;
-                                AddonBarHeight = barSegmentHeight + leftMargin;
-                                AddonBarHeightPixels = barSegmentHeight;
+                                AddonBarHeight = scaledXDimension + leftMargin;
+                                AddonBarHeightPixels = scaledXDimension;
                             }
 
                             float CompYAxys;
-                            CompYAxys = scaledQuietZoneHeight;
+                            CompYAxys = scaledTopMargin;
 
                             // A caption above pushes the composite down by the caption height plus
                             // its spacing.
@@ -298,7 +298,7 @@ namespace MidaDex.DatabarServerControl
                                 CompYAxys = CompYAxys + (barScale + captionSpacing);
                             }
 
-                            mp = new MicroPDF417(AddonBarHeight + originX, CompYAxys + moduleSpacing, barSegmentHeight, xToYRatio, strMicroCC, ForeColor, 
+                            mp = new MicroPDF417(AddonBarHeight + originX, CompYAxys + moduleSpacing, scaledXDimension, xToYRatio, strMicroCC, ForeColor, 
                                                        BackColor, AddonGuardSpaceModul, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, 
                                                        CaptionAbove, barScale, captionSpacing);
 
@@ -306,23 +306,23 @@ namespace MidaDex.DatabarServerControl
                             {
                                 // The composite is shifted left by its own width, so its right
                                 // edge lands on the x position it was created with.
-                                mp.LeftMarginPixels = mp.LeftMarginPixels - (mp.SymbolWidth * barSegmentHeight);
+                                mp.LeftMarginPixels = mp.LeftMarginPixels - (mp.SymbolWidth * scaledXDimension);
                             }
                             else if (symbology == Symbologies.UPCe | symbology == Symbologies.UPCa)
                             {
                                 // The composite's right edge is aligned with the end of the bars,
                                 // leaving room for the leading-digit text and one guard module.
-                                mp.LeftMarginPixels = barcodeWidth - leftMargin - UPCEANAddonGuard - barSegmentHeight - (mp.SymbolWidth * barSegmentHeight);
+                                mp.LeftMarginPixels = barcodeWidth - leftMargin - UPCEANAddonGuard - scaledXDimension - (mp.SymbolWidth * scaledXDimension);
                                 mp.LeftMarginPixels = mp.LeftMarginPixels + originX;
                             }
                             else if (symbology == Symbologies.Ean13)
                             {
-                                mp.LeftMarginPixels = barcodeWidth - leftMargin - barSegmentHeight * 3 - (mp.SymbolWidth * barSegmentHeight);
+                                mp.LeftMarginPixels = barcodeWidth - leftMargin - scaledXDimension * 3 - (mp.SymbolWidth * scaledXDimension);
                                 mp.LeftMarginPixels = mp.LeftMarginPixels + originX;
                             }
                             else if (symbology == Symbologies.Ean8)
                             {
-                                mp.LeftMarginPixels = barcodeWidth - leftMargin + barSegmentHeight - (mp.SymbolWidth * barSegmentHeight);
+                                mp.LeftMarginPixels = barcodeWidth - leftMargin + scaledXDimension - (mp.SymbolWidth * scaledXDimension);
                                 mp.LeftMarginPixels = mp.LeftMarginPixels + originX;
 
                                 float Add;
@@ -330,9 +330,9 @@ namespace MidaDex.DatabarServerControl
                                 // linkage bars. When it is, the image is widened by the excess and
                                 // every stored linear position is moved right by the same amount,
                                 // so the bars stay centred under the composite. For example, a
-                                // 70-module composite at barSegmentHeight 2 gives Add = (70 - 66)
+                                // 70-module composite at scaledXDimension 2 gives Add = (70 - 66)
                                 // * 2 = 8 px.
-                                Add = (mp.SymbolWidth * barSegmentHeight) - (GuardSpaceModul * barSegmentHeight);
+                                Add = (mp.SymbolWidth * scaledXDimension) - (GuardSpaceModul * scaledXDimension);
                                 barcodeWidth = barcodeWidth + Add;
                                 leftMargin = leftMargin + Add;
                                 mp.LeftMarginPixels = mp.LeftMarginPixels + Add;
@@ -352,17 +352,17 @@ namespace MidaDex.DatabarServerControl
                             // This matches the width added to barcodeWidth for the same case.
                             if (hasSupplementTwo)
                             {
-                                mp.LeftMarginPixels = mp.LeftMarginPixels - (scaledLeftMargin + (20 * barSegmentHeight));
+                                mp.LeftMarginPixels = mp.LeftMarginPixels - (scaledSuppSeparation + (20 * scaledXDimension));
                             }
                             else if (hasSupplementFive)
                             {
-                                mp.LeftMarginPixels = mp.LeftMarginPixels - (scaledLeftMargin + (47 * barSegmentHeight));
+                                mp.LeftMarginPixels = mp.LeftMarginPixels - (scaledSuppSeparation + (47 * scaledXDimension));
                             }
 
-                            DatabarBarcodeTotalWidth = mp.SymbolWidth * barSegmentHeight;
+                            DatabarBarcodeTotalWidth = mp.SymbolWidth * scaledXDimension;
                             // The composite adds its own height plus the linkage bars that sit
                             // between it and the linear symbol.
-                            barcodeHeight = barcodeHeight + (mp.SymbolHeight * barSegmentHeight + AddonBarHeightPixels);
+                            barcodeHeight = barcodeHeight + (mp.SymbolHeight * scaledXDimension + AddonBarHeightPixels);
                             
                             if (captionAbove != "")
                             {
@@ -373,7 +373,7 @@ namespace MidaDex.DatabarServerControl
                             {
                                 // Human-readable text placed above the bars pushes the composite
                                 // down by the text height plus one module width.
-                                mp.TopMarginPixels = mp.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+                                mp.TopMarginPixels = mp.TopMarginPixels + scaledTextMargin + measuredTextHeight;
                                 if (symbology == Symbologies.DatabarExpanded)
                                 {
                                     mp.TopMarginPixels = mp.TopMarginPixels + expandedStackHeight + measuredTextHeight;
@@ -383,17 +383,17 @@ namespace MidaDex.DatabarServerControl
                                 }
                             }
 
-                            hrTextGap = mp.SymbolHeight * barSegmentHeight;
+                            hrTextGap = mp.SymbolHeight * scaledXDimension;
                             // The linkage guard is three rows of paired one-module bars, each two
                             // modules tall. The middle pair sits one module further out on each
                             // side. That gives 6 modules of height in total, which matches
-                            // AddonBarHeightPixels = 6 * barSegmentHeight.
+                            // AddonBarHeightPixels = 6 * scaledXDimension.
                             if (symbology == Symbologies.UPCe | symbology == Symbologies.Ean8 | symbology == Symbologies.Ean13 | symbology == Symbologies.UPCa)
                             {
                                 float TopStart;
                                 float BarCodeLeftStart;
 
-                                TopStart = scaledQuietZoneHeight + hrTextGap;
+                                TopStart = scaledTopMargin + hrTextGap;
                                 BarCodeLeftStart = 0;
 
                                 if (captionAbove != "")
@@ -403,7 +403,7 @@ namespace MidaDex.DatabarServerControl
                                 
                                 if (hrTextPosition == PositionType.Above && showBottomText)
                                 {
-                                    TopStart = TopStart + (measuredTextHeight + scaledModuleWidth);
+                                    TopStart = TopStart + (measuredTextHeight + scaledTextMargin);
                                 }
 
                                 if (symbology == Symbologies.UPCa | symbology == Symbologies.Ean8)
@@ -414,36 +414,36 @@ namespace MidaDex.DatabarServerControl
                                 {
                                     if (showBottomText)
                                     {
-                                        BarCodeLeftStart = leftMargin + UPCEANAddonGuard + barSegmentHeight;
+                                        BarCodeLeftStart = leftMargin + UPCEANAddonGuard + scaledXDimension;
                                     }
                                     else
                                     {
-                                        BarCodeLeftStart = leftMargin + barSegmentHeight;
+                                        BarCodeLeftStart = leftMargin + scaledXDimension;
                                     }
                                 }
                                 else
                                 {
-                                    BarCodeLeftStart = leftMargin + UPCEANAddonGuard + barSegmentHeight;
+                                    BarCodeLeftStart = leftMargin + UPCEANAddonGuard + scaledXDimension;
                                 }
 
                                 BarCodeLeftStart = BarCodeLeftStart + originX;
                                 TopStart = TopStart + moduleSpacing;
                                 SolidBrush Sol = new SolidBrush(ForeColor);
                                 
-                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart, TopStart, barSegmentHeight, (2 * barSegmentHeight));
+                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart, TopStart, scaledXDimension, (2 * scaledXDimension));
                                 // The second bar of each pair sits GuardSpaceModul modules to the
-                                // right. For example, with EAN-13 and barSegmentHeight 2 it is 94
+                                // right. For example, with EAN-13 and scaledXDimension 2 it is 94
                                 // * 2 = 188 px from the first bar.
-                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart + GuardSpaceModul * barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
+                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart + GuardSpaceModul * scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
 
-                                TopStart = TopStart + (2 * barSegmentHeight);
-                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart - barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart + (GuardSpaceModul + 1) * barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
+                                TopStart = TopStart + (2 * scaledXDimension);
+                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart - scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
+                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart + (GuardSpaceModul + 1) * scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
 
-                                TopStart = TopStart + 2 * barSegmentHeight;
-                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart + GuardSpaceModul * barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                                TopStart = TopStart + 2 * barSegmentHeight;
+                                TopStart = TopStart + 2 * scaledXDimension;
+                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart, TopStart, scaledXDimension, (2 * scaledXDimension));
+                                DatabarGraph.FillRectangle(Sol, BarCodeLeftStart + GuardSpaceModul * scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
+                                TopStart = TopStart + 2 * scaledXDimension;
 
                                 Sol.Dispose();
                                 Sol = null;
@@ -458,13 +458,13 @@ namespace MidaDex.DatabarServerControl
                 intSCaptionHeight = 0;
 
                 // A quiet zone is added at both the top and the bottom.
-                barcodeHeight = barcodeHeight + scaledQuietZoneHeight * 2;
+                barcodeHeight = barcodeHeight + scaledTopMargin * 2;
 
                 if (showBottomText)
                 {
                     if (symbology != Symbologies.PDF417 | symbology != Symbologies.MicroPDF417)
                     {
-                        barcodeHeight = barcodeHeight + scaledModuleWidth;
+                        barcodeHeight = barcodeHeight + scaledTextMargin;
                     }
                 }
 
@@ -476,8 +476,8 @@ namespace MidaDex.DatabarServerControl
                             if (code128Set != Code128CharacterSets.SetC)
                             {
                                 // Outside Set C every character counts as one 11-module symbol.
-                                // For example, 10 characters at barSegmentHeight 2 adds 220 px.
-                                barcodeWidth = barcodeWidth + 11 * barSegmentHeight * dataDigits.Length;
+                                // For example, 10 characters at scaledXDimension 2 adds 220 px.
+                                barcodeWidth = barcodeWidth + 11 * scaledXDimension * dataDigits.Length;
                             }
                             else
                             {
@@ -487,12 +487,12 @@ namespace MidaDex.DatabarServerControl
                                 // gives 3 + (13 - 3) / 2 = 8 symbols, which is 88 modules. Integer
                                 // division drops an odd character left over.
                                 PairCount = (dataDigits.Length - 3) / 2;
-                                barcodeWidth = barcodeWidth + 11 * barSegmentHeight * 3;
-                                barcodeWidth = barcodeWidth + 11 * barSegmentHeight * PairCount;
+                                barcodeWidth = barcodeWidth + 11 * scaledXDimension * 3;
+                                barcodeWidth = barcodeWidth + 11 * scaledXDimension * PairCount;
                             }
                             // This adds 3 more modules after the character symbols.
-                            barcodeWidth = barcodeWidth + 3 * barSegmentHeight;
-                            barcodeHeight = barcodeHeight + barHeight2;
+                            barcodeWidth = barcodeWidth + 3 * scaledXDimension;
+                            barcodeHeight = barcodeHeight + scaledBarHeight;
                             break;
                         }
                     case Symbologies.Ean13:
@@ -507,21 +507,21 @@ namespace MidaDex.DatabarServerControl
                             }
                             // The EAN-13 width is both margins, the leading-digit text width, 23
                             // fixed modules and 11 seven-module digits. For example, margin 10 and
-                            // barSegmentHeight 2 gives 20 + 46 + 154 = 220 px plus the digit
+                            // scaledXDimension 2 gives 20 + 46 + 154 = 220 px plus the digit
                             // width.
                             barcodeWidth = intSCaptionHeight + (leftMargin * 2F);
-                            barcodeWidth = barcodeWidth + (barSegmentHeight * 23);
-                            barcodeWidth = barcodeWidth + 11 * (7 * barSegmentHeight);
+                            barcodeWidth = barcodeWidth + (scaledXDimension * 23);
+                            barcodeWidth = barcodeWidth + 11 * (7 * scaledXDimension);
                             if (hasSupplementTwo)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (20 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension));
                             }
                             else if (hasSupplementFive)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (47 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension));
                             }
 
-                            barcodeHeight = barcodeHeight + barHeight2;
+                            barcodeHeight = barcodeHeight + scaledBarHeight;
                             if (showBottomText)
                             {
                                 barcodeHeight = barcodeHeight + (measuredTextHeight * 0.5F);
@@ -529,34 +529,34 @@ namespace MidaDex.DatabarServerControl
                             else
                             {
                                 // Without human-readable text the height is set to 1.75 ×
-                                // barHeight2, and whatever was accumulated above is not kept. For
-                                // example, barHeight2 40 gives 70.
-                                barcodeHeight = barHeight2 + barHeight2 * 0.75F;
+                                // scaledBarHeight, and whatever was accumulated above is not kept. For
+                                // example, scaledBarHeight 40 gives 70.
+                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
                             }
                             break;
                         }
                     case Symbologies.Ean8:
                         {
                             barcodeWidth = leftMargin * 2F;
-                            barcodeWidth = barcodeWidth + barSegmentHeight * 11;
-                            barcodeWidth = barcodeWidth + dataDigits.Length * (7 * barSegmentHeight);
+                            barcodeWidth = barcodeWidth + scaledXDimension * 11;
+                            barcodeWidth = barcodeWidth + dataDigits.Length * (7 * scaledXDimension);
                             if (hasSupplementTwo)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (20 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension));
                             }
                             else if (hasSupplementFive)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (47 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension));
                             }
 
-                            barcodeHeight = barcodeHeight + barHeight2;
+                            barcodeHeight = barcodeHeight + scaledBarHeight;
                             if (showBottomText)
                             {
                                 barcodeHeight = barcodeHeight + measuredTextHeight * 0.5F;
                             }
                             else
                             {
-                                barcodeHeight = barHeight2 + barHeight2 * 0.75F;
+                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
                             }
 
                             break;
@@ -565,27 +565,27 @@ namespace MidaDex.DatabarServerControl
                         {
                             intSCaptionHeight = MeasureText(DatabarGraph, textFont, dataDigits.Substring(1, 1));
                             barcodeWidth = 2 * intSCaptionHeight + (leftMargin * 2F);
-                            barcodeWidth = barcodeWidth + barSegmentHeight * 12;
+                            barcodeWidth = barcodeWidth + scaledXDimension * 12;
                             // For UPC-E, every digit except two is drawn as 7 modules. The two
                             // measured digit widths are added as text space.
-                            barcodeWidth = barcodeWidth + 7 * barSegmentHeight * (dataDigits.Length - 2);
+                            barcodeWidth = barcodeWidth + 7 * scaledXDimension * (dataDigits.Length - 2);
                             if (hasSupplementTwo)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (20 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension));
                             }
                             else if (hasSupplementFive)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (47 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension));
                             }
 
-                            barcodeHeight = barcodeHeight + barHeight2;
+                            barcodeHeight = barcodeHeight + scaledBarHeight;
                             if (showBottomText)
                             {
                                 barcodeHeight = barcodeHeight + measuredTextHeight * 0.5F;
                             }
                             else
                             {
-                                barcodeHeight = barHeight2 + barHeight2 * 0.75F;
+                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
                             }
 
                             break;
@@ -594,25 +594,25 @@ namespace MidaDex.DatabarServerControl
                         {
                             intSCaptionHeight = MeasureText(DatabarGraph, textFont, dataDigits.Substring(1, 1));
                             barcodeWidth = 2 * intSCaptionHeight + leftMargin * 2;
-                            barcodeWidth = barcodeWidth + barSegmentHeight * 13;
-                            barcodeWidth = barcodeWidth + dataDigits.Length * (7 * barSegmentHeight);
+                            barcodeWidth = barcodeWidth + scaledXDimension * 13;
+                            barcodeWidth = barcodeWidth + dataDigits.Length * (7 * scaledXDimension);
                             if (hasSupplementTwo)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (20 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension));
                             }
                             else if (hasSupplementFive)
                             {
-                                barcodeWidth = barcodeWidth + (scaledLeftMargin + (47 * barSegmentHeight));
+                                barcodeWidth = barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension));
                             }
 
-                            barcodeHeight = barcodeHeight + barHeight2;
+                            barcodeHeight = barcodeHeight + scaledBarHeight;
                             if (showBottomText)
                             {
                                 barcodeHeight = barcodeHeight + measuredTextHeight * 0.5F;
                             }
                             else
                             {
-                                barcodeHeight = barHeight2 + barHeight2 * 0.75F;
+                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
                             }
 
                             break;
@@ -671,7 +671,7 @@ namespace MidaDex.DatabarServerControl
                                 ChecksIn22 = ChecksIn22 * 13;
                             }
 
-                            barcodeHeight = barcodeHeight + barSegmentHeight * 1F;
+                            barcodeHeight = barcodeHeight + scaledXDimension * 1F;
 
                             ExpandedLinBarHeight = 0;
                             ExpandedLinBarHeightTemp = 0;
@@ -679,7 +679,7 @@ namespace MidaDex.DatabarServerControl
                             int ExpandedChar, counter22;
                             // Each row takes ChecksIn22 element digits and is framed by a "11" at
                             // each end. The row width is the sum of its digits in modules, and the
-                            // widest row sets the symbol width. Every row adds barHeight2 to the
+                            // widest row sets the symbol width. Every row adds scaledBarHeight to the
                             // height.
                             for (counter22 = 0; counter22 <= dataDigits.Length - 1 - 1; counter22 += ChecksIn22)
                             {
@@ -697,7 +697,7 @@ namespace MidaDex.DatabarServerControl
 
                                 for (ExpandedChar = 0; ExpandedChar <= ExpandedBits.Length - 1; ExpandedChar++)
                                 {
-                                    ExpandedLinBarHeightTemp = ExpandedLinBarHeightTemp + (barSegmentHeight) * int.Parse(ExpandedBits.Substring(ExpandedChar, 1));
+                                    ExpandedLinBarHeightTemp = ExpandedLinBarHeightTemp + (scaledXDimension) * int.Parse(ExpandedBits.Substring(ExpandedChar, 1));
                                 }
                                 if (ExpandedLinBarHeightTemp > ExpandedLinBarHeight)
                                 {
@@ -705,13 +705,13 @@ namespace MidaDex.DatabarServerControl
                                 }
                                 ExpandedLinBarHeightTemp = 0; 
                                 ExpandedChecksCountIn22 = ExpandedChecksCountIn22 + 1;
-                                barcodeHeight = barcodeHeight + barHeight2;
+                                barcodeHeight = barcodeHeight + scaledBarHeight;
                             }
 
                             this.Linears = ExpandedChecksCountIn22;
                             // Each separator between rows adds 3 modules of height. For example, 3
-                            // rows add 2 * 3 * barSegmentHeight.
-                            barcodeHeight = barcodeHeight + ((ExpandedChecksCountIn22 - 1) * 3 * barSegmentHeight);
+                            // rows add 2 * 3 * scaledXDimension.
+                            barcodeHeight = barcodeHeight + ((ExpandedChecksCountIn22 - 1) * 3 * scaledXDimension);
                             lngBarsWidth = lngBarsWidth + ExpandedLinBarHeight;
                         }
                         else
@@ -720,9 +720,9 @@ namespace MidaDex.DatabarServerControl
                             {
                                 // int.Parse throws if dataDigits holds anything other than single
                                 // digits.
-                                lngBarsWidth = lngBarsWidth + barSegmentHeight * int.Parse(dataDigits.Substring(intCounter, 1));
+                                lngBarsWidth = lngBarsWidth + scaledXDimension * int.Parse(dataDigits.Substring(intCounter, 1));
                             }
-                            barcodeHeight = barcodeHeight + barHeight2;
+                            barcodeHeight = barcodeHeight + scaledBarHeight;
                         }
 
                         lngBarsWidth = lngBarsWidth + leftMargin * 2;
@@ -730,7 +730,7 @@ namespace MidaDex.DatabarServerControl
                         if (symbology == Symbologies.DatabarStacked | symbology == Symbologies.DatabarStackedOmnidirectional)
                         {
                             // Stacked symbols get 4 extra modules of width.
-                            lngBarsWidth = lngBarsWidth + barSegmentHeight * 4;
+                            lngBarsWidth = lngBarsWidth + scaledXDimension * 4;
                         }
                         barcodeWidth = lngBarsWidth;
 
@@ -752,9 +752,9 @@ namespace MidaDex.DatabarServerControl
                             {
                                 // In pixel units the module height is truncated to a whole pixel
                                 // and is at least 1. The top row is 5 modules, the bottom row is
-                                // 7, and the separator is 1. For example, barHeight2 40 gives x =
+                                // 7, and the separator is 1. For example, scaledBarHeight 40 gives x =
                                 // 3, so 15 + 21 + 3 = 39 px before the quiet zones are added.
-                                x = (int)(barHeight2 / 13);
+                                x = (int)(scaledBarHeight / 13);
                                 if (x < 1)
                                 {
                                     x = 1;
@@ -765,29 +765,29 @@ namespace MidaDex.DatabarServerControl
                             }
                             else
                             {
-                                x = barHeight2 / 13;
+                                x = scaledBarHeight / 13;
                                 Top = x * 5;
                                 Bottom = x * 7;
                                 QuietZone = x;
                             }
                             // Stacked height is computed from scratch here and replaces what was
                             // accumulated above, then the composite gap is added back.
-                            barcodeHeight = QuietZone + Top + Bottom + (scaledQuietZoneHeight * 2);
+                            barcodeHeight = QuietZone + Top + Bottom + (scaledTopMargin * 2);
                             if (showBottomText)
                             {
-                                barcodeHeight = barcodeHeight + scaledModuleWidth;
+                                barcodeHeight = barcodeHeight + scaledTextMargin;
                             }
                             barcodeHeight = barcodeHeight + hrTextGap;
                         }
                         else if (symbology == Symbologies.DatabarStackedOmnidirectional)
                         {
                             // Omnidirectional stacked is two full-height rows plus a 3-module
-                            // separator. For example, barHeight2 40 and barSegmentHeight 2 gives
+                            // separator. For example, scaledBarHeight 40 and scaledXDimension 2 gives
                             // 86 px plus the quiet zones.
-                            barcodeHeight = barHeight2 * 2 + (3 * barSegmentHeight) + (scaledQuietZoneHeight * 2);
+                            barcodeHeight = scaledBarHeight * 2 + (3 * scaledXDimension) + (scaledTopMargin * 2);
                             if (showBottomText)
                             {
-                                barcodeHeight = barcodeHeight + scaledModuleWidth;
+                                barcodeHeight = barcodeHeight + scaledTextMargin;
                             }
                             barcodeHeight = barcodeHeight + hrTextGap;
                         }
@@ -821,8 +821,8 @@ namespace MidaDex.DatabarServerControl
 
                         PDF417 pdf417 = null;
 
-                        pdf417 = new PDF417(scaledQuietZoneHeight + moduleSpacing, leftMargin + originX, dataDigits, 
-                            applyTilde, tmpPDF417CompMode, barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, 
+                        pdf417 = new PDF417(scaledTopMargin + moduleSpacing, leftMargin + originX, dataDigits, 
+                            applyTilde, tmpPDF417CompMode, scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, 
                             pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
 
                         pdf417.PDFGraphics = DatabarGraph;
@@ -838,10 +838,10 @@ namespace MidaDex.DatabarServerControl
                             barcodeWidth = pdf417.SymbolWidth + (leftMargin * 2);
                         }
 
-                        // barHeight2 is replaced by the PDF417 symbol height and is used that way
+                        // scaledBarHeight is replaced by the PDF417 symbol height and is used that way
                         // afterwards.
-                        barHeight2 = pdf417.SymbolHeight * barSegmentHeight;
-                        barcodeHeight = barcodeHeight + ((pdf417.SymbolHeight * barSegmentHeight) + (scaledQuietZoneHeight * 2));
+                        scaledBarHeight = pdf417.SymbolHeight * scaledXDimension;
+                        barcodeHeight = barcodeHeight + ((pdf417.SymbolHeight * scaledXDimension) + (scaledTopMargin * 2));
                         break;
                     case Symbologies.MicroPDF417:
                         if ((BackColor != System.Drawing.Color.Transparent) && (m_BackgroundLowerThan == false))
@@ -852,18 +852,18 @@ namespace MidaDex.DatabarServerControl
                         dataDigits = inputData;
                         float TopPMP;
 
-                        TopPMP = scaledQuietZoneHeight;
+                        TopPMP = scaledTopMargin;
 
                         MicroPDF417 pdf417MicroPDF417 = null;
 
-                        pdf417MicroPDF417 = new MicroPDF417(leftMargin + originX, TopPMP + moduleSpacing, barSegmentHeight, xToYRatio, 
+                        pdf417MicroPDF417 = new MicroPDF417(leftMargin + originX, TopPMP + moduleSpacing, scaledXDimension, xToYRatio, 
                             dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, 
                             applyTilde, CaptionAbove, barScale, captionSpacing);
 
-                        barcodeWidth = pdf417MicroPDF417.SymbolWidth * barSegmentHeight + (leftMargin * 2);
+                        barcodeWidth = pdf417MicroPDF417.SymbolWidth * scaledXDimension + (leftMargin * 2);
 
-                        barcodeHeight = barcodeHeight + pdf417MicroPDF417.SymbolHeight * barSegmentHeight;
-                        barHeight2 = pdf417MicroPDF417.SymbolHeight * barSegmentHeight;
+                        barcodeHeight = barcodeHeight + pdf417MicroPDF417.SymbolHeight * scaledXDimension;
+                        scaledBarHeight = pdf417MicroPDF417.SymbolHeight * scaledXDimension;
                         break;
                 }
 
@@ -1149,15 +1149,15 @@ namespace MidaDex.DatabarServerControl
                     if (symbology == Symbologies.Autodetect)
                     {
                         float yTMP;
-                        yTMP = leftMargin - (6 * barSegmentHeight);
+                        yTMP = leftMargin - (6 * scaledXDimension);
                         // barScale is set to zero here. It stays zero for the rest of this render,
                         // including the caption height added further down.
                         barScale = 0;
                         // Code 128 takes a full PDF417 composite rather than MicroPDF417. It
                         // starts 6 modules left of the linear symbol's margin.
-                        PDF417CC = new PDF417(scaledQuietZoneHeight + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
-                        hrTextGap = PDF417CC.SymbolHeight * barSegmentHeight;
-                        barcodeHeight = barcodeHeight + (hrTextGap + barSegmentHeight);
+                        PDF417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                        hrTextGap = PDF417CC.SymbolHeight * scaledXDimension;
+                        barcodeHeight = barcodeHeight + (hrTextGap + scaledXDimension);
                         PDF417CC.DrawPDF417Barcode(DatabarGraph);
                     }
                     else
@@ -1182,32 +1182,32 @@ namespace MidaDex.DatabarServerControl
                         if (symbology == Symbologies.UPCe)
                         {
                             AddonGuardSpaceModul = 2;
-                            AddonBarHeightPixels = 6 * barSegmentHeight;
+                            AddonBarHeightPixels = 6 * scaledXDimension;
                             GuardSpaceModul = 50;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
                             AddonGuardSpaceModul = 3;
-                            AddonBarHeightPixels = 6 * barSegmentHeight;
+                            AddonBarHeightPixels = 6 * scaledXDimension;
                             GuardSpaceModul = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                             AddonGuardSpaceModul = 4;
-                            AddonBarHeightPixels = 6 * barSegmentHeight;
+                            AddonBarHeightPixels = 6 * scaledXDimension;
                             GuardSpaceModul = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                         {
                             AddonGuardSpaceModul = 2;
                             AddonBarHeight = leftMargin;
-                            AddonBarHeightPixels = barSegmentHeight;
+                            AddonBarHeightPixels = scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
                             AddonGuardSpaceModul = 3;
-                            AddonBarHeight = barcodeWidth - barSegmentHeight - leftMargin;
-                            AddonBarHeightPixels = barSegmentHeight;
+                            AddonBarHeight = barcodeWidth - scaledXDimension - leftMargin;
+                            AddonBarHeightPixels = scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar | symbology == Symbologies.DatabarTruncated)
                         {
@@ -1224,20 +1224,20 @@ namespace MidaDex.DatabarServerControl
                             }
 
                             AddonGuardSpaceModul = 4;
-                            AddonBarHeight = barcodeWidth + barSegmentHeight - leftMargin;
-                            AddonBarHeight = AddonBarHeight - (2 * barSegmentHeight);
-                            AddonBarHeightPixels = barSegmentHeight;
+                            AddonBarHeight = barcodeWidth + scaledXDimension - leftMargin;
+                            AddonBarHeight = AddonBarHeight - (2 * scaledXDimension);
+                            AddonBarHeightPixels = scaledXDimension;
                             ci = null;
                         }
                         else if (symbology == Symbologies.DatabarExpanded)
                         {
                             AddonGuardSpaceModul = 4;
-                            AddonBarHeight = barSegmentHeight + leftMargin;
-                            AddonBarHeightPixels = barSegmentHeight;
+                            AddonBarHeight = scaledXDimension + leftMargin;
+                            AddonBarHeightPixels = scaledXDimension;
                         }
 
                         float CompYAxys;
-                        CompYAxys = scaledQuietZoneHeight;
+                        CompYAxys = scaledTopMargin;
 
                         if (captionAbove != "")
                         {
@@ -1247,30 +1247,30 @@ namespace MidaDex.DatabarServerControl
                         MicroPDF417 mpCC;
 
                         mpCC = new MicroPDF417(AddonBarHeight + originX, CompYAxys + moduleSpacing, 
-                                                     barSegmentHeight, xToYRatio, strMicroCC, ForeColor, BackColor, AddonGuardSpaceModul, 
+                                                     scaledXDimension, xToYRatio, strMicroCC, ForeColor, BackColor, AddonGuardSpaceModul, 
                                                      MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, 
                                                      CaptionAbove, barScale, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
-                            mpCC.LeftMarginPixels = mpCC.LeftMarginPixels - (mpCC.SymbolWidth * barSegmentHeight);
+                            mpCC.LeftMarginPixels = mpCC.LeftMarginPixels - (mpCC.SymbolWidth * scaledXDimension);
                         }
                         else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
                         {
-                            mpCC.LeftMarginPixels = barcodeWidth - leftMargin - UPCEANAddonGuard - barSegmentHeight - (mpCC.SymbolWidth * barSegmentHeight);
+                            mpCC.LeftMarginPixels = barcodeWidth - leftMargin - UPCEANAddonGuard - scaledXDimension - (mpCC.SymbolWidth * scaledXDimension);
                             mpCC.LeftMarginPixels = mpCC.LeftMarginPixels + originX;
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            mpCC.LeftMarginPixels = barcodeWidth - leftMargin - barSegmentHeight * 3 - (mpCC.SymbolWidth * barSegmentHeight);
+                            mpCC.LeftMarginPixels = barcodeWidth - leftMargin - scaledXDimension * 3 - (mpCC.SymbolWidth * scaledXDimension);
                             mpCC.LeftMarginPixels = mpCC.LeftMarginPixels + originX;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            mpCC.LeftMarginPixels = barcodeWidth - leftMargin + barSegmentHeight - (mpCC.SymbolWidth * barSegmentHeight);
+                            mpCC.LeftMarginPixels = barcodeWidth - leftMargin + scaledXDimension - (mpCC.SymbolWidth * scaledXDimension);
                             mpCC.LeftMarginPixels =  mpCC.LeftMarginPixels + originX;
                             float Add;
-                            Add = (mpCC.SymbolWidth * barSegmentHeight) - (GuardSpaceModul * barSegmentHeight);
+                            Add = (mpCC.SymbolWidth * scaledXDimension) - (GuardSpaceModul * scaledXDimension);
                             barcodeWidth = barcodeWidth + Add;
                             leftMargin = leftMargin + Add;
                             mpCC.LeftMarginPixels = mpCC.LeftMarginPixels + Add;
@@ -1283,14 +1283,14 @@ namespace MidaDex.DatabarServerControl
                         }
                         if (hasSupplementTwo)
                         {
-                            mpCC.LeftMarginPixels = mpCC.LeftMarginPixels - (scaledLeftMargin + (20 * barSegmentHeight));
+                            mpCC.LeftMarginPixels = mpCC.LeftMarginPixels - (scaledSuppSeparation + (20 * scaledXDimension));
                         }
                         else if (hasSupplementFive)
                         {
-                            mpCC.LeftMarginPixels = mpCC.LeftMarginPixels - (scaledLeftMargin + (47 * barSegmentHeight));
+                            mpCC.LeftMarginPixels = mpCC.LeftMarginPixels - (scaledSuppSeparation + (47 * scaledXDimension));
                         }
 
-                        barcodeHeight = barcodeHeight + (mpCC.SymbolHeight * barSegmentHeight + AddonBarHeightPixels);
+                        barcodeHeight = barcodeHeight + (mpCC.SymbolHeight * scaledXDimension + AddonBarHeightPixels);
 
                         if (captionAbove != "")
                         {
@@ -1299,7 +1299,7 @@ namespace MidaDex.DatabarServerControl
 
                         if (showBottomText && hrTextPosition == PositionType.Above)
                         {
-                            mpCC.TopMarginPixels = mpCC.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+                            mpCC.TopMarginPixels = mpCC.TopMarginPixels + scaledTextMargin + measuredTextHeight;
                             if (symbology == Symbologies.DatabarExpanded)
                             {
                                 mpCC.TopMarginPixels = mpCC.TopMarginPixels + expandedStackHeight + measuredTextHeight;
@@ -1310,13 +1310,13 @@ namespace MidaDex.DatabarServerControl
                         // The composite is painted after the linear symbol and the caption above.
                         mpCC.PaintMicroPDF417(DatabarGraph);
 
-                        hrTextGap = mpCC.SymbolHeight * barSegmentHeight;
+                        hrTextGap = mpCC.SymbolHeight * scaledXDimension;
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                             float TopStart;
                             float BarCodeLeftStart;
 
-                            TopStart = scaledQuietZoneHeight + hrTextGap;
+                            TopStart = scaledTopMargin + hrTextGap;
                             BarCodeLeftStart = 0;
 
                             if (captionAbove != "")
@@ -1326,7 +1326,7 @@ namespace MidaDex.DatabarServerControl
 
                             if (hrTextPosition == PositionType.Above && showBottomText)
                             {
-                                TopStart = TopStart + (measuredTextHeight + scaledModuleWidth);
+                                TopStart = TopStart + (measuredTextHeight + scaledTextMargin);
                             }
 
                             if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
@@ -1337,31 +1337,31 @@ namespace MidaDex.DatabarServerControl
                             {
                                 if (showBottomText)
                                 {
-                                    BarCodeLeftStart = leftMargin + UPCEANAddonGuard + barSegmentHeight;
+                                    BarCodeLeftStart = leftMargin + UPCEANAddonGuard + scaledXDimension;
                                 }
                                 else
                                 {
-                                    BarCodeLeftStart = leftMargin + barSegmentHeight;
+                                    BarCodeLeftStart = leftMargin + scaledXDimension;
                                 }
                             }
                             else
                             {
-                                BarCodeLeftStart = leftMargin + UPCEANAddonGuard + barSegmentHeight;
+                                BarCodeLeftStart = leftMargin + UPCEANAddonGuard + scaledXDimension;
                             }
 
                             BarCodeLeftStart = BarCodeLeftStart + originX;
                             TopStart = TopStart + moduleSpacing;
                             SolidBrush Sol2 = new SolidBrush(ForeColor);
                         
-                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart + GuardSpaceModul * barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                            TopStart = TopStart + (2 * barSegmentHeight);
-                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart - barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart + (GuardSpaceModul + 1) * barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                            TopStart = TopStart + 2 * barSegmentHeight;
-                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart + GuardSpaceModul * barSegmentHeight, TopStart, barSegmentHeight, (2 * barSegmentHeight));
-                            TopStart = TopStart + 2 * barSegmentHeight;
+                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart, TopStart, scaledXDimension, (2 * scaledXDimension));
+                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart + GuardSpaceModul * scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
+                            TopStart = TopStart + (2 * scaledXDimension);
+                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart - scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
+                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart + (GuardSpaceModul + 1) * scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
+                            TopStart = TopStart + 2 * scaledXDimension;
+                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart, TopStart, scaledXDimension, (2 * scaledXDimension));
+                            DatabarGraph.FillRectangle(Sol2, BarCodeLeftStart + GuardSpaceModul * scaledXDimension, TopStart, scaledXDimension, (2 * scaledXDimension));
+                            TopStart = TopStart + 2 * scaledXDimension;
 
                             Sol2.Dispose();
                             Sol2 = null;
@@ -1398,7 +1398,7 @@ namespace MidaDex.DatabarServerControl
                 if ((symbology == Symbologies.PDF417))
                 {
                     PDF417 PDFCaption;
-                    PDFCaption = new PDF417(scaledQuietZoneHeight, leftMargin + originX, dataDigits, applyTilde, (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary)), barSegmentHeight, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                    PDFCaption = new PDF417(scaledTopMargin, leftMargin + originX, dataDigits, applyTilde, (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary)), scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
                     PDFCaption.DrawPDF417Barcode(DatabarGraph);
                 }
 
@@ -1407,7 +1407,7 @@ namespace MidaDex.DatabarServerControl
                     MicroPDF417 MPCaption;
                     // The MicroPDF417 symbol is created again here for drawing, at the same
                     // position used in the sizing pass.
-                    MPCaption = new MicroPDF417(leftMargin + originX, scaledQuietZoneHeight + moduleSpacing, barSegmentHeight, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                    MPCaption = new MicroPDF417(leftMargin + originX, scaledTopMargin + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
                     MPCaption.PaintMicroPDF417(DatabarGraph);
                 }
 

@@ -245,11 +245,11 @@ namespace MidaDex.DatabarServerControl
                 if (symbology == DatabarBarcode.Symbologies.Code128)
                 {
                     // Code 128 hosts get a full PDF417 composite, starting 7 modules left of the
-                    // bar margin. barScale is a field, so setting it to 0 also drops it from the
+                    // bar margin. topCaptionHeight is a field, so setting it to 0 also drops it from the
                     // caption offsets added later in this call.
                     pdfLeft = leftMargin - 7f * scaledXDimension;
-                    barScale = 0f;
-                    compositePdf417 = new PDF417((scaledTopMargin + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                    topCaptionHeight = 0f;
+                    compositePdf417 = new PDF417((scaledTopMargin + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                     compositeWidth = ((float)((compositePdf417.SymbolWidth * scaledXDimension)));
                     // hrTextGap holds the CC-C and the one-module separator row under it.
                     hrTextGap = (compositePdf417.SymbolHeight + 1) * scaledXDimension;
@@ -336,11 +336,11 @@ namespace MidaDex.DatabarServerControl
                     compositeTop = scaledTopMargin;
                     if (captionAbove != "")
                     {
-                        compositeTop += (barScale + captionSpacing);
+                        compositeTop += (topCaptionHeight + captionSpacing);
                     }
 
 
-                    compositePdf = new MicroPDF417(compositeLeft + originX, compositeTop + moduleSpacing, scaledXDimension, xToYRatio, compositeCodewords, ForeColor, BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                    compositePdf = new MicroPDF417(compositeLeft + originX, compositeTop + moduleSpacing, scaledXDimension, xToYRatio, compositeCodewords, ForeColor, BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                     if (((symbology == DatabarBarcode.Symbologies.Databar) || (symbology == DatabarBarcode.Symbologies.DatabarTruncated)) || (symbology == DatabarBarcode.Symbologies.DatabarLimited))
                     {
                         compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * scaledXDimension);
@@ -400,7 +400,7 @@ namespace MidaDex.DatabarServerControl
                     // With the LeftAlign text position, the composite moves down by the text
                     // height plus scaledTextMargin. For Expanded it also moves down by the
                     // wrapped-text height, and expandedStackHeight is cleared after that use.
-                    if (showBottomText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
+                    if (showText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
                     {
                         compositePdf.TopMarginPixels += (scaledTextMargin + measuredTextHeight);
                         if ((symbology == DatabarBarcode.Symbologies.DatabarExpanded))
@@ -422,11 +422,11 @@ namespace MidaDex.DatabarServerControl
 
                         if (captionAbove != "")
                         {
-                            guardTop += barScale + captionSpacing;
+                            guardTop += topCaptionHeight + captionSpacing;
                         }
 
 
-                        if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showBottomText)
+                        if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showText)
                         {
                             guardTop += (measuredTextHeight + scaledTextMargin);
                         }
@@ -437,7 +437,7 @@ namespace MidaDex.DatabarServerControl
                         }
                         else if (symbology == DatabarBarcode.Symbologies.Ean13)
                         {
-                            if (showBottomText)
+                            if (showText)
                             {
                                 guardLeft = ((leftMargin + firstDigitWidth) + scaledXDimension);
                             }
@@ -482,7 +482,7 @@ namespace MidaDex.DatabarServerControl
             // Quiet zone at both top and bottom.
             barcodeHeight += scaledTopMargin * 2;
 
-            if (showBottomText)
+            if (showText)
             {
                 if (symbology != DatabarBarcode.Symbologies.PDF417 || symbology != DatabarBarcode.Symbologies.MicroPDF417)
                 {
@@ -527,7 +527,7 @@ namespace MidaDex.DatabarServerControl
             }
             else if (symbology == DatabarBarcode.Symbologies.Ean13)
             {
-                if (showBottomText)
+                if (showText)
                 {
                     // Reads the second character, so dataDigits must hold at least two characters
                     // here.
@@ -552,7 +552,7 @@ namespace MidaDex.DatabarServerControl
                     barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
                 barcodeHeight += scaledBarHeight;
-                if (showBottomText)
+                if (showText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
@@ -579,7 +579,7 @@ namespace MidaDex.DatabarServerControl
                     barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
                 barcodeHeight += scaledBarHeight;
-                if (showBottomText)
+                if (showText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
@@ -605,7 +605,7 @@ namespace MidaDex.DatabarServerControl
                     barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
                 barcodeHeight += scaledBarHeight;
-                if (showBottomText)
+                if (showText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
@@ -631,7 +631,7 @@ namespace MidaDex.DatabarServerControl
                     barcodeWidth += ((scaledSuppSeparation + (47f * scaledXDimension)));
                 }
                 barcodeHeight += scaledBarHeight;
-                if (showBottomText)
+                if (showText)
                 {
                     barcodeHeight += measuredTextHeight * 0.5f;
                 }
@@ -777,7 +777,7 @@ namespace MidaDex.DatabarServerControl
                     // Stacked height is rebuilt from the rows, quiet zones and text gap; any
                     // composite comes back in through hrTextGap.
                     barcodeHeight = separatorRowHeight + upperRowHeight + lowerRowHeight + 2 * scaledTopMargin;
-                    if (showBottomText)
+                    if (showText)
                     {
                         barcodeHeight += scaledTextMargin;
                     }
@@ -788,7 +788,7 @@ namespace MidaDex.DatabarServerControl
                     // Stacked Omnidirectional uses two full-height rows with a 3-module separator
                     // between them.
                     barcodeHeight = scaledBarHeight * 2 + 3 * scaledXDimension + 2 * scaledTopMargin;
-                    if (showBottomText)
+                    if (showText)
                     {
                         barcodeHeight += scaledTextMargin;
                     }
@@ -821,7 +821,7 @@ namespace MidaDex.DatabarServerControl
                 }
 
                 pdf417 = null;
-                pdf417 = new PDF417((scaledTopMargin + moduleSpacing), (leftMargin + originX), dataDigits, applyTilde, pdf417Mode, scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                pdf417 = new PDF417((scaledTopMargin + moduleSpacing), (leftMargin + originX), dataDigits, applyTilde, pdf417Mode, scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                 pdf417.PDFGraphics = graphics;
                 if (graphics.PageUnit == GraphicsUnit.Pixel)
                 {
@@ -851,7 +851,7 @@ namespace MidaDex.DatabarServerControl
                 microTop = scaledTopMargin;
 
                 microPdf = null;
-                microPdf = new MicroPDF417(leftMargin + originX, microTop + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                microPdf = new MicroPDF417(leftMargin + originX, microTop + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                 barcodeWidth = ((float)((microPdf.SymbolWidth * scaledXDimension + 2 * leftMargin)));
                 barcodeHeight += (microPdf.SymbolHeight * scaledXDimension);
                 // As with PDF417, scaledBarHeight becomes the full symbol height.
@@ -888,7 +888,7 @@ namespace MidaDex.DatabarServerControl
 
 
             measuredTextHeight = graphics.MeasureString(digitBuilder.ToString(), textFont).Height / 72 * imageResolution;
-            if (showBottomText)
+            if (showText)
             {
                 if (symbology == DatabarBarcode.Symbologies.Code128 || symbology == DatabarBarcode.Symbologies.Databar || symbology == DatabarBarcode.Symbologies.DatabarLimited || symbology == DatabarBarcode.Symbologies.DatabarStacked || symbology == DatabarBarcode.Symbologies.DatabarStackedOmnidirectional || symbology == DatabarBarcode.Symbologies.DatabarTruncated)
                 {
@@ -926,7 +926,7 @@ namespace MidaDex.DatabarServerControl
             }
 
             float barsOnlyWidth;
-            if (showBottomText)
+            if (showText)
             {
                 textWidth = MeasureText(graphics, textFont, (string)digitBuilder.ToString());
                 if (symbology != DatabarBarcode.Symbologies.DatabarExpanded)
@@ -948,7 +948,7 @@ namespace MidaDex.DatabarServerControl
 
             // Text margins are calculated after the width is final, because they depend on it.
             CalculateTextMargins(graphics);
-            if (!showBottomText)
+            if (!showText)
             {
                 // Without text, neither hrTextWidth nor scaledTextMargin may widen or heighten
                 // anything further down.
@@ -1003,16 +1003,16 @@ namespace MidaDex.DatabarServerControl
                 leftMargin = System.Convert.ToInt64((barcodeWidth - barsWidth) / 2d);
             }
 
-            if (barcodeWidth < (graphics.MeasureString(captionAbove.ToString(), baseFont).Width / 72 * imageResolution))
+            if (barcodeWidth < (graphics.MeasureString(captionAbove.ToString(), captionFontAbove).Width / 72 * imageResolution))
             {
-                barcodeWidth = graphics.MeasureString(captionAbove.ToString(), baseFont).Width / 72 * imageResolution;
+                barcodeWidth = graphics.MeasureString(captionAbove.ToString(), captionFontAbove).Width / 72 * imageResolution;
                 leftMargin = System.Convert.ToInt64((barcodeWidth - barsWidth) / 2d);
             }
 
             // Caption heights are added last, once every width decision has been made.
             if (captionAbove != "")
             {
-                barcodeHeight += (barScale + captionSpacing);
+                barcodeHeight += (topCaptionHeight + captionSpacing);
             }
 
             if (bottomText != "")
@@ -1154,9 +1154,9 @@ namespace MidaDex.DatabarServerControl
                     // Code 128 composite: PDF417 placed 7 modules left of the bar margin, drawn
                     // before the linear bars.
                     drawPdfLeft = leftMargin - 7 * scaledXDimension;
-                    barScale = 0;
+                    topCaptionHeight = 0;
 
-                    drawPdf417 = new PDF417(scaledTopMargin + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                    drawPdf417 = new PDF417(scaledTopMargin + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                     hrTextGap = (drawPdf417.SymbolHeight + 1) * scaledXDimension;
 
                     barcodeHeight += hrTextGap;
@@ -1236,11 +1236,11 @@ namespace MidaDex.DatabarServerControl
                     drawCompositeTop = scaledTopMargin;
                     if (captionAbove != "")
                     {
-                        drawCompositeTop += (barScale + captionSpacing);
+                        drawCompositeTop += (topCaptionHeight + captionSpacing);
                     }
 
 
-                    compositePdf = new MicroPDF417(drawCompositeLeft + originX, drawCompositeTop + moduleSpacing, scaledXDimension, xToYRatio, drawCodewords, ForeColor, BackColor, drawMicroColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                    compositePdf = new MicroPDF417(drawCompositeLeft + originX, drawCompositeTop + moduleSpacing, scaledXDimension, xToYRatio, drawCodewords, ForeColor, BackColor, drawMicroColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                     if ((symbology == DatabarBarcode.Symbologies.Databar) || (symbology == DatabarBarcode.Symbologies.DatabarTruncated) || (symbology == DatabarBarcode.Symbologies.DatabarLimited))
                     {
                         compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * scaledXDimension);
@@ -1285,7 +1285,7 @@ namespace MidaDex.DatabarServerControl
                     }
 
 
-                    if (showBottomText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
+                    if (showText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
                     {
                         compositePdf.TopMarginPixels += (scaledTextMargin + measuredTextHeight);
                         if ((symbology == DatabarBarcode.Symbologies.DatabarExpanded))
@@ -1308,10 +1308,10 @@ namespace MidaDex.DatabarServerControl
 
                         if (captionAbove != "")
                         {
-                            drawGuardTop += (barScale + captionSpacing);
+                            drawGuardTop += (topCaptionHeight + captionSpacing);
                         }
 
-                        if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showBottomText)
+                        if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showText)
                         {
                             drawGuardTop += (measuredTextHeight + scaledTextMargin);
                         }
@@ -1322,7 +1322,7 @@ namespace MidaDex.DatabarServerControl
                         }
                         else if (symbology == DatabarBarcode.Symbologies.Ean13)
                         {
-                            if (showBottomText)
+                            if (showText)
                             {
                                 drawGuardLeft = ((float)leftMargin + drawFirstDigitWidth + scaledXDimension);
                             }
@@ -1383,7 +1383,7 @@ namespace MidaDex.DatabarServerControl
             PDF417 finalPdf417;
             if (symbology == DatabarBarcode.Symbologies.PDF417)
             {
-                finalPdf417 = new PDF417(scaledTopMargin, ((float)(leftMargin + originX)), (string)dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                finalPdf417 = new PDF417(scaledTopMargin, ((float)(leftMargin + originX)), (string)dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                 finalPdf417.DrawPDF417Barcode(graphics);
 
             }
@@ -1391,7 +1391,7 @@ namespace MidaDex.DatabarServerControl
             MicroPDF417 finalMicroPdf;
             if (symbology == DatabarBarcode.Symbologies.MicroPDF417)
             {
-                finalMicroPdf = new MicroPDF417(leftMargin + originX, scaledTopMargin + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                finalMicroPdf = new MicroPDF417(leftMargin + originX, scaledTopMargin + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                 finalMicroPdf.PaintMicroPDF417(graphics);
             }
 
@@ -1399,7 +1399,7 @@ namespace MidaDex.DatabarServerControl
 
             // Human-readable text, demo notice and bottom caption are drawn after the bars, so
             // they sit on top.
-            if (showBottomText)
+            if (showText)
             {
                 DrawEncodedText(graphics, digitBuilder.ToString(), GraphicsUnit.Pixel);
             }

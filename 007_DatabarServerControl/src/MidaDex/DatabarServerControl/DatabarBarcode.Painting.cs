@@ -179,7 +179,7 @@ using System.Security.Permissions;
                 sglCurY = sglCurY + scaledTopMargin;
                 if (captionAbove != "")
                 {
-                    sglCurY = sglCurY + barScale + captionSpacing;
+                    sglCurY = sglCurY + topCaptionHeight + captionSpacing;
                 }
                 sglCurY = sglCurY + hrTextGap;
                 // Stacked expanded layouts with fewer than 22 columns discard the offset
@@ -231,7 +231,7 @@ using System.Security.Permissions;
                 sglCurY = scaledTopMargin + moduleSpacing;
                 if (captionAbove != "")
                 {
-                    sglCurY = sglCurY + barScale + captionSpacing;
+                    sglCurY = sglCurY + topCaptionHeight + captionSpacing;
                 }
             }
             float position = moduleSpacing;
@@ -242,7 +242,7 @@ using System.Security.Permissions;
                 position = scaledTopMargin + moduleSpacing;
                 if (captionAbove != "")
                 {
-                    position = position + barScale + captionSpacing;
+                    position = position + topCaptionHeight + captionSpacing;
                 }
                 if (hrTextPosition == HRTextPositions.Top)
                 {
@@ -341,7 +341,7 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX;
                     if (captionAbove != "")
-                        points[0].Y = scaledTopMargin + barScale + captionSpacing;
+                        points[0].Y = scaledTopMargin + topCaptionHeight + captionSpacing;
                     else
                         points[0].Y = scaledTopMargin;
 
@@ -424,17 +424,17 @@ using System.Security.Permissions;
             g.TextContrast = 6;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-            SizeF size = g.MeasureString(captionAbove, baseFont);
+            SizeF size = g.MeasureString(captionAbove, captionFontAbove);
             float sglWidth = size.Width;
             // The brush starts in BackColor and is recoloured to the caption colour before use.
             // TextContrast is not restored afterwards.
             SolidBrush Brush1 = new SolidBrush(BackColor);
-            RectangleF rect = new RectangleF(originX, scaledTopMargin + moduleSpacing, barcodeWidth, barScale);
+            RectangleF rect = new RectangleF(originX, scaledTopMargin + moduleSpacing, barcodeWidth, topCaptionHeight);
             StringFormat format = StringFormat.GenericTypographic;
             format.Alignment = captionTopAlignment;
             format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             Brush1.Color = captionTopColor;
-            g.DrawString(captionAbove, baseFont, Brush1, rect, format);
+            g.DrawString(captionAbove, captionFontAbove, Brush1, rect, format);
             Brush1.Dispose();
             Brush1 = null;
             g.SmoothingMode = objSMode;
@@ -456,7 +456,7 @@ using System.Security.Permissions;
             sglY = sglY + scaledTopMargin;
             if (captionAbove != "")
             {
-                sglY = sglY + captionSpacing + barScale;
+                sglY = sglY + captionSpacing + topCaptionHeight;
             }
 
             // For stacked expanded layouts the position restarts at stackedOffset. When the text
@@ -465,7 +465,7 @@ using System.Security.Permissions;
             if (symbology == Symbologies.DatabarExpanded && expandedColumns < 22)
             {
                 sglY = stackedOffset;
-                if (showBottomText && hrTextPosition == HRTextPositions.Top)
+                if (showText && hrTextPosition == HRTextPositions.Top)
                 {
                     sglY = sglY - scaledTextMargin - measuredTextHeight;
                 }
@@ -475,7 +475,7 @@ using System.Security.Permissions;
             if (symbology == Symbologies.DatabarStackedOmnidirectional)
             {
                 sglY = sglY + (scaledBarHeight * 2) + (3 * scaledXDimension);
-                if (showBottomText)
+                if (showText)
                 {
                     sglY = sglY + scaledTextMargin + measuredTextHeight;
                 }
@@ -519,7 +519,7 @@ using System.Security.Permissions;
                 sglY = sglY + hrTextGap;
             }
 
-            if (showBottomText && symbology != Symbologies.DatabarStacked && symbology != Symbologies.DatabarStackedOmnidirectional &&
+            if (showText && symbology != Symbologies.DatabarStacked && symbology != Symbologies.DatabarStackedOmnidirectional &&
                 symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417 && symbology != Symbologies.DatabarExpanded)
             {
                 sglY = sglY + measuredTextHeight;
@@ -534,7 +534,7 @@ using System.Security.Permissions;
             // expandedStackHeight must already hold the wrapped height from DrawWrappedText, so
             // DrawEncodedText has to run before this. It is zeroed after use so a later draw
             // starts from nothing.
-            if (showBottomText && symbology == Symbologies.DatabarExpanded)
+            if (showText && symbology == Symbologies.DatabarExpanded)
             {
                 sglY = sglY + expandedStackHeight + measuredTextHeight + scaledTextMargin;
                 expandedStackHeight = 0;

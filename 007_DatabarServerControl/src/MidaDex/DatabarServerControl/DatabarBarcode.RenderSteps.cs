@@ -217,12 +217,12 @@ namespace MidaDex.DatabarServerControl
 		}
 
 		/// <summary>
-		/// Sets the heights of the caption above (barScale) and below (bottomCaptionHeight) in
+		/// Sets the heights of the caption above (topCaptionHeight) and below (bottomCaptionHeight) in
 		/// image pixels at dpi.
 		/// </summary>
 		private void CalculateFontHeights(Graphics g, float dpi)
 		{
-			barScale = MeasureInImagePixels(g, captionAbove, baseFont, dpi).Height;
+			topCaptionHeight = MeasureInImagePixels(g, captionAbove, captionFontAbove, dpi).Height;
 			bottomCaptionHeight = MeasureInImagePixels(g, bottomText, captionFontBelow, dpi).Height;
 		}
 
@@ -467,7 +467,7 @@ namespace MidaDex.DatabarServerControl
 			float top = BarTop();
 			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + (expandedRowCount - 1) * (scaledBarHeight + 3 * m);
 			float start = leftMargin;
-			if (data.Length > 1 && (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showBottomText)))
+			if (data.Length > 1 && (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showText)))
 			{
 				start += MeasureText(g, font, data.Substring(1, 1));
 			}
@@ -514,9 +514,9 @@ namespace MidaDex.DatabarServerControl
 			float top = scaledTopMargin + moduleSpacing + hrTextGap;
 			if (captionAbove != "")
 			{
-				top += barScale + captionSpacing;
+				top += topCaptionHeight + captionSpacing;
 			}
-			if (showBottomText && hrTextPosition == HRTextPositions.Top)
+			if (showText && hrTextPosition == HRTextPositions.Top)
 			{
 				top += measuredTextHeight + scaledTextMargin;
 			}
@@ -535,7 +535,7 @@ namespace MidaDex.DatabarServerControl
 		{
 			float top = BarTop();
 			float height = scaledBarHeight;
-			if ((guard || supplement) && showBottomText)
+			if ((guard || supplement) && showText)
 			{
 				height += measuredTextHeight * 0.5f;
 			}
@@ -583,7 +583,7 @@ namespace MidaDex.DatabarServerControl
 				DrawEanBars(g);
 				return;
 			}
-			if (symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showBottomText))
+			if (symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showText))
 			{
 				currentX += MeasureText(g, textFont, dataDigits.Substring(1, 1));
 			}

@@ -187,11 +187,11 @@ namespace MidaDex.DatabarServerControl
                     if (symbology == Symbologies.Code128)
                     {
                         desYPDF = (float)(leftMargin - ((float)7 * scaledXDimension));
-                        // This also zeroes barScale for the rest of the call, so every later
-                        // caption offset that adds barScale adds nothing once a Code 128 composite
+                        // This also zeroes topCaptionHeight for the rest of the call, so every later
+                        // caption offset that adds topCaptionHeight adds nothing once a Code 128 composite
                         // has been built.
-                        barScale = 0;
-                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                        topCaptionHeight = 0;
+                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
                         compositeWidth = PDF.SymbolWidth * scaledXDimension;
                         // hrTextGap holds the CC-C and the one-module separator row under it.
@@ -303,14 +303,14 @@ namespace MidaDex.DatabarServerControl
                         // A top caption moves the composite down by the caption band.
                         if (captionAbove != "")
                         {
-                            normal2D_Top = normal2D_Top + barScale + captionSpacing;
+                            normal2D_Top = normal2D_Top + topCaptionHeight + captionSpacing;
                         }
 
 
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                                                 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
@@ -376,7 +376,7 @@ namespace MidaDex.DatabarServerControl
 
                         // add the top margin for the halfheight linear barcodes because they are centered over UPC text
 
-                        if (showBottomText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        if (showText == true && hrTextPosition == Text_Location.AboveBarcode)
                         {
                             // Human-readable text placed above the bars pushes the composite down
                             // by the text height plus one module gap.
@@ -407,10 +407,10 @@ namespace MidaDex.DatabarServerControl
                             
                            if (captionAbove != "")
                            {
-                               PDF417_TopTick = PDF417_TopTick + barScale + captionSpacing;
+                               PDF417_TopTick = PDF417_TopTick + topCaptionHeight + captionSpacing;
                            }
                             
-                           if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
+                           if (hrTextPosition == Text_Location.AboveBarcode && showText == true)
                            {
                                PDF417_TopTick = PDF417_TopTick + measuredTextHeight + scaledTextMargin;
                            }
@@ -421,7 +421,7 @@ namespace MidaDex.DatabarServerControl
                            }
                            else if (symbology == Symbologies.Ean13)
                            {
-                               if (showBottomText == true)
+                               if (showText == true)
                                {
                                    PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
                                }
@@ -475,7 +475,7 @@ namespace MidaDex.DatabarServerControl
 
             barcodeHeight = barcodeHeight + (float)((float)2 * scaledTopMargin);
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 if (symbology != Symbologies.PDF417 || symbology != Symbologies.MicroPDF417)
                 {
@@ -511,7 +511,7 @@ namespace MidaDex.DatabarServerControl
             else if (symbology == Symbologies.Ean13)
             {
                 
-                if (showBottomText == true)
+                if (showText == true)
                 {
                     dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
                 }
@@ -538,7 +538,7 @@ namespace MidaDex.DatabarServerControl
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
-                if (showBottomText == true)
+                if (showText == true)
                 {
                    barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
@@ -572,7 +572,7 @@ namespace MidaDex.DatabarServerControl
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
-                if (showBottomText == true)
+                if (showText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
@@ -606,7 +606,7 @@ namespace MidaDex.DatabarServerControl
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
-                if (showBottomText == true)
+                if (showText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
@@ -640,7 +640,7 @@ namespace MidaDex.DatabarServerControl
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
-                if (showBottomText == true)
+                if (showText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
@@ -828,7 +828,7 @@ namespace MidaDex.DatabarServerControl
 
                     barcodeHeight = (float)(separator + topRow + bottomRow + (2 * scaledTopMargin));
 
-                    if (showBottomText == true)
+                    if (showText == true)
                     {
                         barcodeHeight = barcodeHeight + scaledTextMargin;
                     }
@@ -841,7 +841,7 @@ namespace MidaDex.DatabarServerControl
                     // Omnidirectional stacks two full-height rows with a three-module separator.
                     barcodeHeight = (float)((scaledBarHeight * 2) + (3 * scaledXDimension) + (2 * scaledTopMargin));
 
-                    if (showBottomText == true)
+                    if (showText == true)
                     {
                         barcodeHeight = barcodeHeight + scaledTextMargin;
                     }
@@ -880,7 +880,7 @@ namespace MidaDex.DatabarServerControl
                 }
                 
                 PDF417 PC417;
-                PC417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                PC417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                 PC417.PDFGraphics = dcGfx;
 
                 if (dcGfx.PageUnit == System.Drawing.GraphicsUnit.Pixel)
@@ -916,7 +916,7 @@ namespace MidaDex.DatabarServerControl
                 PDF417_TopMargin = scaledTopMargin;
 
                 MicroPDF417 MC17;
-                MC17 = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                MC17 = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
                 barcodeWidth = MC17.SymbolWidth * scaledXDimension + (2 * leftMargin);
                 barcodeHeight = barcodeHeight + (MC17.SymbolHeight * scaledXDimension);
@@ -941,7 +941,7 @@ namespace MidaDex.DatabarServerControl
             // a 12-point height at 300 dpi becomes 50 pixels.
             measuredTextHeight = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Height / (float)72 * imageResolution;
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 if (symbology == Symbologies.Code128 || symbology == Symbologies.Databar || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
                 {
@@ -975,7 +975,7 @@ namespace MidaDex.DatabarServerControl
 
 
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 txt_Width = this.MeasureText(dcGfx, textFont, digitBuilder.ToString());
 
@@ -1023,7 +1023,7 @@ namespace MidaDex.DatabarServerControl
                 }
             }
 
-            if (showBottomText == false)
+            if (showText == false)
             {
                 // With the text hidden, CetWidth is zero, so the text never forces a wider image.
                 CetWidth = 0;
@@ -1098,9 +1098,9 @@ namespace MidaDex.DatabarServerControl
                 leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
             }
 
-            if (barcodeWidth < dcGfx.MeasureString(captionAbove.ToString(), baseFont).Width / (float)72 * imageResolution)
+            if (barcodeWidth < dcGfx.MeasureString(captionAbove.ToString(), captionFontAbove).Width / (float)72 * imageResolution)
             {
-                barcodeWidth = dcGfx.MeasureString(captionAbove.ToString(), baseFont).Width / 72f * imageResolution;
+                barcodeWidth = dcGfx.MeasureString(captionAbove.ToString(), captionFontAbove).Width / 72f * imageResolution;
 
                 leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
             }
@@ -1108,9 +1108,9 @@ namespace MidaDex.DatabarServerControl
 
             if (captionAbove != "")
             {
-                // Captions add their own band. The top caption adds barScale plus captionSpacing,
+                // Captions add their own band. The top caption adds topCaptionHeight plus captionSpacing,
                 // and the bottom caption adds its height plus padding.
-                barcodeHeight = barcodeHeight + barScale + captionSpacing;
+                barcodeHeight = barcodeHeight + topCaptionHeight + captionSpacing;
             }
 
             if (bottomText != "")
@@ -1259,8 +1259,8 @@ namespace MidaDex.DatabarServerControl
                     {
                         desY = (float)(leftMargin - (7 * scaledXDimension));
 
-                        barScale = 0;
-                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                        topCaptionHeight = 0;
+                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
                         hrTextGap = (PDF.SymbolHeight + 1) * scaledXDimension;
                         barcodeHeight = barcodeHeight + hrTextGap;
@@ -1357,13 +1357,13 @@ namespace MidaDex.DatabarServerControl
 
                         if (captionAbove != "")
                         {
-                            normal2D_Top = normal2D_Top + barScale + captionSpacing;
+                            normal2D_Top = normal2D_Top + topCaptionHeight + captionSpacing;
                         }
 
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
@@ -1421,7 +1421,7 @@ namespace MidaDex.DatabarServerControl
                         
                         // add the top margin for the halfheight linear barcodes because they are centered over UPC text
 
-                        if (showBottomText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        if (showText == true && hrTextPosition == Text_Location.AboveBarcode)
                         {
                             MC.TopMarginPixels = MC.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
@@ -1448,10 +1448,10 @@ namespace MidaDex.DatabarServerControl
 
                             if (captionAbove != "")
                             {
-                                FakeTopTick = FakeTopTick + barScale + captionSpacing;
+                                FakeTopTick = FakeTopTick + topCaptionHeight + captionSpacing;
                             }
 
-                            if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
+                            if (hrTextPosition == Text_Location.AboveBarcode && showText == true)
                             {
                                 FakeTopTick = FakeTopTick + measuredTextHeight + scaledTextMargin;
                             }
@@ -1462,7 +1462,7 @@ namespace MidaDex.DatabarServerControl
                             }
                             else if (symbology == Symbologies.Ean13)
                             {
-                                if (showBottomText == true)
+                                if (showText == true)
                                 {
                                     PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
                                 }
@@ -1552,7 +1552,7 @@ namespace MidaDex.DatabarServerControl
 
                 PDF417 Compacted;
 
-                Compacted = new PDF417((float)(scaledTopMargin), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                Compacted = new PDF417((float)(scaledTopMargin), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                 Compacted.DrawPDF417Barcode(dcGfx);
 
                 // end pdf 417
@@ -1564,7 +1564,7 @@ namespace MidaDex.DatabarServerControl
             if (symbology == Symbologies.MicroPDF417)
             {
                 MicroPDF417 MC417;
-                MC417 = new MicroPDF417((float)(leftMargin + originX), (float)(scaledTopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                MC417 = new MicroPDF417((float)(leftMargin + originX), (float)(scaledTopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                 MC417.PaintMicroPDF417(dcGfx);
             }
 
@@ -1572,7 +1572,7 @@ namespace MidaDex.DatabarServerControl
             // Start Draw text on Barcode
 
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 this.DrawEncodedText(dcGfx, digitBuilder.ToString(), System.Drawing.GraphicsUnit.Pixel);
 

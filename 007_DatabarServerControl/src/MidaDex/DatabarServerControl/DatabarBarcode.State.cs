@@ -41,7 +41,7 @@ namespace MidaDex.DatabarServerControl
 		private bool fitControlToBarcode = true;
 		private RotationAngles rotation = RotationAngles.Zero_Degrees;
 		private int rotationDegrees = 0;
-		private bool showBottomText = true;
+		private bool showText = true;
 		private int pdfColumns = 0;
 		private Color foreColor2 = Color.Black;
 		private Color backColor = Color.White;
@@ -50,7 +50,7 @@ namespace MidaDex.DatabarServerControl
 		private string compositeData = "";
 		private string captionAbove = "";
 		private string bottomText = "";
-		private Font baseFont = new Font("Arial", 10f, GraphicsUnit.Point);
+		private Font captionFontAbove = new Font("Arial", 10f, GraphicsUnit.Point);
 		private Font captionFontBelow = new Font("Arial", 10f, GraphicsUnit.Point);
 		private float captionTopSpace = 0.1f;
 		private float captionBottomSpace = 0.1f;
@@ -90,7 +90,7 @@ namespace MidaDex.DatabarServerControl
 		private float secondaryRatio = 0;
 		private float leftMargin, captionSpacing, bottomPadding;
 		/// <summary>Heights of the caption above and the caption below.</summary>
-		private float barScale, bottomCaptionHeight;
+		private float topCaptionHeight, bottomCaptionHeight;
 		private float measuredTextHeight, expandedStackHeight, hrTextGap, compositeWidth;
 		private float originX, moduleSpacing, stackedOffset, currentX;
 		private float linearHeight, linearSymbolHeight;

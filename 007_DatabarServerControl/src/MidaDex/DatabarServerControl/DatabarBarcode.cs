@@ -197,10 +197,10 @@ namespace MidaDex.DatabarServerControl
                         {
                             float yTMP;
                             yTMP = leftMargin - (6 * scaledXDimension);
-                            barScale = 0;
+                            topCaptionHeight = 0;
                             pdf417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, 
                                                            PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, 
-                                                           pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                                                           pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
 
                             DatabarBarcodeTotalWidth = pdf417CC.SymbolWidth * scaledXDimension;
 
@@ -295,12 +295,12 @@ namespace MidaDex.DatabarServerControl
                             // its spacing.
                             if (captionAbove != "")
                             {
-                                CompYAxys = CompYAxys + (barScale + captionSpacing);
+                                CompYAxys = CompYAxys + (topCaptionHeight + captionSpacing);
                             }
 
                             mp = new MicroPDF417(AddonBarHeight + originX, CompYAxys + moduleSpacing, scaledXDimension, xToYRatio, strMicroCC, ForeColor, 
                                                        BackColor, AddonGuardSpaceModul, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, 
-                                                       CaptionAbove, barScale, captionSpacing);
+                                                       CaptionAbove, topCaptionHeight, captionSpacing);
 
                             if (symbology == Symbologies.Databar | symbology == Symbologies.DatabarTruncated | symbology == Symbologies.DatabarLimited)
                             {
@@ -369,7 +369,7 @@ namespace MidaDex.DatabarServerControl
                                 DrawTopText(DatabarGraph);
                             }
                             
-                            if (showBottomText && hrTextPosition == PositionType.Above)
+                            if (showText && hrTextPosition == PositionType.Above)
                             {
                                 // Human-readable text placed above the bars pushes the composite
                                 // down by the text height plus one module width.
@@ -398,10 +398,10 @@ namespace MidaDex.DatabarServerControl
 
                                 if (captionAbove != "")
                                 {
-                                    TopStart = TopStart + (barScale + captionSpacing);
+                                    TopStart = TopStart + (topCaptionHeight + captionSpacing);
                                 }
                                 
-                                if (hrTextPosition == PositionType.Above && showBottomText)
+                                if (hrTextPosition == PositionType.Above && showText)
                                 {
                                     TopStart = TopStart + (measuredTextHeight + scaledTextMargin);
                                 }
@@ -412,7 +412,7 @@ namespace MidaDex.DatabarServerControl
                                 }
                                 else if (symbology == Symbologies.Ean13)
                                 {
-                                    if (showBottomText)
+                                    if (showText)
                                     {
                                         BarCodeLeftStart = leftMargin + UPCEANAddonGuard + scaledXDimension;
                                     }
@@ -460,7 +460,7 @@ namespace MidaDex.DatabarServerControl
                 // A quiet zone is added at both the top and the bottom.
                 barcodeHeight = barcodeHeight + scaledTopMargin * 2;
 
-                if (showBottomText)
+                if (showText)
                 {
                     if (symbology != Symbologies.PDF417 | symbology != Symbologies.MicroPDF417)
                     {
@@ -497,7 +497,7 @@ namespace MidaDex.DatabarServerControl
                         }
                     case Symbologies.Ean13:
                         {
-                            if (showBottomText)
+                            if (showText)
                             {
                                 intSCaptionHeight = MeasureText(DatabarGraph, textFont, dataDigits.Substring(1, 1));
                             }
@@ -522,7 +522,7 @@ namespace MidaDex.DatabarServerControl
                             }
 
                             barcodeHeight = barcodeHeight + scaledBarHeight;
-                            if (showBottomText)
+                            if (showText)
                             {
                                 barcodeHeight = barcodeHeight + (measuredTextHeight * 0.5F);
                             }
@@ -550,7 +550,7 @@ namespace MidaDex.DatabarServerControl
                             }
 
                             barcodeHeight = barcodeHeight + scaledBarHeight;
-                            if (showBottomText)
+                            if (showText)
                             {
                                 barcodeHeight = barcodeHeight + measuredTextHeight * 0.5F;
                             }
@@ -579,7 +579,7 @@ namespace MidaDex.DatabarServerControl
                             }
 
                             barcodeHeight = barcodeHeight + scaledBarHeight;
-                            if (showBottomText)
+                            if (showText)
                             {
                                 barcodeHeight = barcodeHeight + measuredTextHeight * 0.5F;
                             }
@@ -606,7 +606,7 @@ namespace MidaDex.DatabarServerControl
                             }
 
                             barcodeHeight = barcodeHeight + scaledBarHeight;
-                            if (showBottomText)
+                            if (showText)
                             {
                                 barcodeHeight = barcodeHeight + measuredTextHeight * 0.5F;
                             }
@@ -773,7 +773,7 @@ namespace MidaDex.DatabarServerControl
                             // Stacked height is computed from scratch here and replaces what was
                             // accumulated above, then the composite gap is added back.
                             barcodeHeight = QuietZone + Top + Bottom + (scaledTopMargin * 2);
-                            if (showBottomText)
+                            if (showText)
                             {
                                 barcodeHeight = barcodeHeight + scaledTextMargin;
                             }
@@ -785,7 +785,7 @@ namespace MidaDex.DatabarServerControl
                             // separator. For example, scaledBarHeight 40 and scaledXDimension 2 gives
                             // 86 px plus the quiet zones.
                             barcodeHeight = scaledBarHeight * 2 + (3 * scaledXDimension) + (scaledTopMargin * 2);
-                            if (showBottomText)
+                            if (showText)
                             {
                                 barcodeHeight = barcodeHeight + scaledTextMargin;
                             }
@@ -823,7 +823,7 @@ namespace MidaDex.DatabarServerControl
 
                         pdf417 = new PDF417(scaledTopMargin + moduleSpacing, leftMargin + originX, dataDigits, 
                             applyTilde, tmpPDF417CompMode, scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, 
-                            pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                            pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
 
                         pdf417.PDFGraphics = DatabarGraph;
                         
@@ -858,7 +858,7 @@ namespace MidaDex.DatabarServerControl
 
                         pdf417MicroPDF417 = new MicroPDF417(leftMargin + originX, TopPMP + moduleSpacing, scaledXDimension, xToYRatio, 
                             dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, 
-                            applyTilde, CaptionAbove, barScale, captionSpacing);
+                            applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
                         barcodeWidth = pdf417MicroPDF417.SymbolWidth * scaledXDimension + (leftMargin * 2);
 
@@ -883,7 +883,7 @@ namespace MidaDex.DatabarServerControl
                 // The measured size is treated as points and scaled by dpi / 72. For example, 12
                 // pt text at 300 dpi becomes 50 px.
                 measuredTextHeight = DatabarGraph.MeasureString(digitBuilder.ToString(), textFont).Height / 72 * imageResolution;
-                if (showBottomText)
+                if (showText)
                 {
                     if (symbology == Symbologies.Autodetect | symbology == Symbologies.Databar | symbology == Symbologies.DatabarLimited | symbology == Symbologies.DatabarStacked | symbology == Symbologies.DatabarStackedOmnidirectional | symbology == Symbologies.DatabarTruncated)
                     {
@@ -908,7 +908,7 @@ namespace MidaDex.DatabarServerControl
                     }
                 }
 
-                if (showBottomText)
+                if (showText)
                 {
                     HR = MeasureText(DatabarGraph, textFont, digitBuilder.ToString());
 
@@ -949,7 +949,7 @@ namespace MidaDex.DatabarServerControl
                     }
                 }
 
-                if (!showBottomText)
+                if (!showText)
                 {
                     HRWidth = 0;
                 }
@@ -1018,16 +1018,16 @@ namespace MidaDex.DatabarServerControl
                 }
 
                 // The image is widened in the same way to fit the caption above.
-                if (barcodeWidth < DatabarGraph.MeasureString(captionAbove.ToString(), baseFont).Width / 72 * imageResolution)
+                if (barcodeWidth < DatabarGraph.MeasureString(captionAbove.ToString(), captionFontAbove).Width / 72 * imageResolution)
                 {
-                    barcodeWidth = DatabarGraph.MeasureString(captionAbove.ToString(), baseFont).Width / 72 * imageResolution;
+                    barcodeWidth = DatabarGraph.MeasureString(captionAbove.ToString(), captionFontAbove).Width / 72 * imageResolution;
                     leftMargin = (float)(System.Convert.ToInt64((barcodeWidth - Width2DComp) / 2));
                 }
                 
                 if (captionAbove != "")
                 {
                     // The caption above adds its height plus its spacing.
-                    barcodeHeight = barcodeHeight + (barScale + captionSpacing);
+                    barcodeHeight = barcodeHeight + (topCaptionHeight + captionSpacing);
                 }
                 
                 if (bottomText != "")
@@ -1150,12 +1150,12 @@ namespace MidaDex.DatabarServerControl
                     {
                         float yTMP;
                         yTMP = leftMargin - (6 * scaledXDimension);
-                        // barScale is set to zero here. It stays zero for the rest of this render,
+                        // topCaptionHeight is set to zero here. It stays zero for the rest of this render,
                         // including the caption height added further down.
-                        barScale = 0;
+                        topCaptionHeight = 0;
                         // Code 128 takes a full PDF417 composite rather than MicroPDF417. It
                         // starts 6 modules left of the linear symbol's margin.
-                        PDF417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                        PDF417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         hrTextGap = PDF417CC.SymbolHeight * scaledXDimension;
                         barcodeHeight = barcodeHeight + (hrTextGap + scaledXDimension);
                         PDF417CC.DrawPDF417Barcode(DatabarGraph);
@@ -1241,7 +1241,7 @@ namespace MidaDex.DatabarServerControl
 
                         if (captionAbove != "")
                         {
-                            CompYAxys = CompYAxys + (barScale + captionSpacing);
+                            CompYAxys = CompYAxys + (topCaptionHeight + captionSpacing);
                         }
 
                         MicroPDF417 mpCC;
@@ -1249,7 +1249,7 @@ namespace MidaDex.DatabarServerControl
                         mpCC = new MicroPDF417(AddonBarHeight + originX, CompYAxys + moduleSpacing, 
                                                      scaledXDimension, xToYRatio, strMicroCC, ForeColor, BackColor, AddonGuardSpaceModul, 
                                                      MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, 
-                                                     CaptionAbove, barScale, captionSpacing);
+                                                     CaptionAbove, topCaptionHeight, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
@@ -1297,7 +1297,7 @@ namespace MidaDex.DatabarServerControl
                             DrawTopText(DatabarGraph);
                         }
 
-                        if (showBottomText && hrTextPosition == PositionType.Above)
+                        if (showText && hrTextPosition == PositionType.Above)
                         {
                             mpCC.TopMarginPixels = mpCC.TopMarginPixels + scaledTextMargin + measuredTextHeight;
                             if (symbology == Symbologies.DatabarExpanded)
@@ -1321,10 +1321,10 @@ namespace MidaDex.DatabarServerControl
 
                             if (captionAbove != "")
                             {
-                                TopStart = TopStart + (barScale + captionSpacing);
+                                TopStart = TopStart + (topCaptionHeight + captionSpacing);
                             }
 
-                            if (hrTextPosition == PositionType.Above && showBottomText)
+                            if (hrTextPosition == PositionType.Above && showText)
                             {
                                 TopStart = TopStart + (measuredTextHeight + scaledTextMargin);
                             }
@@ -1335,7 +1335,7 @@ namespace MidaDex.DatabarServerControl
                             }
                             else if (symbology == Symbologies.Ean13)
                             {
-                                if (showBottomText)
+                                if (showText)
                                 {
                                     BarCodeLeftStart = leftMargin + UPCEANAddonGuard + scaledXDimension;
                                 }
@@ -1398,7 +1398,7 @@ namespace MidaDex.DatabarServerControl
                 if ((symbology == Symbologies.PDF417))
                 {
                     PDF417 PDFCaption;
-                    PDFCaption = new PDF417(scaledTopMargin, leftMargin + originX, dataDigits, applyTilde, (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary)), scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
+                    PDFCaption = new PDF417(scaledTopMargin, leftMargin + originX, dataDigits, applyTilde, (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Text ? PDF417.PDF417Modes.Text : (pdfMode == MicroPDF417.MicroPDF417_CompactionModes.Numeric ? PDF417.PDF417Modes.Numeric : PDF417.PDF417Modes.Binary)), scaledXDimension, xToYRatio, truncatePdf417, ForeColor, BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                     PDFCaption.DrawPDF417Barcode(DatabarGraph);
                 }
 
@@ -1407,11 +1407,11 @@ namespace MidaDex.DatabarServerControl
                     MicroPDF417 MPCaption;
                     // The MicroPDF417 symbol is created again here for drawing, at the same
                     // position used in the sizing pass.
-                    MPCaption = new MicroPDF417(leftMargin + originX, scaledTopMargin + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                    MPCaption = new MicroPDF417(leftMargin + originX, scaledTopMargin + moduleSpacing, scaledXDimension, xToYRatio, dataDigits, ForeColor, BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                     MPCaption.PaintMicroPDF417(DatabarGraph);
                 }
 
-                if (showBottomText)
+                if (showText)
                 {
                     DrawEncodedText(DatabarGraph, digitBuilder.ToString(), System.Drawing.GraphicsUnit.Pixel);
                 }

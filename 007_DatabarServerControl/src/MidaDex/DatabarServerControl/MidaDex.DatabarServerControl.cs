@@ -744,11 +744,11 @@ namespace MidaDex.DatabarServerControl
 		{
 			get
 			{
-				return showBottomText;
+				return showText;
 			}
 			set
 			{
-				showBottomText = value;
+				showText = value;
 
 				if (doPaint == false) return;
 
@@ -921,11 +921,11 @@ namespace MidaDex.DatabarServerControl
 		{
 			get
 			{
-				return baseFont;
+				return captionFontAbove;
 			}
 			set
 			{
-				baseFont = value;
+				captionFontAbove = value;
 
 				if (doPaint == false) return;
 

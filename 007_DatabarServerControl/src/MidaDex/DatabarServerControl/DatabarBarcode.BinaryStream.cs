@@ -204,7 +204,7 @@ namespace MidaDex.DatabarServerControl
             // Composite measuring block. A 2D composite is only added to linear hosts; PDF417 and
             // MicroPDF417 never get one. Its widths come from before the symbol size is calculated
             // further down, and the drawing pass repeats this block with the final sizes.
-            if (applyEncodingOffset && symbology != DatabarBarcode.Symbologies.MicroPDF417 && symbology != DatabarBarcode.Symbologies.PDF417)
+            if (isComposite && symbology != DatabarBarcode.Symbologies.MicroPDF417 && symbology != DatabarBarcode.Symbologies.PDF417)
             {
                 compositePdf417 = null;
                 compositeCodewords = "";
@@ -340,7 +340,7 @@ namespace MidaDex.DatabarServerControl
                     }
 
 
-                    compositePdf = new MicroPDF417(compositeLeft + originX, compositeTop + moduleSpacing, scaledXDimension, xToYRatio, compositeCodewords, ForeColor, BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                    compositePdf = new MicroPDF417(compositeLeft + originX, compositeTop + moduleSpacing, scaledXDimension, xToYRatio, compositeCodewords, ForeColor, BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                     if (((symbology == DatabarBarcode.Symbologies.Databar) || (symbology == DatabarBarcode.Symbologies.DatabarTruncated)) || (symbology == DatabarBarcode.Symbologies.DatabarLimited))
                     {
                         compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * scaledXDimension);
@@ -1028,7 +1028,7 @@ namespace MidaDex.DatabarServerControl
             // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
             // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
             // the bars move right by 7 modules.
-            if (applyEncodingOffset && symbology == DatabarBarcode.Symbologies.Code128)
+            if (isComposite && symbology == DatabarBarcode.Symbologies.Code128)
             {
                 barcodeWidth += Math.Max(7f * scaledXDimension, compositeWidth - (float)barsWidth);
                 leftMargin += 7f * scaledXDimension;
@@ -1116,7 +1116,7 @@ namespace MidaDex.DatabarServerControl
             // Drawing pass for the composite. It repeats the placement math of the measuring block
             // with the final barcodeWidth and leftMargin, so a change to either block must be made
             // in both or the composite will not line up with the bars.
-            if (applyEncodingOffset && symbology != DatabarBarcode.Symbologies.MicroPDF417 && symbology != DatabarBarcode.Symbologies.PDF417)
+            if (isComposite && symbology != DatabarBarcode.Symbologies.MicroPDF417 && symbology != DatabarBarcode.Symbologies.PDF417)
             {
                 drawPdf417 = null;
                 drawCodewords = "";
@@ -1240,7 +1240,7 @@ namespace MidaDex.DatabarServerControl
                     }
 
 
-                    compositePdf = new MicroPDF417(drawCompositeLeft + originX, drawCompositeTop + moduleSpacing, scaledXDimension, xToYRatio, drawCodewords, ForeColor, BackColor, drawMicroColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                    compositePdf = new MicroPDF417(drawCompositeLeft + originX, drawCompositeTop + moduleSpacing, scaledXDimension, xToYRatio, drawCodewords, ForeColor, BackColor, drawMicroColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                     if ((symbology == DatabarBarcode.Symbologies.Databar) || (symbology == DatabarBarcode.Symbologies.DatabarTruncated) || (symbology == DatabarBarcode.Symbologies.DatabarLimited))
                     {
                         compositePdf.LeftMarginPixels -= (compositePdf.SymbolWidth * scaledXDimension);

@@ -412,7 +412,7 @@ namespace MidaDex.DatabarServerControl
 
 			Value1 = long.Parse(Value);
 			// The offset is added before the split, so it shifts both halves.
-			if (applyEncodingOffset)
+			if (isComposite)
 			{
 					Value1 += 2015133531096L;
 			}

@@ -248,7 +248,7 @@ using System.Security.Permissions;
                 {
                     position = position + scaledTextMargin + measuredTextHeight;
                 }
-                if (applyEncodingOffset)
+                if (isComposite)
                 {
                     position = position + hrTextGap;
                 }
@@ -290,7 +290,7 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX + originX;
                     points[0].Y = position;
-                    g.DrawString(dataBuffer, textFont, brush, points[0]);
+                    g.DrawString(supplementDigits, textFont, brush, points[0]);
                 }
             }
             //UPCe barcode encoding
@@ -313,7 +313,7 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX + originX;
                     points[0].Y = position;
-                    g.DrawString(dataBuffer, textFont, brush, points[0]);
+                    g.DrawString(supplementDigits, textFont, brush, points[0]);
                 }
             }
             //Ean8 barcode encoding
@@ -345,7 +345,7 @@ using System.Security.Permissions;
                     else
                         points[0].Y = scaledTopMargin;
 
-                    g.DrawString(dataBuffer, textFont, new SolidBrush(foreColor), points[0]);
+                    g.DrawString(supplementDigits, textFont, new SolidBrush(foreColor), points[0]);
                 }
             }
             //EAN13 barcode encoding.
@@ -371,7 +371,7 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX + originX;
                     points[0].Y = position;
-                    g.DrawString(dataBuffer, textFont, brush, points[0]);
+                    g.DrawString(supplementDigits, textFont, brush, points[0]);
                 }
             }
             brush.Dispose();
@@ -670,7 +670,7 @@ using System.Security.Permissions;
                     checkDigit = "";
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                     errorSink.Message = "UPCA barcodes can contain only numeric characters";
                     return;
                 }
@@ -688,14 +688,14 @@ using System.Security.Permissions;
                     checkDigit = "";
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                     errorSink.Message = "UPCA barcodes should contain between 11 and 17 digits";
                 }
                 //UPCA
                 else if (inputData.Length == 11)
                 {
                     // This path appends to digitBuilder, so it must be non-null, and anything it
-                    // already holds stays in front. Unlike length 12, dataBuffer is left as it
+                    // already holds stays in front. Unlike length 12, supplementDigits is left as it
                     // was.
                     dataDigits = inputData.Substring(0, 11);
                     digitBuilder.Append(inputData.Substring(0, 11));
@@ -708,14 +708,14 @@ using System.Security.Permissions;
                     digitBuilder.Append(inputData, 0, 11);
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                 }
                 else if (inputData.Length == 13)
                 {
                     dataDigits = inputData.Substring(0, 11);
                     hasSupplementTwo = true;
                     digitBuilder.Append(inputData, 0, 11);
-                    dataBuffer = inputData.Substring(11, 2);
+                    supplementDigits = inputData.Substring(11, 2);
                     hasSupplementFive = false;
                 }
                 else if (inputData.Length == 14)
@@ -725,7 +725,7 @@ using System.Security.Permissions;
                     digitBuilder.Append(inputData, 0, 11);
                     // Index 11 holds the supplied check digit, so the supplement starts at 12. For
                     // example, "036000291452" + "12" gives supplement "12".
-                    dataBuffer = inputData.Substring(12, 2);
+                    supplementDigits = inputData.Substring(12, 2);
                     hasSupplementFive = false;
                 }
                 else if (inputData.Length == 15)
@@ -735,7 +735,7 @@ using System.Security.Permissions;
                     checkDigit = "";
                     hasSupplementTwo = false;
                     hasSupplementFive = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                     errorSink.Message = "The UPCA data is incorrect";
                 }
                 else if (inputData.Length == 16)
@@ -743,7 +743,7 @@ using System.Security.Permissions;
                     dataDigits = inputData.Substring(0, 11);
                     hasSupplementFive = true;
                     digitBuilder.Append(inputData, 0, 11);
-                    dataBuffer = inputData.Substring(11, 5);
+                    supplementDigits = inputData.Substring(11, 5);
                     hasSupplementTwo = false;
                 }
                 else if (inputData.Length == 17)
@@ -752,7 +752,7 @@ using System.Security.Permissions;
                     hasSupplementFive = true;
                     hasSupplementTwo = false;
                     digitBuilder.Append(inputData, 0, 11);
-                    dataBuffer = inputData.Substring(12, 5);
+                    supplementDigits = inputData.Substring(12, 5);
                 }
             }
             // Every error path leaves dataDigits empty, so no check digit is computed for rejected

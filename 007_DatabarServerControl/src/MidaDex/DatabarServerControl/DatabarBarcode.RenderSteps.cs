@@ -90,7 +90,7 @@ namespace MidaDex.DatabarServerControl
 				{
 					ai = "(01)";
 				}
-				if (includeLinkageFlag && applyEncodingOffset)
+				if (includeLinkageFlag && isComposite)
 				{
 					ai += "1";
 				}
@@ -113,13 +113,13 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private string EncodeDatabarOmni(string verified)
 		{
-			return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits");
+			return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, isComposite, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits");
 		}
 
 		private string EncodeDatabarExpanded(string verified)
 		{
 			int finderPatterns;
-			return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded");
+			return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, isComposite, out finderPatterns), "Too much data for GS1 DataBar Expanded");
 		}
 
 		private string Encoded(string widths, string reason)
@@ -252,7 +252,7 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private void PrepareCheckDigit()
 		{
-			dataBuffer = "";
+			supplementDigits = "";
 			checkDigit = "";
 			if (symbology == Symbologies.UPCa)
 			{
@@ -290,12 +290,12 @@ namespace MidaDex.DatabarServerControl
 				case 2:
 				case 3:
 					hasSupplementTwo = true;
-					dataBuffer = inputData.Substring(inputData.Length - 2);
+					supplementDigits = inputData.Substring(inputData.Length - 2);
 					break;
 				case 5:
 				case 6:
 					hasSupplementFive = true;
-					dataBuffer = inputData.Substring(inputData.Length - 5);
+					supplementDigits = inputData.Substring(inputData.Length - 5);
 					break;
 				default:
 					dataDigits = "";
@@ -390,7 +390,7 @@ namespace MidaDex.DatabarServerControl
 						break;
 					default:
 						dataDigits = fontEncoder.Code128(text);
-						if (applyEncodingOffset)
+						if (isComposite)
 						{
 							AddLinkageCharacter();
 						}
@@ -603,7 +603,7 @@ namespace MidaDex.DatabarServerControl
 			}
 			// Over Code 128 a composite has a separator row, one module dark over the spaces, right
 			// above the bars (as 006).
-			if (symbology == Symbologies.Code128 && applyEncodingOffset)
+			if (symbology == Symbologies.Code128 && isComposite)
 			{
 				DrawModuleRow(g, Modules(linearWidths.ToString(), false), BarTop() - scaledXDimension, scaledXDimension);
 			}
@@ -626,7 +626,7 @@ namespace MidaDex.DatabarServerControl
 
 		private void DrawSupplementTwo(Graphics g)
 		{
-			DrawSupplement(g, supplementTwoParities[int.Parse(dataBuffer) % 4]);
+			DrawSupplement(g, supplementTwoParities[int.Parse(supplementDigits) % 4]);
 		}
 
 		/// <summary>The EAN-5 check value weights the digits 3, 9, 3, 9, 3 from the left.</summary>
@@ -635,7 +635,7 @@ namespace MidaDex.DatabarServerControl
 			int sum = 0;
 			for (int k = 0; k < 5; k++)
 			{
-				sum += (dataBuffer[k] - '0') * (k % 2 == 0 ? 3 : 9);
+				sum += (supplementDigits[k] - '0') * (k % 2 == 0 ? 3 : 9);
 			}
 			DrawSupplement(g, supplementFiveParities[sum % 10]);
 		}
@@ -648,9 +648,9 @@ namespace MidaDex.DatabarServerControl
 		{
 			currentX = layout.TextX + originX;
 			DrawBars(g, "bwb", "112", false, true);
-			for (int k = 0; k < dataBuffer.Length; k++)
+			for (int k = 0; k < supplementDigits.Length; k++)
 			{
-				string widths = leftPatterns[findChar(leftPatterns, dataBuffer.Substring(k, 1))][1];
+				string widths = leftPatterns[findChar(leftPatterns, supplementDigits.Substring(k, 1))][1];
 				if (parities[k] == 'E')
 				{
 					char[] reversed = widths.ToCharArray();
@@ -658,7 +658,7 @@ namespace MidaDex.DatabarServerControl
 					widths = new string(reversed);
 				}
 				DrawBars(g, "wbwb", widths, false, true);
-				if (k < dataBuffer.Length - 1)
+				if (k < supplementDigits.Length - 1)
 				{
 					DrawBars(g, "wb", "11", false, true);
 				}
@@ -875,7 +875,7 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>The separator between a composite component and the DataBar row under it, 1X high right above top.</summary>
 		private void DrawCompositeSeparator(Graphics g, string row, int firstFinder, int finderStep, float top)
 		{
-			if (applyEncodingOffset)
+			if (isComposite)
 			{
 				DrawModuleRow(g, Separator(row, symbology == Symbologies.DatabarLimited ? row.Length : firstFinder, finderStep), top - scaledXDimension, scaledXDimension);
 			}

@@ -134,7 +134,7 @@ namespace MidaDex.DatabarServerControl
             
             DoPaint = true;
 
-            if (applyEncodingOffset == true)
+            if (isComposite == true)
             {
                 if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
@@ -310,7 +310,7 @@ namespace MidaDex.DatabarServerControl
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                                                 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
@@ -1121,7 +1121,7 @@ namespace MidaDex.DatabarServerControl
             // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
             // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
             // the bars move right by 7 modules.
-            if (applyEncodingOffset == true && symbology == Symbologies.Code128)
+            if (isComposite == true && symbology == Symbologies.Code128)
             {
                 barcodeWidth = barcodeWidth + Math.Max(7 * scaledXDimension, compositeWidth - (float)countSize);
                 leftMargin = leftMargin + 7 * scaledXDimension;
@@ -1208,7 +1208,7 @@ namespace MidaDex.DatabarServerControl
 
 
             // Draw composite component with Linear Barcodes
-            if (applyEncodingOffset == true)
+            if (isComposite == true)
             {
                 if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
@@ -1363,7 +1363,7 @@ namespace MidaDex.DatabarServerControl
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {

@@ -34,7 +34,7 @@ namespace MidaDex.DatabarServerControl
 		private float xDimensionCm = 0.0254f;
 		private float xDimensionMils = 10f;
 		private bool isDemo = true;
-		private bool applyEncodingOffset = false;
+		private bool isComposite = false;
 		private bool dataBarSuggestedHeight = false;
 		private bool includeAiInHrText = true;
 		private bool includeLinkageFlag = false;
@@ -73,7 +73,7 @@ namespace MidaDex.DatabarServerControl
 		private string imageRelativePath = "";
 		/// <summary>Write-only state: the paint flags and the bar heights stashed by SymbologyID.</summary>
 		private bool isStateOne, isStateTwo, isStateThree;
-		private float stackedOmnidirectionalBarHeight, expandedBarHeight, stackedBarHeight, labelLength, databarBarHeight, truncatedBarHeight;
+		private float stackedOmnidirectionalBarHeight, expandedBarHeight, stackedBarHeight, limitedBarHeight, databarBarHeight, truncatedBarHeight;
 
 		//******************************************************************************
 		// Render state, in image pixels unless named otherwise
@@ -97,7 +97,7 @@ namespace MidaDex.DatabarServerControl
 		private int lineCount, expandedRowCount;
 		private bool skipBackgroundClear = false;
 		private bool transparentBackground = false;
-		private string dataDigits = "", checkDigit = "", dataBuffer = "", encodedPattern = "", databarData = "";
+		private string dataDigits = "", checkDigit = "", supplementDigits = "", encodedPattern = "", databarData = "";
 		private string leftDigits = "", rightDigits = "", leftHalfDigits = "", rightHalfDigits = "";
 		private bool hasSupplementTwo, hasSupplementFive;
 		private StringBuilder digitBuilder = new StringBuilder();

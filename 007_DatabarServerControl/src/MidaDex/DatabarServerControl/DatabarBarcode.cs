@@ -142,7 +142,7 @@ namespace MidaDex.DatabarServerControl
 
                 DoPaint = true;
 
-                if (applyEncodingOffset && symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
+                if (isComposite && symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
                         // This block repeats the composite placement of the drawing pass further
                         // down. It adds the composite height and width to barcodeHeight and
@@ -299,7 +299,7 @@ namespace MidaDex.DatabarServerControl
                             }
 
                             mp = new MicroPDF417(AddonBarHeight + originX, CompYAxys + moduleSpacing, scaledXDimension, xToYRatio, strMicroCC, ForeColor, 
-                                                       BackColor, AddonGuardSpaceModul, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, 
+                                                       BackColor, AddonGuardSpaceModul, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, 
                                                        CaptionAbove, topCaptionHeight, captionSpacing);
 
                             if (symbology == Symbologies.Databar | symbology == Symbologies.DatabarTruncated | symbology == Symbologies.DatabarLimited)
@@ -1107,7 +1107,7 @@ namespace MidaDex.DatabarServerControl
 
 
                 //'print CC
-                if (applyEncodingOffset && symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
+                if (isComposite && symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
                     PDF417 PDF417CC = null;
                     string strMicroCC = "";
@@ -1248,7 +1248,7 @@ namespace MidaDex.DatabarServerControl
 
                         mpCC = new MicroPDF417(AddonBarHeight + originX, CompYAxys + moduleSpacing, 
                                                      scaledXDimension, xToYRatio, strMicroCC, ForeColor, BackColor, AddonGuardSpaceModul, 
-                                                     MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, 
+                                                     MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, 
                                                      CaptionAbove, topCaptionHeight, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)

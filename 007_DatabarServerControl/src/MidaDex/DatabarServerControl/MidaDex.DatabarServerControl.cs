@@ -322,7 +322,7 @@ namespace MidaDex.DatabarServerControl
 
 					if (value == DatabarBarcode.Symbologies.DatabarLimited)
 					{
-						labelLength = barHeight;
+						limitedBarHeight = barHeight;
 						barHeight = 0;
 						barHeight = 10 * xDimensionCm;
 					}
@@ -372,11 +372,11 @@ namespace MidaDex.DatabarServerControl
 		{
 			get
 			{
-				return applyEncodingOffset;
+				return isComposite;
 			}
 			set
 			{
-				applyEncodingOffset = value;
+				isComposite = value;
 
 				if (doPaint == false) return;
 

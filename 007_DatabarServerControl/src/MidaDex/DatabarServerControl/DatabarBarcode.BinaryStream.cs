@@ -249,7 +249,7 @@ namespace MidaDex.DatabarServerControl
                     // caption offsets added later in this call.
                     pdfLeft = leftMargin - 7f * scaledXDimension;
                     topCaptionHeight = 0f;
-                    compositePdf417 = new PDF417((scaledTopMargin + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                    compositePdf417 = new PDF417((scaledTopMargin + moduleSpacing), (pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                     compositeWidth = ((float)((compositePdf417.SymbolWidth * scaledXDimension)));
                     // hrTextGap holds the CC-C and the one-module separator row under it.
                     hrTextGap = (compositePdf417.SymbolHeight + 1) * scaledXDimension;
@@ -907,7 +907,7 @@ namespace MidaDex.DatabarServerControl
                     {
                         graphics.PageUnit = GraphicsUnit.Point;
                     }
-                    LayoutWrappedText(graphics, digitBuilder.ToString(), new SolidBrush(foreColor), ((float)lineCount), ((float)lineCount), false);
+                    LayoutWrappedText(graphics, digitBuilder.ToString(), new SolidBrush(textFontColor), ((float)lineCount), ((float)lineCount), false);
                     barcodeHeight += (expandedStackHeight + measuredTextHeight);
 
                 }
@@ -1071,14 +1071,14 @@ namespace MidaDex.DatabarServerControl
             graphics.PageScale = 1;
 
 
-            // When the background equals foreColor2 it is flipped to a contrasting colour: white
+            // When the background equals foreColor it is flipped to a contrasting colour: white
             // becomes black, black becomes white, any other colour becomes black. An empty
             // background becomes white. This changes the control's BackColor property itself.
-            if (BackColor == foreColor2 && BackColor == System.Drawing.Color.White)
+            if (BackColor == foreColor && BackColor == System.Drawing.Color.White)
             {
                 BackColor = System.Drawing.Color.Black;
             }
-            else if (BackColor == foreColor2 && BackColor == System.Drawing.Color.Black)
+            else if (BackColor == foreColor && BackColor == System.Drawing.Color.Black)
             {
                 BackColor = System.Drawing.Color.White;
             }
@@ -1086,7 +1086,7 @@ namespace MidaDex.DatabarServerControl
             {
                 BackColor = System.Drawing.Color.White;
             }
-            else if (BackColor == foreColor2)
+            else if (BackColor == foreColor)
             {
                 BackColor = System.Drawing.Color.Black;
             }
@@ -1156,7 +1156,7 @@ namespace MidaDex.DatabarServerControl
                     drawPdfLeft = leftMargin - 7 * scaledXDimension;
                     topCaptionHeight = 0;
 
-                    drawPdf417 = new PDF417(scaledTopMargin + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                    drawPdf417 = new PDF417(scaledTopMargin + moduleSpacing, ((float)drawPdfLeft + originX), ((string)drawCodewords), applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                     hrTextGap = (drawPdf417.SymbolHeight + 1) * scaledXDimension;
 
                     barcodeHeight += hrTextGap;

@@ -165,7 +165,7 @@ using System.Security.Permissions;
             TextRenderingHint objTrHint = g.TextRenderingHint;
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-            Brush brush = new SolidBrush(foreColor);
+            Brush brush = new SolidBrush(textFontColor);
 
             float sglCurX = originX;
             float sglCurY = moduleSpacing;
@@ -345,7 +345,7 @@ using System.Security.Permissions;
                     else
                         points[0].Y = scaledTopMargin;
 
-                    g.DrawString(supplementDigits, textFont, new SolidBrush(foreColor), points[0]);
+                    g.DrawString(supplementDigits, textFont, new SolidBrush(textFontColor), points[0]);
                 }
             }
             //EAN13 barcode encoding.
@@ -621,7 +621,7 @@ using System.Security.Permissions;
 		}
         // Draws text at the origin.
         private void DrawTextAtOrigin(System.Drawing.Graphics g, string line) {
-			Brush brush = new SolidBrush(foreColor);
+			Brush brush = new SolidBrush(textFontColor);
 			SizeF size = g.MeasureString(line, textFont);
 			float sglX = 0;
 			float sglY = 0;

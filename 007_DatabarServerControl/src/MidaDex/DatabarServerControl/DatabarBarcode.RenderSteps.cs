@@ -544,7 +544,7 @@ namespace MidaDex.DatabarServerControl
 				top += measuredTextHeight;
 				height -= measuredTextHeight;
 			}
-			using (SolidBrush brush = new SolidBrush(foreColor2))
+			using (SolidBrush brush = new SolidBrush(foreColor))
 			{
 				for (int k = 0; k < colours.Length; k++)
 				{
@@ -884,7 +884,7 @@ namespace MidaDex.DatabarServerControl
 		private void DrawModuleRow(Graphics g, string modules, float top, float height)
 		{
 			float x = leftMargin + originX;
-			using (SolidBrush brush = new SolidBrush(foreColor2))
+			using (SolidBrush brush = new SolidBrush(foreColor))
 			{
 				for (int k = 0; k < modules.Length; k++)
 				{

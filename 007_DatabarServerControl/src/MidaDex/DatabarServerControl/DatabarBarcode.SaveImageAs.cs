@@ -191,7 +191,7 @@ namespace MidaDex.DatabarServerControl
                         // caption offset that adds topCaptionHeight adds nothing once a Code 128 composite
                         // has been built.
                         topCaptionHeight = 0;
-                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
                         compositeWidth = PDF.SymbolWidth * scaledXDimension;
                         // hrTextGap holds the CC-C and the one-module separator row under it.
@@ -963,7 +963,7 @@ namespace MidaDex.DatabarServerControl
                         dcGfx.PageUnit = System.Drawing.GraphicsUnit.Point;
                     }
                     
-                    MeasureWrappedText(dcGfx, digitBuilder.ToString(), new SolidBrush(foreColor), 0, 0, false);
+                    MeasureWrappedText(dcGfx, digitBuilder.ToString(), new SolidBrush(textFontColor), 0, 0, false);
                                        
                     barcodeHeight = barcodeHeight + expandedStackHeight + measuredTextHeight;
 
@@ -1171,14 +1171,14 @@ namespace MidaDex.DatabarServerControl
             dcGfx.PageUnit = System.Drawing.GraphicsUnit.Pixel;
             dcGfx.PageScale = (float)1;
 
-            // The background must differ from foreColor2 or the bars vanish. White becomes black,
+            // The background must differ from foreColor or the bars vanish. White becomes black,
             // black becomes white, an unset colour becomes white, and any other match becomes
             // black.
-            if (this.BackColor == foreColor2 && this.BackColor == Color.White)
+            if (this.BackColor == foreColor && this.BackColor == Color.White)
             {
                 this.BackColor = Color.Black;
             }
-            else if (this.BackColor == foreColor2 && this.BackColor == Color.Black)
+            else if (this.BackColor == foreColor && this.BackColor == Color.Black)
             {
                 this.BackColor = Color.White;
             }
@@ -1186,7 +1186,7 @@ namespace MidaDex.DatabarServerControl
             {
                 this.BackColor = Color.White;
             }
-            else if (this.BackColor == foreColor2)
+            else if (this.BackColor == foreColor)
             {
                 this.BackColor = Color.Black;
             }
@@ -1260,7 +1260,7 @@ namespace MidaDex.DatabarServerControl
                         desY = (float)(leftMargin - (7 * scaledXDimension));
 
                         topCaptionHeight = 0;
-                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
                         hrTextGap = (PDF.SymbolHeight + 1) * scaledXDimension;
                         barcodeHeight = barcodeHeight + hrTextGap;

@@ -43,9 +43,9 @@ namespace MidaDex.DatabarServerControl
 		private int rotationDegrees = 0;
 		private bool showText = true;
 		private int pdfColumns = 0;
-		private Color foreColor2 = Color.Black;
-		private Color backColor = Color.White;
 		private Color foreColor = Color.Black;
+		private Color backColor = Color.White;
+		private Color textFontColor = Color.Black;
 		private HRTextPositions hrTextPosition = HRTextPositions.Bottom;
 		private string compositeData = "";
 		private string captionAbove = "";

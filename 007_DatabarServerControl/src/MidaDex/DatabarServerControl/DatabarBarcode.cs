@@ -199,7 +199,7 @@ namespace MidaDex.DatabarServerControl
                             yTMP = leftMargin - (6 * scaledXDimension);
                             topCaptionHeight = 0;
                             pdf417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, 
-                                                           PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, 
+                                                           PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, BackColor, true, 
                                                            pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
 
                             DatabarBarcodeTotalWidth = pdf417CC.SymbolWidth * scaledXDimension;
@@ -903,7 +903,7 @@ namespace MidaDex.DatabarServerControl
                         {
                             DatabarGraph.PageUnit = GraphicsUnit.Point;
                         }
-                        DrawBarcodeStringBrush(DatabarGraph, digitBuilder.ToString(), new System.Drawing.SolidBrush(foreColor), 0, 0, false);
+                        DrawBarcodeStringBrush(DatabarGraph, digitBuilder.ToString(), new System.Drawing.SolidBrush(textFontColor), 0, 0, false);
                         barcodeHeight = barcodeHeight + (expandedStackHeight + measuredTextHeight);
                     }
                 }
@@ -1078,11 +1078,11 @@ namespace MidaDex.DatabarServerControl
 
                 // The background is changed when it would match the bar colour, so the bars stay
                 // visible. An empty colour becomes white.
-                if ((BackColor == foreColor2 & BackColor == Color.White))
+                if ((BackColor == foreColor & BackColor == Color.White))
                 {
                     BackColor = Color.Black;
                 }
-                else if ((BackColor == foreColor2 & BackColor == Color.Black))
+                else if ((BackColor == foreColor & BackColor == Color.Black))
                 {
                     BackColor = Color.White;
                 }
@@ -1090,7 +1090,7 @@ namespace MidaDex.DatabarServerControl
                 {
                     BackColor = Color.White;
                 }
-                else if ((BackColor == foreColor2))
+                else if ((BackColor == foreColor))
                 {
                     BackColor = Color.Black;
                 }
@@ -1155,7 +1155,7 @@ namespace MidaDex.DatabarServerControl
                         topCaptionHeight = 0;
                         // Code 128 takes a full PDF417 composite rather than MicroPDF417. It
                         // starts 6 modules left of the linear symbol's margin.
-                        PDF417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor2, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                        PDF417CC = new PDF417(scaledTopMargin + moduleSpacing, yTMP + originX, strMicroCC, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, BackColor, true, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         hrTextGap = PDF417CC.SymbolHeight * scaledXDimension;
                         barcodeHeight = barcodeHeight + (hrTextGap + scaledXDimension);
                         PDF417CC.DrawPDF417Barcode(DatabarGraph);

@@ -804,11 +804,11 @@ namespace MidaDex.DatabarServerControl
 		{
 			get
 			{
-				return foreColor2;
+				return foreColor;
 			}
 			set
 			{
-				foreColor2 = value;
+				foreColor = value;
 
 				if (doPaint == false) return;
 
@@ -837,11 +837,11 @@ namespace MidaDex.DatabarServerControl
 		{
 			get
 			{
-				return foreColor;
+				return textFontColor;
 			}
 			set
 			{
-				foreColor = value;
+				textFontColor = value;
 
 				if (doPaint == false) return;
 

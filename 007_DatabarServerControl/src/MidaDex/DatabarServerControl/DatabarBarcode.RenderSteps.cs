@@ -192,7 +192,7 @@ namespace MidaDex.DatabarServerControl
 		/// True when the text is a number in the server's culture (CharacterGrouping converts it
 		/// with Convert.ToSingle).
 		/// </summary>
-		private bool i(string text)
+		private bool IsNumber(string text)
 		{
 			float number;
 			return text != null && float.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out number);

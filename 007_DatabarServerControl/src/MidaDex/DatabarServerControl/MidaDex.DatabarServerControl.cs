@@ -93,7 +93,7 @@ namespace MidaDex.DatabarServerControl
 			// "3.5" gives 4 and "4.5" also gives 4.
 			set
 			{
-				if (this.i(value))
+				if (this.IsNumber(value))
 				{
 					float z = Convert.ToSingle(value);
 					if (z < 3 || z > 5)

@@ -487,11 +487,11 @@ namespace MidaDex.DatabarServerControl
 
             if (symbology == Symbologies.Code128)
             {
-               barcodeWidth = barcodeWidth + (leftMargin * System.Convert.ToSingle((2)));
+               barcodeWidth = barcodeWidth + (leftMargin * 2);
                if (code128Set != (Code128CharacterSets.SetC))
                {
                     // In sets A and B every character counts as 11 modules.
-                    barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)) * System.Convert.ToSingle(dataDigits.Length));
+                    barcodeWidth = barcodeWidth + ((11 * scaledXDimension) * dataDigits.Length);
                }
                else
                {
@@ -501,11 +501,11 @@ namespace MidaDex.DatabarServerControl
                    // 11 modules each, 99 modules, plus the 3 modules added below. Integer division
                    // drops an odd leftover digit.
                    barWidth = (dataDigits.Length - 3) / 2;
-                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)) * System.Convert.ToSingle(3));
-                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)) * System.Convert.ToSingle(barWidth));                    
+                   barcodeWidth = barcodeWidth + ((11 * scaledXDimension) * 3);
+                   barcodeWidth = barcodeWidth + ((11 * scaledXDimension) * barWidth);                    
                }
                                     
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(3) * scaledXDimension)));
+                barcodeWidth = barcodeWidth + (3 * scaledXDimension);
                 barcodeHeight = barcodeHeight + scaledBarHeight;
             }
             else if (symbology == Symbologies.Ean13)
@@ -520,21 +520,21 @@ namespace MidaDex.DatabarServerControl
                     dq_Width = 0;
                 }
                 
-                barcodeWidth = dq_Width + (System.Convert.ToSingle((System.Convert.ToInt64(2) * leftMargin)));
+                barcodeWidth = dq_Width + (2 * leftMargin);
                 
                 // The EAN-13 bar area is 23 + 11 × 7 = 100 modules. With a two-pixel module that
                 // is 200 pixels, before the margins and the first-digit text width.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(23) * scaledXDimension)));
+                barcodeWidth = barcodeWidth + (23 * scaledXDimension);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * (System.Convert.ToInt64(7) * scaledXDimension))));
+                barcodeWidth = barcodeWidth + (11 * (7 * scaledXDimension));
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
@@ -554,21 +554,21 @@ namespace MidaDex.DatabarServerControl
             else if (symbology == Symbologies.Ean8)
             {
                 
-                barcodeWidth = (leftMargin * System.Convert.ToSingle(2));
+                barcodeWidth = (leftMargin * 2);
 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * scaledXDimension)));
+                barcodeWidth = barcodeWidth + (11 * scaledXDimension);
                 
                 // EAN-8 is 11 modules plus 7 per digit. Eight digits give 67 modules.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle(((dataDigits.Length) * (System.Convert.ToInt64(7) * scaledXDimension))));
+                barcodeWidth = barcodeWidth + (dataDigits.Length * (7 * scaledXDimension));
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
@@ -589,20 +589,20 @@ namespace MidaDex.DatabarServerControl
                 
                 barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(12) * scaledXDimension)));
+                barcodeWidth = barcodeWidth + (12 * scaledXDimension);
                 
                 // UPC-E counts 7 modules for all but two digits, plus 12 modules, with a digit
                 // width of text added on each side.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * scaledXDimension)) * System.Convert.ToSingle(((dataDigits.Length) - 2)));
+                barcodeWidth = barcodeWidth + ((7 * scaledXDimension) * (dataDigits.Length - 2));
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
@@ -623,20 +623,20 @@ namespace MidaDex.DatabarServerControl
             
                 barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(13) * scaledXDimension)));
+                barcodeWidth = barcodeWidth + (13 * scaledXDimension);
                 
                 // UPC-A is 13 modules plus 7 per digit, with a digit width of text added on each
                 // side.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * scaledXDimension)) * System.Convert.ToSingle((dataDigits.Length)));
+                barcodeWidth = barcodeWidth + ((7 * scaledXDimension) * dataDigits.Length);
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(20) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (System.Convert.ToSingle((System.Convert.ToInt64(47) * scaledXDimension)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
                 barcodeHeight = barcodeHeight + scaledBarHeight;
@@ -735,7 +735,7 @@ namespace MidaDex.DatabarServerControl
                             // Each digit is an element width in modules, so a row's width is the
                             // digit sum times the module size. The widest row sets the symbol
                             // width.
-                            Iteration_Width = Iteration_Width + (System.Convert.ToSingle(scaledXDimension * int.Parse(DataPart.Substring(iLoopW, 1))));                           
+                            Iteration_Width = Iteration_Width + (scaledXDimension * int.Parse(DataPart.Substring(iLoopW, 1)));                           
                         }
 
                         if (Iteration_Width > Max_Iteration_Width)
@@ -1478,7 +1478,7 @@ namespace MidaDex.DatabarServerControl
 
                             PDF417_Left = PDF417_Left + originX;
 
-                            FakeTopTick = Convert.ToSingle(FakeTopTick + moduleSpacing);
+                            FakeTopTick = FakeTopTick + moduleSpacing;
 
                             // Start paint UPC/EAN Center guard bars
 

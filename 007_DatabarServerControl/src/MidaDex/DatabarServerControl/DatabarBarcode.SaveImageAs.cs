@@ -40,25 +40,25 @@ namespace MidaDex.DatabarServerControl
 
             // End clearing variables
 
-            float desF = (float)(this.Font.Size.Unit.Value);
-            textFont = new System.Drawing.Font(new System.Drawing.FontFamily(this.Font.Name), desF, System.Drawing.GraphicsUnit.Point);
+            float fontSize = (float)(this.Font.Size.Unit.Value);
+            textFont = new System.Drawing.Font(new System.Drawing.FontFamily(this.Font.Name), fontSize, System.Drawing.GraphicsUnit.Point);
             footerFont.GetHeight();
 
             // The scaled dimensions take pixels per centimetre. For example, 300 dpi gives 300 /
             // 2.54 ≈ 118.1.
             UpdateScaledDimensions(imageResolution / (float)2.54);
             Graphics dcGfx;
-            Bitmap BC;
+            Bitmap measureBitmap;
 
-            BC = new Bitmap(1000, 1000);
+            measureBitmap = new Bitmap(1000, 1000);
 
-            dcGfx = Graphics.FromImage(BC);
+            dcGfx = Graphics.FromImage(measureBitmap);
             dcGfx.PageUnit = System.Drawing.GraphicsUnit.Pixel;
             dcGfx.PageScale = (float)1;
 
             CalculateFontHeights(dcGfx, (float)imageResolution);
 
-            MicroPDF417 MC;
+            MicroPDF417 compositePdf;
             barcodeHeight = 0;
             barcodeWidth = 0;
                         
@@ -128,7 +128,7 @@ namespace MidaDex.DatabarServerControl
             // size; the real bitmap is made once barcodeWidth and barcodeHeight are known.
             LayoutElements(dcGfx, textFont, dataDigits.ToString());
             
-            BC = null;
+            measureBitmap = null;
 
             // End GTIN Scan Section
             
@@ -138,28 +138,28 @@ namespace MidaDex.DatabarServerControl
             {
                 if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
-                    PDF417 PDF;
-                    PDF = null;
+                    PDF417 compositePdf417;
+                    compositePdf417 = null;
 
-                    string PDFdata;
-                    PDFdata = "";
+                    string compositeCodewords;
+                    compositeCodewords = "";
 
-                    int PDFtype;
-                    PDFtype = 0;
+                    int compositeColumns;
+                    compositeColumns = 0;
 
                     if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
                         // The same type choice is repeated in the drawing pass below; the two
                         // lists must stay identical.
-                        PDFtype = 4;
+                        compositeColumns = 4;
                     }
                     else if (symbology == Symbologies.UPCe || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                     {
-                        PDFtype = 2;
+                        compositeColumns = 2;
                     }
                     else if (symbology == Symbologies.Ean8 || symbology == Symbologies.DatabarLimited)
                     {
-                        PDFtype = 3;
+                        compositeColumns = 3;
                     }
 
                     // don't use more than 150 chars because of PDF417 limits
@@ -178,24 +178,24 @@ namespace MidaDex.DatabarServerControl
                         compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
-                    PDFdata = CompositeBits(compositeText, PDFtype);
+                    compositeCodewords = CompositeBits(compositeText, compositeColumns);
 
 
-                    float desYPDF;
+                    float pdfLeft;
 
                     // Start Draw PDF417 for any 1 dimensional barcode
                     if (symbology == Symbologies.Code128)
                     {
-                        desYPDF = (float)(leftMargin - ((float)7 * scaledXDimension));
+                        pdfLeft = (float)(leftMargin - ((float)7 * scaledXDimension));
                         // This also zeroes topCaptionHeight for the rest of the call, so every later
                         // caption offset that adds topCaptionHeight adds nothing once a Code 128 composite
                         // has been built.
                         topCaptionHeight = 0;
-                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                        compositePdf417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
-                        compositeWidth = PDF.SymbolWidth * scaledXDimension;
+                        compositeWidth = compositePdf417.SymbolWidth * scaledXDimension;
                         // hrTextGap holds the CC-C and the one-module separator row under it.
-                        hrTextGap = (PDF.SymbolHeight + 1) * scaledXDimension;
+                        hrTextGap = (compositePdf417.SymbolHeight + 1) * scaledXDimension;
 
                         barcodeHeight = barcodeHeight + hrTextGap;
 
@@ -206,152 +206,152 @@ namespace MidaDex.DatabarServerControl
                     // Start draw other composite bars
                     else
                     {
-                        float PDFPoint;
+                        float firstDigitWidth;
 
-                        PDFPoint = 0;
+                        firstDigitWidth = 0;
 
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean13)
                         {
-                            PDFPoint = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
+                            firstDigitWidth = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
                         }
 
-                        float PDFLeft;
-                        PDFLeft = 0;
+                        float compositeLeft;
+                        compositeLeft = 0;
 
-                        int PDFType;
-                        PDFType = 0;
+                        int microColumns;
+                        microColumns = 0;
 
-                        int desPDFS2;
-                        desPDFS2 = 0;
+                        int guardSpan;
+                        guardSpan = 0;
 
-                        float PDF417_Y;
-                        PDF417_Y = 0;
+                        float compositeGap;
+                        compositeGap = 0;
 
 
                         // Start add quiet zones
 
                         if (symbology == Symbologies.UPCe)
                         {
-                            PDFType = 2;
+                            microColumns = 2;
                             // UPC/EAN reserve six modules under the composite for the tick rows;
                             // DataBar forms reserve one.
-                            PDF417_Y = (float)((float)6 * scaledXDimension);
-                            // desPDFS2 is the distance in modules between the left and right tick
+                            compositeGap = (float)((float)6 * scaledXDimension);
+                            // guardSpan is the distance in modules between the left and right tick
                             // columns. For example, with a two-pixel module the EAN-13 right
                             // column sits 94 × 2 = 188 pixels right of the left one.
-                            desPDFS2 = 50;
+                            guardSpan = 50;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            PDFType = 3;
-                            PDF417_Y = (float)((float)6 * scaledXDimension);
-                            desPDFS2 = 66;
+                            microColumns = 3;
+                            compositeGap = (float)((float)6 * scaledXDimension);
+                            guardSpan = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                            PDFType = 4;
-                            PDF417_Y = (float)((float)6 * scaledXDimension);
-                            desPDFS2 = 94;
+                            microColumns = 4;
+                            compositeGap = (float)((float)6 * scaledXDimension);
+                            guardSpan = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                         {
-                            PDFType = 2;
+                            microColumns = 2;
 
-                            PDFLeft = leftMargin;
-                            PDF417_Y = (float)scaledXDimension;
+                            compositeLeft = leftMargin;
+                            compositeGap = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
-                            PDFType = 3;
+                            microColumns = 3;
 
-                            PDFLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
-                            PDF417_Y = (float)scaledXDimension;
+                            compositeLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
+                            compositeGap = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
-                            CultureInfo myCI = new CultureInfo("en-US");
+                            CultureInfo culture = new CultureInfo("en-US");
 
                             if (databarData.Length > 1)
                             {
-                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), myCI);
+                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), culture);
                             }
 
-                            PDFType = 4;
+                            microColumns = 4;
 
                             // This is one module left of the right margin. Example: width 300,
                             // margin 20 and a two-pixel module give 300 + 2 − 20 − 4 = 278.
-                            PDFLeft = barcodeWidth + scaledXDimension - leftMargin;
-                            PDFLeft = PDFLeft - (float)2 * scaledXDimension;
-                            PDF417_Y = (float)scaledXDimension;
+                            compositeLeft = barcodeWidth + scaledXDimension - leftMargin;
+                            compositeLeft = compositeLeft - (float)2 * scaledXDimension;
+                            compositeGap = (float)scaledXDimension;
 
-                            myCI = null;
+                            culture = null;
 
                         }
                         else if (symbology == Symbologies.DatabarExpanded)
                         {
-                            PDFType = 4;
-                            PDFLeft = scaledXDimension + leftMargin;
-                            PDF417_Y = (float)scaledXDimension;
+                            microColumns = 4;
+                            compositeLeft = scaledXDimension + leftMargin;
+                            compositeGap = (float)scaledXDimension;
                         }
 
                         // End add quiet zones
 
                         // Start normal 2D barcodes
-                        float normal2D_Top;
-                        normal2D_Top = scaledTopMargin;
+                        float compositeTop;
+                        compositeTop = scaledTopMargin;
 
                         // A top caption moves the composite down by the caption band.
                         if (captionAbove != "")
                         {
-                            normal2D_Top = normal2D_Top + topCaptionHeight + captionSpacing;
+                            compositeTop = compositeTop + topCaptionHeight + captionSpacing;
                         }
 
 
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                        compositePdf = new MicroPDF417((float)(compositeLeft + originX), (float)(compositeTop + moduleSpacing), scaledXDimension, xToYRatio, compositeCodewords, this.ForeColor, this.BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                                                 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
-                            // MC is built at PDFLeft and then moved left by its own width, so its
-                            // right edge, not its left, falls at PDFLeft.
-                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * scaledXDimension;
+                            // compositePdf is built at compositeLeft and then moved left by its own width, so its
+                            // right edge, not its left, falls at compositeLeft.
+                            compositePdf.LeftMarginPixels = compositePdf.LeftMarginPixels - compositePdf.SymbolWidth * scaledXDimension;
                         }
                         else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
                         {
                             // The composite's right edge sits one module plus the width of the
                             // first digit inside the right margin.
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - scaledXDimension - MC.SymbolWidth * scaledXDimension);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - firstDigitWidth - scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - MC.SymbolWidth * scaledXDimension);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - MC.SymbolWidth * scaledXDimension);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
 
-                            float desDiff;
+                            float widthDelta;
 
                             // For EAN-8 the composite can be wider than the 66-module tick span,
                             // so everything moves right by the overhang. Example: SymbolWidth 70
                             // and a two-pixel module give 140 − 132 = 8 pixels added to the width,
                             // the margin, the composite and every guard position.
-                            desDiff = MC.SymbolWidth * scaledXDimension - (float)((float)desPDFS2 * scaledXDimension);
+                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (float)((float)guardSpan * scaledXDimension);
 
-                            barcodeWidth = barcodeWidth + desDiff;
-                            leftMargin = leftMargin + desDiff;
-                            MC.LeftMarginPixels = MC.LeftMarginPixels + desDiff;
+                            barcodeWidth = barcodeWidth + widthDelta;
+                            leftMargin = leftMargin + widthDelta;
+                            compositePdf.LeftMarginPixels = compositePdf.LeftMarginPixels + widthDelta;
 
-                            layout.FirstGuardX = layout.FirstGuardX + desDiff;
-                            layout.MiddleX = layout.MiddleX + desDiff;
-                            layout.TextX = layout.TextX + desDiff;
-                            layout.CenterGuardX = layout.CenterGuardX + desDiff;
-                            layout.RightGuardX = layout.RightGuardX + desDiff;
+                            layout.FirstGuardX = layout.FirstGuardX + widthDelta;
+                            layout.MiddleX = layout.MiddleX + widthDelta;
+                            layout.TextX = layout.TextX + widthDelta;
+                            layout.CenterGuardX = layout.CenterGuardX + widthDelta;
+                            layout.RightGuardX = layout.RightGuardX + widthDelta;
                         }
 
                         if (hasSupplementTwo == true)
@@ -359,15 +359,15 @@ namespace MidaDex.DatabarServerControl
                             // A supplement widens the symbol by scaledSuppSeparation plus 20 or 47
                             // modules; the composite is moved back by the same amount so it stays
                             // over the main symbol.
-                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledSuppSeparation + (float)(20 * scaledXDimension)));
+                            compositePdf.LeftMarginPixels = (compositePdf.LeftMarginPixels - (scaledSuppSeparation + (float)(20 * scaledXDimension)));
                         }
                         else if (hasSupplementFive == true)
                         {
-                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledSuppSeparation + (float)(47 * scaledXDimension)));
+                            compositePdf.LeftMarginPixels = (compositePdf.LeftMarginPixels - (scaledSuppSeparation + (float)(47 * scaledXDimension)));
                         }
 
-                        compositeWidth = MC.SymbolWidth * scaledXDimension;
-                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * scaledXDimension + PDF417_Y);
+                        compositeWidth = compositePdf.SymbolWidth * scaledXDimension;
+                        barcodeHeight = (float)(barcodeHeight + compositePdf.SymbolHeight * scaledXDimension + compositeGap);
 
                         if (captionAbove != "")
                         {
@@ -380,11 +380,11 @@ namespace MidaDex.DatabarServerControl
                         {
                             // Human-readable text placed above the bars pushes the composite down
                             // by the text height plus one module gap.
-                            MC.TopMarginPixels = MC.TopMarginPixels + scaledTextMargin + measuredTextHeight;
+                            compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
                             if (symbology == Symbologies.DatabarExpanded)
                             {
-                                MC.TopMarginPixels = MC.TopMarginPixels + expandedStackHeight + measuredTextHeight;
+                                compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + expandedStackHeight + measuredTextHeight;
                                 // It is cleared once added, so the Expanded stack height pushes
                                 // the composite down only once.
                                 expandedStackHeight = 0;
@@ -392,74 +392,74 @@ namespace MidaDex.DatabarServerControl
 
                         }
 
-                        hrTextGap = MC.SymbolHeight * scaledXDimension;
+                        hrTextGap = compositePdf.SymbolHeight * scaledXDimension;
                         
                         // Start Paint aXCD
                                             
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                           float PDF417_TopTick;
-                           PDF417_TopTick = scaledTopMargin + hrTextGap;
+                           float guardTop;
+                           guardTop = scaledTopMargin + hrTextGap;
                             
-                            float PDF417_Left;
-                            PDF417_Left = 0;
+                            float guardLeft;
+                            guardLeft = 0;
                             
                             
                            if (captionAbove != "")
                            {
-                               PDF417_TopTick = PDF417_TopTick + topCaptionHeight + captionSpacing;
+                               guardTop = guardTop + topCaptionHeight + captionSpacing;
                            }
                             
                            if (hrTextPosition == Text_Location.AboveBarcode && showText == true)
                            {
-                               PDF417_TopTick = PDF417_TopTick + measuredTextHeight + scaledTextMargin;
+                               guardTop = guardTop + measuredTextHeight + scaledTextMargin;
                            }
                             
                            if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
                            {
-                               PDF417_Left = leftMargin + PDFPoint;
+                               guardLeft = leftMargin + firstDigitWidth;
                            }
                            else if (symbology == Symbologies.Ean13)
                            {
                                if (showText == true)
                                {
-                                   PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
+                                   guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                                }
                                else
                                {
-                                   PDF417_Left = leftMargin + scaledXDimension;
+                                   guardLeft = leftMargin + scaledXDimension;
                                }
                            }
                            else
                            {
-                               PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
+                               guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                            }
 
-                           PDF417_Left = PDF417_Left + originX;
+                           guardLeft = guardLeft + originX;
                             
-                           PDF417_TopTick = PDF417_TopTick + moduleSpacing;
+                           guardTop = guardTop + moduleSpacing;
                             
                             // Start paint UPC/EAN Center guard bars                                
-                            SolidBrush TickColor = new SolidBrush(this.ForeColor);
+                            SolidBrush guardBrush = new SolidBrush(this.ForeColor);
                             // These ticks go onto the scratch bitmap and are thrown away; only the
                             // second pass paints the visible ones.
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * scaledXDimension);
-                            dcGfx.FillRectangle(TickColor, PDF417_Left - scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + (desPDFS2 + 1) * scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * scaledXDimension);
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, PDF417_TopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            TickColor.Dispose();
-                            TickColor = null;                                                     
+                            guardBrush.Dispose();
+                            guardBrush = null;                                                     
                         }
                         
                         // From here hrTextGap holds the composite height plus its reserved gap,
                         // and the DataBar stacked heights add it in full.
-                        hrTextGap = (float)(hrTextGap + PDF417_Y);
+                        hrTextGap = (float)(hrTextGap + compositeGap);
 
                     }
                     // End Draw other composite bars
@@ -471,7 +471,7 @@ namespace MidaDex.DatabarServerControl
 
             measuredTextHeight = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Height;
 
-            float dq_Width = 0;
+            float leadingDigitWidth = 0;
 
             barcodeHeight = barcodeHeight + (float)((float)2 * scaledTopMargin);
 
@@ -513,14 +513,14 @@ namespace MidaDex.DatabarServerControl
                 
                 if (showText == true)
                 {
-                    dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                    leadingDigitWidth = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
                 }
                 else
                 {
-                    dq_Width = 0;
+                    leadingDigitWidth = 0;
                 }
                 
-                barcodeWidth = dq_Width + (2 * leftMargin);
+                barcodeWidth = leadingDigitWidth + (2 * leftMargin);
                 
                 // The EAN-13 bar area is 23 + 11 × 7 = 100 modules. With a two-pixel module that
                 // is 200 pixels, before the margins and the first-digit text width.
@@ -585,9 +585,9 @@ namespace MidaDex.DatabarServerControl
             else if (symbology == Symbologies.UPCe)
             {
 
-                dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                leadingDigitWidth = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
                 
-                barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
+                barcodeWidth = (float)((2 * leadingDigitWidth) + leftMargin * 2);
                 
                 barcodeWidth = barcodeWidth + (12 * scaledXDimension);
                 
@@ -619,9 +619,9 @@ namespace MidaDex.DatabarServerControl
             else if (symbology == Symbologies.UPCa)
             {
 
-                dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                leadingDigitWidth = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
             
-                barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
+                barcodeWidth = (float)((2 * leadingDigitWidth) + leftMargin * 2);
                 
                 barcodeWidth = barcodeWidth + (13 * scaledXDimension);
                 
@@ -879,24 +879,24 @@ namespace MidaDex.DatabarServerControl
                     txtMode = PDF417.PDF417Modes.Numeric;
                 }
                 
-                PDF417 PC417;
-                PC417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
-                PC417.PDFGraphics = dcGfx;
+                PDF417 pdf417;
+                pdf417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                pdf417.PDFGraphics = dcGfx;
 
                 if (dcGfx.PageUnit == System.Drawing.GraphicsUnit.Pixel)
                 {
-                    barcodeWidth = ((int)(PC417.SymbolWidth * scaledXDimension) + (2 * leftMargin));
+                    barcodeWidth = ((int)(pdf417.SymbolWidth * scaledXDimension) + (2 * leftMargin));
                 }
                 else
                 {
-                    barcodeWidth = PC417.SymbolWidth * scaledXDimension + (2 * leftMargin);
+                    barcodeWidth = pdf417.SymbolWidth * scaledXDimension + (2 * leftMargin);
                 }
                 
                 // For PDF417, scaledBarHeight is replaced by the symbol height so later steps treat the
                 // whole symbol as the bar area.
-                scaledBarHeight = PC417.SymbolHeight * scaledXDimension;
+                scaledBarHeight = pdf417.SymbolHeight * scaledXDimension;
                 
-                barcodeHeight = barcodeHeight + PC417.SymbolHeight * scaledXDimension + scaledTopMargin * 2;
+                barcodeHeight = barcodeHeight + pdf417.SymbolHeight * scaledXDimension + scaledTopMargin * 2;
 
             }
             else if (symbology == Symbologies.MicroPDF417)
@@ -915,12 +915,12 @@ namespace MidaDex.DatabarServerControl
                 
                 PDF417_TopMargin = scaledTopMargin;
 
-                MicroPDF417 MC17;
-                MC17 = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                MicroPDF417 microPdf;
+                microPdf = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
-                barcodeWidth = MC17.SymbolWidth * scaledXDimension + (2 * leftMargin);
-                barcodeHeight = barcodeHeight + (MC17.SymbolHeight * scaledXDimension);
-                scaledBarHeight = MC17.SymbolHeight * scaledXDimension;
+                barcodeWidth = microPdf.SymbolWidth * scaledXDimension + (2 * leftMargin);
+                barcodeHeight = barcodeHeight + (microPdf.SymbolHeight * scaledXDimension);
+                scaledBarHeight = microPdf.SymbolHeight * scaledXDimension;
 
             }
 
@@ -934,8 +934,8 @@ namespace MidaDex.DatabarServerControl
                 }
             }
 
-            float CetWidth;
-            CetWidth = 0;
+            float hrTextWidth;
+            hrTextWidth = 0;
 
             // Measurements taken in points are turned into pixels by resolution / 72. For example,
             // a 12-point height at 300 dpi becomes 50 pixels.
@@ -983,14 +983,14 @@ namespace MidaDex.DatabarServerControl
                 {
                     if (txt_Width > barcodeWidth)
                     {
-                        float W_DIFF;
-                        W_DIFF = barcodeWidth - (leftMargin * 2);
+                        float barsOnlyWidth;
+                        barsOnlyWidth = barcodeWidth - (leftMargin * 2);
                         barcodeWidth = txt_Width + (2 * leftMargin);
                         // Text wider than the symbol widens the image, and the margin is
                         // recomputed to keep the bars centred. Example: width 200 and margin 10
                         // give a bar area of 180; text of 260 gives width 280 and margin (280 −
                         // 180) / 2 = 50.
-                        leftMargin = (barcodeWidth - W_DIFF) / (float)2;
+                        leftMargin = (barcodeWidth - barsOnlyWidth) / (float)2;
                     }
                 }
             }             
@@ -1004,20 +1004,20 @@ namespace MidaDex.DatabarServerControl
 
             if (imageResolution == 96)
             {
-                CetWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width;
+                hrTextWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width;
             }
             else
             {
-                CetWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width / 72f * imageResolution;
+                hrTextWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width / 72f * imageResolution;
             }
                         
             if (symbology == Symbologies.DatabarExpanded)
             {
                 // For Expanded the text is not allowed to widen the image; only a wider composite
                 // does.
-                CetWidth = barcodeWidth;
+                hrTextWidth = barcodeWidth;
                
-                if (compositeWidth > CetWidth)
+                if (compositeWidth > hrTextWidth)
                 {
                     barcodeWidth = compositeWidth + (2 * leftMargin);
                 }
@@ -1025,8 +1025,8 @@ namespace MidaDex.DatabarServerControl
 
             if (showText == false)
             {
-                // With the text hidden, CetWidth is zero, so the text never forces a wider image.
-                CetWidth = 0;
+                // With the text hidden, hrTextWidth is zero, so the text never forces a wider image.
+                hrTextWidth = 0;
             }
 
             double countSize;
@@ -1056,7 +1056,7 @@ namespace MidaDex.DatabarServerControl
 
                 // The demo footer is 8-point Arial. The image is widened to fit it only when both
                 // the symbol and the text are narrower than it.
-                if (countSize + (2 * leftMargin) >= TestFooter && countSize + (2 * leftMargin) >= CetWidth)
+                if (countSize + (2 * leftMargin) >= TestFooter && countSize + (2 * leftMargin) >= hrTextWidth)
                 {
                     barcodeWidth = (float)(countSize + (2 * leftMargin));
 
@@ -1064,7 +1064,7 @@ namespace MidaDex.DatabarServerControl
                 }
 
 
-                if (barcodeWidth < TestFooter && CetWidth < TestFooter)
+                if (barcodeWidth < TestFooter && hrTextWidth < TestFooter)
                 {
                     barcodeWidth = TestFooter;
 
@@ -1084,9 +1084,9 @@ namespace MidaDex.DatabarServerControl
             }        
 
 
-            if (barcodeWidth < CetWidth)
+            if (barcodeWidth < hrTextWidth)
             {
-                barcodeWidth = CetWidth;
+                barcodeWidth = hrTextWidth;
 
                 leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
             }
@@ -1212,26 +1212,26 @@ namespace MidaDex.DatabarServerControl
             {
                 if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
-                    PDF417 PDF;
-                    PDF = null;
+                    PDF417 compositePdf417;
+                    compositePdf417 = null;
 
-                    string PDFdata;
-                    PDFdata = "";
+                    string compositeCodewords;
+                    compositeCodewords = "";
 
-                    int PDFtype;
-                    PDFtype = 0;
+                    int compositeColumns;
+                    compositeColumns = 0;
 
                     if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
-                        PDFtype = 4;
+                        compositeColumns = 4;
                     }
                     else if (symbology == Symbologies.UPCe || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                     {
-                        PDFtype = 2;
+                        compositeColumns = 2;
                     }
                     else if (symbology == Symbologies.Ean8 || symbology == Symbologies.DatabarLimited)
                     {
-                        PDFtype = 3;
+                        compositeColumns = 3;
                     }
 
                     // don't use more than 150 chars because of PDF417 limits
@@ -1248,171 +1248,171 @@ namespace MidaDex.DatabarServerControl
                         compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
-                    PDFdata = CompositeBits(compositeText, PDFtype);
+                    compositeCodewords = CompositeBits(compositeText, compositeColumns);
 
                     // This second pass must pick the same composite type, placement and offsets as
                     // the measuring pass above; if the two drift apart, the image is sized for one
                     // layout and painted with another.
-                    float desY;
+                    float pdfLeft;
 
                     if (symbology == Symbologies.Code128)
                     {
-                        desY = (float)(leftMargin - (7 * scaledXDimension));
+                        pdfLeft = (float)(leftMargin - (7 * scaledXDimension));
 
                         topCaptionHeight = 0;
-                        PDF = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                        compositePdf417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
-                        hrTextGap = (PDF.SymbolHeight + 1) * scaledXDimension;
+                        hrTextGap = (compositePdf417.SymbolHeight + 1) * scaledXDimension;
                         barcodeHeight = barcodeHeight + hrTextGap;
 
                         // The composite is painted before the linear symbol, so where the two
                         // overlap, the linear bars are drawn last.
-                        PDF.DrawPDF417Barcode(dcGfx);
+                        compositePdf417.DrawPDF417Barcode(dcGfx);
                     }
                     else
                     {
-                        float PDFPoint;
-                        PDFPoint = 0;
+                        float firstDigitWidth;
+                        firstDigitWidth = 0;
 
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean13)
                         {
-                            PDFPoint = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
+                            firstDigitWidth = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
                         }
 
-                        float PDFLeft;
-                        PDFLeft = 0;
+                        float compositeLeft;
+                        compositeLeft = 0;
 
-                        int PDFType;
-                        PDFType = 0;
+                        int microColumns;
+                        microColumns = 0;
 
-                        int desPDFS2;
-                        desPDFS2 = 0;
+                        int guardSpan;
+                        guardSpan = 0;
 
-                        float PDF417_Y;
-                        PDF417_Y = 0;
+                        float compositeGap;
+                        compositeGap = 0;
 
 
                         if (symbology == Symbologies.UPCe)
                         {
-                            PDFType = 2;
-                            PDF417_Y = (float)((float)6 * scaledXDimension);
-                            desPDFS2 = 50;
+                            microColumns = 2;
+                            compositeGap = (float)((float)6 * scaledXDimension);
+                            guardSpan = 50;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            PDFType = 3;
-                            PDF417_Y = (float)((float)6 * scaledXDimension);
-                            desPDFS2 = 66;
+                            microColumns = 3;
+                            compositeGap = (float)((float)6 * scaledXDimension);
+                            guardSpan = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                            PDFType = 4;
-                            PDF417_Y = (float)((float)6 * scaledXDimension);
-                            desPDFS2 = 94;
+                            microColumns = 4;
+                            compositeGap = (float)((float)6 * scaledXDimension);
+                            guardSpan = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                         {
-                            PDFType = 2;
+                            microColumns = 2;
 
-                            PDFLeft = leftMargin;
-                            PDF417_Y = (float)scaledXDimension;
+                            compositeLeft = leftMargin;
+                            compositeGap = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
-                            PDFType = 3;
+                            microColumns = 3;
 
-                            PDFLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
-                            PDF417_Y = (float)scaledXDimension;
+                            compositeLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
+                            compositeGap = (float)scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
-                            CultureInfo myCI = new CultureInfo("en-US");
+                            CultureInfo culture = new CultureInfo("en-US");
 
                             if (databarData.Length > 1)
                             {
-                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), myCI);
+                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), culture);
                             }
 
-                            PDFType = 4;
+                            microColumns = 4;
 
-                            PDFLeft = barcodeWidth + scaledXDimension - leftMargin;
-                            PDFLeft = PDFLeft - (float)2 * scaledXDimension;
-                            PDF417_Y = (float)scaledXDimension;
+                            compositeLeft = barcodeWidth + scaledXDimension - leftMargin;
+                            compositeLeft = compositeLeft - (float)2 * scaledXDimension;
+                            compositeGap = (float)scaledXDimension;
 
-                            myCI = null;
+                            culture = null;
                         }
                         else if (symbology == Symbologies.DatabarExpanded)
                         {
-                            PDFType = 4;
-                            PDFLeft = scaledXDimension + leftMargin;
-                            PDF417_Y = (float)scaledXDimension;
+                            microColumns = 4;
+                            compositeLeft = scaledXDimension + leftMargin;
+                            compositeGap = (float)scaledXDimension;
                         }
 
                         // End 1D specific bar heights
 
                         // Start normal 2D barcodes
-                        float normal2D_Top;
+                        float compositeTop;
 
-                        normal2D_Top = scaledTopMargin;
+                        compositeTop = scaledTopMargin;
 
                         if (captionAbove != "")
                         {
-                            normal2D_Top = normal2D_Top + topCaptionHeight + captionSpacing;
+                            compositeTop = compositeTop + topCaptionHeight + captionSpacing;
                         }
 
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), scaledXDimension, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                        compositePdf = new MicroPDF417((float)(compositeLeft + originX), (float)(compositeTop + moduleSpacing), scaledXDimension, xToYRatio, compositeCodewords, this.ForeColor, this.BackColor, microColumns,  MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
-                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * scaledXDimension;
+                            compositePdf.LeftMarginPixels = compositePdf.LeftMarginPixels - compositePdf.SymbolWidth * scaledXDimension;
                         }
                         else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - scaledXDimension - MC.SymbolWidth * scaledXDimension);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - firstDigitWidth - scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - MC.SymbolWidth * scaledXDimension);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - MC.SymbolWidth * scaledXDimension);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
 
-                            float desDiff;
+                            float widthDelta;
 
                             // This must match the shift made in the measuring pass, or the guard
                             // positions from LayoutElements no longer line up with the widened
                             // image.
-                            desDiff = MC.SymbolWidth * scaledXDimension - (float)((float)desPDFS2 * scaledXDimension);
+                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (float)((float)guardSpan * scaledXDimension);
 
-                            barcodeWidth = barcodeWidth + desDiff;
-                            leftMargin = leftMargin + desDiff;
-                            MC.LeftMarginPixels += desDiff;
+                            barcodeWidth = barcodeWidth + widthDelta;
+                            leftMargin = leftMargin + widthDelta;
+                            compositePdf.LeftMarginPixels += widthDelta;
 
-                            layout.FirstGuardX = layout.FirstGuardX + desDiff;
-                            layout.MiddleX = layout.MiddleX + desDiff;
-                            layout.TextX = layout.TextX + desDiff;
-                            layout.CenterGuardX = layout.CenterGuardX + desDiff;
-                            layout.RightGuardX = layout.RightGuardX + desDiff;
+                            layout.FirstGuardX = layout.FirstGuardX + widthDelta;
+                            layout.MiddleX = layout.MiddleX + widthDelta;
+                            layout.TextX = layout.TextX + widthDelta;
+                            layout.CenterGuardX = layout.CenterGuardX + widthDelta;
+                            layout.RightGuardX = layout.RightGuardX + widthDelta;
 
                         }
 
                         if (hasSupplementTwo == true)
                         {
-                            MC.LeftMarginPixels -= (scaledSuppSeparation + (float)(20 * scaledXDimension));
+                            compositePdf.LeftMarginPixels -= (scaledSuppSeparation + (float)(20 * scaledXDimension));
                         }
                         else  if (hasSupplementFive == true)
                         {
-                            MC.LeftMarginPixels -= (scaledSuppSeparation + (float)(47 * scaledXDimension));
+                            compositePdf.LeftMarginPixels -= (scaledSuppSeparation + (float)(47 * scaledXDimension));
                         }
                         
-                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * scaledXDimension + PDF417_Y);
+                        barcodeHeight = (float)(barcodeHeight + compositePdf.SymbolHeight * scaledXDimension + compositeGap);
 
                         if (captionAbove != "")
                         {
@@ -1423,93 +1423,93 @@ namespace MidaDex.DatabarServerControl
 
                         if (showText == true && hrTextPosition == Text_Location.AboveBarcode)
                         {
-                            MC.TopMarginPixels = MC.TopMarginPixels + scaledTextMargin + measuredTextHeight;
+                            compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
                             if (symbology == Symbologies.DatabarExpanded)
                             {
-                                MC.TopMarginPixels = MC.TopMarginPixels + expandedStackHeight + measuredTextHeight;
+                                compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + expandedStackHeight + measuredTextHeight;
                                 expandedStackHeight = 0;
                             }
                         }
 
-                        MC.PaintMicroPDF417(dcGfx);
+                        compositePdf.PaintMicroPDF417(dcGfx);
                         
-                        hrTextGap = MC.SymbolHeight * scaledXDimension;
+                        hrTextGap = compositePdf.SymbolHeight * scaledXDimension;
 
                         // Start Paint aXCD                        
                       
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                            float FakeTopTick;
-                            FakeTopTick = scaledTopMargin + hrTextGap;
+                            float guardTop;
+                            guardTop = scaledTopMargin + hrTextGap;
 
-                            float PDF417_Left;
-                            PDF417_Left = 0;                            
+                            float guardLeft;
+                            guardLeft = 0;                            
 
                             if (captionAbove != "")
                             {
-                                FakeTopTick = FakeTopTick + topCaptionHeight + captionSpacing;
+                                guardTop = guardTop + topCaptionHeight + captionSpacing;
                             }
 
                             if (hrTextPosition == Text_Location.AboveBarcode && showText == true)
                             {
-                                FakeTopTick = FakeTopTick + measuredTextHeight + scaledTextMargin;
+                                guardTop = guardTop + measuredTextHeight + scaledTextMargin;
                             }
 
                             if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
                             {
-                                PDF417_Left = leftMargin + PDFPoint;
+                                guardLeft = leftMargin + firstDigitWidth;
                             }
                             else if (symbology == Symbologies.Ean13)
                             {
                                 if (showText == true)
                                 {
-                                    PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
+                                    guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                                 }
                                 else
                                 {
-                                    PDF417_Left = leftMargin + scaledXDimension;
+                                    guardLeft = leftMargin + scaledXDimension;
                                 }
                             }
                             else
                             {
-                                PDF417_Left = leftMargin + PDFPoint + scaledXDimension;
+                                guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                             }
 
-                            PDF417_Left = PDF417_Left + originX;
+                            guardLeft = guardLeft + originX;
 
-                            FakeTopTick = FakeTopTick + moduleSpacing;
+                            guardTop = guardTop + moduleSpacing;
 
                             // Start paint UPC/EAN Center guard bars
 
-                            SolidBrush TickColor = new SolidBrush(this.ForeColor);
+                            SolidBrush guardBrush = new SolidBrush(this.ForeColor);
 
 
-                            // Two columns of one-module ticks, desPDFS2 modules apart, in three
+                            // Two columns of one-module ticks, guardSpan modules apart, in three
                             // rows of two modules each; the middle row moves out one module on
-                            // both sides. The three rows fill the six modules reserved in PDF417_Y
+                            // both sides. The three rows fill the six modules reserved in compositeGap
                             // for UPC/EAN.
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, FakeTopTick, scaledXDimension, (float)(2* scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2* scaledXDimension));
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * scaledXDimension);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(TickColor, PDF417_Left - scaledXDimension, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(TickColor,  PDF417_Left + (desPDFS2 + 1) * scaledXDimension, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush,  guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * scaledXDimension);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * scaledXDimension, FakeTopTick, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * scaledXDimension);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
                                                         
-                            TickColor.Dispose();
-                            TickColor = null;
+                            guardBrush.Dispose();
+                            guardBrush = null;
 
                         }
 
-                        hrTextGap = (float)(hrTextGap + PDF417_Y);
+                        hrTextGap = (float)(hrTextGap + compositeGap);
 
                         // End Paint aXCD
 
@@ -1550,10 +1550,10 @@ namespace MidaDex.DatabarServerControl
 
                 // start pdf 417
 
-                PDF417 Compacted;
+                PDF417 pdf417;
 
-                Compacted = new PDF417((float)(scaledTopMargin), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
-                Compacted.DrawPDF417Barcode(dcGfx);
+                pdf417 = new PDF417((float)(scaledTopMargin), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                pdf417.DrawPDF417Barcode(dcGfx);
 
                 // end pdf 417
             }
@@ -1563,9 +1563,9 @@ namespace MidaDex.DatabarServerControl
 
             if (symbology == Symbologies.MicroPDF417)
             {
-                MicroPDF417 MC417;
-                MC417 = new MicroPDF417((float)(leftMargin + originX), (float)(scaledTopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
-                MC417.PaintMicroPDF417(dcGfx);
+                MicroPDF417 microPdf;
+                microPdf = new MicroPDF417((float)(leftMargin + originX), (float)(scaledTopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                microPdf.PaintMicroPDF417(dcGfx);
             }
 
 

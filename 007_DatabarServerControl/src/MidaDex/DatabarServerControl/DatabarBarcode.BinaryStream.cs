@@ -397,10 +397,10 @@ namespace MidaDex.DatabarServerControl
                         DrawTopText(graphics);
                     }
 
-                    // With the LeftAlign text position, the composite moves down by the text
+                    // With the text on top, the composite moves down by the text
                     // height plus scaledTextMargin. For Expanded it also moves down by the
                     // wrapped-text height, and expandedStackHeight is cleared after that use.
-                    if (showText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
+                    if (showText && hrTextPosition == HRTextPositions.Top)
                     {
                         compositePdf.TopMarginPixels += (scaledTextMargin + measuredTextHeight);
                         if ((symbology == DatabarBarcode.Symbologies.DatabarExpanded))
@@ -426,7 +426,7 @@ namespace MidaDex.DatabarServerControl
                         }
 
 
-                        if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showText)
+                        if (hrTextPosition == HRTextPositions.Top && showText)
                         {
                             guardTop += (measuredTextHeight + scaledTextMargin);
                         }
@@ -1285,7 +1285,7 @@ namespace MidaDex.DatabarServerControl
                     }
 
 
-                    if (showText && hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign)
+                    if (showText && hrTextPosition == HRTextPositions.Top)
                     {
                         compositePdf.TopMarginPixels += (scaledTextMargin + measuredTextHeight);
                         if ((symbology == DatabarBarcode.Symbologies.DatabarExpanded))
@@ -1311,7 +1311,7 @@ namespace MidaDex.DatabarServerControl
                             drawGuardTop += (topCaptionHeight + captionSpacing);
                         }
 
-                        if (hrTextPosition == DatabarBarcode.TextAlignment.LeftAlign && showText)
+                        if (hrTextPosition == HRTextPositions.Top && showText)
                         {
                             drawGuardTop += (measuredTextHeight + scaledTextMargin);
                         }

@@ -376,7 +376,7 @@ namespace MidaDex.DatabarServerControl
 
                         // add the top margin for the halfheight linear barcodes because they are centered over UPC text
 
-                        if (showText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        if (showText == true && hrTextPosition == HRTextPositions.Top)
                         {
                             // Human-readable text placed above the bars pushes the composite down
                             // by the text height plus one module gap.
@@ -410,7 +410,7 @@ namespace MidaDex.DatabarServerControl
                                guardTop = guardTop + topCaptionHeight + captionSpacing;
                            }
                             
-                           if (hrTextPosition == Text_Location.AboveBarcode && showText == true)
+                           if (hrTextPosition == HRTextPositions.Top && showText == true)
                            {
                                guardTop = guardTop + measuredTextHeight + scaledTextMargin;
                            }
@@ -1421,7 +1421,7 @@ namespace MidaDex.DatabarServerControl
                         
                         // add the top margin for the halfheight linear barcodes because they are centered over UPC text
 
-                        if (showText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        if (showText == true && hrTextPosition == HRTextPositions.Top)
                         {
                             compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
@@ -1451,7 +1451,7 @@ namespace MidaDex.DatabarServerControl
                                 guardTop = guardTop + topCaptionHeight + captionSpacing;
                             }
 
-                            if (hrTextPosition == Text_Location.AboveBarcode && showText == true)
+                            if (hrTextPosition == HRTextPositions.Top && showText == true)
                             {
                                 guardTop = guardTop + measuredTextHeight + scaledTextMargin;
                             }

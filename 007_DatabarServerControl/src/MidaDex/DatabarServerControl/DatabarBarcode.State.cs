@@ -184,19 +184,6 @@ namespace MidaDex.DatabarServerControl
 			PNG = 3
 		}
 
-		/// <summary>
-		/// The render routines' names for the text above the barcode; each is HRTextPositions.Top.
-		/// </summary>
-		private static class Text_Location
-		{
-			public const HRTextPositions AboveBarcode = HRTextPositions.Top;
-		}
-
-		private static class TextAlignment
-		{
-			public const HRTextPositions LeftAlign = HRTextPositions.Top;
-		}
-
 		//******************************************************************************
 		// Delivery: the img tag, its file and the clean-up, through the Data Matrix server
 		// control's file helpers

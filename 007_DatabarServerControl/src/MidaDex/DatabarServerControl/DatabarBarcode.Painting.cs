@@ -629,31 +629,31 @@ using System.Security.Permissions;
 		}
 
         // Calculates the mod 10 check digit
-        private string ComputeCheckDigit(string x)
+        private string ComputeCheckDigit(string digits)
         {
-            bool start = true;
-            int one = 0;
-            int two = 0;
-            int three = 0;
+            bool tripled = true;
+            int tripledSum = 0;
+            int sum = 0;
+            int check = 0;
             // Digits are weighted from the right: 3 for the rightmost and every second one after
             // it, 1 for the rest. For example, "03600029145" gives 14 * 3 + 16 = 58, and 10 - 8 =
             // 2. A non-digit makes int.Parse throw, and an empty string gives "0".
-            for (int i = x.Length - 1; i >= 0; i += -1) {
-                if (start) {
-                    one = one + int.Parse("" + x[i]);
+            for (int i = digits.Length - 1; i >= 0; i += -1) {
+                if (tripled) {
+                    tripledSum = tripledSum + int.Parse("" + digits[i]);
                 } else {
-                    two = two + int.Parse("" + x[i]);
+                    sum = sum + int.Parse("" + digits[i]);
                 }
-                start = !start;
+                tripled = !tripled;
             }
-            two = (one * 3) + two;
-            three = (two % 10);
+            sum = (tripledSum * 3) + sum;
+            check = (sum % 10);
             // % = MOD
-            if (three != 0) {
+            if (check != 0) {
                 // Do not subtract from 10 if the number ends in zero
-                three = 10 - three;
+                check = 10 - check;
             }
-            return three.ToString();
+            return check.ToString();
         }
 
         // Validates the UPC-A data and splits off the supplement.

@@ -235,7 +235,7 @@ namespace MidaDex.DatabarServerControl
                             microColumns = 2;
                             // UPC/EAN reserve six modules under the composite for the tick rows;
                             // DataBar forms reserve one.
-                            compositeGap = (float)((float)6 * scaledXDimension);
+                            compositeGap = 6 * scaledXDimension;
                             // guardSpan is the distance in modules between the left and right tick
                             // columns. For example, with a two-pixel module the EAN-13 right
                             // column sits 94 × 2 = 188 pixels right of the left one.
@@ -244,13 +244,13 @@ namespace MidaDex.DatabarServerControl
                         else if (symbology == Symbologies.Ean8)
                         {
                             microColumns = 3;
-                            compositeGap = (float)((float)6 * scaledXDimension);
+                            compositeGap = 6 * scaledXDimension;
                             guardSpan = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                             microColumns = 4;
-                            compositeGap = (float)((float)6 * scaledXDimension);
+                            compositeGap = 6 * scaledXDimension;
                             guardSpan = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
@@ -258,14 +258,14 @@ namespace MidaDex.DatabarServerControl
                             microColumns = 2;
 
                             compositeLeft = leftMargin;
-                            compositeGap = (float)scaledXDimension;
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
                             microColumns = 3;
 
                             compositeLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
-                            compositeGap = (float)scaledXDimension;
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
@@ -281,8 +281,8 @@ namespace MidaDex.DatabarServerControl
                             // This is one module left of the right margin. Example: width 300,
                             // margin 20 and a two-pixel module give 300 + 2 − 20 − 4 = 278.
                             compositeLeft = barcodeWidth + scaledXDimension - leftMargin;
-                            compositeLeft = compositeLeft - (float)2 * scaledXDimension;
-                            compositeGap = (float)scaledXDimension;
+                            compositeLeft = compositeLeft - 2 * scaledXDimension;
+                            compositeGap = scaledXDimension;
 
                             culture = null;
 
@@ -291,7 +291,7 @@ namespace MidaDex.DatabarServerControl
                         {
                             microColumns = 4;
                             compositeLeft = scaledXDimension + leftMargin;
-                            compositeGap = (float)scaledXDimension;
+                            compositeGap = scaledXDimension;
                         }
 
                         // End add quiet zones
@@ -327,7 +327,7 @@ namespace MidaDex.DatabarServerControl
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
                             compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
@@ -341,7 +341,7 @@ namespace MidaDex.DatabarServerControl
                             // so everything moves right by the overhang. Example: SymbolWidth 70
                             // and a two-pixel module give 140 − 132 = 8 pixels added to the width,
                             // the margin, the composite and every guard position.
-                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (float)((float)guardSpan * scaledXDimension);
+                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (guardSpan * scaledXDimension);
 
                             barcodeWidth = barcodeWidth + widthDelta;
                             leftMargin = leftMargin + widthDelta;
@@ -443,14 +443,14 @@ namespace MidaDex.DatabarServerControl
                             SolidBrush guardBrush = new SolidBrush(this.ForeColor);
                             // These ticks go onto the scratch bitmap and are thrown away; only the
                             // second pass paints the visible ones.
-                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
                             guardTop = (float)(guardTop + 2 * scaledXDimension);
-                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(guardBrush, guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
                             guardTop = (float)(guardTop + 2 * scaledXDimension);
-                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
                             guardTop = (float)(guardTop + 2 * scaledXDimension);
 
                             guardBrush.Dispose();
@@ -473,7 +473,7 @@ namespace MidaDex.DatabarServerControl
 
             float leadingDigitWidth = 0;
 
-            barcodeHeight = barcodeHeight + (float)((float)2 * scaledTopMargin);
+            barcodeHeight = barcodeHeight + (2 * scaledTopMargin);
 
             if (showText == true)
             {
@@ -771,13 +771,13 @@ namespace MidaDex.DatabarServerControl
 
                 // Despite its name, Databar_Height holds the width, which is the element sum plus
                 // both margins.
-                Databar_Height = (float)(Databar_Height + ((float)((float)2 * leftMargin)));
+                Databar_Height = (float)(Databar_Height + (2 * leftMargin));
 
 
                 // Stacked and Omni widths are always 4 modules wider
                 if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                 {
-                    Databar_Height = (float)(Databar_Height + ((float)((float)4 * scaledXDimension)));
+                    Databar_Height = (float)(Databar_Height + (4 * scaledXDimension));
                 }
 
 
@@ -1295,19 +1295,19 @@ namespace MidaDex.DatabarServerControl
                         if (symbology == Symbologies.UPCe)
                         {
                             microColumns = 2;
-                            compositeGap = (float)((float)6 * scaledXDimension);
+                            compositeGap = 6 * scaledXDimension;
                             guardSpan = 50;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
                             microColumns = 3;
-                            compositeGap = (float)((float)6 * scaledXDimension);
+                            compositeGap = 6 * scaledXDimension;
                             guardSpan = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
                             microColumns = 4;
-                            compositeGap = (float)((float)6 * scaledXDimension);
+                            compositeGap = 6 * scaledXDimension;
                             guardSpan = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
@@ -1315,14 +1315,14 @@ namespace MidaDex.DatabarServerControl
                             microColumns = 2;
 
                             compositeLeft = leftMargin;
-                            compositeGap = (float)scaledXDimension;
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
                             microColumns = 3;
 
                             compositeLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
-                            compositeGap = (float)scaledXDimension;
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
@@ -1336,8 +1336,8 @@ namespace MidaDex.DatabarServerControl
                             microColumns = 4;
 
                             compositeLeft = barcodeWidth + scaledXDimension - leftMargin;
-                            compositeLeft = compositeLeft - (float)2 * scaledXDimension;
-                            compositeGap = (float)scaledXDimension;
+                            compositeLeft = compositeLeft - 2 * scaledXDimension;
+                            compositeGap = scaledXDimension;
 
                             culture = null;
                         }
@@ -1345,7 +1345,7 @@ namespace MidaDex.DatabarServerControl
                         {
                             microColumns = 4;
                             compositeLeft = scaledXDimension + leftMargin;
-                            compositeGap = (float)scaledXDimension;
+                            compositeGap = scaledXDimension;
                         }
 
                         // End 1D specific bar heights
@@ -1376,7 +1376,7 @@ namespace MidaDex.DatabarServerControl
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
                             compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
@@ -1389,7 +1389,7 @@ namespace MidaDex.DatabarServerControl
                             // This must match the shift made in the measuring pass, or the guard
                             // positions from LayoutElements no longer line up with the widened
                             // image.
-                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (float)((float)guardSpan * scaledXDimension);
+                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (guardSpan * scaledXDimension);
 
                             barcodeWidth = barcodeWidth + widthDelta;
                             leftMargin = leftMargin + widthDelta;
@@ -1489,18 +1489,18 @@ namespace MidaDex.DatabarServerControl
                             // rows of two modules each; the middle row moves out one module on
                             // both sides. The three rows fill the six modules reserved in compositeGap
                             // for UPC/EAN.
-                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2* scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
 
                             guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(guardBrush,  guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush,  guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
 
                             guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
-                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, (float)(2 * scaledXDimension));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
 
                             guardTop = (float)(guardTop + 2 * scaledXDimension);
                                                         

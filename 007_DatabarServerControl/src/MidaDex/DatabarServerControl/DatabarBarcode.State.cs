@@ -21,36 +21,36 @@ namespace MidaDex.DatabarServerControl
 		private int xToYRatio = 3;
 		private string parityMode = "0";
 		/// <summary>SuppSeparationCM: gap between a UPC/EAN symbol and its add-on.</summary>
-		private float leftMargin2 = 0.3f;
+		private float suppSeparationCm = 0.3f;
 		/// <summary>LeftMarginCM.</summary>
-		private float leftMargin3 = 0.2f;
+		private float leftMarginCm = 0.2f;
 		/// <summary>TopMarginCM.</summary>
-		private float quietZoneHeight = 0.2f;
+		private float topMarginCm = 0.2f;
 		/// <summary>TextMarginCM: gap between the bars and the human readable text.</summary>
-		private float moduleWidth = 0.05f;
+		private float textMarginCm = 0.05f;
 		/// <summary>BarHeightCM.</summary>
 		private float barHeight = 1.5f;
 		/// <summary>XDimensionCM (10 mils).</summary>
-		private float separatorHeight = 0.0254f;
+		private float xDimensionCm = 0.0254f;
 		private float xDimensionMils = 10f;
 		private bool isDemo = true;
-		private bool applyEncodingOffset = false;
+		private bool isComposite = false;
 		private bool dataBarSuggestedHeight = false;
 		private bool includeAiInHrText = true;
 		private bool includeLinkageFlag = false;
 		private bool fitControlToBarcode = true;
 		private RotationAngles rotation = RotationAngles.Zero_Degrees;
 		private int rotationDegrees = 0;
-		private bool showBottomText = true;
+		private bool showText = true;
 		private int pdfColumns = 0;
-		private Color foreColor2 = Color.Black;
-		private Color backColor = Color.White;
 		private Color foreColor = Color.Black;
+		private Color backColor = Color.White;
+		private Color textFontColor = Color.Black;
 		private HRTextPositions hrTextPosition = HRTextPositions.Bottom;
 		private string compositeData = "";
 		private string captionAbove = "";
 		private string bottomText = "";
-		private Font baseFont = new Font("Arial", 10f, GraphicsUnit.Point);
+		private Font captionFontAbove = new Font("Arial", 10f, GraphicsUnit.Point);
 		private Font captionFontBelow = new Font("Arial", 10f, GraphicsUnit.Point);
 		private float captionTopSpace = 0.1f;
 		private float captionBottomSpace = 0.1f;
@@ -73,7 +73,7 @@ namespace MidaDex.DatabarServerControl
 		private string imageRelativePath = "";
 		/// <summary>Write-only state: the paint flags and the bar heights stashed by SymbologyID.</summary>
 		private bool isStateOne, isStateTwo, isStateThree;
-		private float stackedOmnidirectionalBarHeight, expandedBarHeight, stackedBarHeight, labelLength, databarBarHeight, truncatedBarHeight;
+		private float stackedOmnidirectionalBarHeight, expandedBarHeight, stackedBarHeight, limitedBarHeight, databarBarHeight, truncatedBarHeight;
 
 		//******************************************************************************
 		// Render state, in image pixels unless named otherwise
@@ -85,19 +85,19 @@ namespace MidaDex.DatabarServerControl
 		private Bitmap barcodeImage;
 		private float barcodeWidth, barcodeHeight;
 		/// <summary>The module (X dimension) in pixels.</summary>
-		private float barSegmentHeight;
-		private float barHeight2, scaledModuleWidth, scaledQuietZoneHeight, scaledLeftMargin, scaledSecondaryHeight;
+		private float scaledXDimension;
+		private float scaledBarHeight, scaledTextMargin, scaledTopMargin, scaledSuppSeparation, scaledSecondaryHeight;
 		private float secondaryRatio = 0;
 		private float leftMargin, captionSpacing, bottomPadding;
 		/// <summary>Heights of the caption above and the caption below.</summary>
-		private float barScale, bottomCaptionHeight;
+		private float topCaptionHeight, bottomCaptionHeight;
 		private float measuredTextHeight, expandedStackHeight, hrTextGap, compositeWidth;
 		private float originX, moduleSpacing, stackedOffset, currentX;
 		private float linearHeight, linearSymbolHeight;
 		private int lineCount, expandedRowCount;
 		private bool skipBackgroundClear = false;
 		private bool transparentBackground = false;
-		private string dataDigits = "", checkDigit = "", dataBuffer = "", encodedPattern = "", databarData = "";
+		private string dataDigits = "", checkDigit = "", supplementDigits = "", encodedPattern = "", databarData = "";
 		private string leftDigits = "", rightDigits = "", leftHalfDigits = "", rightHalfDigits = "";
 		private bool hasSupplementTwo, hasSupplementFive;
 		private StringBuilder digitBuilder = new StringBuilder();
@@ -182,19 +182,6 @@ namespace MidaDex.DatabarServerControl
 			GIF = 1,
 			BMP = 2,
 			PNG = 3
-		}
-
-		/// <summary>
-		/// The render routines' names for the text above the barcode; each is HRTextPositions.Top.
-		/// </summary>
-		private static class Text_Location
-		{
-			public const HRTextPositions AboveBarcode = HRTextPositions.Top;
-		}
-
-		private static class TextAlignment
-		{
-			public const HRTextPositions LeftAlign = HRTextPositions.Top;
 		}
 
 		//******************************************************************************

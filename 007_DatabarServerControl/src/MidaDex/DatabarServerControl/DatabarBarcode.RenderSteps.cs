@@ -10,7 +10,7 @@ using MidaDex.Windows.Forms.LinearBarCode;
 namespace MidaDex.DatabarServerControl
 {
 	/// <summary>
-	/// The render steps that SaveImageAs (.3) and GetBitmapImageForBinaryStream (.4) call. Each
+	/// The render steps that SaveImageAs and GetBitmapImageForBinaryStream call. Each
 	/// step is written once; the name the other routine uses for it forwards here.
 	/// </summary>
 	public partial class DatabarBarcode : WebControl
@@ -90,7 +90,7 @@ namespace MidaDex.DatabarServerControl
 				{
 					ai = "(01)";
 				}
-				if (includeLinkageFlag && applyEncodingOffset)
+				if (includeLinkageFlag && isComposite)
 				{
 					ai += "1";
 				}
@@ -113,13 +113,13 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private string EncodeDatabarOmni(string verified)
 		{
-			return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, applyEncodingOffset, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits");
+			return Encoded(DatabarEncoder.GetDatabarBarWidths(verified, isComposite, out specialCaseStackedOmni), "GS1 DataBar encodes only a GTIN, AI (01), of 14 digits");
 		}
 
 		private string EncodeDatabarExpanded(string verified)
 		{
 			int finderPatterns;
-			return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, applyEncodingOffset, out finderPatterns), "Too much data for GS1 DataBar Expanded");
+			return Encoded(DatabarEncoder.GetDatabarExpandedBarWidths(verified, expandedColumns, isComposite, out finderPatterns), "Too much data for GS1 DataBar Expanded");
 		}
 
 		private string Encoded(string widths, string reason)
@@ -192,7 +192,7 @@ namespace MidaDex.DatabarServerControl
 		/// True when the text is a number in the server's culture (CharacterGrouping converts it
 		/// with Convert.ToSingle).
 		/// </summary>
-		private bool i(string text)
+		private bool IsNumber(string text)
 		{
 			float number;
 			return text != null && float.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out number);
@@ -217,12 +217,12 @@ namespace MidaDex.DatabarServerControl
 		}
 
 		/// <summary>
-		/// Sets the heights of the caption above (barScale) and below (bottomCaptionHeight) in
+		/// Sets the heights of the caption above (topCaptionHeight) and below (bottomCaptionHeight) in
 		/// image pixels at dpi.
 		/// </summary>
 		private void CalculateFontHeights(Graphics g, float dpi)
 		{
-			barScale = MeasureInImagePixels(g, captionAbove, baseFont, dpi).Height;
+			topCaptionHeight = MeasureInImagePixels(g, captionAbove, captionFontAbove, dpi).Height;
 			bottomCaptionHeight = MeasureInImagePixels(g, bottomText, captionFontBelow, dpi).Height;
 		}
 
@@ -252,7 +252,7 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private void PrepareCheckDigit()
 		{
-			dataBuffer = "";
+			supplementDigits = "";
 			checkDigit = "";
 			if (symbology == Symbologies.UPCa)
 			{
@@ -290,12 +290,12 @@ namespace MidaDex.DatabarServerControl
 				case 2:
 				case 3:
 					hasSupplementTwo = true;
-					dataBuffer = inputData.Substring(inputData.Length - 2);
+					supplementDigits = inputData.Substring(inputData.Length - 2);
 					break;
 				case 5:
 				case 6:
 					hasSupplementFive = true;
-					dataBuffer = inputData.Substring(inputData.Length - 5);
+					supplementDigits = inputData.Substring(inputData.Length - 5);
 					break;
 				default:
 					dataDigits = "";
@@ -390,7 +390,7 @@ namespace MidaDex.DatabarServerControl
 						break;
 					default:
 						dataDigits = fontEncoder.Code128(text);
-						if (applyEncodingOffset)
+						if (isComposite)
 						{
 							AddLinkageCharacter();
 						}
@@ -463,11 +463,11 @@ namespace MidaDex.DatabarServerControl
 			originX = 0;
 			moduleSpacing = 0;
 			layout.ResetPositions();
-			float m = barSegmentHeight;
+			float m = scaledXDimension;
 			float top = BarTop();
-			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + (expandedRowCount - 1) * (barHeight2 + 3 * m);
+			stackedOffset = symbology != Symbologies.DatabarExpanded ? 0 : top + (expandedRowCount - 1) * (scaledBarHeight + 3 * m);
 			float start = leftMargin;
-			if (data.Length > 1 && (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showBottomText)))
+			if (data.Length > 1 && (symbology == Symbologies.UPCa || symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showText)))
 			{
 				start += MeasureText(g, font, data.Substring(1, 1));
 			}
@@ -480,27 +480,27 @@ namespace MidaDex.DatabarServerControl
 					layout.MiddleX = start + 50 * m;
 					layout.RightGuardX = start + 85 * m;
 					layout.LastX = start + 96 * m;
-					layout.TextX = start + 95 * m + scaledLeftMargin;
+					layout.TextX = start + 95 * m + scaledSuppSeparation;
 					break;
 				case Symbologies.Ean13:
 					layout.FirstGuardX = start + 3 * m;
 					layout.CenterGuardX = start + 45 * m;
 					layout.MiddleX = start + 50 * m;
 					layout.RightGuardX = start + 92 * m;
-					layout.TextX = start + 95 * m + scaledLeftMargin;
+					layout.TextX = start + 95 * m + scaledSuppSeparation;
 					break;
 				case Symbologies.Ean8:
 					layout.FirstGuardX = start + 3 * m;
 					layout.CenterGuardX = start + 31 * m;
 					layout.MiddleX = start + 36 * m;
 					layout.RightGuardX = start + 64 * m;
-					layout.TextX = start + 67 * m + scaledLeftMargin;
+					layout.TextX = start + 67 * m + scaledSuppSeparation;
 					break;
 				case Symbologies.UPCe:
 					layout.FirstGuardX = start + 3 * m;
 					layout.CenterGuardX = start + 45 * m;
 					layout.MiddleX = start + 52 * m;
-					layout.TextX = start + 51 * m + scaledLeftMargin;
+					layout.TextX = start + 51 * m + scaledSuppSeparation;
 					break;
 			}
 		}
@@ -511,14 +511,14 @@ namespace MidaDex.DatabarServerControl
 		/// </summary>
 		private float BarTop()
 		{
-			float top = scaledQuietZoneHeight + moduleSpacing + hrTextGap;
+			float top = scaledTopMargin + moduleSpacing + hrTextGap;
 			if (captionAbove != "")
 			{
-				top += barScale + captionSpacing;
+				top += topCaptionHeight + captionSpacing;
 			}
-			if (showBottomText && hrTextPosition == HRTextPositions.Top)
+			if (showText && hrTextPosition == HRTextPositions.Top)
 			{
-				top += measuredTextHeight + scaledModuleWidth;
+				top += measuredTextHeight + scaledTextMargin;
 			}
 			return top;
 		}
@@ -534,8 +534,8 @@ namespace MidaDex.DatabarServerControl
 		private void DrawBars(Graphics g, string colours, string widths, bool guard, bool supplement)
 		{
 			float top = BarTop();
-			float height = barHeight2;
-			if ((guard || supplement) && showBottomText)
+			float height = scaledBarHeight;
+			if ((guard || supplement) && showText)
 			{
 				height += measuredTextHeight * 0.5f;
 			}
@@ -544,11 +544,11 @@ namespace MidaDex.DatabarServerControl
 				top += measuredTextHeight;
 				height -= measuredTextHeight;
 			}
-			using (SolidBrush brush = new SolidBrush(foreColor2))
+			using (SolidBrush brush = new SolidBrush(foreColor))
 			{
 				for (int k = 0; k < colours.Length; k++)
 				{
-					float width = (widths[k] == 'n' ? 1 : widths[k] - '0') * barSegmentHeight;
+					float width = (widths[k] == 'n' ? 1 : widths[k] - '0') * scaledXDimension;
 					if (colours[k] == 'b')
 					{
 						g.FillRectangle(brush, currentX, top, width, height);
@@ -583,7 +583,7 @@ namespace MidaDex.DatabarServerControl
 				DrawEanBars(g);
 				return;
 			}
-			if (symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showBottomText))
+			if (symbology == Symbologies.UPCe || (symbology == Symbologies.Ean13 && showText))
 			{
 				currentX += MeasureText(g, textFont, dataDigits.Substring(1, 1));
 			}
@@ -603,9 +603,9 @@ namespace MidaDex.DatabarServerControl
 			}
 			// Over Code 128 a composite has a separator row, one module dark over the spaces, right
 			// above the bars (as 006).
-			if (symbology == Symbologies.Code128 && applyEncodingOffset)
+			if (symbology == Symbologies.Code128 && isComposite)
 			{
-				DrawModuleRow(g, Modules(linearWidths.ToString(), false), BarTop() - barSegmentHeight, barSegmentHeight);
+				DrawModuleRow(g, Modules(linearWidths.ToString(), false), BarTop() - scaledXDimension, scaledXDimension);
 			}
 			int first = 0;
 			for (int k = 0; k < segments.Length; k++)
@@ -626,7 +626,7 @@ namespace MidaDex.DatabarServerControl
 
 		private void DrawSupplementTwo(Graphics g)
 		{
-			DrawSupplement(g, supplementTwoParities[int.Parse(dataBuffer) % 4]);
+			DrawSupplement(g, supplementTwoParities[int.Parse(supplementDigits) % 4]);
 		}
 
 		/// <summary>The EAN-5 check value weights the digits 3, 9, 3, 9, 3 from the left.</summary>
@@ -635,7 +635,7 @@ namespace MidaDex.DatabarServerControl
 			int sum = 0;
 			for (int k = 0; k < 5; k++)
 			{
-				sum += (dataBuffer[k] - '0') * (k % 2 == 0 ? 3 : 9);
+				sum += (supplementDigits[k] - '0') * (k % 2 == 0 ? 3 : 9);
 			}
 			DrawSupplement(g, supplementFiveParities[sum % 10]);
 		}
@@ -648,9 +648,9 @@ namespace MidaDex.DatabarServerControl
 		{
 			currentX = layout.TextX + originX;
 			DrawBars(g, "bwb", "112", false, true);
-			for (int k = 0; k < dataBuffer.Length; k++)
+			for (int k = 0; k < supplementDigits.Length; k++)
 			{
-				string widths = leftPatterns[findChar(leftPatterns, dataBuffer.Substring(k, 1))][1];
+				string widths = leftPatterns[findChar(leftPatterns, supplementDigits.Substring(k, 1))][1];
 				if (parities[k] == 'E')
 				{
 					char[] reversed = widths.ToCharArray();
@@ -658,7 +658,7 @@ namespace MidaDex.DatabarServerControl
 					widths = new string(reversed);
 				}
 				DrawBars(g, "wbwb", widths, false, true);
-				if (k < dataBuffer.Length - 1)
+				if (k < supplementDigits.Length - 1)
 				{
 					DrawBars(g, "wb", "11", false, true);
 				}
@@ -682,7 +682,7 @@ namespace MidaDex.DatabarServerControl
 			{
 				string row = Modules(dataDigits, false);
 				DrawCompositeSeparator(g, row, 18, 45, top);
-				DrawModuleRow(g, row, top, barHeight2);
+				DrawModuleRow(g, row, top, scaledBarHeight);
 				return;
 			}
 			int pairsPerRow = (expandedColumns + (expandedColumns & 1)) / 2;
@@ -717,16 +717,16 @@ namespace MidaDex.DatabarServerControl
 					{
 						middle.Append(k >= 5 && k % 2 == 1 ? '1' : '0');
 					}
-					DrawModuleRow(g, above, top - 3 * barSegmentHeight, barSegmentHeight);
-					DrawModuleRow(g, middle.ToString(), top - 2 * barSegmentHeight, barSegmentHeight);
+					DrawModuleRow(g, above, top - 3 * scaledXDimension, scaledXDimension);
+					DrawModuleRow(g, middle.ToString(), top - 2 * scaledXDimension, scaledXDimension);
 					// A last row whose last pair has no second character starts with its finder
 					// when mirrored.
 					bool finderFirst = r == rows && dataDigits.Length % 21 == 13;
-					DrawModuleRow(g, ExpandedSeparator(row, count, lastOddRow ? 1 : 0, leftToRight, evenFinderFirst, finderFirst), top - barSegmentHeight, barSegmentHeight);
+					DrawModuleRow(g, ExpandedSeparator(row, count, lastOddRow ? 1 : 0, leftToRight, evenFinderFirst, finderFirst), top - scaledXDimension, scaledXDimension);
 				}
 				above = ExpandedSeparator(row, count, 0, leftToRight, evenFinderFirst, false);
-				DrawModuleRow(g, row, top, barHeight2);
-				top += barHeight2 + 3 * barSegmentHeight;
+				DrawModuleRow(g, row, top, scaledBarHeight);
+				top += scaledBarHeight + 3 * scaledXDimension;
 			}
 		}
 
@@ -782,13 +782,13 @@ namespace MidaDex.DatabarServerControl
 
 		/// <summary>
 		/// DataBar Stacked: the two halves of the pattern as an upper row of 5 and a lower row of
-		/// 7 parts of barHeight2 / 13 and a one-part separator between them (ISO/IEC 24724
+		/// 7 parts of scaledBarHeight / 13 and a one-part separator between them (ISO/IEC 24724
 		/// 5.3.2.1): the complement where the rows agree, else the opposite of the separator
 		/// module to the left; the first and last 4 modules light.
 		/// </summary>
 		private void DrawDatabarStacked(Graphics g)
 		{
-			float part = g.PageUnit == GraphicsUnit.Pixel ? Math.Max(1, (int)(barHeight2 / 13)) : barHeight2 / 13;
+			float part = g.PageUnit == GraphicsUnit.Pixel ? Math.Max(1, (int)(scaledBarHeight / 13)) : scaledBarHeight / 13;
 			float top = BarTop();
 			string upper = Modules(dataDigits.Substring(0, 23) + "11", false);
 			string lower = Modules("11" + dataDigits.Substring(23), true);
@@ -818,7 +818,7 @@ namespace MidaDex.DatabarServerControl
 		private void DrawDatabarStackedOmni(Graphics g)
 		{
 			float top = BarTop();
-			float m = barSegmentHeight;
+			float m = scaledXDimension;
 			string upper = Modules(dataDigits.Substring(0, 23) + "11", false);
 			string lower = Modules("11" + dataDigits.Substring(23), true);
 			StringBuilder middle = new StringBuilder();
@@ -832,11 +832,11 @@ namespace MidaDex.DatabarServerControl
 				overLower = overLower.Substring(0, 19) + "0000000000100" + overLower.Substring(32);
 			}
 			DrawCompositeSeparator(g, upper, 18, 50, top);
-			DrawModuleRow(g, upper, top, barHeight2);
-			DrawModuleRow(g, Separator(upper, 18, 50), top + barHeight2, m);
-			DrawModuleRow(g, middle.ToString(), top + barHeight2 + m, m);
-			DrawModuleRow(g, overLower, top + barHeight2 + 2 * m, m);
-			DrawModuleRow(g, lower, top + barHeight2 + 3 * m, barHeight2);
+			DrawModuleRow(g, upper, top, scaledBarHeight);
+			DrawModuleRow(g, Separator(upper, 18, 50), top + scaledBarHeight, m);
+			DrawModuleRow(g, middle.ToString(), top + scaledBarHeight + m, m);
+			DrawModuleRow(g, overLower, top + scaledBarHeight + 2 * m, m);
+			DrawModuleRow(g, lower, top + scaledBarHeight + 3 * m, scaledBarHeight);
 		}
 
 		/// <summary>
@@ -875,22 +875,22 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>The separator between a composite component and the DataBar row under it, 1X high right above top.</summary>
 		private void DrawCompositeSeparator(Graphics g, string row, int firstFinder, int finderStep, float top)
 		{
-			if (applyEncodingOffset)
+			if (isComposite)
 			{
-				DrawModuleRow(g, Separator(row, symbology == Symbologies.DatabarLimited ? row.Length : firstFinder, finderStep), top - barSegmentHeight, barSegmentHeight);
+				DrawModuleRow(g, Separator(row, symbology == Symbologies.DatabarLimited ? row.Length : firstFinder, finderStep), top - scaledXDimension, scaledXDimension);
 			}
 		}
 
 		private void DrawModuleRow(Graphics g, string modules, float top, float height)
 		{
 			float x = leftMargin + originX;
-			using (SolidBrush brush = new SolidBrush(foreColor2))
+			using (SolidBrush brush = new SolidBrush(foreColor))
 			{
 				for (int k = 0; k < modules.Length; k++)
 				{
 					if (modules[k] == '1')
 					{
-						g.FillRectangle(brush, x + k * barSegmentHeight, top, barSegmentHeight, height);
+						g.FillRectangle(brush, x + k * scaledXDimension, top, scaledXDimension, height);
 					}
 				}
 			}

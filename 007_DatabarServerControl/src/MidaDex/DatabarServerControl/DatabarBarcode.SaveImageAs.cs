@@ -40,25 +40,25 @@ namespace MidaDex.DatabarServerControl
 
             // End clearing variables
 
-            float desF = (float)(this.Font.Size.Unit.Value);
-            textFont = new System.Drawing.Font(new System.Drawing.FontFamily(this.Font.Name), desF, System.Drawing.GraphicsUnit.Point);
+            float fontSize = (float)(this.Font.Size.Unit.Value);
+            textFont = new System.Drawing.Font(new System.Drawing.FontFamily(this.Font.Name), fontSize, System.Drawing.GraphicsUnit.Point);
             footerFont.GetHeight();
 
             // The scaled dimensions take pixels per centimetre. For example, 300 dpi gives 300 /
             // 2.54 ≈ 118.1.
             UpdateScaledDimensions(imageResolution / (float)2.54);
             Graphics dcGfx;
-            Bitmap BC;
+            Bitmap measureBitmap;
 
-            BC = new Bitmap(1000, 1000);
+            measureBitmap = new Bitmap(1000, 1000);
 
-            dcGfx = Graphics.FromImage(BC);
+            dcGfx = Graphics.FromImage(measureBitmap);
             dcGfx.PageUnit = System.Drawing.GraphicsUnit.Pixel;
             dcGfx.PageScale = (float)1;
 
             CalculateFontHeights(dcGfx, (float)imageResolution);
 
-            MicroPDF417 MC;
+            MicroPDF417 compositePdf;
             barcodeHeight = 0;
             barcodeWidth = 0;
                         
@@ -128,38 +128,38 @@ namespace MidaDex.DatabarServerControl
             // size; the real bitmap is made once barcodeWidth and barcodeHeight are known.
             LayoutElements(dcGfx, textFont, dataDigits.ToString());
             
-            BC = null;
+            measureBitmap = null;
 
             // End GTIN Scan Section
             
             DoPaint = true;
 
-            if (applyEncodingOffset == true)
+            if (isComposite == true)
             {
                 if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
-                    PDF417 PDF;
-                    PDF = null;
+                    PDF417 compositePdf417;
+                    compositePdf417 = null;
 
-                    string PDFdata;
-                    PDFdata = "";
+                    string compositeCodewords;
+                    compositeCodewords = "";
 
-                    int PDFtype;
-                    PDFtype = 0;
+                    int compositeColumns;
+                    compositeColumns = 0;
 
                     if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
                         // The same type choice is repeated in the drawing pass below; the two
                         // lists must stay identical.
-                        PDFtype = 4;
+                        compositeColumns = 4;
                     }
                     else if (symbology == Symbologies.UPCe || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                     {
-                        PDFtype = 2;
+                        compositeColumns = 2;
                     }
                     else if (symbology == Symbologies.Ean8 || symbology == Symbologies.DatabarLimited)
                     {
-                        PDFtype = 3;
+                        compositeColumns = 3;
                     }
 
                     // don't use more than 150 chars because of PDF417 limits
@@ -178,24 +178,24 @@ namespace MidaDex.DatabarServerControl
                         compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
-                    PDFdata = CompositeBits(compositeText, PDFtype);
+                    compositeCodewords = CompositeBits(compositeText, compositeColumns);
 
 
-                    float desYPDF;
+                    float pdfLeft;
 
                     // Start Draw PDF417 for any 1 dimensional barcode
                     if (symbology == Symbologies.Code128)
                     {
-                        desYPDF = (float)(leftMargin - ((float)7 * barSegmentHeight));
-                        // This also zeroes barScale for the rest of the call, so every later
-                        // caption offset that adds barScale adds nothing once a Code 128 composite
+                        pdfLeft = (float)(leftMargin - ((float)7 * scaledXDimension));
+                        // This also zeroes topCaptionHeight for the rest of the call, so every later
+                        // caption offset that adds topCaptionHeight adds nothing once a Code 128 composite
                         // has been built.
-                        barScale = 0;
-                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desYPDF + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                        topCaptionHeight = 0;
+                        compositePdf417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
-                        compositeWidth = PDF.SymbolWidth * barSegmentHeight;
+                        compositeWidth = compositePdf417.SymbolWidth * scaledXDimension;
                         // hrTextGap holds the CC-C and the one-module separator row under it.
-                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
+                        hrTextGap = (compositePdf417.SymbolHeight + 1) * scaledXDimension;
 
                         barcodeHeight = barcodeHeight + hrTextGap;
 
@@ -206,168 +206,168 @@ namespace MidaDex.DatabarServerControl
                     // Start draw other composite bars
                     else
                     {
-                        float PDFPoint;
+                        float firstDigitWidth;
 
-                        PDFPoint = 0;
+                        firstDigitWidth = 0;
 
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean13)
                         {
-                            PDFPoint = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
+                            firstDigitWidth = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
                         }
 
-                        float PDFLeft;
-                        PDFLeft = 0;
+                        float compositeLeft;
+                        compositeLeft = 0;
 
-                        int PDFType;
-                        PDFType = 0;
+                        int microColumns;
+                        microColumns = 0;
 
-                        int desPDFS2;
-                        desPDFS2 = 0;
+                        int guardSpan;
+                        guardSpan = 0;
 
-                        float PDF417_Y;
-                        PDF417_Y = 0;
+                        float compositeGap;
+                        compositeGap = 0;
 
 
                         // Start add quiet zones
 
                         if (symbology == Symbologies.UPCe)
                         {
-                            PDFType = 2;
+                            microColumns = 2;
                             // UPC/EAN reserve six modules under the composite for the tick rows;
                             // DataBar forms reserve one.
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
-                            // desPDFS2 is the distance in modules between the left and right tick
+                            compositeGap = 6 * scaledXDimension;
+                            // guardSpan is the distance in modules between the left and right tick
                             // columns. For example, with a two-pixel module the EAN-13 right
                             // column sits 94 × 2 = 188 pixels right of the left one.
-                            desPDFS2 = 50;
+                            guardSpan = 50;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            PDFType = 3;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
-                            desPDFS2 = 66;
+                            microColumns = 3;
+                            compositeGap = 6 * scaledXDimension;
+                            guardSpan = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                            PDFType = 4;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
-                            desPDFS2 = 94;
+                            microColumns = 4;
+                            compositeGap = 6 * scaledXDimension;
+                            guardSpan = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                         {
-                            PDFType = 2;
+                            microColumns = 2;
 
-                            PDFLeft = leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            compositeLeft = leftMargin;
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
-                            PDFType = 3;
+                            microColumns = 3;
 
-                            PDFLeft = (float)(barcodeWidth - barSegmentHeight - leftMargin);
-                            PDF417_Y = (float)barSegmentHeight;
+                            compositeLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
-                            CultureInfo myCI = new CultureInfo("en-US");
+                            CultureInfo culture = new CultureInfo("en-US");
 
                             if (databarData.Length > 1)
                             {
-                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), myCI);
+                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), culture);
                             }
 
-                            PDFType = 4;
+                            microColumns = 4;
 
                             // This is one module left of the right margin. Example: width 300,
                             // margin 20 and a two-pixel module give 300 + 2 − 20 − 4 = 278.
-                            PDFLeft = barcodeWidth + barSegmentHeight - leftMargin;
-                            PDFLeft = PDFLeft - (float)2 * barSegmentHeight;
-                            PDF417_Y = (float)barSegmentHeight;
+                            compositeLeft = barcodeWidth + scaledXDimension - leftMargin;
+                            compositeLeft = compositeLeft - 2 * scaledXDimension;
+                            compositeGap = scaledXDimension;
 
-                            myCI = null;
+                            culture = null;
 
                         }
                         else if (symbology == Symbologies.DatabarExpanded)
                         {
-                            PDFType = 4;
-                            PDFLeft = barSegmentHeight + leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            microColumns = 4;
+                            compositeLeft = scaledXDimension + leftMargin;
+                            compositeGap = scaledXDimension;
                         }
 
                         // End add quiet zones
 
                         // Start normal 2D barcodes
-                        float normal2D_Top;
-                        normal2D_Top = scaledQuietZoneHeight;
+                        float compositeTop;
+                        compositeTop = scaledTopMargin;
 
                         // A top caption moves the composite down by the caption band.
                         if (captionAbove != "")
                         {
-                            normal2D_Top = normal2D_Top + barScale + captionSpacing;
+                            compositeTop = compositeTop + topCaptionHeight + captionSpacing;
                         }
 
 
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), barSegmentHeight, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType, MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                        compositePdf = new MicroPDF417((float)(compositeLeft + originX), (float)(compositeTop + moduleSpacing), scaledXDimension, xToYRatio, compositeCodewords, this.ForeColor, this.BackColor, microColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
                                                 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
-                            // MC is built at PDFLeft and then moved left by its own width, so its
-                            // right edge, not its left, falls at PDFLeft.
-                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * barSegmentHeight;
+                            // compositePdf is built at compositeLeft and then moved left by its own width, so its
+                            // right edge, not its left, falls at compositeLeft.
+                            compositePdf.LeftMarginPixels = compositePdf.LeftMarginPixels - compositePdf.SymbolWidth * scaledXDimension;
                         }
                         else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
                         {
                             // The composite's right edge sits one module plus the width of the
                             // first digit inside the right margin.
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - firstDigitWidth - scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * barSegmentHeight) - MC.SymbolWidth * barSegmentHeight);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
 
-                            float desDiff;
+                            float widthDelta;
 
                             // For EAN-8 the composite can be wider than the 66-module tick span,
                             // so everything moves right by the overhang. Example: SymbolWidth 70
                             // and a two-pixel module give 140 − 132 = 8 pixels added to the width,
                             // the margin, the composite and every guard position.
-                            desDiff = MC.SymbolWidth * barSegmentHeight - (float)((float)desPDFS2 * barSegmentHeight);
+                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (guardSpan * scaledXDimension);
 
-                            barcodeWidth = barcodeWidth + desDiff;
-                            leftMargin = leftMargin + desDiff;
-                            MC.LeftMarginPixels = MC.LeftMarginPixels + desDiff;
+                            barcodeWidth = barcodeWidth + widthDelta;
+                            leftMargin = leftMargin + widthDelta;
+                            compositePdf.LeftMarginPixels = compositePdf.LeftMarginPixels + widthDelta;
 
-                            layout.FirstGuardX = layout.FirstGuardX + desDiff;
-                            layout.MiddleX = layout.MiddleX + desDiff;
-                            layout.TextX = layout.TextX + desDiff;
-                            layout.CenterGuardX = layout.CenterGuardX + desDiff;
-                            layout.RightGuardX = layout.RightGuardX + desDiff;
+                            layout.FirstGuardX = layout.FirstGuardX + widthDelta;
+                            layout.MiddleX = layout.MiddleX + widthDelta;
+                            layout.TextX = layout.TextX + widthDelta;
+                            layout.CenterGuardX = layout.CenterGuardX + widthDelta;
+                            layout.RightGuardX = layout.RightGuardX + widthDelta;
                         }
 
                         if (hasSupplementTwo == true)
                         {
-                            // A supplement widens the symbol by scaledLeftMargin plus 20 or 47
+                            // A supplement widens the symbol by scaledSuppSeparation plus 20 or 47
                             // modules; the composite is moved back by the same amount so it stays
                             // over the main symbol.
-                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledLeftMargin + (float)(20 * barSegmentHeight)));
+                            compositePdf.LeftMarginPixels = (compositePdf.LeftMarginPixels - (scaledSuppSeparation + (float)(20 * scaledXDimension)));
                         }
                         else if (hasSupplementFive == true)
                         {
-                            MC.LeftMarginPixels = (MC.LeftMarginPixels - (scaledLeftMargin + (float)(47 * barSegmentHeight)));
+                            compositePdf.LeftMarginPixels = (compositePdf.LeftMarginPixels - (scaledSuppSeparation + (float)(47 * scaledXDimension)));
                         }
 
-                        compositeWidth = MC.SymbolWidth * barSegmentHeight;
-                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * barSegmentHeight + PDF417_Y);
+                        compositeWidth = compositePdf.SymbolWidth * scaledXDimension;
+                        barcodeHeight = (float)(barcodeHeight + compositePdf.SymbolHeight * scaledXDimension + compositeGap);
 
                         if (captionAbove != "")
                         {
@@ -376,15 +376,15 @@ namespace MidaDex.DatabarServerControl
 
                         // add the top margin for the halfheight linear barcodes because they are centered over UPC text
 
-                        if (showBottomText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        if (showText == true && hrTextPosition == HRTextPositions.Top)
                         {
                             // Human-readable text placed above the bars pushes the composite down
                             // by the text height plus one module gap.
-                            MC.TopMarginPixels = MC.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+                            compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
                             if (symbology == Symbologies.DatabarExpanded)
                             {
-                                MC.TopMarginPixels = MC.TopMarginPixels + expandedStackHeight + measuredTextHeight;
+                                compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + expandedStackHeight + measuredTextHeight;
                                 // It is cleared once added, so the Expanded stack height pushes
                                 // the composite down only once.
                                 expandedStackHeight = 0;
@@ -392,74 +392,74 @@ namespace MidaDex.DatabarServerControl
 
                         }
 
-                        hrTextGap = MC.SymbolHeight * barSegmentHeight;
+                        hrTextGap = compositePdf.SymbolHeight * scaledXDimension;
                         
                         // Start Paint aXCD
                                             
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                           float PDF417_TopTick;
-                           PDF417_TopTick = scaledQuietZoneHeight + hrTextGap;
+                           float guardTop;
+                           guardTop = scaledTopMargin + hrTextGap;
                             
-                            float PDF417_Left;
-                            PDF417_Left = 0;
+                            float guardLeft;
+                            guardLeft = 0;
                             
                             
                            if (captionAbove != "")
                            {
-                               PDF417_TopTick = PDF417_TopTick + barScale + captionSpacing;
+                               guardTop = guardTop + topCaptionHeight + captionSpacing;
                            }
                             
-                           if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
+                           if (hrTextPosition == HRTextPositions.Top && showText == true)
                            {
-                               PDF417_TopTick = PDF417_TopTick + measuredTextHeight + scaledModuleWidth;
+                               guardTop = guardTop + measuredTextHeight + scaledTextMargin;
                            }
                             
                            if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
                            {
-                               PDF417_Left = leftMargin + PDFPoint;
+                               guardLeft = leftMargin + firstDigitWidth;
                            }
                            else if (symbology == Symbologies.Ean13)
                            {
-                               if (showBottomText == true)
+                               if (showText == true)
                                {
-                                   PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                                   guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                                }
                                else
                                {
-                                   PDF417_Left = leftMargin + barSegmentHeight;
+                                   guardLeft = leftMargin + scaledXDimension;
                                }
                            }
                            else
                            {
-                               PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                               guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                            }
 
-                           PDF417_Left = PDF417_Left + originX;
+                           guardLeft = guardLeft + originX;
                             
-                           PDF417_TopTick = PDF417_TopTick + moduleSpacing;
+                           guardTop = guardTop + moduleSpacing;
                             
                             // Start paint UPC/EAN Center guard bars                                
-                            SolidBrush TickColor = new SolidBrush(this.ForeColor);
+                            SolidBrush guardBrush = new SolidBrush(this.ForeColor);
                             // These ticks go onto the scratch bitmap and are thrown away; only the
                             // second pass paints the visible ones.
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
-                            dcGfx.FillRectangle(TickColor, PDF417_Left - barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + (desPDFS2 + 1) * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, PDF417_TopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            PDF417_TopTick = (float)(PDF417_TopTick + 2 * barSegmentHeight);
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            TickColor.Dispose();
-                            TickColor = null;                                                     
+                            guardBrush.Dispose();
+                            guardBrush = null;                                                     
                         }
                         
                         // From here hrTextGap holds the composite height plus its reserved gap,
                         // and the DataBar stacked heights add it in full.
-                        hrTextGap = (float)(hrTextGap + PDF417_Y);
+                        hrTextGap = (float)(hrTextGap + compositeGap);
 
                     }
                     // End Draw other composite bars
@@ -471,15 +471,15 @@ namespace MidaDex.DatabarServerControl
 
             measuredTextHeight = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Height;
 
-            float dq_Width = 0;
+            float leadingDigitWidth = 0;
 
-            barcodeHeight = barcodeHeight + (float)((float)2 * scaledQuietZoneHeight);
+            barcodeHeight = barcodeHeight + (2 * scaledTopMargin);
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 if (symbology != Symbologies.PDF417 || symbology != Symbologies.MicroPDF417)
                 {
-                    barcodeHeight = barcodeHeight + scaledModuleWidth;
+                    barcodeHeight = barcodeHeight + scaledTextMargin;
                 }
             }
 
@@ -487,11 +487,11 @@ namespace MidaDex.DatabarServerControl
 
             if (symbology == Symbologies.Code128)
             {
-               barcodeWidth = barcodeWidth + (leftMargin * System.Convert.ToSingle((2)));
+               barcodeWidth = barcodeWidth + (leftMargin * 2);
                if (code128Set != (Code128CharacterSets.SetC))
                {
                     // In sets A and B every character counts as 11 modules.
-                    barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(dataDigits.Length));
+                    barcodeWidth = barcodeWidth + ((11 * scaledXDimension) * dataDigits.Length);
                }
                else
                {
@@ -501,44 +501,44 @@ namespace MidaDex.DatabarServerControl
                    // 11 modules each, 99 modules, plus the 3 modules added below. Integer division
                    // drops an odd leftover digit.
                    barWidth = (dataDigits.Length - 3) / 2;
-                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(3));
-                   barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)) * System.Convert.ToSingle(barWidth));                    
+                   barcodeWidth = barcodeWidth + ((11 * scaledXDimension) * 3);
+                   barcodeWidth = barcodeWidth + ((11 * scaledXDimension) * barWidth);                    
                }
                                     
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(3) * barSegmentHeight)));
-                barcodeHeight = barcodeHeight + barHeight2;
+                barcodeWidth = barcodeWidth + (3 * scaledXDimension);
+                barcodeHeight = barcodeHeight + scaledBarHeight;
             }
             else if (symbology == Symbologies.Ean13)
             {
                 
-                if (showBottomText == true)
+                if (showText == true)
                 {
-                    dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                    leadingDigitWidth = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
                 }
                 else
                 {
-                    dq_Width = 0;
+                    leadingDigitWidth = 0;
                 }
                 
-                barcodeWidth = dq_Width + (System.Convert.ToSingle((System.Convert.ToInt64(2) * leftMargin)));
+                barcodeWidth = leadingDigitWidth + (2 * leftMargin);
                 
                 // The EAN-13 bar area is 23 + 11 × 7 = 100 modules. With a two-pixel module that
                 // is 200 pixels, before the margins and the first-digit text width.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(23) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (23 * scaledXDimension);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * (System.Convert.ToInt64(7) * barSegmentHeight))));
+                barcodeWidth = barcodeWidth + (11 * (7 * scaledXDimension));
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
-                if (showBottomText == true)
+                barcodeHeight = barcodeHeight + scaledBarHeight;
+                if (showText == true)
                 {
                    barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
@@ -547,106 +547,106 @@ namespace MidaDex.DatabarServerControl
                    // Without human-readable text the height is set to 1.75 times the bar height,
                    // in place of everything accumulated above, including quiet zones and any
                    // composite.
-                   barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                   barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
 
             }
             else if (symbology == Symbologies.Ean8)
             {
                 
-                barcodeWidth = (leftMargin * System.Convert.ToSingle(2));
+                barcodeWidth = (leftMargin * 2);
 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(11) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (11 * scaledXDimension);
                 
                 // EAN-8 is 11 modules plus 7 per digit. Eight digits give 67 modules.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle(((dataDigits.Length) * (System.Convert.ToInt64(7) * barSegmentHeight))));
+                barcodeWidth = barcodeWidth + (dataDigits.Length * (7 * scaledXDimension));
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
-                if (showBottomText == true)
+                barcodeHeight = barcodeHeight + scaledBarHeight;
+                if (showText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
             else if (symbology == Symbologies.UPCe)
             {
 
-                dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                leadingDigitWidth = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
                 
-                barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
+                barcodeWidth = (float)((2 * leadingDigitWidth) + leftMargin * 2);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(12) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (12 * scaledXDimension);
                 
                 // UPC-E counts 7 modules for all but two digits, plus 12 modules, with a digit
                 // width of text added on each side.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * barSegmentHeight)) * System.Convert.ToSingle(((dataDigits.Length) - 2)));
+                barcodeWidth = barcodeWidth + ((7 * scaledXDimension) * (dataDigits.Length - 2));
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
-                if (showBottomText == true)
+                barcodeHeight = barcodeHeight + scaledBarHeight;
+                if (showText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
             else if (symbology == Symbologies.UPCa)
             {
 
-                dq_Width = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
+                leadingDigitWidth = MeasureText(dcGfx, textFont, dataDigits.Substring(1, 1));
             
-                barcodeWidth = (float)((2 * dq_Width) + leftMargin * 2);
+                barcodeWidth = (float)((2 * leadingDigitWidth) + leftMargin * 2);
                 
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(13) * barSegmentHeight)));
+                barcodeWidth = barcodeWidth + (13 * scaledXDimension);
                 
                 // UPC-A is 13 modules plus 7 per digit, with a digit width of text added on each
                 // side.
-                barcodeWidth = barcodeWidth + (System.Convert.ToSingle((System.Convert.ToInt64(7) * barSegmentHeight)) * System.Convert.ToSingle((dataDigits.Length)));
+                barcodeWidth = barcodeWidth + ((7 * scaledXDimension) * dataDigits.Length);
 
 
                 if (hasSupplementTwo == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(20) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (20 * scaledXDimension)));
                 }
                 else if (hasSupplementFive == true)
                 {
-                    barcodeWidth = (barcodeWidth + (scaledLeftMargin + (System.Convert.ToSingle((System.Convert.ToInt64(47) * barSegmentHeight)))));
+                    barcodeWidth = (barcodeWidth + (scaledSuppSeparation + (47 * scaledXDimension)));
                 }
                                
-                barcodeHeight = barcodeHeight + barHeight2;
-                if (showBottomText == true)
+                barcodeHeight = barcodeHeight + scaledBarHeight;
+                if (showText == true)
                 {
                     barcodeHeight = barcodeHeight + (float)(measuredTextHeight * 0.5f);
                 }
                 else
                 {
-                    barcodeHeight = barHeight2 + (float)(barHeight2 * 0.75);
+                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
@@ -702,7 +702,7 @@ namespace MidaDex.DatabarServerControl
                     DataStringLen = (int)Math.Round(System.Convert.ToDouble((columns / 2) * 21));
 
                     // One module is added above the Expanded rows.
-                    barcodeHeight = barcodeHeight + (float)(barSegmentHeight * 1f);
+                    barcodeHeight = barcodeHeight + (float)(scaledXDimension * 1f);
 
                     float Iteration_Width;
                     Iteration_Width = 0;
@@ -735,7 +735,7 @@ namespace MidaDex.DatabarServerControl
                             // Each digit is an element width in modules, so a row's width is the
                             // digit sum times the module size. The widest row sets the symbol
                             // width.
-                            Iteration_Width = Iteration_Width + (System.Convert.ToSingle(barSegmentHeight * int.Parse(DataPart.Substring(iLoopW, 1))));                           
+                            Iteration_Width = Iteration_Width + (scaledXDimension * int.Parse(DataPart.Substring(iLoopW, 1)));                           
                         }
 
                         if (Iteration_Width > Max_Iteration_Width)
@@ -746,14 +746,14 @@ namespace MidaDex.DatabarServerControl
                         Iteration_Width = 0;
 
                         desrows = desrows + 1;
-                        barcodeHeight = barcodeHeight + barHeight2;
+                        barcodeHeight = barcodeHeight + scaledBarHeight;
                     }
 
                     expandedRowCount = desrows;
 
                     // Rows are separated by three modules each. For example, 3 rows with a
                     // two-pixel module add 2 × 6 = 12 pixels.
-                    barcodeHeight = barcodeHeight + (float)((desrows - 1) * (3 * barSegmentHeight));
+                    barcodeHeight = barcodeHeight + (float)((desrows - 1) * (3 * scaledXDimension));
                     Databar_Height = Databar_Height + Max_Iteration_Width;
                    
                 }
@@ -762,22 +762,22 @@ namespace MidaDex.DatabarServerControl
 
                     for (iLoop0 = 0; iLoop0 <= (DataCount - 1); iLoop0++)
                     {                        
-                        Databar_Height = Databar_Height + (barSegmentHeight * System.Convert.ToSingle(dataDigits.Substring(iLoop0, 1)));
+                        Databar_Height = Databar_Height + (scaledXDimension * System.Convert.ToSingle(dataDigits.Substring(iLoop0, 1)));
                     }
 
-                    barcodeHeight = barcodeHeight + barHeight2;
+                    barcodeHeight = barcodeHeight + scaledBarHeight;
 
                 }
 
                 // Despite its name, Databar_Height holds the width, which is the element sum plus
                 // both margins.
-                Databar_Height = (float)(Databar_Height + ((float)((float)2 * leftMargin)));
+                Databar_Height = (float)(Databar_Height + (2 * leftMargin));
 
 
                 // Stacked and Omni widths are always 4 modules wider
                 if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                 {
-                    Databar_Height = (float)(Databar_Height + ((float)((float)4 * barSegmentHeight)));
+                    Databar_Height = (float)(Databar_Height + (4 * scaledXDimension));
                 }
 
 
@@ -807,7 +807,7 @@ namespace MidaDex.DatabarServerControl
                         // bottom row and 1 for the separator. In pixel units each part is a whole
                         // pixel, at least 1. For example, a bar height of 40 gives a unit of 3,
                         // and 3 + 15 + 21 = 39.
-                        unit = (int)(barHeight2 / (float)13);
+                        unit = (int)(scaledBarHeight / (float)13);
                         if (unit < 1)
                         {
                             unit = 1;
@@ -820,17 +820,17 @@ namespace MidaDex.DatabarServerControl
                     }
                     else
                     {
-                        unit = barHeight2 / (float)13;
+                        unit = scaledBarHeight / (float)13;
                         topRow = (float)(unit * 5);
                         bottomRow = (float)(unit * 7);
                         separator = unit;
                     }
 
-                    barcodeHeight = (float)(separator + topRow + bottomRow + (2 * scaledQuietZoneHeight));
+                    barcodeHeight = (float)(separator + topRow + bottomRow + (2 * scaledTopMargin));
 
-                    if (showBottomText == true)
+                    if (showText == true)
                     {
-                        barcodeHeight = barcodeHeight + scaledModuleWidth;
+                        barcodeHeight = barcodeHeight + scaledTextMargin;
                     }
 
                     barcodeHeight = barcodeHeight + hrTextGap;
@@ -839,11 +839,11 @@ namespace MidaDex.DatabarServerControl
                 else if (symbology == Symbologies.DatabarStackedOmnidirectional)
                 {
                     // Omnidirectional stacks two full-height rows with a three-module separator.
-                    barcodeHeight = (float)((barHeight2 * 2) + (3 * barSegmentHeight) + (2 * scaledQuietZoneHeight));
+                    barcodeHeight = (float)((scaledBarHeight * 2) + (3 * scaledXDimension) + (2 * scaledTopMargin));
 
-                    if (showBottomText == true)
+                    if (showText == true)
                     {
-                        barcodeHeight = barcodeHeight + scaledModuleWidth;
+                        barcodeHeight = barcodeHeight + scaledTextMargin;
                     }
 
                     barcodeHeight = barcodeHeight + hrTextGap;
@@ -879,24 +879,24 @@ namespace MidaDex.DatabarServerControl
                     txtMode = PDF417.PDF417Modes.Numeric;
                 }
                 
-                PDF417 PC417;
-                PC417 = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
-                PC417.PDFGraphics = dcGfx;
+                PDF417 pdf417;
+                pdf417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(leftMargin + originX), dataDigits, applyTilde, txtMode, scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                pdf417.PDFGraphics = dcGfx;
 
                 if (dcGfx.PageUnit == System.Drawing.GraphicsUnit.Pixel)
                 {
-                    barcodeWidth = ((int)(PC417.SymbolWidth * barSegmentHeight) + (2 * leftMargin));
+                    barcodeWidth = ((int)(pdf417.SymbolWidth * scaledXDimension) + (2 * leftMargin));
                 }
                 else
                 {
-                    barcodeWidth = PC417.SymbolWidth * barSegmentHeight + (2 * leftMargin);
+                    barcodeWidth = pdf417.SymbolWidth * scaledXDimension + (2 * leftMargin);
                 }
                 
-                // For PDF417, barHeight2 is replaced by the symbol height so later steps treat the
+                // For PDF417, scaledBarHeight is replaced by the symbol height so later steps treat the
                 // whole symbol as the bar area.
-                barHeight2 = PC417.SymbolHeight * barSegmentHeight;
+                scaledBarHeight = pdf417.SymbolHeight * scaledXDimension;
                 
-                barcodeHeight = barcodeHeight + PC417.SymbolHeight * barSegmentHeight + scaledQuietZoneHeight * 2;
+                barcodeHeight = barcodeHeight + pdf417.SymbolHeight * scaledXDimension + scaledTopMargin * 2;
 
             }
             else if (symbology == Symbologies.MicroPDF417)
@@ -913,14 +913,14 @@ namespace MidaDex.DatabarServerControl
 
                 float PDF417_TopMargin;
                 
-                PDF417_TopMargin = scaledQuietZoneHeight;
+                PDF417_TopMargin = scaledTopMargin;
 
-                MicroPDF417 MC17;
-                MC17 = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), barSegmentHeight, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
+                MicroPDF417 microPdf;
+                microPdf = new MicroPDF417((float)(leftMargin + originX), (float)(PDF417_TopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
-                barcodeWidth = MC17.SymbolWidth * barSegmentHeight + (2 * leftMargin);
-                barcodeHeight = barcodeHeight + (MC17.SymbolHeight * barSegmentHeight);
-                barHeight2 = MC17.SymbolHeight * barSegmentHeight;
+                barcodeWidth = microPdf.SymbolWidth * scaledXDimension + (2 * leftMargin);
+                barcodeHeight = barcodeHeight + (microPdf.SymbolHeight * scaledXDimension);
+                scaledBarHeight = microPdf.SymbolHeight * scaledXDimension;
 
             }
 
@@ -934,14 +934,14 @@ namespace MidaDex.DatabarServerControl
                 }
             }
 
-            float CetWidth;
-            CetWidth = 0;
+            float hrTextWidth;
+            hrTextWidth = 0;
 
             // Measurements taken in points are turned into pixels by resolution / 72. For example,
             // a 12-point height at 300 dpi becomes 50 pixels.
             measuredTextHeight = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Height / (float)72 * imageResolution;
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 if (symbology == Symbologies.Code128 || symbology == Symbologies.Databar || symbology == Symbologies.DatabarLimited || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional || symbology == Symbologies.DatabarTruncated)
                 {
@@ -963,7 +963,7 @@ namespace MidaDex.DatabarServerControl
                         dcGfx.PageUnit = System.Drawing.GraphicsUnit.Point;
                     }
                     
-                    MeasureWrappedText(dcGfx, digitBuilder.ToString(), new SolidBrush(foreColor), 0, 0, false);
+                    MeasureWrappedText(dcGfx, digitBuilder.ToString(), new SolidBrush(textFontColor), 0, 0, false);
                                        
                     barcodeHeight = barcodeHeight + expandedStackHeight + measuredTextHeight;
 
@@ -975,7 +975,7 @@ namespace MidaDex.DatabarServerControl
 
 
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 txt_Width = this.MeasureText(dcGfx, textFont, digitBuilder.ToString());
 
@@ -983,14 +983,14 @@ namespace MidaDex.DatabarServerControl
                 {
                     if (txt_Width > barcodeWidth)
                     {
-                        float W_DIFF;
-                        W_DIFF = barcodeWidth - (leftMargin * 2);
+                        float barsOnlyWidth;
+                        barsOnlyWidth = barcodeWidth - (leftMargin * 2);
                         barcodeWidth = txt_Width + (2 * leftMargin);
                         // Text wider than the symbol widens the image, and the margin is
                         // recomputed to keep the bars centred. Example: width 200 and margin 10
                         // give a bar area of 180; text of 260 gives width 280 and margin (280 −
                         // 180) / 2 = 50.
-                        leftMargin = (barcodeWidth - W_DIFF) / (float)2;
+                        leftMargin = (barcodeWidth - barsOnlyWidth) / (float)2;
                     }
                 }
             }             
@@ -1004,29 +1004,29 @@ namespace MidaDex.DatabarServerControl
 
             if (imageResolution == 96)
             {
-                CetWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width;
+                hrTextWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width;
             }
             else
             {
-                CetWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width / 72f * imageResolution;
+                hrTextWidth = dcGfx.MeasureString(digitBuilder.ToString(), textFont).Width / 72f * imageResolution;
             }
                         
             if (symbology == Symbologies.DatabarExpanded)
             {
                 // For Expanded the text is not allowed to widen the image; only a wider composite
                 // does.
-                CetWidth = barcodeWidth;
+                hrTextWidth = barcodeWidth;
                
-                if (compositeWidth > CetWidth)
+                if (compositeWidth > hrTextWidth)
                 {
                     barcodeWidth = compositeWidth + (2 * leftMargin);
                 }
             }
 
-            if (showBottomText == false)
+            if (showText == false)
             {
-                // With the text hidden, CetWidth is zero, so the text never forces a wider image.
-                CetWidth = 0;
+                // With the text hidden, hrTextWidth is zero, so the text never forces a wider image.
+                hrTextWidth = 0;
             }
 
             double countSize;
@@ -1056,7 +1056,7 @@ namespace MidaDex.DatabarServerControl
 
                 // The demo footer is 8-point Arial. The image is widened to fit it only when both
                 // the symbol and the text are narrower than it.
-                if (countSize + (2 * leftMargin) >= TestFooter && countSize + (2 * leftMargin) >= CetWidth)
+                if (countSize + (2 * leftMargin) >= TestFooter && countSize + (2 * leftMargin) >= hrTextWidth)
                 {
                     barcodeWidth = (float)(countSize + (2 * leftMargin));
 
@@ -1064,7 +1064,7 @@ namespace MidaDex.DatabarServerControl
                 }
 
 
-                if (barcodeWidth < TestFooter && CetWidth < TestFooter)
+                if (barcodeWidth < TestFooter && hrTextWidth < TestFooter)
                 {
                     barcodeWidth = TestFooter;
 
@@ -1084,9 +1084,9 @@ namespace MidaDex.DatabarServerControl
             }        
 
 
-            if (barcodeWidth < CetWidth)
+            if (barcodeWidth < hrTextWidth)
             {
-                barcodeWidth = CetWidth;
+                barcodeWidth = hrTextWidth;
 
                 leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
             }
@@ -1098,9 +1098,9 @@ namespace MidaDex.DatabarServerControl
                 leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
             }
 
-            if (barcodeWidth < dcGfx.MeasureString(captionAbove.ToString(), baseFont).Width / (float)72 * imageResolution)
+            if (barcodeWidth < dcGfx.MeasureString(captionAbove.ToString(), captionFontAbove).Width / (float)72 * imageResolution)
             {
-                barcodeWidth = dcGfx.MeasureString(captionAbove.ToString(), baseFont).Width / 72f * imageResolution;
+                barcodeWidth = dcGfx.MeasureString(captionAbove.ToString(), captionFontAbove).Width / 72f * imageResolution;
 
                 leftMargin = System.Convert.ToInt64(((barcodeWidth - countSize) / (float)2));
             }
@@ -1108,9 +1108,9 @@ namespace MidaDex.DatabarServerControl
 
             if (captionAbove != "")
             {
-                // Captions add their own band. The top caption adds barScale plus captionSpacing,
+                // Captions add their own band. The top caption adds topCaptionHeight plus captionSpacing,
                 // and the bottom caption adds its height plus padding.
-                barcodeHeight = barcodeHeight + barScale + captionSpacing;
+                barcodeHeight = barcodeHeight + topCaptionHeight + captionSpacing;
             }
 
             if (bottomText != "")
@@ -1121,10 +1121,10 @@ namespace MidaDex.DatabarServerControl
             // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
             // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
             // the bars move right by 7 modules.
-            if (applyEncodingOffset == true && symbology == Symbologies.Code128)
+            if (isComposite == true && symbology == Symbologies.Code128)
             {
-                barcodeWidth = barcodeWidth + Math.Max(7 * barSegmentHeight, compositeWidth - (float)countSize);
-                leftMargin = leftMargin + 7 * barSegmentHeight;
+                barcodeWidth = barcodeWidth + Math.Max(7 * scaledXDimension, compositeWidth - (float)countSize);
+                leftMargin = leftMargin + 7 * scaledXDimension;
             }
 
             if (compositeWidth > barcodeWidth)
@@ -1171,14 +1171,14 @@ namespace MidaDex.DatabarServerControl
             dcGfx.PageUnit = System.Drawing.GraphicsUnit.Pixel;
             dcGfx.PageScale = (float)1;
 
-            // The background must differ from foreColor2 or the bars vanish. White becomes black,
+            // The background must differ from foreColor or the bars vanish. White becomes black,
             // black becomes white, an unset colour becomes white, and any other match becomes
             // black.
-            if (this.BackColor == foreColor2 && this.BackColor == Color.White)
+            if (this.BackColor == foreColor && this.BackColor == Color.White)
             {
                 this.BackColor = Color.Black;
             }
-            else if (this.BackColor == foreColor2 && this.BackColor == Color.Black)
+            else if (this.BackColor == foreColor && this.BackColor == Color.Black)
             {
                 this.BackColor = Color.White;
             }
@@ -1186,7 +1186,7 @@ namespace MidaDex.DatabarServerControl
             {
                 this.BackColor = Color.White;
             }
-            else if (this.BackColor == foreColor2)
+            else if (this.BackColor == foreColor)
             {
                 this.BackColor = Color.Black;
             }
@@ -1208,30 +1208,30 @@ namespace MidaDex.DatabarServerControl
 
 
             // Draw composite component with Linear Barcodes
-            if (applyEncodingOffset == true)
+            if (isComposite == true)
             {
                 if (symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417)
                 {
-                    PDF417 PDF;
-                    PDF = null;
+                    PDF417 compositePdf417;
+                    compositePdf417 = null;
 
-                    string PDFdata;
-                    PDFdata = "";
+                    string compositeCodewords;
+                    compositeCodewords = "";
 
-                    int PDFtype;
-                    PDFtype = 0;
+                    int compositeColumns;
+                    compositeColumns = 0;
 
                     if (symbology == Symbologies.Code128 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa || symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarExpanded)
                     {
-                        PDFtype = 4;
+                        compositeColumns = 4;
                     }
                     else if (symbology == Symbologies.UPCe || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                     {
-                        PDFtype = 2;
+                        compositeColumns = 2;
                     }
                     else if (symbology == Symbologies.Ean8 || symbology == Symbologies.DatabarLimited)
                     {
-                        PDFtype = 3;
+                        compositeColumns = 3;
                     }
 
                     // don't use more than 150 chars because of PDF417 limits
@@ -1248,171 +1248,171 @@ namespace MidaDex.DatabarServerControl
                         compositeText = MPDF.funcApplyTilde(compositeText);
                     }
 
-                    PDFdata = CompositeBits(compositeText, PDFtype);
+                    compositeCodewords = CompositeBits(compositeText, compositeColumns);
 
                     // This second pass must pick the same composite type, placement and offsets as
                     // the measuring pass above; if the two drift apart, the image is sized for one
                     // layout and painted with another.
-                    float desY;
+                    float pdfLeft;
 
                     if (symbology == Symbologies.Code128)
                     {
-                        desY = (float)(leftMargin - (7 * barSegmentHeight));
+                        pdfLeft = (float)(leftMargin - (7 * scaledXDimension));
 
-                        barScale = 0;
-                        PDF = new PDF417((float)(scaledQuietZoneHeight + moduleSpacing), (float)(desY + originX), PDFdata, applyTilde, PDF417.PDF417Modes.Binary, barSegmentHeight, xToYRatio, false, foreColor2, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, barScale, captionSpacing);
+                        topCaptionHeight = 0;
+                        compositePdf417 = new PDF417((float)(scaledTopMargin + moduleSpacing), (float)(pdfLeft + originX), compositeCodewords, applyTilde, PDF417.PDF417Modes.Binary, scaledXDimension, xToYRatio, false, foreColor, this.BackColor, true, (PDF417.ErrorCorrectionLevels)cccLevel, cccColumns, CaptionAbove, topCaptionHeight, captionSpacing);
                         
-                        hrTextGap = (PDF.SymbolHeight + 1) * barSegmentHeight;
+                        hrTextGap = (compositePdf417.SymbolHeight + 1) * scaledXDimension;
                         barcodeHeight = barcodeHeight + hrTextGap;
 
                         // The composite is painted before the linear symbol, so where the two
                         // overlap, the linear bars are drawn last.
-                        PDF.DrawPDF417Barcode(dcGfx);
+                        compositePdf417.DrawPDF417Barcode(dcGfx);
                     }
                     else
                     {
-                        float PDFPoint;
-                        PDFPoint = 0;
+                        float firstDigitWidth;
+                        firstDigitWidth = 0;
 
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean13)
                         {
-                            PDFPoint = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
+                            firstDigitWidth = this.MeasureText(dcGfx, textFont, dataDigits.ToString().Substring(0, 1));
                         }
 
-                        float PDFLeft;
-                        PDFLeft = 0;
+                        float compositeLeft;
+                        compositeLeft = 0;
 
-                        int PDFType;
-                        PDFType = 0;
+                        int microColumns;
+                        microColumns = 0;
 
-                        int desPDFS2;
-                        desPDFS2 = 0;
+                        int guardSpan;
+                        guardSpan = 0;
 
-                        float PDF417_Y;
-                        PDF417_Y = 0;
+                        float compositeGap;
+                        compositeGap = 0;
 
 
                         if (symbology == Symbologies.UPCe)
                         {
-                            PDFType = 2;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
-                            desPDFS2 = 50;
+                            microColumns = 2;
+                            compositeGap = 6 * scaledXDimension;
+                            guardSpan = 50;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            PDFType = 3;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
-                            desPDFS2 = 66;
+                            microColumns = 3;
+                            compositeGap = 6 * scaledXDimension;
+                            guardSpan = 66;
                         }
                         else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                            PDFType = 4;
-                            PDF417_Y = (float)((float)6 * barSegmentHeight);
-                            desPDFS2 = 94;
+                            microColumns = 4;
+                            compositeGap = 6 * scaledXDimension;
+                            guardSpan = 94;
                         }
                         else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional)
                         {
-                            PDFType = 2;
+                            microColumns = 2;
 
-                            PDFLeft = leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            compositeLeft = leftMargin;
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.DatabarLimited)
                         {
-                            PDFType = 3;
+                            microColumns = 3;
 
-                            PDFLeft = (float)(barcodeWidth - barSegmentHeight - leftMargin);
-                            PDF417_Y = (float)barSegmentHeight;
+                            compositeLeft = (float)(barcodeWidth - scaledXDimension - leftMargin);
+                            compositeGap = scaledXDimension;
                         }
                         else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated)
                         {
-                            CultureInfo myCI = new CultureInfo("en-US");
+                            CultureInfo culture = new CultureInfo("en-US");
 
                             if (databarData.Length > 1)
                             {
-                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), myCI);
+                                Convert.ToInt32(databarData.Substring((databarData.Length - 1), 1), culture);
                             }
 
-                            PDFType = 4;
+                            microColumns = 4;
 
-                            PDFLeft = barcodeWidth + barSegmentHeight - leftMargin;
-                            PDFLeft = PDFLeft - (float)2 * barSegmentHeight;
-                            PDF417_Y = (float)barSegmentHeight;
+                            compositeLeft = barcodeWidth + scaledXDimension - leftMargin;
+                            compositeLeft = compositeLeft - 2 * scaledXDimension;
+                            compositeGap = scaledXDimension;
 
-                            myCI = null;
+                            culture = null;
                         }
                         else if (symbology == Symbologies.DatabarExpanded)
                         {
-                            PDFType = 4;
-                            PDFLeft = barSegmentHeight + leftMargin;
-                            PDF417_Y = (float)barSegmentHeight;
+                            microColumns = 4;
+                            compositeLeft = scaledXDimension + leftMargin;
+                            compositeGap = scaledXDimension;
                         }
 
                         // End 1D specific bar heights
 
                         // Start normal 2D barcodes
-                        float normal2D_Top;
+                        float compositeTop;
 
-                        normal2D_Top = scaledQuietZoneHeight;
+                        compositeTop = scaledTopMargin;
 
                         if (captionAbove != "")
                         {
-                            normal2D_Top = normal2D_Top + barScale + captionSpacing;
+                            compositeTop = compositeTop + topCaptionHeight + captionSpacing;
                         }
 
                         // End normal 2D barcodes
 
 
-                        MC = new MicroPDF417((float)(PDFLeft + originX), (float)(normal2D_Top + moduleSpacing), barSegmentHeight, xToYRatio, PDFdata, this.ForeColor, this.BackColor, PDFType,  MicroPDF417.MicroPDF417_CompactionModes.Binary, applyEncodingOffset, applyTilde, CaptionAbove, barScale, captionSpacing);
+                        compositePdf = new MicroPDF417((float)(compositeLeft + originX), (float)(compositeTop + moduleSpacing), scaledXDimension, xToYRatio, compositeCodewords, this.ForeColor, this.BackColor, microColumns,  MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
 
                         if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated || symbology == Symbologies.DatabarLimited)
                         {
-                            MC.LeftMarginPixels = MC.LeftMarginPixels - MC.SymbolWidth * barSegmentHeight;
+                            compositePdf.LeftMarginPixels = compositePdf.LeftMarginPixels - compositePdf.SymbolWidth * scaledXDimension;
                         }
                         else if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - PDFPoint - barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - firstDigitWidth - scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean13)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) - (float)((float)3 * barSegmentHeight) - MC.SymbolWidth * barSegmentHeight);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) - (3 * scaledXDimension) - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
                         }
                         else if (symbology == Symbologies.Ean8)
                         {
-                            MC.LeftMarginPixels = ((barcodeWidth - leftMargin) + barSegmentHeight - MC.SymbolWidth * barSegmentHeight);
-                            MC.LeftMarginPixels += originX;
+                            compositePdf.LeftMarginPixels = ((barcodeWidth - leftMargin) + scaledXDimension - compositePdf.SymbolWidth * scaledXDimension);
+                            compositePdf.LeftMarginPixels += originX;
 
-                            float desDiff;
+                            float widthDelta;
 
                             // This must match the shift made in the measuring pass, or the guard
                             // positions from LayoutElements no longer line up with the widened
                             // image.
-                            desDiff = MC.SymbolWidth * barSegmentHeight - (float)((float)desPDFS2 * barSegmentHeight);
+                            widthDelta = compositePdf.SymbolWidth * scaledXDimension - (guardSpan * scaledXDimension);
 
-                            barcodeWidth = barcodeWidth + desDiff;
-                            leftMargin = leftMargin + desDiff;
-                            MC.LeftMarginPixels += desDiff;
+                            barcodeWidth = barcodeWidth + widthDelta;
+                            leftMargin = leftMargin + widthDelta;
+                            compositePdf.LeftMarginPixels += widthDelta;
 
-                            layout.FirstGuardX = layout.FirstGuardX + desDiff;
-                            layout.MiddleX = layout.MiddleX + desDiff;
-                            layout.TextX = layout.TextX + desDiff;
-                            layout.CenterGuardX = layout.CenterGuardX + desDiff;
-                            layout.RightGuardX = layout.RightGuardX + desDiff;
+                            layout.FirstGuardX = layout.FirstGuardX + widthDelta;
+                            layout.MiddleX = layout.MiddleX + widthDelta;
+                            layout.TextX = layout.TextX + widthDelta;
+                            layout.CenterGuardX = layout.CenterGuardX + widthDelta;
+                            layout.RightGuardX = layout.RightGuardX + widthDelta;
 
                         }
 
                         if (hasSupplementTwo == true)
                         {
-                            MC.LeftMarginPixels -= (scaledLeftMargin + (float)(20 * barSegmentHeight));
+                            compositePdf.LeftMarginPixels -= (scaledSuppSeparation + (float)(20 * scaledXDimension));
                         }
                         else  if (hasSupplementFive == true)
                         {
-                            MC.LeftMarginPixels -= (scaledLeftMargin + (float)(47 * barSegmentHeight));
+                            compositePdf.LeftMarginPixels -= (scaledSuppSeparation + (float)(47 * scaledXDimension));
                         }
                         
-                        barcodeHeight = (float)(barcodeHeight + MC.SymbolHeight * barSegmentHeight + PDF417_Y);
+                        barcodeHeight = (float)(barcodeHeight + compositePdf.SymbolHeight * scaledXDimension + compositeGap);
 
                         if (captionAbove != "")
                         {
@@ -1421,95 +1421,95 @@ namespace MidaDex.DatabarServerControl
                         
                         // add the top margin for the halfheight linear barcodes because they are centered over UPC text
 
-                        if (showBottomText == true && hrTextPosition == Text_Location.AboveBarcode)
+                        if (showText == true && hrTextPosition == HRTextPositions.Top)
                         {
-                            MC.TopMarginPixels = MC.TopMarginPixels + scaledModuleWidth + measuredTextHeight;
+                            compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + scaledTextMargin + measuredTextHeight;
 
                             if (symbology == Symbologies.DatabarExpanded)
                             {
-                                MC.TopMarginPixels = MC.TopMarginPixels + expandedStackHeight + measuredTextHeight;
+                                compositePdf.TopMarginPixels = compositePdf.TopMarginPixels + expandedStackHeight + measuredTextHeight;
                                 expandedStackHeight = 0;
                             }
                         }
 
-                        MC.PaintMicroPDF417(dcGfx);
+                        compositePdf.PaintMicroPDF417(dcGfx);
                         
-                        hrTextGap = MC.SymbolHeight * barSegmentHeight;
+                        hrTextGap = compositePdf.SymbolHeight * scaledXDimension;
 
                         // Start Paint aXCD                        
                       
                         if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa)
                         {
-                            float FakeTopTick;
-                            FakeTopTick = scaledQuietZoneHeight + hrTextGap;
+                            float guardTop;
+                            guardTop = scaledTopMargin + hrTextGap;
 
-                            float PDF417_Left;
-                            PDF417_Left = 0;                            
+                            float guardLeft;
+                            guardLeft = 0;                            
 
                             if (captionAbove != "")
                             {
-                                FakeTopTick = FakeTopTick + barScale + captionSpacing;
+                                guardTop = guardTop + topCaptionHeight + captionSpacing;
                             }
 
-                            if (hrTextPosition == Text_Location.AboveBarcode && showBottomText == true)
+                            if (hrTextPosition == HRTextPositions.Top && showText == true)
                             {
-                                FakeTopTick = FakeTopTick + measuredTextHeight + scaledModuleWidth;
+                                guardTop = guardTop + measuredTextHeight + scaledTextMargin;
                             }
 
                             if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8)
                             {
-                                PDF417_Left = leftMargin + PDFPoint;
+                                guardLeft = leftMargin + firstDigitWidth;
                             }
                             else if (symbology == Symbologies.Ean13)
                             {
-                                if (showBottomText == true)
+                                if (showText == true)
                                 {
-                                    PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                                    guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                                 }
                                 else
                                 {
-                                    PDF417_Left = leftMargin + barSegmentHeight;
+                                    guardLeft = leftMargin + scaledXDimension;
                                 }
                             }
                             else
                             {
-                                PDF417_Left = leftMargin + PDFPoint + barSegmentHeight;
+                                guardLeft = leftMargin + firstDigitWidth + scaledXDimension;
                             }
 
-                            PDF417_Left = PDF417_Left + originX;
+                            guardLeft = guardLeft + originX;
 
-                            FakeTopTick = Convert.ToSingle(FakeTopTick + moduleSpacing);
+                            guardTop = guardTop + moduleSpacing;
 
                             // Start paint UPC/EAN Center guard bars
 
-                            SolidBrush TickColor = new SolidBrush(this.ForeColor);
+                            SolidBrush guardBrush = new SolidBrush(this.ForeColor);
 
 
-                            // Two columns of one-module ticks, desPDFS2 modules apart, in three
+                            // Two columns of one-module ticks, guardSpan modules apart, in three
                             // rows of two modules each; the middle row moves out one module on
-                            // both sides. The three rows fill the six modules reserved in PDF417_Y
+                            // both sides. The three rows fill the six modules reserved in compositeGap
                             // for UPC/EAN.
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2* barSegmentHeight));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(TickColor, PDF417_Left - barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor,  PDF417_Left + (desPDFS2 + 1) * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(guardBrush, guardLeft - scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush,  guardLeft + (guardSpan + 1) * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
 
-                            dcGfx.FillRectangle(TickColor, PDF417_Left, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
-                            dcGfx.FillRectangle(TickColor, PDF417_Left + desPDFS2 * barSegmentHeight, FakeTopTick, barSegmentHeight, (float)(2 * barSegmentHeight));
+                            dcGfx.FillRectangle(guardBrush, guardLeft, guardTop, scaledXDimension, 2 * scaledXDimension);
+                            dcGfx.FillRectangle(guardBrush, guardLeft + guardSpan * scaledXDimension, guardTop, scaledXDimension, 2 * scaledXDimension);
 
-                            FakeTopTick = (float)(FakeTopTick + 2 * barSegmentHeight);
+                            guardTop = (float)(guardTop + 2 * scaledXDimension);
                                                         
-                            TickColor.Dispose();
-                            TickColor = null;
+                            guardBrush.Dispose();
+                            guardBrush = null;
 
                         }
 
-                        hrTextGap = (float)(hrTextGap + PDF417_Y);
+                        hrTextGap = (float)(hrTextGap + compositeGap);
 
                         // End Paint aXCD
 
@@ -1550,10 +1550,10 @@ namespace MidaDex.DatabarServerControl
 
                 // start pdf 417
 
-                PDF417 Compacted;
+                PDF417 pdf417;
 
-                Compacted = new PDF417((float)(scaledQuietZoneHeight), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), barSegmentHeight, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, barScale, captionSpacing);
-                Compacted.DrawPDF417Barcode(dcGfx);
+                pdf417 = new PDF417((float)(scaledTopMargin), (float)(leftMargin + originX), dataDigits, applyTilde, PDF417Mode(), scaledXDimension, xToYRatio, truncatePdf417, this.ForeColor, this.BackColor, false, pdfErrorCorrection, pdfColumns, CaptionAbove, topCaptionHeight, captionSpacing);
+                pdf417.DrawPDF417Barcode(dcGfx);
 
                 // end pdf 417
             }
@@ -1563,16 +1563,16 @@ namespace MidaDex.DatabarServerControl
 
             if (symbology == Symbologies.MicroPDF417)
             {
-                MicroPDF417 MC417;
-                MC417 = new MicroPDF417((float)(leftMargin + originX), (float)(scaledQuietZoneHeight + moduleSpacing), barSegmentHeight, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, barScale, captionSpacing);
-                MC417.PaintMicroPDF417(dcGfx);
+                MicroPDF417 microPdf;
+                microPdf = new MicroPDF417((float)(leftMargin + originX), (float)(scaledTopMargin + moduleSpacing), scaledXDimension, xToYRatio, dataDigits, this.ForeColor, this.BackColor, pdfColumns, pdfMode, false, applyTilde, CaptionAbove, topCaptionHeight, captionSpacing);
+                microPdf.PaintMicroPDF417(dcGfx);
             }
 
 
             // Start Draw text on Barcode
 
 
-            if (showBottomText == true)
+            if (showText == true)
             {
                 this.DrawEncodedText(dcGfx, digitBuilder.ToString(), System.Drawing.GraphicsUnit.Pixel);
 

@@ -165,7 +165,7 @@ using System.Security.Permissions;
             TextRenderingHint objTrHint = g.TextRenderingHint;
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-            Brush brush = new SolidBrush(foreColor);
+            Brush brush = new SolidBrush(textFontColor);
 
             float sglCurX = originX;
             float sglCurY = moduleSpacing;
@@ -176,10 +176,10 @@ using System.Security.Permissions;
 			};
             if (hrTextPosition == HRTextPositions.Bottom)
             {
-                sglCurY = sglCurY + scaledQuietZoneHeight;
+                sglCurY = sglCurY + scaledTopMargin;
                 if (captionAbove != "")
                 {
-                    sglCurY = sglCurY + barScale + captionSpacing;
+                    sglCurY = sglCurY + topCaptionHeight + captionSpacing;
                 }
                 sglCurY = sglCurY + hrTextGap;
                 // Stacked expanded layouts with fewer than 22 columns discard the offset
@@ -190,7 +190,7 @@ using System.Security.Permissions;
                 }
                 if (symbology == Symbologies.DatabarStackedOmnidirectional)
                 {
-                    sglCurY = sglCurY + (barHeight2 * 2) + (3 * barSegmentHeight) + stackedOffset;
+                    sglCurY = sglCurY + (scaledBarHeight * 2) + (3 * scaledXDimension) + stackedOffset;
                 }
                 else if (symbology == Symbologies.DatabarStacked)
                 {
@@ -198,10 +198,10 @@ using System.Security.Permissions;
                     if (g.PageUnit == GraphicsUnit.Pixel)
                     {
                         // In pixel units the module is truncated and kept at least 1, so the 5 + 7
-                        // + 1 module stack can come out shorter than barHeight2. For example,
-                        // barHeight2 = 40 gives module 3 and 15 + 21 + 3 = 39. In other units the
-                        // three parts add up to exactly barHeight2.
-                        module = (int)(barHeight2 / 13);
+                        // + 1 module stack can come out shorter than scaledBarHeight. For example,
+                        // scaledBarHeight = 40 gives module 3 and 15 + 21 + 3 = 39. In other units the
+                        // three parts add up to exactly scaledBarHeight.
+                        module = (int)(scaledBarHeight / 13);
                         if (module < 1)
                         {
                             module = 1;
@@ -212,7 +212,7 @@ using System.Security.Permissions;
                     }
                     else
                     {
-                        module = barHeight2 / 13;
+                        module = scaledBarHeight / 13;
                         over = module * 5;
                         binary = module * 7;
                         separator = module;
@@ -221,17 +221,17 @@ using System.Security.Permissions;
                 }
                 else
                 {
-                    sglCurY = sglCurY + barHeight2;
+                    sglCurY = sglCurY + scaledBarHeight;
                 }
-                sglCurY = sglCurY + scaledModuleWidth;
+                sglCurY = sglCurY + scaledTextMargin;
             }
             //HR text positioned on Top
             else
             {
-                sglCurY = scaledQuietZoneHeight + moduleSpacing;
+                sglCurY = scaledTopMargin + moduleSpacing;
                 if (captionAbove != "")
                 {
-                    sglCurY = sglCurY + barScale + captionSpacing;
+                    sglCurY = sglCurY + topCaptionHeight + captionSpacing;
                 }
             }
             float position = moduleSpacing;
@@ -239,16 +239,16 @@ using System.Security.Permissions;
             // top caption, and below the top text when that is shown.
             if (hasSupplementTwo || hasSupplementFive)
             {
-                position = scaledQuietZoneHeight + moduleSpacing;
+                position = scaledTopMargin + moduleSpacing;
                 if (captionAbove != "")
                 {
-                    position = position + barScale + captionSpacing;
+                    position = position + topCaptionHeight + captionSpacing;
                 }
                 if (hrTextPosition == HRTextPositions.Top)
                 {
-                    position = position + scaledModuleWidth + measuredTextHeight;
+                    position = position + scaledTextMargin + measuredTextHeight;
                 }
-                if (applyEncodingOffset)
+                if (isComposite)
                 {
                     position = position + hrTextGap;
                 }
@@ -290,7 +290,7 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX + originX;
                     points[0].Y = position;
-                    g.DrawString(dataBuffer, textFont, brush, points[0]);
+                    g.DrawString(supplementDigits, textFont, brush, points[0]);
                 }
             }
             //UPCe barcode encoding
@@ -313,7 +313,7 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX + originX;
                     points[0].Y = position;
-                    g.DrawString(dataBuffer, textFont, brush, points[0]);
+                    g.DrawString(supplementDigits, textFont, brush, points[0]);
                 }
             }
             //Ean8 barcode encoding
@@ -341,11 +341,11 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX;
                     if (captionAbove != "")
-                        points[0].Y = scaledQuietZoneHeight + barScale + captionSpacing;
+                        points[0].Y = scaledTopMargin + topCaptionHeight + captionSpacing;
                     else
-                        points[0].Y = scaledQuietZoneHeight;
+                        points[0].Y = scaledTopMargin;
 
-                    g.DrawString(dataBuffer, textFont, new SolidBrush(foreColor), points[0]);
+                    g.DrawString(supplementDigits, textFont, new SolidBrush(textFontColor), points[0]);
                 }
             }
             //EAN13 barcode encoding.
@@ -371,7 +371,7 @@ using System.Security.Permissions;
                 {
                     points[0].X = layout.TextX + originX;
                     points[0].Y = position;
-                    g.DrawString(dataBuffer, textFont, brush, points[0]);
+                    g.DrawString(supplementDigits, textFont, brush, points[0]);
                 }
             }
             brush.Dispose();
@@ -424,17 +424,17 @@ using System.Security.Permissions;
             g.TextContrast = 6;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-            SizeF size = g.MeasureString(captionAbove, baseFont);
+            SizeF size = g.MeasureString(captionAbove, captionFontAbove);
             float sglWidth = size.Width;
             // The brush starts in BackColor and is recoloured to the caption colour before use.
             // TextContrast is not restored afterwards.
             SolidBrush Brush1 = new SolidBrush(BackColor);
-            RectangleF rect = new RectangleF(originX, scaledQuietZoneHeight + moduleSpacing, barcodeWidth, barScale);
+            RectangleF rect = new RectangleF(originX, scaledTopMargin + moduleSpacing, barcodeWidth, topCaptionHeight);
             StringFormat format = StringFormat.GenericTypographic;
             format.Alignment = captionTopAlignment;
             format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             Brush1.Color = captionTopColor;
-            g.DrawString(captionAbove, baseFont, Brush1, rect, format);
+            g.DrawString(captionAbove, captionFontAbove, Brush1, rect, format);
             Brush1.Dispose();
             Brush1 = null;
             g.SmoothingMode = objSMode;
@@ -453,10 +453,10 @@ using System.Security.Permissions;
 
             measuredTextHeight = g.MeasureString(digitBuilder.ToString(), textFont).Height;
             float sglY = moduleSpacing;
-            sglY = sglY + scaledQuietZoneHeight;
+            sglY = sglY + scaledTopMargin;
             if (captionAbove != "")
             {
-                sglY = sglY + captionSpacing + barScale;
+                sglY = sglY + captionSpacing + topCaptionHeight;
             }
 
             // For stacked expanded layouts the position restarts at stackedOffset. When the text
@@ -465,19 +465,19 @@ using System.Security.Permissions;
             if (symbology == Symbologies.DatabarExpanded && expandedColumns < 22)
             {
                 sglY = stackedOffset;
-                if (showBottomText && hrTextPosition == HRTextPositions.Top)
+                if (showText && hrTextPosition == HRTextPositions.Top)
                 {
-                    sglY = sglY - scaledModuleWidth - measuredTextHeight;
+                    sglY = sglY - scaledTextMargin - measuredTextHeight;
                 }
             }
 
             //HR text for Omnidirectional and Stacked binary data is moved further down
             if (symbology == Symbologies.DatabarStackedOmnidirectional)
             {
-                sglY = sglY + (barHeight2 * 2) + (3 * barSegmentHeight);
-                if (showBottomText)
+                sglY = sglY + (scaledBarHeight * 2) + (3 * scaledXDimension);
+                if (showText)
                 {
-                    sglY = sglY + scaledModuleWidth + measuredTextHeight;
+                    sglY = sglY + scaledTextMargin + measuredTextHeight;
                 }
             }
             else if (symbology == Symbologies.DatabarStacked)
@@ -485,7 +485,7 @@ using System.Security.Permissions;
                 float module = 0, over = 0, binary = 0, separator = 0;
                 if (g.PageUnit == GraphicsUnit.Pixel)
                 {
-                    module = (int)(barHeight2 / 13);
+                    module = (int)(scaledBarHeight / 13);
                     if (module < 1)
                     {
                         module = 1;
@@ -495,12 +495,12 @@ using System.Security.Permissions;
                     separator = (int)(module);
                     if (ShowText)
                     {
-                        sglY = sglY + scaledModuleWidth + measuredTextHeight;
+                        sglY = sglY + scaledTextMargin + measuredTextHeight;
                     }
                 }
                 else
                 {
-                    module = barHeight2 / 13;
+                    module = scaledBarHeight / 13;
                     over = module * 5;
                     binary = module * 7;
                     separator = module;
@@ -509,7 +509,7 @@ using System.Security.Permissions;
             }
             else
             {
-                sglY = sglY + barHeight2;
+                sglY = sglY + scaledBarHeight;
             }
 
             // The gap is added for every symbology except expanded layouts with fewer than 22
@@ -519,11 +519,11 @@ using System.Security.Permissions;
                 sglY = sglY + hrTextGap;
             }
 
-            if (showBottomText && symbology != Symbologies.DatabarStacked && symbology != Symbologies.DatabarStackedOmnidirectional &&
+            if (showText && symbology != Symbologies.DatabarStacked && symbology != Symbologies.DatabarStackedOmnidirectional &&
                 symbology != Symbologies.MicroPDF417 && symbology != Symbologies.PDF417 && symbology != Symbologies.DatabarExpanded)
             {
                 sglY = sglY + measuredTextHeight;
-                sglY = sglY + scaledModuleWidth;
+                sglY = sglY + scaledTextMargin;
                 // Retail symbologies pull the caption up by a quarter of the text height.
                 if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13)
                 {
@@ -534,9 +534,9 @@ using System.Security.Permissions;
             // expandedStackHeight must already hold the wrapped height from DrawWrappedText, so
             // DrawEncodedText has to run before this. It is zeroed after use so a later draw
             // starts from nothing.
-            if (showBottomText && symbology == Symbologies.DatabarExpanded)
+            if (showText && symbology == Symbologies.DatabarExpanded)
             {
-                sglY = sglY + expandedStackHeight + measuredTextHeight + scaledModuleWidth;
+                sglY = sglY + expandedStackHeight + measuredTextHeight + scaledTextMargin;
                 expandedStackHeight = 0;
             }
 
@@ -621,7 +621,7 @@ using System.Security.Permissions;
 		}
         // Draws text at the origin.
         private void DrawTextAtOrigin(System.Drawing.Graphics g, string line) {
-			Brush brush = new SolidBrush(foreColor);
+			Brush brush = new SolidBrush(textFontColor);
 			SizeF size = g.MeasureString(line, textFont);
 			float sglX = 0;
 			float sglY = 0;
@@ -629,31 +629,31 @@ using System.Security.Permissions;
 		}
 
         // Calculates the mod 10 check digit
-        private string ComputeCheckDigit(string x)
+        private string ComputeCheckDigit(string digits)
         {
-            bool start = true;
-            int one = 0;
-            int two = 0;
-            int three = 0;
+            bool tripled = true;
+            int tripledSum = 0;
+            int sum = 0;
+            int check = 0;
             // Digits are weighted from the right: 3 for the rightmost and every second one after
             // it, 1 for the rest. For example, "03600029145" gives 14 * 3 + 16 = 58, and 10 - 8 =
             // 2. A non-digit makes int.Parse throw, and an empty string gives "0".
-            for (int i = x.Length - 1; i >= 0; i += -1) {
-                if (start) {
-                    one = one + int.Parse("" + x[i]);
+            for (int i = digits.Length - 1; i >= 0; i += -1) {
+                if (tripled) {
+                    tripledSum = tripledSum + int.Parse("" + digits[i]);
                 } else {
-                    two = two + int.Parse("" + x[i]);
+                    sum = sum + int.Parse("" + digits[i]);
                 }
-                start = !start;
+                tripled = !tripled;
             }
-            two = (one * 3) + two;
-            three = (two % 10);
+            sum = (tripledSum * 3) + sum;
+            check = (sum % 10);
             // % = MOD
-            if (three != 0) {
+            if (check != 0) {
                 // Do not subtract from 10 if the number ends in zero
-                three = 10 - three;
+                check = 10 - check;
             }
-            return three.ToString();
+            return check.ToString();
         }
 
         // Validates the UPC-A data and splits off the supplement.
@@ -670,7 +670,7 @@ using System.Security.Permissions;
                     checkDigit = "";
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                     errorSink.Message = "UPCA barcodes can contain only numeric characters";
                     return;
                 }
@@ -688,14 +688,14 @@ using System.Security.Permissions;
                     checkDigit = "";
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                     errorSink.Message = "UPCA barcodes should contain between 11 and 17 digits";
                 }
                 //UPCA
                 else if (inputData.Length == 11)
                 {
                     // This path appends to digitBuilder, so it must be non-null, and anything it
-                    // already holds stays in front. Unlike length 12, dataBuffer is left as it
+                    // already holds stays in front. Unlike length 12, supplementDigits is left as it
                     // was.
                     dataDigits = inputData.Substring(0, 11);
                     digitBuilder.Append(inputData.Substring(0, 11));
@@ -708,14 +708,14 @@ using System.Security.Permissions;
                     digitBuilder.Append(inputData, 0, 11);
                     hasSupplementFive = false;
                     hasSupplementTwo = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                 }
                 else if (inputData.Length == 13)
                 {
                     dataDigits = inputData.Substring(0, 11);
                     hasSupplementTwo = true;
                     digitBuilder.Append(inputData, 0, 11);
-                    dataBuffer = inputData.Substring(11, 2);
+                    supplementDigits = inputData.Substring(11, 2);
                     hasSupplementFive = false;
                 }
                 else if (inputData.Length == 14)
@@ -725,7 +725,7 @@ using System.Security.Permissions;
                     digitBuilder.Append(inputData, 0, 11);
                     // Index 11 holds the supplied check digit, so the supplement starts at 12. For
                     // example, "036000291452" + "12" gives supplement "12".
-                    dataBuffer = inputData.Substring(12, 2);
+                    supplementDigits = inputData.Substring(12, 2);
                     hasSupplementFive = false;
                 }
                 else if (inputData.Length == 15)
@@ -735,7 +735,7 @@ using System.Security.Permissions;
                     checkDigit = "";
                     hasSupplementTwo = false;
                     hasSupplementFive = false;
-                    dataBuffer = "";
+                    supplementDigits = "";
                     errorSink.Message = "The UPCA data is incorrect";
                 }
                 else if (inputData.Length == 16)
@@ -743,7 +743,7 @@ using System.Security.Permissions;
                     dataDigits = inputData.Substring(0, 11);
                     hasSupplementFive = true;
                     digitBuilder.Append(inputData, 0, 11);
-                    dataBuffer = inputData.Substring(11, 5);
+                    supplementDigits = inputData.Substring(11, 5);
                     hasSupplementTwo = false;
                 }
                 else if (inputData.Length == 17)
@@ -752,7 +752,7 @@ using System.Security.Permissions;
                     hasSupplementFive = true;
                     hasSupplementTwo = false;
                     digitBuilder.Append(inputData, 0, 11);
-                    dataBuffer = inputData.Substring(12, 5);
+                    supplementDigits = inputData.Substring(12, 5);
                 }
             }
             // Every error path leaves dataDigits empty, so no check digit is computed for rejected

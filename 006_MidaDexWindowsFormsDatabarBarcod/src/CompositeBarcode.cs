@@ -724,30 +724,30 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     TempData = TempData.Substring(0, FNCIndex + 1);
                 }
 
-                bool TempBool = false;
-                int TempIndex = 0;
+                bool UpperLetterFound = false;
+                int LastCheckedIndex = 0;
 
-                // Caps the scan at four characters. When TempData is empty, TempIndex is -1 and
+                // Caps the scan at four characters. When TempData is empty, LastCheckedIndex is -1 and
                 // the loop does not run.
                 if (TempData.Length < 4)
                 {
-                    TempIndex = TempData.Length - 1;
+                    LastCheckedIndex = TempData.Length - 1;
                 }
                 else
                 {
-                    TempIndex = 3;
+                    LastCheckedIndex = 3;
                 }
 
-                for (int i = 0; i <= TempIndex; i++)
+                for (int i = 0; i <= LastCheckedIndex; i++)
                 {
                     if (Char.IsUpper(TempData, i))
                     {
-                        TempBool = true;
+                        UpperLetterFound = true;
                         break;
                     }
-                    else if (!Char.IsUpper(TempData, i) && (TempBool == false) && !Char.IsNumber(TempData, i))
+                    else if (!Char.IsUpper(TempData, i) && (UpperLetterFound == false) && !Char.IsNumber(TempData, i))
                     {
-                        TempBool = false;
+                        UpperLetterFound = false;
                         break;
                     }
                        
@@ -755,7 +755,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 // Not for a field that starts with 0, whose number would lose the zero (ISO/IEC
                 // 24723 5.3.2).
-                if (TempBool == true && TempData[0] != '0')
+                if (UpperLetterFound == true && TempData[0] != '0')
                 {
                     Encode = "11";
                 }
@@ -787,13 +787,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             if (EncodationMethod == "10")
             {
                 string Binary = "";
-                string TempBin = "";
+                string DateAIBit = "";
 
                 try
                 {
-                    int ThirteenIndex = 0;
-                    int FifteenIndex = 0;
-                    int EightIndex = 0;
+                    int Ai17Index = 0;
+                    int Ai11Index = 0;
+                    int Ai10Index = 0;
 
                     //Set index values, start looking after the encodation method because they could be either a 0 or a 1 after
                     //the fnc
@@ -802,15 +802,15 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                         if (UserDataToEncode.Length > 10)
                         {
                             // Looks for "10" only at index 8 or 9, right after the 8-character
-                            // date element. EightIndex stays 0 when the input is 10 characters or
+                            // date element. Ai10Index stays 0 when the input is 10 characters or
                             // shorter.
-                            EightIndex = UserDataToEncode.IndexOf("10", 8, 2);
+                            Ai10Index = UserDataToEncode.IndexOf("10", 8, 2);
                         }
 
-                        ThirteenIndex = UserDataToEncode.IndexOf("17");
-                        FifteenIndex = UserDataToEncode.IndexOf("11");
+                        Ai17Index = UserDataToEncode.IndexOf("17");
+                        Ai11Index = UserDataToEncode.IndexOf("11");
 
-                        bool IsGreaterThanDigit = false;
+                        bool DateIsDigits = false;
 
                         // Method 10 is chosen for AI 11 or 17 only with six digits at positions 2
                         // to 7.
@@ -821,28 +821,28 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             Char.IsNumber(UserDataToEncode[6]) &&
                             Char.IsNumber(UserDataToEncode[7]))
                         {
-                            IsGreaterThanDigit = true;
+                            DateIsDigits = true;
                         }
 
-                        if (IsGreaterThanDigit == true)
+                        if (DateIsDigits == true)
                         {
                             // The single bit after the date is 1 when the data starts with 17 and
                             // 0 when it starts with 11.
-                            if (ThirteenIndex == 0)
+                            if (Ai17Index == 0)
                             {
-                                TempBin = "1";
+                                DateAIBit = "1";
                             }
-                            else if (FifteenIndex == 0)
+                            else if (Ai11Index == 0)
                             {
-                                TempBin = "0";
+                                DateAIBit = "0";
                             }
                         }
                         else
                         {
-                            TempBin = "0";
+                            DateAIBit = "0";
                         }
 
-                        if (TempBin != "")
+                        if (DateAIBit != "")
                         {
                             int Temp = 0;
 
@@ -860,19 +860,19 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             Binary = Binary.PadLeft(16, '0');
 
                             CompressedDataField.Append(Binary);
-                            CompressedDataField.Append(TempBin);
+                            CompressedDataField.Append(DateAIBit);
                         }
                         else
                         {
-                            // Emitted only when TempBin stayed empty: digits are present but
+                            // Emitted only when DateAIBit stayed empty: digits are present but
                             // neither 17 nor 11 sits at index 0. The shown code cannot reach this
                             // from the enclosing condition.
                             CompressedDataField.Append("11");
                         }
 
-                        if (EightIndex == 8)
+                        if (Ai10Index == 8)
                         {
-                            string TempData = UserDataToEncode.Substring(EightIndex + 2); //Unicode
+                            string TempData = UserDataToEncode.Substring(Ai10Index + 2); //Unicode
                             GeneralPurposeData = TempData;
                         }
                         else if (UserDataToEncode.Length >= 8)

@@ -717,7 +717,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             if (UserDataToEncode.IndexOf("90") == 0)
             {
                 string TempData = UserDataToEncode.Substring(2);
-                int FNCIndex = TempData.IndexOf((Char)202);
+                int FNCIndex = TempData.IndexOf((Char)FNC_1);
 
                 if (FNCIndex >= 0)
                 {
@@ -906,7 +906,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             {
                 // Keeps the text after "90", up to and including the first FNC1 if one exists.
                 string GetData = UserDataToEncode.Substring(2);
-                int IndexOfFNC1 = GetData.IndexOf((Char)202);
+                int IndexOfFNC1 = GetData.IndexOf((Char)FNC_1);
 
                 if (IndexOfFNC1 >= 0)
                 {
@@ -938,7 +938,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 // general-purpose compaction, numeric (10) unless a character other than a digit
                 // comes in its first four places: then alphanumeric (0), which also stands in
                 // for the upper-case-only mode (11). One 0 bit: no AI 21 or 8004 compressed.
-                string Rest = GetData.Substring(LetterIndex + 1).TrimEnd((Char)202);
+                string Rest = GetData.Substring(LetterIndex + 1).TrimEnd((Char)FNC_1);
                 int FirstOther = 0;
                 while (FirstOther < Rest.Length && Char.IsNumber(Rest, FirstOther))
                 {
@@ -1173,7 +1173,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             }
                             else
                             {
-                                BinValue = DoNumericEncoding(GeneralPurposeData.Substring(i, 1) + (Char)202, 7);
+                                BinValue = DoNumericEncoding(GeneralPurposeData.Substring(i, 1) + (Char)FNC_1, 7);
                                 GeneralPurposeCompactedData.Append(BinValue);
                             }
 

@@ -616,7 +616,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				{
                     if (i < tempString.Length - 1)
                     {
-                        if (dataArr[i - 1] == 202 || dataArr[i - 1] == 212 || dataArr[i - 1] == 213 || dataArr[i - 1] == 214 || dataArr[i - 1] == 215 || dataArr[i - 1] == 216 || dataArr[i - 1] == 217)
+                        if (dataArr[i - 1] == FNC_1 || dataArr[i - 1] == 212 || dataArr[i - 1] == 213 || dataArr[i - 1] == 214 || dataArr[i - 1] == 215 || dataArr[i - 1] == 216 || dataArr[i - 1] == 217)
                         {
                             UserDataEncoded.Append('Ê');
                             continue;
@@ -866,7 +866,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                         // digits: 2 digits for 00-30 and 90-99, 3 for 23-25 and 40-49, 4 for 31-34
                         // and 80-81, and 4 by default. The 00-30 test runs first, so 23-25 get 2
                         // digits.
-                        if (dataArr[i] == 202 || dataArr[i] > 211)
+                        if (dataArr[i] == FNC_1 || dataArr[i] > 211)
                         {
                             if ((tempStringNew.Length > i + 2) && Char.IsDigit(dataArr[i + 1]) && Char.IsDigit(dataArr[i + 2]))
                             {

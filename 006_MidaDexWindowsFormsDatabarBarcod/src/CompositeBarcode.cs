@@ -111,7 +111,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         private string PadDataToEncode(string dataToEncode)
         {
             int PaddedLength = 0;
-            StringBuilder myBuilder = new StringBuilder();
+            StringBuilder Padding = new StringBuilder();
 
             //First determine the number of columns and set the padded length to the next number
             //higher than the data, that goes into the correct number of columns.
@@ -210,7 +210,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             if (HowMuchPadding == 0) //No padding needed
             {
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding <= 4))
             { //If this is true, the padding is added numerically, not with the Alpha to Numeric latch.
@@ -219,14 +219,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 for (int i = 1; i <= HowMuchPadding; i++)
                 {
-                    myBuilder.Append("0");
+                    Padding.Append("0");
                 }
 
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding > 4))
             {
-                myBuilder.Append(NUMERIC_TO_ALPHA_LATCH);
+                Padding.Append(NUMERIC_TO_ALPHA_LATCH);
                 HowMuchPadding = HowMuchPadding - 4;
             }
 
@@ -238,16 +238,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             //Do the big portion of padding with 5 bits ("00100")
             for (int i = 1; i <= NumberOfFiveCharPads; i++)
             {
-                myBuilder.Append("00100");
+                Padding.Append("00100");
             }
 
             //With the balance, do the extra amount of padding bits
             if (NumberOfExtraPads > 0)
             {
-                myBuilder.Append("00100".Substring(0,NumberOfExtraPads));
+                Padding.Append("00100".Substring(0,NumberOfExtraPads));
             }
 
-            return myBuilder.ToString();
+            return Padding.ToString();
         }
 
         /// <summary>
@@ -640,7 +640,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         private string PadDataToEncodeCCB(string dataToEncode)
         {
             int PaddedLength = 0;
-            StringBuilder myBuilder = new StringBuilder();
+            StringBuilder Padding = new StringBuilder();
             PaddedLength = SymbolBits(dataToEncode.Length);
             // Already byte-aligned past the CC-B sizes, so nothing is added.
             if (PaddedLength == 0 && dataToEncode.Length % 8 == 0)
@@ -659,7 +659,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             if (HowMuchPadding == 0) //No padding needed
             {
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding <= 4))
             { //If this is true, the padding is added numerically, not with the Alpha to Numeric latch.
@@ -668,14 +668,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 for (int i = 1; i <= HowMuchPadding; i++)
                 {
-                    myBuilder.Append("0");
+                    Padding.Append("0");
                 }
 
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding > 4))
             {
-                myBuilder.Append(NUMERIC_TO_ALPHA_LATCH);
+                Padding.Append(NUMERIC_TO_ALPHA_LATCH);
                 HowMuchPadding = HowMuchPadding - 4;
             }
 
@@ -685,16 +685,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             //Do the big portion of padding with 5 bits ("00100")
             for (int i = 1; i <= NumberOfFiveCharPads; i++)
             {
-                myBuilder.Append("00100");
+                Padding.Append("00100");
             }
 
             //With the balance, do the extra amount of padding bits
             if (NumberOfExtraPads > 0)
             {
-                myBuilder.Append("00100".Substring(0, NumberOfExtraPads));
+                Padding.Append("00100".Substring(0, NumberOfExtraPads));
             }
 
-            return myBuilder.ToString();
+            return Padding.ToString();
 
         }
 
@@ -1540,31 +1540,31 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         /// </summary>
         private string GetISO646BinaryValue(Char CharToConvert)
         {
-            string BracketedCalcTestString = "";
-            int BracketedCalcTestInt = 0;
+            string BinaryValue = "";
+            int CodeValue = 0;
 
             //Numbers
             if (Char.IsNumber(CharToConvert))
             {
-                BracketedCalcTestInt = CharToConvert - 43;
-                BracketedCalcTestString = (ConvertToBinary(BracketedCalcTestInt).PadLeft(5, '0'));
+                CodeValue = CharToConvert - 43;
+                BinaryValue = (ConvertToBinary(CodeValue).PadLeft(5, '0'));
             }
             //FNC
             else if (CharToConvert == (Char)FNC_1)
             {
-                BracketedCalcTestString = "01111";
+                BinaryValue = "01111";
             }
             //Uppers
             else if (Char.IsUpper(CharToConvert))
             {
-                BracketedCalcTestInt = CharToConvert - 1;
-                BracketedCalcTestString = (ConvertToBinary(BracketedCalcTestInt).PadLeft(7, '0'));
+                CodeValue = CharToConvert - 1;
+                BinaryValue = (ConvertToBinary(CodeValue).PadLeft(7, '0'));
             }
             //lowers
             else if (Char.IsLower(CharToConvert))
             {
-                BracketedCalcTestInt = CharToConvert - 7;
-                BracketedCalcTestString = (ConvertToBinary(BracketedCalcTestInt).PadLeft(7, '0'));
+                CodeValue = CharToConvert - 7;
+                BinaryValue = (ConvertToBinary(CodeValue).PadLeft(7, '0'));
             }
             //Char Values
             else
@@ -1573,96 +1573,96 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 if (CharToConvert == '!')
                 {
-                    BracketedCalcTestString = "11101000";
+                    BinaryValue = "11101000";
                 }
                 else if (CharToConvert == '\"')
                 {
-                    BracketedCalcTestString = "11101001";
+                    BinaryValue = "11101001";
                 }
                 else if (CharToConvert == '%')
                 {
-                    BracketedCalcTestString = "11101010";
+                    BinaryValue = "11101010";
                 }
                 else if (CharToConvert == '&')
                 {
-                    BracketedCalcTestString = "11101011";
+                    BinaryValue = "11101011";
                 }
                 else if (CharToConvert == '\'')
                 {
-                    BracketedCalcTestString = "11101100";
+                    BinaryValue = "11101100";
                 }
                 else if (CharToConvert == '(')
                 {
-                    BracketedCalcTestString = "11101101";
+                    BinaryValue = "11101101";
                 }
                 else if (CharToConvert == ')')
                 {
-                    BracketedCalcTestString = "11101110";
+                    BinaryValue = "11101110";
                 }
                 else if (CharToConvert == '*')
                 {
-                    BracketedCalcTestString = "11101111";
+                    BinaryValue = "11101111";
                 }
                 else if (CharToConvert == '+')
                 {
-                    BracketedCalcTestString = "11110000";
+                    BinaryValue = "11110000";
                 }
                 else if (CharToConvert == ',')
                 {
-                    BracketedCalcTestString = "11110001";
+                    BinaryValue = "11110001";
                 }
                 else if (CharToConvert == '-')
                 {
-                    BracketedCalcTestString = "11110010";
+                    BinaryValue = "11110010";
                 }
                 else if (CharToConvert == '.')
                 {
-                    BracketedCalcTestString = "11110011";
+                    BinaryValue = "11110011";
                 }
                 else if (CharToConvert == '/')
                 {
-                    BracketedCalcTestString = "11110100";
+                    BinaryValue = "11110100";
                 }
                 else if (CharToConvert == ':')
                 {
-                    BracketedCalcTestString = "11110101";
+                    BinaryValue = "11110101";
                 }
                 else if (CharToConvert == ';')
                 {
-                    BracketedCalcTestString = "11110110";
+                    BinaryValue = "11110110";
                 }
                 else if (CharToConvert == '<')
                 {
-                    BracketedCalcTestString = "11110111";
+                    BinaryValue = "11110111";
                 }
                 else if (CharToConvert == '=')
                 {
-                    BracketedCalcTestString = "11111000";
+                    BinaryValue = "11111000";
                 }
                 else if (CharToConvert == '>')
                 {
-                    BracketedCalcTestString = "11111001";
+                    BinaryValue = "11111001";
                 }
                 else if (CharToConvert == '?')
                 {
-                    BracketedCalcTestString = "11111010";
+                    BinaryValue = "11111010";
                 }
                 else if (CharToConvert == '_')
                 {
-                    BracketedCalcTestString = "11111011";
+                    BinaryValue = "11111011";
                 }
                 else if (CharToConvert == ' ')
                 {
-                    BracketedCalcTestString = "11111100";
+                    BinaryValue = "11111100";
                 }
                 else //Not Found
                 {
-                    BracketedCalcTestString = "";
+                    BinaryValue = "";
                 }
                 #endregion
             }
 
-            return BracketedCalcTestString;
+            return BinaryValue;
         }
 
 

@@ -63,8 +63,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         public CompositeBarcode(string strDataToEncode, int NumCols)
         {
             string ErrorDescription, HumanReadable;
-            string TempToRemove = strDataToEncode.Replace("(","");
-            UserDataToEncode = TempToRemove.Replace(")","");
+            UserDataToEncode = strDataToEncode.Replace("(","").Replace(")","");
             string ElementString = strDataToEncode.StartsWith("(") ? DatabarEncoder.VerifyUserData(strDataToEncode, true, out ErrorDescription, out HumanReadable) : "";
             if (ElementString != "")
                 UserDataToEncode = ElementString;
@@ -872,8 +871,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                         if (Ai10Index == 8)
                         {
-                            string TempData = UserDataToEncode.Substring(Ai10Index + 2); //Unicode
-                            GeneralPurposeData = TempData;
+                            GeneralPurposeData = UserDataToEncode.Substring(Ai10Index + 2); //Unicode
                         }
                         else if (UserDataToEncode.Length >= 8)
                         {
@@ -883,8 +881,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     }
                     else if (UserDataToEncode.IndexOf("10") == 0)
                     {
-                        string TempData = UserDataToEncode.Substring(2);
-                        GeneralPurposeData = TempData;
+                        GeneralPurposeData = UserDataToEncode.Substring(2);
                         CompressedDataField.Append("11");
                     }
 
@@ -1312,8 +1309,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             }
                             else
                             {
-                                string BracketCalcTest = GetISO646BinaryValue(GeneralPurpose[i]);
-                                GeneralPurposeCompactedData.Append(BracketCalcTest);
+                                GeneralPurposeCompactedData.Append(GetISO646BinaryValue(GeneralPurpose[i]));
                                 blnNumericLastCompaction = false;
                             }
                         }

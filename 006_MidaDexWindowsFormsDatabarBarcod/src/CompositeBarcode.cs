@@ -1197,7 +1197,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             (GeneralPurpose[i] != '-') && (GeneralPurpose[i] != '.') &&
                             (GeneralPurpose[i] != '/'))
                         {
-                            GeneralPurposeCompactedData.Append("00100");
+                            GeneralPurposeCompactedData.Append(ALPHA_TO_ISO_LATCH);
                             CurrentCompaction = 3;
 
                         }

@@ -24,7 +24,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode {
 		/// <summary>Internal character of FNC1 (value 102).</summary>
 		private const int FNC_1 = 202;
 		/// <summary>The four zeros that UPC-E expansion puts back.</summary>
-		private const string NUMERIC_TO_ALPHA_LATCH = "0000";
+		private const string UPCE_EXPANSION_ZEROS = "0000";
 		#endregion
 
 		#region Settings

@@ -544,13 +544,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 case "1":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + NUMERIC_TO_ALPHA_LATCH + strTestThree + strTestFour + strTestFive;
+                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + UPCE_EXPANSION_ZEROS + strTestThree + strTestFour + strTestFive;
 
                     break;
 
                 case "2":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + NUMERIC_TO_ALPHA_LATCH + strTestThree + strTestFour + strTestFive;
+                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + UPCE_EXPANSION_ZEROS + strTestThree + strTestFour + strTestFive;
 
                     break;
 
@@ -568,31 +568,31 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 case "5":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
 
                     break;
 
                 case "6":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
 
                     break;
 
                 case "7":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
 
                     break;
 
                 case "8":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
 
                     break;
 
                 case "9":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
 
                     break;
 

@@ -186,48 +186,48 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					C = null;
                     // For linear barcodes
 					if (symbology != Symbologies.Code128) {
-						float hLM = 0, hLIO = 0;
+						float leadingDigitWidth = 0, hLIO = 0;
 						if (symbology == Symbologies.UPCe || symbology == Symbologies.UPCa || symbology == Symbologies.Ean13)
-							hLM = MeasureStringOnPageUnits(grfx, textFont, UserDataEncoded.ToString().Substring(0, 1));
+							leadingDigitWidth = MeasureStringOnPageUnits(grfx, textFont, UserDataEncoded.ToString().Substring(0, 1));
 						float pdfX = 0;
-						int nMods = 0;
-						int sbxCount = 0;
-						float composLeft = 0;
-						// nMods is the column count passed to the composite. sbxCount is the host
+						int compositeColumns = 0;
+						int hostModules = 0;
+						float compositeGap = 0;
+						// compositeColumns is the column count passed to the composite. hostModules is the host
 						// symbol width in modules: 50 for UPC-E, 66 for EAN-8 and 94 for EAN-13 or
-						// UPC-A. The separator bars are placed from it. composLeft is the vertical
+						// UPC-A. The separator bars are placed from it. compositeGap is the vertical
 						// gap added under the composite.
 						if (symbology == Symbologies.UPCe) {
-							nMods = 2;
-							composLeft = 6 * XDimensionPixels;
-							sbxCount = 50;
+							compositeColumns = 2;
+							compositeGap = 6 * XDimensionPixels;
+							hostModules = 50;
 						} else if (symbology == Symbologies.Ean8) {
-							nMods = 3;
-							composLeft = 6 * XDimensionPixels;
-							sbxCount = 66;
+							compositeColumns = 3;
+							compositeGap = 6 * XDimensionPixels;
+							hostModules = 66;
 						} else if (symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa) {
-							nMods = 4;
-							composLeft = 6 * XDimensionPixels;
-							sbxCount = 94;
+							compositeColumns = 4;
+							compositeGap = 6 * XDimensionPixels;
+							hostModules = 94;
 						} else if (symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional) {
-							nMods = 2;
+							compositeColumns = 2;
 							pdfX = leftMarginPixels;
-							composLeft = XDimensionPixels;
+							compositeGap = XDimensionPixels;
 						} else if (symbology == Symbologies.DatabarLimited) {
-							nMods = 3;
+							compositeColumns = 3;
 							pdfX = (BarcodeHeightWidth.Width) - XDimensionPixels - leftMarginPixels;
-							composLeft = XDimensionPixels;
+							compositeGap = XDimensionPixels;
 						} else if (symbology == Symbologies.Databar || symbology == Symbologies.DatabarTruncated) { 
 							if (Databar_Linear_DataBarWidths.Length > 1)
 								int.Parse(Databar_Linear_DataBarWidths.Substring((Databar_Linear_DataBarWidths.Length - 1), 1));
-							nMods = 4;
+							compositeColumns = 4;
 							pdfX = BarcodeHeightWidth.Width + XDimensionPixels - leftMarginPixels;
 							pdfX = pdfX - 2 * XDimensionPixels;
-							composLeft = XDimensionPixels;
+							compositeGap = XDimensionPixels;
 						} else if(symbology == Symbologies.DatabarExpanded){
-							nMods = 4;
+							compositeColumns = 4;
 							pdfX = XDimensionPixels + leftMarginPixels; ;
-							composLeft = XDimensionPixels;
+							compositeGap = XDimensionPixels;
 						}
 						float topMargin = topMarginPixels;
 						if (captionAbove != "")
@@ -235,9 +235,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						// composite component
 						try {
 							if (symbology == Symbologies.Ean13)
-								compositeObj = new MicroPDF417(topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, pdfX + mXOffset, compositeUserData, nMods, ForeColor, BackColor);
+								compositeObj = new MicroPDF417(topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, pdfX + mXOffset, compositeUserData, compositeColumns, ForeColor, BackColor);
 							else
-								compositeObj = new MicroPDF417(pdfX + mXOffset, topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, compositeUserData, ForeColor, BackColor, nMods, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde);
+								compositeObj = new MicroPDF417(pdfX + mXOffset, topMargin + mYOffset, XDimensionPixels, pdf_XtoYRatio, compositeUserData, ForeColor, BackColor, compositeColumns, MicroPDF417.MicroPDF417_CompactionModes.Binary, isComposite, applyTilde);
 						} catch (ArgumentException ex) {
 							DataErrors.ErrorDescription = ex.Message;
 							UserDataVerified = Databar_Linear_DataBarWidths = "";
@@ -257,27 +257,27 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 							compositeObj.LeftMarginPixels += extraPDFWidth;
 						} else if (symbology == Symbologies.DatabarExpanded || symbology == Symbologies.DatabarStacked || symbology == Symbologies.DatabarStackedOmnidirectional) {
 							extraPDFWidth = 0;
-							float HRexcess = BarcodeHeightWidth.Width - 2 * leftMarginPixels;
+							float linearWidth = BarcodeHeightWidth.Width - 2 * leftMarginPixels;
 							// Growth happens only when the composite is wider than both the bar
 							// area and the human-readable text.
-							if (compositeObj.SymbolWidth * XDimensionPixels > HRexcess && HRTextWidth < (compositeObj.SymbolWidth * XDimensionPixels)) {
-								extraPDFWidth = compositeObj.SymbolWidth * XDimensionPixels - HRexcess;
+							if (compositeObj.SymbolWidth * XDimensionPixels > linearWidth && HRTextWidth < (compositeObj.SymbolWidth * XDimensionPixels)) {
+								extraPDFWidth = compositeObj.SymbolWidth * XDimensionPixels - linearWidth;
 								BarcodeHeightWidth.Width += extraPDFWidth;
-							} else if (symbology == Symbologies.DatabarExpanded && showText && compositeObj.SymbolWidth * XDimensionPixels > HRexcess) {
-								extraPDFWidth = compositeObj.SymbolWidth * XDimensionPixels - HRexcess;
+							} else if (symbology == Symbologies.DatabarExpanded && showText && compositeObj.SymbolWidth * XDimensionPixels > linearWidth) {
+								extraPDFWidth = compositeObj.SymbolWidth * XDimensionPixels - linearWidth;
 								BarcodeHeightWidth.Width += extraPDFWidth;
 						  }
 						} else if (symbology == Symbologies.UPCa) {
 							// Right-aligns the composite with the bars, leaving room for the
-							// leading human-readable digit (hLM) and one module.
-							compositeObj.LeftMarginPixels = BarcodeHeightWidth.Width - leftMarginPixels - hLM - XDimensionPixels - compositeObj.SymbolWidth * XDimensionPixels;
+							// leading human-readable digit (leadingDigitWidth) and one module.
+							compositeObj.LeftMarginPixels = BarcodeHeightWidth.Width - leftMarginPixels - leadingDigitWidth - XDimensionPixels - compositeObj.SymbolWidth * XDimensionPixels;
 							compositeObj.LeftMarginPixels += mXOffset;
 						} else if (symbology == Symbologies.UPCe) {
-							compositeObj.LeftMarginPixels = BarcodeHeightWidth.Width - leftMarginPixels - hLM - XDimensionPixels - compositeObj.SymbolWidth * XDimensionPixels;
+							compositeObj.LeftMarginPixels = BarcodeHeightWidth.Width - leftMarginPixels - leadingDigitWidth - XDimensionPixels - compositeObj.SymbolWidth * XDimensionPixels;
 							// Widens UPC-E by the amount the composite exceeds its 50 modules. The
 							// margin and composite move by the same amount so the bars stay under
 							// it.
-							extraPDFWidth = compositeObj.SymbolWidth * XDimensionPixels - sbxCount *  XDimensionPixels;
+							extraPDFWidth = compositeObj.SymbolWidth * XDimensionPixels - hostModules *  XDimensionPixels;
 							BarcodeHeightWidth.Width += extraPDFWidth;
 							leftMarginPixels += extraPDFWidth;
 							compositeObj.LeftMarginPixels += extraPDFWidth;
@@ -290,15 +290,15 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 							compositeObj.LeftMarginPixels = BarcodeHeightWidth.Width - leftMarginPixels + XDimensionPixels - compositeObj.SymbolWidth * XDimensionPixels;
 							compositeObj.LeftMarginPixels += mXOffset;
 							// after aligning the width of symbol relocated
-							float HRexcess = compositeObj.SymbolWidth * XDimensionPixels - sbxCount * XDimensionPixels;
-							BarcodeHeightWidth.Width += HRexcess;
-							leftMarginPixels += HRexcess;
-							compositeObj.LeftMarginPixels += HRexcess;
-							UPC_HR_TextPosition.SecondCharacterStart += HRexcess;
-							UPC_HR_TextPosition.ThirdCharacterStart += HRexcess;
-							UPC_HR_TextPosition.SupplementStart += HRexcess;
-							UPC_HR_TextPosition.SecondCharacterEnd += HRexcess;
-							UPC_HR_TextPosition.ThirdCharacterEnd += HRexcess;
+							float compositeExcess = compositeObj.SymbolWidth * XDimensionPixels - hostModules * XDimensionPixels;
+							BarcodeHeightWidth.Width += compositeExcess;
+							leftMarginPixels += compositeExcess;
+							compositeObj.LeftMarginPixels += compositeExcess;
+							UPC_HR_TextPosition.SecondCharacterStart += compositeExcess;
+							UPC_HR_TextPosition.ThirdCharacterStart += compositeExcess;
+							UPC_HR_TextPosition.SupplementStart += compositeExcess;
+							UPC_HR_TextPosition.SecondCharacterEnd += compositeExcess;
+							UPC_HR_TextPosition.ThirdCharacterEnd += compositeExcess;
 						}
 						// With a supplement, the composite moves left by the separation plus the
 						// supplement width: 20 modules for two digits, 47 for five.
@@ -306,8 +306,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 							compositeObj.LeftMarginPixels -= (this.supSeparationPixels + 20 * XDimensionPixels);
 						else if (blnUPCEANSupplement5)
 							compositeObj.LeftMarginPixels -= (this.supSeparationPixels + 47 * XDimensionPixels);
-						// Total height gains the composite height plus the composLeft gap.
-						BarcodeHeightWidth.Height += (compositeObj.SymbolHeight * XDimensionPixels + composLeft);
+						// Total height gains the composite height plus the compositeGap gap.
+						BarcodeHeightWidth.Height += (compositeObj.SymbolHeight * XDimensionPixels + compositeGap);
 						// For bitmap images
 						if (IsBitmapImageObject) {
 							// The Graphics passed in is replaced by one on a new bitmap of the
@@ -356,8 +356,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						// separator pattern between the composite component and the UPC/EAN symbol
 						if (symbology == Symbologies.UPCe || symbology == Symbologies.Ean8 || symbology == Symbologies.Ean13 || symbology == Symbologies.UPCa) {
 							// The separator is three rows, each 2X tall. The outer rows put a
-							// module at sepX and at sepX + sbxCount*X. The middle row sits one
-							// module outside each of those. Example: X = 2, sbxCount = 94: bars at
+							// module at sepX and at sepX + hostModules*X. The middle row sits one
+							// module outside each of those. Example: X = 2, hostModules = 94: bars at
 							// sepX and sepX+188, then at sepX-2 and sepX+190.
 							float sepY = topMarginPixels + compositeHeightPixels;
 							float sepX = 0;
@@ -366,32 +366,32 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 							if (showTextLocation == HRTextPositions.Top && showText)
 								sepY = sepY + HRTextFontHeight + hrMarginPixels;
 							if (symbology == Symbologies.UPCa || symbology == Symbologies.Ean8) {
-								sepX = leftMarginPixels + hLM;
+								sepX = leftMarginPixels + leadingDigitWidth;
 							} else if (symbology == Symbologies.Ean13) {
 								if (showText)
-									sepX = leftMarginPixels + hLM + XDimensionPixels;
+									sepX = leftMarginPixels + leadingDigitWidth + XDimensionPixels;
 								else
 									sepX = leftMarginPixels + XDimensionPixels;
 							} else {
-								sepX = leftMarginPixels + hLM + XDimensionPixels;
+								sepX = leftMarginPixels + leadingDigitWidth + XDimensionPixels;
 							}
 							sepX += mXOffset;
 							sepY += mYOffset;
 							SolidBrush sepBrush = new SolidBrush(ForeColor);
 							grfx.FillRectangle(sepBrush, sepX, sepY, XDimensionPixels, 2 * XDimensionPixels);
-							grfx.FillRectangle(sepBrush, sepX + sbxCount * XDimensionPixels, sepY, XDimensionPixels, 2 * XDimensionPixels);
+							grfx.FillRectangle(sepBrush, sepX + hostModules * XDimensionPixels, sepY, XDimensionPixels, 2 * XDimensionPixels);
 							sepY += 2 * XDimensionPixels;
 							grfx.FillRectangle(sepBrush, sepX - XDimensionPixels, sepY, XDimensionPixels, 2 * XDimensionPixels);
-							grfx.FillRectangle(sepBrush, sepX + (sbxCount + 1) * XDimensionPixels, sepY, XDimensionPixels, 2 * XDimensionPixels);
+							grfx.FillRectangle(sepBrush, sepX + (hostModules + 1) * XDimensionPixels, sepY, XDimensionPixels, 2 * XDimensionPixels);
 							sepY += 2 * XDimensionPixels;
 							grfx.FillRectangle(sepBrush, sepX, sepY, XDimensionPixels, 2 * XDimensionPixels);
-							grfx.FillRectangle(sepBrush, sepX + sbxCount * XDimensionPixels, sepY, XDimensionPixels, 2 * XDimensionPixels);
+							grfx.FillRectangle(sepBrush, sepX + hostModules * XDimensionPixels, sepY, XDimensionPixels, 2 * XDimensionPixels);
 							sepBrush.Dispose();
 							sepBrush = null;
 						}
-						// composLeft is added only after the composite is painted, so it does not
+						// compositeGap is added only after the composite is painted, so it does not
 						// move the separator but does move whatever is drawn below.
-						compositeHeightPixels += composLeft;
+						compositeHeightPixels += compositeGap;
 						// For Code128, the composite component is a PDF417 symbol
 					} else {
 						float pdfX = 0;
@@ -409,20 +409,20 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						}
 						compositeHeightPixels = (pdf417Obj.SymbolHeight * XDimensionPixels);
 						BarcodeHeightWidth.Height += compositeHeightPixels + XDimensionPixels;
-						float HeightAlign = BarcodeHeightWidth.Width - (2 * leftMarginPixels);
-						float HeightAlign2 = 7 * XDimensionPixels;
-						if (HeightAlign + HeightAlign2 < pdf417Obj.SymbolWidth * XDimensionPixels) {
-							float heighttoalign = 0;
-							heighttoalign = pdf417Obj.SymbolWidth * XDimensionPixels - HeightAlign;
-							BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + heighttoalign;
-							leftMarginPixels += HeightAlign2;
-							pdf417Obj.LeftMarginPixels = pdf417Obj.LeftMarginPixels + HeightAlign2;
+						float linearWidth = BarcodeHeightWidth.Width - (2 * leftMarginPixels);
+						float pdfLeftOffset = 7 * XDimensionPixels;
+						if (linearWidth + pdfLeftOffset < pdf417Obj.SymbolWidth * XDimensionPixels) {
+							float widthToAdd = 0;
+							widthToAdd = pdf417Obj.SymbolWidth * XDimensionPixels - linearWidth;
+							BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + widthToAdd;
+							leftMarginPixels += pdfLeftOffset;
+							pdf417Obj.LeftMarginPixels = pdf417Obj.LeftMarginPixels + pdfLeftOffset;
 						} else {
 							// Both branches shift the margin and the symbol by 7 modules to
 							// balance that left offset.
-							BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + HeightAlign2;
-							leftMarginPixels += HeightAlign2;
-							pdf417Obj.LeftMarginPixels = pdf417Obj.LeftMarginPixels + HeightAlign2;
+							BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + pdfLeftOffset;
+							leftMarginPixels += pdfLeftOffset;
+							pdf417Obj.LeftMarginPixels = pdf417Obj.LeftMarginPixels + pdfLeftOffset;
 						}
 						// For bitmap images
 						if (IsBitmapImageObject) {

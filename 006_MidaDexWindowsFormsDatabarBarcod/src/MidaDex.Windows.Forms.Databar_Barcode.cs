@@ -440,8 +440,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         private void PaintUPCANew(Graphics grfx, StringBuilder UserDataEncoded)
         {
-            string TheseEighths = "";
-            string TheseCharLengths = "";
+            string WBPattern = "";
+            string NWPattern = "";
             string[][] ArrayToUse;
             int CoordinatesPos = 0;
 
@@ -451,11 +451,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             XCoordForBar += temp;
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
+            WBPattern = "bwb";
+            NWPattern = "nnn";
             // Guard patterns pass true where data characters pass false, so they are drawn
             // differently from data bars.
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             for (int Loopy = 0; Loopy <= UserDataEncoded.Length - 1; Loopy++)
             {
@@ -465,29 +465,29 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 if (Loopy <= 5)
                 {
                     ArrayToUse = setUPCALeft;
-                    TheseEighths = "wbwb";
+                    WBPattern = "wbwb";
                 }
                 else
                 {
                     ArrayToUse = setUPCARight;
-                    TheseEighths = "bwbw";
+                    WBPattern = "bwbw";
                 }
 
                 CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(Loopy, 1));
-                TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-                DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+                NWPattern = ArrayToUse[CoordinatesPos][1];
+                DrawBar(grfx, WBPattern, NWPattern, false, false);
 
                 if (Loopy == 5)
                 {
-                    TheseEighths = "wbwbw";
-                    TheseCharLengths = "nnnnn";
-                    DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+                    WBPattern = "wbwbw";
+                    NWPattern = "nnnnn";
+                    DrawBar(grfx, WBPattern, NWPattern, true, false);
                 }
             }
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             if (blnUPCEANSupplement2)
             {
@@ -879,8 +879,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         private void PaintEAN13New(Graphics grfx, StringBuilder UserDataEncoded)
         {
-            string TheseEighths = "";
-            string TheseCharLengths = "";
+            string WBPattern = "";
+            string NWPattern = "";
             int CoordinatesPos = 0;
             string[][] ArrayToUse;
 
@@ -892,20 +892,20 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             float temp = MeasureStringOnPageUnits(grfx, textFont, UserDataEncoded.ToString().Substring(1, 1));
             if (showText) XCoordForBar += temp;
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             // The first EAN-13 digit is never drawn as bars. It selects the A/B parity pattern
             // used for digits 2 to 6, so the pattern string needs at least five characters.
             string ModulePattern = setEANCode[Convert.ToInt32(UserDataEncoded.ToString().Substring(0, 1))];
 
-            TheseEighths = "wbwb";
+            WBPattern = "wbwb";
 
             // The second digit always uses set A.
             CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(1, 1));
-            TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-            DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+            NWPattern = ArrayToUse[CoordinatesPos][1];
+            DrawBar(grfx, WBPattern, NWPattern, false, false);
 
             for (int Loopy = 2; Loopy < 12; Loopy++)
             {
@@ -918,36 +918,36 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     {
                         ArrayToUse = setEANLeftB;
                     }
-                    TheseEighths = "wbwb";
+                    WBPattern = "wbwb";
                 }
                 else
                 {
                     ArrayToUse = setEANRight;
-                    TheseEighths = "bwbw";
+                    WBPattern = "bwbw";
                 }
 
                 CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(Loopy, 1));
-                TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-                DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+                NWPattern = ArrayToUse[CoordinatesPos][1];
+                DrawBar(grfx, WBPattern, NWPattern, false, false);
 
                 if (Loopy == 6)
                 {
-                    TheseEighths = "wbwbw";
-                    TheseCharLengths = "nnnnn";
-                    DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+                    WBPattern = "wbwbw";
+                    NWPattern = "nnnnn";
+                    DrawBar(grfx, WBPattern, NWPattern, true, false);
                 }
             }
             ArrayToUse = setEANRight;
-            TheseEighths = "bwbw";
+            WBPattern = "bwbw";
             // Index 12 is read here, so UserDataEncoded must hold 13 characters by the time
             // painting starts, or Substring throws.
             CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(12, 1));
-            TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-            DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+            NWPattern = ArrayToUse[CoordinatesPos][1];
+            DrawBar(grfx, WBPattern, NWPattern, false, false);
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             if (blnUPCEANSupplement2)
             {
@@ -1047,14 +1047,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         private void PaintEAN8New(Graphics grfx, StringBuilder UserDataEncoded)
         {
-            string TheseEighths = "";
-            string TheseCharLengths = "";
+            string WBPattern = "";
+            string NWPattern = "";
             int CoordinatesPos = 0;
             string[][] ArrayToUse = setEANLeftA;
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             for (int Loopy = 0; Loopy <= (UserDataEncoded.Length - 1); Loopy++)
             {
@@ -1063,27 +1063,27 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 if (Loopy <= 3)
                 {
                     ArrayToUse = setEANLeftA;
-                    TheseEighths = "wbwb";
+                    WBPattern = "wbwb";
                 }
                 else if (Loopy > 3)
                 {
                     ArrayToUse = setEANRight;
-                    TheseEighths = "bwbw";
+                    WBPattern = "bwbw";
                 }
                 CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(Loopy, 1));
-                TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-                DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+                NWPattern = ArrayToUse[CoordinatesPos][1];
+                DrawBar(grfx, WBPattern, NWPattern, false, false);
 
                 if (Loopy == 3)
                 {
-                    TheseEighths = "wbwbw";
-                    TheseCharLengths = "nnnnn";
-                    DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+                    WBPattern = "wbwbw";
+                    NWPattern = "nnnnn";
+                    DrawBar(grfx, WBPattern, NWPattern, true, false);
                 }
             }
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
             if (blnUPCEANSupplement2)
             {
                 PaintUPCEANSupplement2(grfx);

@@ -401,29 +401,29 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     // separator. On pixel devices each part is truncated, with a floor of 1 px.
                     // For example, a 40 px height gives parts 3, 15, 21 and 3, so the total is 39,
                     // not 40.
-                    float mil13 = 0f;
-                    float mil5 = 0f;
-                    float mil7 = 0f;
-                    float mil1 = 0f;
+                    float moduleHeight = 0f;
+                    float topBarHeight = 0f;
+                    float bottomBarHeight = 0f;
+                    float separatorHeight = 0f;
                     if (grfx.PageUnit == GraphicsUnit.Pixel)
                     {
-                        mil13 = (int)(barHeightPixels / 13f);
-                        if (mil13 < 1f)
+                        moduleHeight = (int)(barHeightPixels / 13f);
+                        if (moduleHeight < 1f)
                         {
-                            mil13 = 1f;
+                            moduleHeight = 1f;
                         }
-                        mil5 = (int)(mil13 * 5f);
-                        mil7 = (int)(mil13 * 7f);
-                        mil1 = mil13;
+                        topBarHeight = (int)(moduleHeight * 5f);
+                        bottomBarHeight = (int)(moduleHeight * 7f);
+                        separatorHeight = moduleHeight;
                     }
                     else
                     {
-                        mil13 = barHeightPixels / 13f;
-                        mil5 = mil13 * 5f;
-                        mil7 = mil13 * 7f;
-                        mil1 = mil13;
+                        moduleHeight = barHeightPixels / 13f;
+                        topBarHeight = moduleHeight * 5f;
+                        bottomBarHeight = moduleHeight * 7f;
+                        separatorHeight = moduleHeight;
                     }
-                    yCoordForDrawing += mil5 + mil7 + mil1;
+                    yCoordForDrawing += topBarHeight + bottomBarHeight + separatorHeight;
                 }
                 else
                 {
@@ -870,20 +870,20 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             }
             else if (symbology == Symbologies.DatabarStacked)
             {
-                float mil13 = 0f;
-                float mil5 = 0f;
-                float mil7 = 0f;
-                float mil1 = 0;
+                float moduleHeight = 0f;
+                float topBarHeight = 0f;
+                float bottomBarHeight = 0f;
+                float separatorHeight = 0;
                 if (grfx.PageUnit == GraphicsUnit.Pixel)
                 {
-                    mil13 = (int)(barHeightPixels / 13f);
-                    if (mil13 < 1f)
+                    moduleHeight = (int)(barHeightPixels / 13f);
+                    if (moduleHeight < 1f)
                     {
-                        mil13 = 1f;
+                        moduleHeight = 1f;
                     }
-                    mil5 = (int)(mil13 * 5f);
-                    mil7 = (int)(mil13 * 7f);
-                    mil1 = (mil13);
+                    topBarHeight = (int)(moduleHeight * 5f);
+                    bottomBarHeight = (int)(moduleHeight * 7f);
+                    separatorHeight = (moduleHeight);
 
                     // For pixel output, Stacked adds the text height here, whereas unit-based
                     // output does not. This difference is kept as is.
@@ -891,12 +891,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 }
                 else
                 {
-                    mil13 = barHeightPixels / 13f;
-                    mil5 = mil13 * 5f;
-                    mil7 = mil13 * 7f;
-                    mil1 = mil13;
+                    moduleHeight = barHeightPixels / 13f;
+                    topBarHeight = moduleHeight * 5f;
+                    bottomBarHeight = moduleHeight * 7f;
+                    separatorHeight = moduleHeight;
                 }
-                yCoord += mil5 + mil7 + mil1;
+                yCoord += topBarHeight + bottomBarHeight + separatorHeight;
             }
             else
             {

@@ -649,7 +649,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 							}
 							if (Numberlength == 1)
 							{
-								UserDataEncoded.Append((char)(Convert.ToInt32(dataArr[i-1])));
+								UserDataEncoded.Append(dataArr[i-1]);
 								i++;
 							}
 						}
@@ -1197,9 +1197,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			bool containsLetter = true;
 			for (int p = 0; p < dataarr.Length; p++)
 			{
-				if (Convert.ToChar(dataarr[p]) != '.')
+				if (dataarr[p] != '.')
 				{
-					if (Convert.ToChar(dataarr[p]) < '0' || Convert.ToChar(dataarr[p]) > '9')
+					if (dataarr[p] < '0' || dataarr[p] > '9')
 					{
 						containsLetter = false;
 						break;

@@ -773,7 +773,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             int asciiSpacesAdded = 0;
             for (int i = 0; i < input.Length; i++)
             {
-                char currentCharacter = Convert.ToChar(input[i]);
+                char currentCharacter = input[i];
                 //Some symbologies, like Databar, anticipate ASCII-characters being hidden in the data
                 if (currentCharacter > 31 && currentCharacter < 128)
                 {

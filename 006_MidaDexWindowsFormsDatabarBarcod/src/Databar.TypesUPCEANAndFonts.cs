@@ -629,7 +629,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode {
 				float fltOriginalSize = captionFontAbove.Size;
 				float fltAdjustFromInch = 72F / fltOriginalSize;
 				//96 pixels to the inch
-				float fltAdjustFromPixel = ((float)(fltResolution)) / 96F;
+				float fltAdjustFromPixel = fltResolution / 96F;
 				// The scale is never below 1, so a low resolution does not shrink the caption
 				// below its screen size.
 				if (fltAdjustFromPixel < 1) {
@@ -678,7 +678,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode {
 				float fltOriginalSize = captionFontBelow.Size;
 				float fltAdjustFromInch = 72F / fltOriginalSize;
 				//96 pixels to the inch
-				float fltAdjustFromPixel = ((float)(fltResolution)) / 96F;
+				float fltAdjustFromPixel = fltResolution / 96F;
 				if (fltAdjustFromPixel < 1) {
 					fltAdjustFromPixel = 1;
 				}

@@ -515,84 +515,84 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 DataToExpand = "0000000";
             }
 
-            string strTest1 = "";
-            string strTest2 = "";
-            string strTestTwo = "";
-            string strTestThree = "";
-            string strTestFour = "";
-            string strTestFive = "";
-            string strMfr = "";
+            string numberSystem = "";
+            string digit1 = "";
+            string digit2 = "";
+            string digit3 = "";
+            string digit4 = "";
+            string digit5 = "";
+            string lastDigit = "";
 
-            strTest1 = DataToExpand.Substring(0, 1);
-            strTest2 = DataToExpand.Substring(1, 1);
-            strTestTwo = DataToExpand.Substring(2, 1);
-            strTestThree = DataToExpand.Substring(3, 1);
-            strTestFour = DataToExpand.Substring(4, 1);
-            strTestFive = DataToExpand.Substring(5, 1);
-            strMfr = DataToExpand.Substring(6, 1);
+            numberSystem = DataToExpand.Substring(0, 1);
+            digit1 = DataToExpand.Substring(1, 1);
+            digit2 = DataToExpand.Substring(2, 1);
+            digit3 = DataToExpand.Substring(3, 1);
+            digit4 = DataToExpand.Substring(4, 1);
+            digit5 = DataToExpand.Substring(5, 1);
+            lastDigit = DataToExpand.Substring(6, 1);
 
             // The last digit of the compressed form decides where the zeros go back in. Case "0"
             // restores "0123450" to 0 + 12 + 00000 + 345 = "01200000345". That is the 11-digit
             // form EncodeUPCE compresses again.
-            switch (strMfr)
+            switch (lastDigit)
             {
                 case "0":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + "00000" + strTestThree + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + "00000" + digit3 + digit4 + digit5;
 
                     break;
 
                 case "1":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + UPCE_EXPANSION_ZEROS + strTestThree + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + lastDigit + UPCE_EXPANSION_ZEROS + digit3 + digit4 + digit5;
 
                     break;
 
                 case "2":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + UPCE_EXPANSION_ZEROS + strTestThree + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + lastDigit + UPCE_EXPANSION_ZEROS + digit3 + digit4 + digit5;
 
                     break;
 
                 case "3":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + "00000" + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + "00000" + digit4 + digit5;
 
                     break;
 
                 case "4":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + "00000" + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + "00000" + digit5;
 
                     break;
 
                 case "5":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "6":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "7":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "8":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "9":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + UPCE_EXPANSION_ZEROS + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 

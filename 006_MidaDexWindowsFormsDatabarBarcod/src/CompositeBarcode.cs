@@ -63,8 +63,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         public CompositeBarcode(string strDataToEncode, int NumCols)
         {
             string ErrorDescription, HumanReadable;
-            string TempToRemove = strDataToEncode.Replace("(","");
-            UserDataToEncode = TempToRemove.Replace(")","");
+            UserDataToEncode = strDataToEncode.Replace("(","").Replace(")","");
             string ElementString = strDataToEncode.StartsWith("(") ? DatabarEncoder.VerifyUserData(strDataToEncode, true, out ErrorDescription, out HumanReadable) : "";
             if (ElementString != "")
                 UserDataToEncode = ElementString;
@@ -111,7 +110,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         private string PadDataToEncode(string dataToEncode)
         {
             int PaddedLength = 0;
-            StringBuilder myBuilder = new StringBuilder();
+            StringBuilder Padding = new StringBuilder();
 
             //First determine the number of columns and set the padded length to the next number
             //higher than the data, that goes into the correct number of columns.
@@ -210,7 +209,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             if (HowMuchPadding == 0) //No padding needed
             {
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding <= 4))
             { //If this is true, the padding is added numerically, not with the Alpha to Numeric latch.
@@ -219,14 +218,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 for (int i = 1; i <= HowMuchPadding; i++)
                 {
-                    myBuilder.Append("0");
+                    Padding.Append("0");
                 }
 
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding > 4))
             {
-                myBuilder.Append(NUMERIC_TO_ALPHA_LATCH);
+                Padding.Append(NUMERIC_TO_ALPHA_LATCH);
                 HowMuchPadding = HowMuchPadding - 4;
             }
 
@@ -238,16 +237,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             //Do the big portion of padding with 5 bits ("00100")
             for (int i = 1; i <= NumberOfFiveCharPads; i++)
             {
-                myBuilder.Append("00100");
+                Padding.Append("00100");
             }
 
             //With the balance, do the extra amount of padding bits
             if (NumberOfExtraPads > 0)
             {
-                myBuilder.Append("00100".Substring(0,NumberOfExtraPads));
+                Padding.Append("00100".Substring(0,NumberOfExtraPads));
             }
 
-            return myBuilder.ToString();
+            return Padding.ToString();
         }
 
         /// <summary>
@@ -640,7 +639,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         private string PadDataToEncodeCCB(string dataToEncode)
         {
             int PaddedLength = 0;
-            StringBuilder myBuilder = new StringBuilder();
+            StringBuilder Padding = new StringBuilder();
             PaddedLength = SymbolBits(dataToEncode.Length);
             // Already byte-aligned past the CC-B sizes, so nothing is added.
             if (PaddedLength == 0 && dataToEncode.Length % 8 == 0)
@@ -659,7 +658,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             if (HowMuchPadding == 0) //No padding needed
             {
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding <= 4))
             { //If this is true, the padding is added numerically, not with the Alpha to Numeric latch.
@@ -668,14 +667,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 for (int i = 1; i <= HowMuchPadding; i++)
                 {
-                    myBuilder.Append("0");
+                    Padding.Append("0");
                 }
 
-                return myBuilder.ToString();
+                return Padding.ToString();
             }
             else if ((blnNumericLastCompaction) && (HowMuchPadding > 4))
             {
-                myBuilder.Append(NUMERIC_TO_ALPHA_LATCH);
+                Padding.Append(NUMERIC_TO_ALPHA_LATCH);
                 HowMuchPadding = HowMuchPadding - 4;
             }
 
@@ -685,16 +684,16 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             //Do the big portion of padding with 5 bits ("00100")
             for (int i = 1; i <= NumberOfFiveCharPads; i++)
             {
-                myBuilder.Append("00100");
+                Padding.Append("00100");
             }
 
             //With the balance, do the extra amount of padding bits
             if (NumberOfExtraPads > 0)
             {
-                myBuilder.Append("00100".Substring(0, NumberOfExtraPads));
+                Padding.Append("00100".Substring(0, NumberOfExtraPads));
             }
 
-            return myBuilder.ToString();
+            return Padding.ToString();
 
         }
 
@@ -717,37 +716,37 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             if (UserDataToEncode.IndexOf("90") == 0)
             {
                 string TempData = UserDataToEncode.Substring(2);
-                int FNCIndex = TempData.IndexOf((Char)202);
+                int FNCIndex = TempData.IndexOf((Char)FNC_1);
 
                 if (FNCIndex >= 0)
                 {
                     TempData = TempData.Substring(0, FNCIndex + 1);
                 }
 
-                bool TempBool = false;
-                int TempIndex = 0;
+                bool UpperLetterFound = false;
+                int LastCheckedIndex = 0;
 
-                // Caps the scan at four characters. When TempData is empty, TempIndex is -1 and
+                // Caps the scan at four characters. When TempData is empty, LastCheckedIndex is -1 and
                 // the loop does not run.
                 if (TempData.Length < 4)
                 {
-                    TempIndex = TempData.Length - 1;
+                    LastCheckedIndex = TempData.Length - 1;
                 }
                 else
                 {
-                    TempIndex = 3;
+                    LastCheckedIndex = 3;
                 }
 
-                for (int i = 0; i <= TempIndex; i++)
+                for (int i = 0; i <= LastCheckedIndex; i++)
                 {
                     if (Char.IsUpper(TempData, i))
                     {
-                        TempBool = true;
+                        UpperLetterFound = true;
                         break;
                     }
-                    else if (!Char.IsUpper(TempData, i) && (TempBool == false) && !Char.IsNumber(TempData, i))
+                    else if (!Char.IsUpper(TempData, i) && (UpperLetterFound == false) && !Char.IsNumber(TempData, i))
                     {
-                        TempBool = false;
+                        UpperLetterFound = false;
                         break;
                     }
                        
@@ -755,7 +754,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 // Not for a field that starts with 0, whose number would lose the zero (ISO/IEC
                 // 24723 5.3.2).
-                if (TempBool == true && TempData[0] != '0')
+                if (UpperLetterFound == true && TempData[0] != '0')
                 {
                     Encode = "11";
                 }
@@ -787,13 +786,13 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             if (EncodationMethod == "10")
             {
                 string Binary = "";
-                string TempBin = "";
+                string DateAIBit = "";
 
                 try
                 {
-                    int ThirteenIndex = 0;
-                    int FifteenIndex = 0;
-                    int EightIndex = 0;
+                    int Ai17Index = 0;
+                    int Ai11Index = 0;
+                    int Ai10Index = 0;
 
                     //Set index values, start looking after the encodation method because they could be either a 0 or a 1 after
                     //the fnc
@@ -802,15 +801,15 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                         if (UserDataToEncode.Length > 10)
                         {
                             // Looks for "10" only at index 8 or 9, right after the 8-character
-                            // date element. EightIndex stays 0 when the input is 10 characters or
+                            // date element. Ai10Index stays 0 when the input is 10 characters or
                             // shorter.
-                            EightIndex = UserDataToEncode.IndexOf("10", 8, 2);
+                            Ai10Index = UserDataToEncode.IndexOf("10", 8, 2);
                         }
 
-                        ThirteenIndex = UserDataToEncode.IndexOf("17");
-                        FifteenIndex = UserDataToEncode.IndexOf("11");
+                        Ai17Index = UserDataToEncode.IndexOf("17");
+                        Ai11Index = UserDataToEncode.IndexOf("11");
 
-                        bool IsGreaterThanDigit = false;
+                        bool DateIsDigits = false;
 
                         // Method 10 is chosen for AI 11 or 17 only with six digits at positions 2
                         // to 7.
@@ -821,28 +820,28 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             Char.IsNumber(UserDataToEncode[6]) &&
                             Char.IsNumber(UserDataToEncode[7]))
                         {
-                            IsGreaterThanDigit = true;
+                            DateIsDigits = true;
                         }
 
-                        if (IsGreaterThanDigit == true)
+                        if (DateIsDigits == true)
                         {
                             // The single bit after the date is 1 when the data starts with 17 and
                             // 0 when it starts with 11.
-                            if (ThirteenIndex == 0)
+                            if (Ai17Index == 0)
                             {
-                                TempBin = "1";
+                                DateAIBit = "1";
                             }
-                            else if (FifteenIndex == 0)
+                            else if (Ai11Index == 0)
                             {
-                                TempBin = "0";
+                                DateAIBit = "0";
                             }
                         }
                         else
                         {
-                            TempBin = "0";
+                            DateAIBit = "0";
                         }
 
-                        if (TempBin != "")
+                        if (DateAIBit != "")
                         {
                             int Temp = 0;
 
@@ -860,20 +859,19 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             Binary = Binary.PadLeft(16, '0');
 
                             CompressedDataField.Append(Binary);
-                            CompressedDataField.Append(TempBin);
+                            CompressedDataField.Append(DateAIBit);
                         }
                         else
                         {
-                            // Emitted only when TempBin stayed empty: digits are present but
+                            // Emitted only when DateAIBit stayed empty: digits are present but
                             // neither 17 nor 11 sits at index 0. The shown code cannot reach this
                             // from the enclosing condition.
                             CompressedDataField.Append("11");
                         }
 
-                        if (EightIndex == 8)
+                        if (Ai10Index == 8)
                         {
-                            string TempData = UserDataToEncode.Substring(EightIndex + 2); //Unicode
-                            GeneralPurposeData = TempData;
+                            GeneralPurposeData = UserDataToEncode.Substring(Ai10Index + 2); //Unicode
                         }
                         else if (UserDataToEncode.Length >= 8)
                         {
@@ -883,8 +881,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     }
                     else if (UserDataToEncode.IndexOf("10") == 0)
                     {
-                        string TempData = UserDataToEncode.Substring(2);
-                        GeneralPurposeData = TempData;
+                        GeneralPurposeData = UserDataToEncode.Substring(2);
                         CompressedDataField.Append("11");
                     }
 
@@ -906,7 +903,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             {
                 // Keeps the text after "90", up to and including the first FNC1 if one exists.
                 string GetData = UserDataToEncode.Substring(2);
-                int IndexOfFNC1 = GetData.IndexOf((Char)202);
+                int IndexOfFNC1 = GetData.IndexOf((Char)FNC_1);
 
                 if (IndexOfFNC1 >= 0)
                 {
@@ -938,7 +935,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 // general-purpose compaction, numeric (10) unless a character other than a digit
                 // comes in its first four places: then alphanumeric (0), which also stands in
                 // for the upper-case-only mode (11). One 0 bit: no AI 21 or 8004 compressed.
-                string Rest = GetData.Substring(LetterIndex + 1).TrimEnd((Char)202);
+                string Rest = GetData.Substring(LetterIndex + 1).TrimEnd((Char)FNC_1);
                 int FirstOther = 0;
                 while (FirstOther < Rest.Length && Char.IsNumber(Rest, FirstOther))
                 {
@@ -1173,7 +1170,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             }
                             else
                             {
-                                BinValue = DoNumericEncoding(GeneralPurposeData.Substring(i, 1) + (Char)202, 7);
+                                BinValue = DoNumericEncoding(GeneralPurposeData.Substring(i, 1) + (Char)FNC_1, 7);
                                 GeneralPurposeCompactedData.Append(BinValue);
                             }
 
@@ -1200,7 +1197,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             (GeneralPurpose[i] != '-') && (GeneralPurpose[i] != '.') &&
                             (GeneralPurpose[i] != '/'))
                         {
-                            GeneralPurposeCompactedData.Append("00100");
+                            GeneralPurposeCompactedData.Append(ALPHA_TO_ISO_LATCH);
                             CurrentCompaction = 3;
 
                         }
@@ -1312,8 +1309,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                             }
                             else
                             {
-                                string BracketCalcTest = GetISO646BinaryValue(GeneralPurpose[i]);
-                                GeneralPurposeCompactedData.Append(BracketCalcTest);
+                                GeneralPurposeCompactedData.Append(GetISO646BinaryValue(GeneralPurpose[i]));
                                 blnNumericLastCompaction = false;
                             }
                         }
@@ -1540,31 +1536,31 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
         /// </summary>
         private string GetISO646BinaryValue(Char CharToConvert)
         {
-            string BracketedCalcTestString = "";
-            int BracketedCalcTestInt = 0;
+            string BinaryValue = "";
+            int CodeValue = 0;
 
             //Numbers
             if (Char.IsNumber(CharToConvert))
             {
-                BracketedCalcTestInt = CharToConvert - 43;
-                BracketedCalcTestString = (ConvertToBinary(BracketedCalcTestInt).PadLeft(5, '0'));
+                CodeValue = CharToConvert - 43;
+                BinaryValue = (ConvertToBinary(CodeValue).PadLeft(5, '0'));
             }
             //FNC
             else if (CharToConvert == (Char)FNC_1)
             {
-                BracketedCalcTestString = "01111";
+                BinaryValue = "01111";
             }
             //Uppers
             else if (Char.IsUpper(CharToConvert))
             {
-                BracketedCalcTestInt = CharToConvert - 1;
-                BracketedCalcTestString = (ConvertToBinary(BracketedCalcTestInt).PadLeft(7, '0'));
+                CodeValue = CharToConvert - 1;
+                BinaryValue = (ConvertToBinary(CodeValue).PadLeft(7, '0'));
             }
             //lowers
             else if (Char.IsLower(CharToConvert))
             {
-                BracketedCalcTestInt = CharToConvert - 7;
-                BracketedCalcTestString = (ConvertToBinary(BracketedCalcTestInt).PadLeft(7, '0'));
+                CodeValue = CharToConvert - 7;
+                BinaryValue = (ConvertToBinary(CodeValue).PadLeft(7, '0'));
             }
             //Char Values
             else
@@ -1573,96 +1569,96 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
                 if (CharToConvert == '!')
                 {
-                    BracketedCalcTestString = "11101000";
+                    BinaryValue = "11101000";
                 }
                 else if (CharToConvert == '\"')
                 {
-                    BracketedCalcTestString = "11101001";
+                    BinaryValue = "11101001";
                 }
                 else if (CharToConvert == '%')
                 {
-                    BracketedCalcTestString = "11101010";
+                    BinaryValue = "11101010";
                 }
                 else if (CharToConvert == '&')
                 {
-                    BracketedCalcTestString = "11101011";
+                    BinaryValue = "11101011";
                 }
                 else if (CharToConvert == '\'')
                 {
-                    BracketedCalcTestString = "11101100";
+                    BinaryValue = "11101100";
                 }
                 else if (CharToConvert == '(')
                 {
-                    BracketedCalcTestString = "11101101";
+                    BinaryValue = "11101101";
                 }
                 else if (CharToConvert == ')')
                 {
-                    BracketedCalcTestString = "11101110";
+                    BinaryValue = "11101110";
                 }
                 else if (CharToConvert == '*')
                 {
-                    BracketedCalcTestString = "11101111";
+                    BinaryValue = "11101111";
                 }
                 else if (CharToConvert == '+')
                 {
-                    BracketedCalcTestString = "11110000";
+                    BinaryValue = "11110000";
                 }
                 else if (CharToConvert == ',')
                 {
-                    BracketedCalcTestString = "11110001";
+                    BinaryValue = "11110001";
                 }
                 else if (CharToConvert == '-')
                 {
-                    BracketedCalcTestString = "11110010";
+                    BinaryValue = "11110010";
                 }
                 else if (CharToConvert == '.')
                 {
-                    BracketedCalcTestString = "11110011";
+                    BinaryValue = "11110011";
                 }
                 else if (CharToConvert == '/')
                 {
-                    BracketedCalcTestString = "11110100";
+                    BinaryValue = "11110100";
                 }
                 else if (CharToConvert == ':')
                 {
-                    BracketedCalcTestString = "11110101";
+                    BinaryValue = "11110101";
                 }
                 else if (CharToConvert == ';')
                 {
-                    BracketedCalcTestString = "11110110";
+                    BinaryValue = "11110110";
                 }
                 else if (CharToConvert == '<')
                 {
-                    BracketedCalcTestString = "11110111";
+                    BinaryValue = "11110111";
                 }
                 else if (CharToConvert == '=')
                 {
-                    BracketedCalcTestString = "11111000";
+                    BinaryValue = "11111000";
                 }
                 else if (CharToConvert == '>')
                 {
-                    BracketedCalcTestString = "11111001";
+                    BinaryValue = "11111001";
                 }
                 else if (CharToConvert == '?')
                 {
-                    BracketedCalcTestString = "11111010";
+                    BinaryValue = "11111010";
                 }
                 else if (CharToConvert == '_')
                 {
-                    BracketedCalcTestString = "11111011";
+                    BinaryValue = "11111011";
                 }
                 else if (CharToConvert == ' ')
                 {
-                    BracketedCalcTestString = "11111100";
+                    BinaryValue = "11111100";
                 }
                 else //Not Found
                 {
-                    BracketedCalcTestString = "";
+                    BinaryValue = "";
                 }
                 #endregion
             }
 
-            return BracketedCalcTestString;
+            return BinaryValue;
         }
 
 

@@ -440,8 +440,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         private void PaintUPCANew(Graphics grfx, StringBuilder UserDataEncoded)
         {
-            string TheseEighths = "";
-            string TheseCharLengths = "";
+            string WBPattern = "";
+            string NWPattern = "";
             string[][] ArrayToUse;
             int CoordinatesPos = 0;
 
@@ -451,11 +451,11 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
             XCoordForBar += temp;
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
+            WBPattern = "bwb";
+            NWPattern = "nnn";
             // Guard patterns pass true where data characters pass false, so they are drawn
             // differently from data bars.
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             for (int Loopy = 0; Loopy <= UserDataEncoded.Length - 1; Loopy++)
             {
@@ -465,29 +465,29 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 if (Loopy <= 5)
                 {
                     ArrayToUse = setUPCALeft;
-                    TheseEighths = "wbwb";
+                    WBPattern = "wbwb";
                 }
                 else
                 {
                     ArrayToUse = setUPCARight;
-                    TheseEighths = "bwbw";
+                    WBPattern = "bwbw";
                 }
 
                 CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(Loopy, 1));
-                TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-                DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+                NWPattern = ArrayToUse[CoordinatesPos][1];
+                DrawBar(grfx, WBPattern, NWPattern, false, false);
 
                 if (Loopy == 5)
                 {
-                    TheseEighths = "wbwbw";
-                    TheseCharLengths = "nnnnn";
-                    DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+                    WBPattern = "wbwbw";
+                    NWPattern = "nnnnn";
+                    DrawBar(grfx, WBPattern, NWPattern, true, false);
                 }
             }
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             if (blnUPCEANSupplement2)
             {
@@ -515,84 +515,84 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 DataToExpand = "0000000";
             }
 
-            string strTest1 = "";
-            string strTest2 = "";
-            string strTestTwo = "";
-            string strTestThree = "";
-            string strTestFour = "";
-            string strTestFive = "";
-            string strMfr = "";
+            string numberSystem = "";
+            string digit1 = "";
+            string digit2 = "";
+            string digit3 = "";
+            string digit4 = "";
+            string digit5 = "";
+            string lastDigit = "";
 
-            strTest1 = DataToExpand.Substring(0, 1);
-            strTest2 = DataToExpand.Substring(1, 1);
-            strTestTwo = DataToExpand.Substring(2, 1);
-            strTestThree = DataToExpand.Substring(3, 1);
-            strTestFour = DataToExpand.Substring(4, 1);
-            strTestFive = DataToExpand.Substring(5, 1);
-            strMfr = DataToExpand.Substring(6, 1);
+            numberSystem = DataToExpand.Substring(0, 1);
+            digit1 = DataToExpand.Substring(1, 1);
+            digit2 = DataToExpand.Substring(2, 1);
+            digit3 = DataToExpand.Substring(3, 1);
+            digit4 = DataToExpand.Substring(4, 1);
+            digit5 = DataToExpand.Substring(5, 1);
+            lastDigit = DataToExpand.Substring(6, 1);
 
             // The last digit of the compressed form decides where the zeros go back in. Case "0"
             // restores "0123450" to 0 + 12 + 00000 + 345 = "01200000345". That is the 11-digit
             // form EncodeUPCE compresses again.
-            switch (strMfr)
+            switch (lastDigit)
             {
                 case "0":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + "00000" + strTestThree + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + "00000" + digit3 + digit4 + digit5;
 
                     break;
 
                 case "1":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + NUMERIC_TO_ALPHA_LATCH + strTestThree + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + lastDigit + UPCE_EXPANSION_ZEROS + digit3 + digit4 + digit5;
 
                     break;
 
                 case "2":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strMfr + NUMERIC_TO_ALPHA_LATCH + strTestThree + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + lastDigit + UPCE_EXPANSION_ZEROS + digit3 + digit4 + digit5;
 
                     break;
 
                 case "3":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + "00000" + strTestFour + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + "00000" + digit4 + digit5;
 
                     break;
 
                 case "4":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + "00000" + strTestFive;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + "00000" + digit5;
 
                     break;
 
                 case "5":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "6":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "7":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "8":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
                 case "9":
 
-                    returnVal = strTest1 + strTest2 + strTestTwo + strTestThree + strTestFour + strTestFive + NUMERIC_TO_ALPHA_LATCH + strMfr;
+                    returnVal = numberSystem + digit1 + digit2 + digit3 + digit4 + digit5 + UPCE_EXPANSION_ZEROS + lastDigit;
 
                     break;
 
@@ -879,8 +879,8 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         private void PaintEAN13New(Graphics grfx, StringBuilder UserDataEncoded)
         {
-            string TheseEighths = "";
-            string TheseCharLengths = "";
+            string WBPattern = "";
+            string NWPattern = "";
             int CoordinatesPos = 0;
             string[][] ArrayToUse;
 
@@ -892,20 +892,20 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
             float temp = MeasureStringOnPageUnits(grfx, textFont, UserDataEncoded.ToString().Substring(1, 1));
             if (showText) XCoordForBar += temp;
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             // The first EAN-13 digit is never drawn as bars. It selects the A/B parity pattern
             // used for digits 2 to 6, so the pattern string needs at least five characters.
             string ModulePattern = setEANCode[Convert.ToInt32(UserDataEncoded.ToString().Substring(0, 1))];
 
-            TheseEighths = "wbwb";
+            WBPattern = "wbwb";
 
             // The second digit always uses set A.
             CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(1, 1));
-            TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-            DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+            NWPattern = ArrayToUse[CoordinatesPos][1];
+            DrawBar(grfx, WBPattern, NWPattern, false, false);
 
             for (int Loopy = 2; Loopy < 12; Loopy++)
             {
@@ -918,36 +918,36 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                     {
                         ArrayToUse = setEANLeftB;
                     }
-                    TheseEighths = "wbwb";
+                    WBPattern = "wbwb";
                 }
                 else
                 {
                     ArrayToUse = setEANRight;
-                    TheseEighths = "bwbw";
+                    WBPattern = "bwbw";
                 }
 
                 CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(Loopy, 1));
-                TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-                DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+                NWPattern = ArrayToUse[CoordinatesPos][1];
+                DrawBar(grfx, WBPattern, NWPattern, false, false);
 
                 if (Loopy == 6)
                 {
-                    TheseEighths = "wbwbw";
-                    TheseCharLengths = "nnnnn";
-                    DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+                    WBPattern = "wbwbw";
+                    NWPattern = "nnnnn";
+                    DrawBar(grfx, WBPattern, NWPattern, true, false);
                 }
             }
             ArrayToUse = setEANRight;
-            TheseEighths = "bwbw";
+            WBPattern = "bwbw";
             // Index 12 is read here, so UserDataEncoded must hold 13 characters by the time
             // painting starts, or Substring throws.
             CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(12, 1));
-            TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-            DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+            NWPattern = ArrayToUse[CoordinatesPos][1];
+            DrawBar(grfx, WBPattern, NWPattern, false, false);
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             if (blnUPCEANSupplement2)
             {
@@ -1047,14 +1047,14 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
         private void PaintEAN8New(Graphics grfx, StringBuilder UserDataEncoded)
         {
-            string TheseEighths = "";
-            string TheseCharLengths = "";
+            string WBPattern = "";
+            string NWPattern = "";
             int CoordinatesPos = 0;
             string[][] ArrayToUse = setEANLeftA;
 
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
 
             for (int Loopy = 0; Loopy <= (UserDataEncoded.Length - 1); Loopy++)
             {
@@ -1063,27 +1063,27 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                 if (Loopy <= 3)
                 {
                     ArrayToUse = setEANLeftA;
-                    TheseEighths = "wbwb";
+                    WBPattern = "wbwb";
                 }
                 else if (Loopy > 3)
                 {
                     ArrayToUse = setEANRight;
-                    TheseEighths = "bwbw";
+                    WBPattern = "bwbw";
                 }
                 CoordinatesPos = findChar(ArrayToUse, UserDataEncoded.ToString().Substring(Loopy, 1));
-                TheseCharLengths = ArrayToUse[CoordinatesPos][1];
-                DrawBar(grfx, TheseEighths, TheseCharLengths, false, false);
+                NWPattern = ArrayToUse[CoordinatesPos][1];
+                DrawBar(grfx, WBPattern, NWPattern, false, false);
 
                 if (Loopy == 3)
                 {
-                    TheseEighths = "wbwbw";
-                    TheseCharLengths = "nnnnn";
-                    DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+                    WBPattern = "wbwbw";
+                    NWPattern = "nnnnn";
+                    DrawBar(grfx, WBPattern, NWPattern, true, false);
                 }
             }
-            TheseEighths = "bwb";
-            TheseCharLengths = "nnn";
-            DrawBar(grfx, TheseEighths, TheseCharLengths, true, false);
+            WBPattern = "bwb";
+            NWPattern = "nnn";
+            DrawBar(grfx, WBPattern, NWPattern, true, false);
             if (blnUPCEANSupplement2)
             {
                 PaintUPCEANSupplement2(grfx);

@@ -448,12 +448,6 @@ public class CompositeBarcode
                             strLink = "0"; //Production Date Link  If an 11 and 17 both exists, the 11 will be first, so the 0 link is used.
                         }
                     }
-                    else
-                    {
-                        // Not reached: MakeLinearComponent takes method "10" for AI 11 or 17
-                        // only with six digits.
-                        strLink = "0";
-                    }
                     if (strLink != "") //Format data for the link encodation.
                     {
                         int intAPos = 0; //Postion of the 11

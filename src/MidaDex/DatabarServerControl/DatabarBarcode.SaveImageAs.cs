@@ -1129,7 +1129,7 @@ namespace MidaDex.DatabarServerControl
 
             if (compositeWidth > barcodeWidth)
             {
-                barcodeWidth = barcodeWidth + compositeWidth - barcodeWidth + (2 * leftMargin);
+                barcodeWidth = compositeWidth + (2 * leftMargin);
             }
 
             // The scratch graphics is released before the real bitmap is made.

@@ -1038,7 +1038,7 @@ namespace MidaDex.DatabarServerControl
 
                 if (DatabarBarcodeTotalWidth > barcodeWidth)
                 {
-                    barcodeWidth = barcodeWidth + (DatabarBarcodeTotalWidth - barcodeWidth + (2 * leftMargin));
+                    barcodeWidth = DatabarBarcodeTotalWidth + (2 * leftMargin);
                 }
 
                 // The measuring Graphics is disposed before the final bitmap is made. Everything

@@ -836,10 +836,6 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
                                 DateAIBit = "0";
                             }
                         }
-                        else
-                        {
-                            DateAIBit = "0";
-                        }
 
                         if (DateAIBit != "")
                         {

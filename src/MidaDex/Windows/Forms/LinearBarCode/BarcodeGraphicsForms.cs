@@ -500,7 +500,7 @@ namespace MidaDex.Windows.Forms.LinearBarCode
                             printerGraphics = pageSettings.PrinterSettings.CreateMeasurementGraphics();
                         }
 
-                        SetResolution(printerDpi);
+                        SetResolution(printerDpi > 0 ? printerDpi : 600f);
                     }
                 }
                 else

@@ -574,7 +574,7 @@ namespace MidaDex.Windows.Forms.PDF417Barcode
 							this.MeasurementGraphics = oDoc.PrinterSettings.CreateMeasurementGraphics();
 
 						}
-						this.SetResolutionDpi(PrinterDpi);
+						this.SetResolutionDpi(PrinterDpi > 0 ? PrinterDpi : 600f);
 					}
 				}
 				else

@@ -171,6 +171,27 @@ namespace MidaDex.Tests
         }
 
         /// <summary>
+        /// Types key at caret into a page's number box as the keyboard does; true when the box keeps it.
+        /// </summary>
+        static bool Typed(NumberBox box, char key, int caret)
+        {
+            box.SelectionStart = caret;
+            var press = new KeyPressEventArgs(key);
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { press });
+            return !press.Handled;
+        }
+
+        [Fact]
+        public void NumberBoxStopsDigitsPastItsDecimalPlacesOnly()
+        {
+            var box = new NumberBox { numberOfDecimalPlaces = 3, Text = "1.234" };
+            Assert.False(Typed(box, '5', 5));
+            Assert.True(Typed(box, '5', 0));
+            box.Text = "1234";
+            Assert.True(Typed(box, '5', 4));
+        }
+
+        /// <summary>
         /// The message codewords of the mode 4 symbol the control saves: primary codewords 1-9,
         /// then the secondary message from codeword 20.
         /// </summary>

@@ -157,12 +157,14 @@ namespace MidaDex.Windows.Forms.Maxicode.PropertyPage
 				//inputs and filter out the other charecters.
 				//In this section of the code all the unnecessary 
 				//charecters are filtered out.
-                // This is Text.Length minus the index of the first '.'. For "1.234" with 3 decimal
-                // places that is 5 - 1 = 4, which is >= 4, so the method returns early. With no
-                // '.', IndexOf gives -1, so the value becomes Length + 1. Any selection skips this
-                // check, because typing replaces the selected text.
-                if ((this.Text.Length - this.Text.IndexOf('.')) >= this.numberOfDecimalPlaces + 1 && this.SelectionLength <= 0)
+                // A key typed after the '.' is rejected once the decimals are full: Text.Length
+                // minus the index of the '.' is then more than numberOfDecimalPlaces. For "1.234"
+                // with 3 decimal places that is 5 - 1 = 4, which is >= 4. Digits before the '.'
+                // or in text without one are not limited. Any selection skips this check, because
+                // typing replaces the selected text.
+                if (this.Text.IndexOf('.') != -1 && this.SelectionStart > this.Text.IndexOf('.') && (this.Text.Length - this.Text.IndexOf('.')) >= this.numberOfDecimalPlaces + 1 && this.SelectionLength <= 0)
 				{
+					e.Handled = true;
 					return;
 				}
 

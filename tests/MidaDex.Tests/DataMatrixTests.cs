@@ -44,7 +44,7 @@ namespace MidaDex.Tests
         static string SrcFile(string tag)
         {
             string src = Regex.Match(tag, "src=\"([^\"]*)\"").Groups[1].Value;
-            return Path.Combine(AppRoot, src);
+            return Path.Combine(AppRoot, src.TrimStart('/'));
         }
 
         // The symbol's size in modules: the bounding box of the pure black pixels (the demo text is
@@ -80,7 +80,7 @@ namespace MidaDex.Tests
             };
             string tag = Render(barcode);
 
-            Assert.Matches("^<img src=\"MidaDex/BC[0-9]+\\.gif\" id=\"dm1\"", tag);
+            Assert.Matches("^<img src=\"/MidaDex/BC[0-9]+\\.gif\" id=\"dm1\"", tag);
             using (var image = new Bitmap(SrcFile(tag)))
             {
                 // ZXing's reader does not read 144 x 144 symbols (zxing/zxing#261), so that one is

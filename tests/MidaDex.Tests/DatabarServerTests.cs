@@ -31,7 +31,7 @@ namespace MidaDex.Tests
         static string SrcFile(string tag)
         {
             string src = Regex.Match(tag, "src=\"([^\"]*)\"").Groups[1].Value;
-            return Path.Combine(AppRoot, src);
+            return Path.Combine(AppRoot, src.TrimStart('/'));
         }
 
         // The symbol's digits, then a space and the add-on when ZXing finds one.
@@ -69,7 +69,7 @@ namespace MidaDex.Tests
             var barcode = new DatabarBarcode { ID = "db1", SymbologyID = symbology, DataToEncode = data };
             string tag = Render(barcode);
 
-            Assert.Matches("^<img src=\"MidaDex/BC[0-9]+\\.gif\" id=\"db1\"", tag);
+            Assert.Matches("^<img src=\"/MidaDex/BC[0-9]+\\.gif\" id=\"db1\"", tag);
             using (var image = new Bitmap(SrcFile(tag)))
                 Assert.Equal(expected, Decode(image, format));
         }

@@ -78,7 +78,8 @@ namespace MidaDex.Tests
 
         /// <summary>
         /// The site's root for the server controls' in-process renders, with its MidaDex image
-        /// folder; Mono's HttpRuntime reads it from ".appPath", set here once per test run.
+        /// folder; Mono's HttpRuntime reads it from ".appPath", and the site's URL "/" from
+        /// ".appVPath", set here once per test run.
         /// </summary>
         public static string WebAppRoot()
         {
@@ -86,6 +87,7 @@ namespace MidaDex.Tests
             {
                 string dir = Path.Combine(Path.GetTempPath(), "midadex-web-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
                 AppDomain.CurrentDomain.SetData(".appPath", dir);
+                AppDomain.CurrentDomain.SetData(".appVPath", "/");
             }
             string root = System.Web.HttpRuntime.AppDomainAppPath;
             Directory.CreateDirectory(Path.Combine(root, "MidaDex"));

@@ -102,7 +102,9 @@ namespace MidaDex.DataMatrixServerControl
 
         public override void Dispose()
         {
-            if (propImageAutoDelete && !propStreamImage)
+            // Only the folder the control wrote its image to is cleaned: not before a render, when
+            // imageFilePath is still OnInit's placeholder, nor in the temp-folder fallback.
+            if (propImageAutoDelete && !propStreamImage && !useTempFolder && propImageFileName != "")
             {
                 deleteExpiredFiles(imageFilePath, propImageConcurrentDeletions, propImageTimeToLive);
             }
@@ -1682,7 +1684,7 @@ namespace MidaDex.DataMatrixServerControl
                         // name the same folder, or the page links to a file that is not there.
                         if (!propAllowCustomPaths)
                         {
-                            output.AddAttribute(HtmlTextWriterAttribute.Src, (("MidaDex/") + (System.IO.Path.GetFileName(imageFilePath))));
+                            output.AddAttribute(HtmlTextWriterAttribute.Src, System.Web.VirtualPathUtility.ToAbsolute("~/MidaDex/" + System.IO.Path.GetFileName(imageFilePath)));
                         }
                         else
                         {

@@ -197,8 +197,9 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// Writes the image under a new name "BC…" in the application's MidaDex folder (or
 		/// ImageLocalPath with AllowCustomPaths) through SaveImageAs and points src at it
-		/// (MidaDex/ or ImageRelativePath), sized for 96 dpi screens. In StreamImage mode no file
-		/// is written: a page or handler streams GetBitmapImageForBinaryStream instead.
+		/// (~/MidaDex/, from the application's root whatever the page's folder, or
+		/// ImageRelativePath), sized for 96 dpi screens. In StreamImage mode no file is written: a
+		/// page or handler streams GetBitmapImageForBinaryStream instead.
 		/// </summary>
 		protected override void AddAttributesToRender(HtmlTextWriter output)
 		{
@@ -224,7 +225,7 @@ namespace MidaDex.DatabarServerControl
 					}
 					else if (!allowCustomPaths)
 					{
-						output.AddAttribute(HtmlTextWriterAttribute.Src, "MidaDex/" + imageFileName);
+						output.AddAttribute(HtmlTextWriterAttribute.Src, System.Web.VirtualPathUtility.ToAbsolute("~/MidaDex/" + imageFileName));
 					}
 					else
 					{
@@ -249,10 +250,11 @@ namespace MidaDex.DatabarServerControl
 		/// <summary>
 		/// Deletes at most ImageConcurrentDeletions files older than ImageTimeToLive minutes from
 		/// the folder of the last image: every expired file there, not only the control's own.
+		/// An image that went to the temp folder leaves that folder alone.
 		/// </summary>
 		public override void Dispose()
 		{
-			if (imageAutoDelete && !streamImage)
+			if (imageAutoDelete && !streamImage && !useTempFolder)
 			{
 				MidaDex.DataMatrixServerControl.DataMatrixBarcode.deleteExpiredFiles(imageFilePath, imageConcurrentDeletions, imageTimeToLive);
 			}

@@ -456,6 +456,34 @@ namespace MidaDex.Tests
             }
         }
 
+        [Theory]
+        [InlineData(DatabarBarcode.Symbologies.UPCa, "03600029145")]
+        [InlineData(DatabarBarcode.Symbologies.UPCe, "0123456")]
+        [InlineData(DatabarBarcode.Symbologies.Ean13, "590123412345")]
+        [InlineData(DatabarBarcode.Symbologies.Ean8, "9638507")]
+        public void UpcEanWithoutTextMovesDownByTheCompositeAlone(DatabarBarcode.Symbologies symbology, string data)
+        {
+            // Bars of 0.5 cm, shorter than the component, which a height of the bars alone cuts off.
+            DatabarBarcode plain = FiveDotModules(symbology, data);
+            plain.ShowText = false;
+            plain.BarHeightCM = "0.5";
+            DatabarBarcode composite = FiveDotModules(symbology, data);
+            composite.ShowText = false;
+            composite.BarHeightCM = "0.5";
+            composite.IsComposite = true;
+            composite.CompositeData = "(21)ABC123(10)1234";
+
+            using (Bitmap without = SavedAndStreamed(plain))
+            using (Bitmap with = SavedAndStreamed(composite))
+            {
+                // The bars end, and the evaluation notice under them lies, lower by the component
+                // (which runs on into the bars through its separator pattern).
+                int grown = with.Height - without.Height;
+                List<int[]> bands = DarkBands(with), plainBands = DarkBands(without);
+                Assert.Equal(plainBands.Select(b => b[1] + grown), bands.Skip(bands.Count - plainBands.Count).Select(b => b[1]));
+            }
+        }
+
         [Fact]
         public void ExpandedStackedDrawsItsTextUnderTheLastRowAsASingleRowDoes()
         {

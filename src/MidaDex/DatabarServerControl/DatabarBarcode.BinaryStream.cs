@@ -558,9 +558,9 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                    // Without text the height is replaced outright by 1.75 × scaledBarHeight,
-                    // discarding what was accumulated above: a scaledBarHeight of 100 gives 175.
-                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
+                    // Without text a further 0.75 × scaledBarHeight is added to what was
+                    // accumulated above: a scaledBarHeight of 100 adds 75.
+                    barcodeHeight = barcodeHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.Ean8)
@@ -585,7 +585,7 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
+                    barcodeHeight = barcodeHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.UPCe)
@@ -611,7 +611,7 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
+                    barcodeHeight = barcodeHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.UPCa)
@@ -637,7 +637,7 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                    barcodeHeight = scaledBarHeight + ((scaledBarHeight * 0.75f));
+                    barcodeHeight = barcodeHeight + ((scaledBarHeight * 0.75f));
                 }
             }
             else if (symbology == DatabarBarcode.Symbologies.Databar || symbology == DatabarBarcode.Symbologies.DatabarTruncated || (symbology == DatabarBarcode.Symbologies.DatabarLimited || symbology == DatabarBarcode.Symbologies.DatabarExpanded || symbology == DatabarBarcode.Symbologies.DatabarStacked || symbology == DatabarBarcode.Symbologies.DatabarStackedOmnidirectional))

@@ -544,10 +544,9 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                   // Without human-readable text the height is set to 1.75 times the bar height,
-                   // in place of everything accumulated above, including quiet zones and any
-                   // composite.
-                   barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
+                   // Without human-readable text a further 0.75 of the bar height is added to
+                   // everything accumulated above, including quiet zones and any composite.
+                   barcodeHeight = barcodeHeight + (float)(scaledBarHeight * 0.75);
                 }
 
             }
@@ -578,7 +577,7 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
+                    barcodeHeight = barcodeHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
@@ -612,7 +611,7 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
+                    barcodeHeight = barcodeHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }
@@ -646,7 +645,7 @@ namespace MidaDex.DatabarServerControl
                 }
                 else
                 {
-                    barcodeHeight = scaledBarHeight + (float)(scaledBarHeight * 0.75);
+                    barcodeHeight = barcodeHeight + (float)(scaledBarHeight * 0.75);
                 }
                 
             }

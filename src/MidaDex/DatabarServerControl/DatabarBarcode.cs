@@ -528,10 +528,10 @@ namespace MidaDex.DatabarServerControl
                             }
                             else
                             {
-                                // Without human-readable text the height is set to 1.75 ×
-                                // scaledBarHeight, and whatever was accumulated above is not kept. For
-                                // example, scaledBarHeight 40 gives 70.
-                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
+                                // Without human-readable text a further 0.75 × scaledBarHeight is
+                                // added to whatever was accumulated above. For example,
+                                // scaledBarHeight 40 adds 30.
+                                barcodeHeight = barcodeHeight + scaledBarHeight * 0.75F;
                             }
                             break;
                         }
@@ -556,7 +556,7 @@ namespace MidaDex.DatabarServerControl
                             }
                             else
                             {
-                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
+                                barcodeHeight = barcodeHeight + scaledBarHeight * 0.75F;
                             }
 
                             break;
@@ -585,7 +585,7 @@ namespace MidaDex.DatabarServerControl
                             }
                             else
                             {
-                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
+                                barcodeHeight = barcodeHeight + scaledBarHeight * 0.75F;
                             }
 
                             break;
@@ -612,7 +612,7 @@ namespace MidaDex.DatabarServerControl
                             }
                             else
                             {
-                                barcodeHeight = scaledBarHeight + scaledBarHeight * 0.75F;
+                                barcodeHeight = barcodeHeight + scaledBarHeight * 0.75F;
                             }
 
                             break;

@@ -183,7 +183,6 @@ namespace MidaDex.DatabarServerControl
             // margins it sets.
             LayoutElements(graphics, textFont, dataDigits.ToString());
 
-            measureBitmap = null;
             DoPaint = true;
 
 
@@ -1020,10 +1019,11 @@ namespace MidaDex.DatabarServerControl
                 barcodeHeight += (bottomCaptionHeight + bottomPadding);
             }
 
-            if (compositeWidth > barcodeWidth)
-            {
-                graphics.Dispose();
-            }
+            // The scratch graphics, and then its bitmap, are released before the real bitmap is
+            // made.
+            graphics.Dispose();
+            measureBitmap.Dispose();
+            measureBitmap = null;
 
             // The CC-C starts 7 modules left of the Code 128 bars (ISO/IEC 24723), so the image is
             // widened by 7 modules, or by as much as the CC-C is wider than the bars (as 006), and
@@ -1060,6 +1060,9 @@ namespace MidaDex.DatabarServerControl
             }
 
 
+            // The bitmap made above is released; the image is drawn unrotated and turned at the
+            // end.
+            barcodeImage.Dispose();
             barcodeImage = new Bitmap((int)barcodeWidth, (int)barcodeHeight);
             // The image resolution matches imageResolution, the dpi used in every point-to-pixel
             // conversion above.

@@ -127,8 +127,6 @@ namespace MidaDex.DatabarServerControl
             // The first pass lays the symbol out on a 1000 × 1000 scratch bitmap only to learn its
             // size; the real bitmap is made once barcodeWidth and barcodeHeight are known.
             LayoutElements(dcGfx, textFont, dataDigits.ToString());
-            
-            measureBitmap = null;
 
             // End GTIN Scan Section
             
@@ -1131,9 +1129,12 @@ namespace MidaDex.DatabarServerControl
                 barcodeWidth = compositeWidth + (2 * leftMargin);
             }
 
-            // The scratch graphics is released before the real bitmap is made.
+            // The scratch graphics, and then its bitmap, are released before the real bitmap is
+            // made.
             dcGfx.Dispose();
             dcGfx = null;
+            measureBitmap.Dispose();
+            measureBitmap = null;
 
 
             // Make the bitmap size fit the bar code                                 
@@ -1158,8 +1159,10 @@ namespace MidaDex.DatabarServerControl
                 barcodeImage = new Bitmap((int)barcodeHeight, (int)barcodeWidth);
             }
 
-            // The bitmap is always allocated as barcodeWidth by barcodeHeight, unrotated;
-            // RotateFlip turns it for 90, 180 and 270 after painting.
+            // The bitmap is always allocated as barcodeWidth by barcodeHeight, unrotated, in place
+            // of the one made above, which is released; RotateFlip turns it for 90, 180 and 270
+            // after painting.
+            barcodeImage.Dispose();
             barcodeImage = new Bitmap((int)barcodeWidth, (int)barcodeHeight);
             
             // The resolution is stored in the bitmap, so the saved file reports the dpi used for

@@ -235,6 +235,7 @@ namespace MidaDex.DatabarServerControl
 				{
 					output.AddAttribute(HtmlTextWriterAttribute.Alt, "Specified Image Could Not Be Found");
 				}
+				barcodeImage.Dispose();
 				barcodeImage = null;
 			}
 			else

@@ -138,6 +138,7 @@ namespace MidaDex.DatabarServerControl
                 DatabarGraph.PageScale = 1;
 
                 LayoutElements(DatabarGraph, textFont, dataDigits.ToString());
+                bit1.Dispose();
                 bit1 = null;
 
                 DoPaint = true;
@@ -1041,10 +1042,11 @@ namespace MidaDex.DatabarServerControl
                     barcodeWidth = DatabarBarcodeTotalWidth + (2 * leftMargin);
                 }
 
-                // The measuring Graphics is disposed before the final bitmap is made. Everything
-                // after this point draws onto Barcode_bmp.
+                // The measuring Graphics is disposed before the final bitmap is made, and then
+                // its metafile. Everything after this point draws onto Barcode_bmp.
                 DatabarGraph.Dispose();
                 DatabarGraph = null;
+                mf.Dispose();
 
                 // At 90 or 270 degrees the control's width and height are swapped to match the
                 // rotated image.
@@ -1067,6 +1069,9 @@ namespace MidaDex.DatabarServerControl
                             break;
                         }
                 }
+                // The bitmap made above is released; the image is drawn unrotated and turned at
+                // the end.
+                Barcode_bmp.Dispose();
                 Barcode_bmp = new System.Drawing.Bitmap((int)barcodeWidth, (int)barcodeHeight);
 
                 // The bitmap's dpi metadata is set to match the resolution the sizes were
@@ -1456,6 +1461,8 @@ namespace MidaDex.DatabarServerControl
                 DatabarGraph.Dispose();
                 DatabarGraph = null;
             }
+              TestGraph.Dispose();
+              bit.Dispose();
               bit = null;
               digitBuilder = null;
         }

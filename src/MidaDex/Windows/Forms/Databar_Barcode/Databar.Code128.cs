@@ -109,9 +109,9 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 
 			if (grfx.PageUnit == GraphicsUnit.Inch)
 			{
-				// With inch units the shared DemoFont is used directly and is then disposed below
-				// like a newly created font.
-				tempFont = DemoFont;
+				// With inch units a copy of the shared DemoFont is used, so the dispose below
+				// leaves DemoFont intact.
+				tempFont = (Font)DemoFont.Clone();
 			}
 			else
 			{

@@ -265,6 +265,23 @@ namespace MidaDex.Tests
 			Assert.Equal(set == Databar.Code128CharacterSets.C && data.Length % 2 == 1 ? "0" + data : data, read);
 		}
 
+		/// <summary>
+		/// With ApplyTilde a ')' only closes an application identifier and is taken out, so ")"
+		/// leaves nothing to encode: start and stop are drawn, as for any data the set cannot hold.
+		/// </summary>
+		[Fact]
+		public void Code128AutoDrawsDataThatTheTildeRulesEmpty()
+		{
+			using (Databar control = new Databar { ApplyTilde = true, DataToEncode = ")" })
+			{
+				string path = TestSupport.TempFile("databar", "png");
+				using (Bitmap saved = TestSupport.SaveAndLoad(control.SaveImageAs, path, ImageFormat.Png))
+					Assert.True(HasDarkPixels(saved));
+				File.Delete(path);
+				Assert.Equal(")", control.DataToEncode);
+			}
+		}
+
 		[Fact]
 		public void Code128AutoIsNarrowerThanSetBForRunsOfDigits()
 		{

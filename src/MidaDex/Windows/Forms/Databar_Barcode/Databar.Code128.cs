@@ -580,14 +580,15 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				dataArr = displayedtext.ToCharArray();
 				// These tests overwrite one another in order, so the last match wins. Four leading
 				// digits, or a leading FNC_1 or AI marker (212 to 217), force start C over A or B.
-				if (dataArr[0] < ' ')
+				// Data the bracket rules left empty keeps the caller's start B.
+				if (dataArr.Length > 0 && dataArr[0] < ' ')
 				{
 					Mod10Check = 'Ë';
 					UserStartChar.Remove(0, UserStartChar.Length);
 					UserStartChar.Append(Mod10Check.ToString());
 					currentChar = 'A';
 				}
-				if (dataArr[0] > 31 && dataArr[0] < 127)
+				if (dataArr.Length > 0 && dataArr[0] > 31 && dataArr[0] < 127)
 				{
 					Mod10Check = 'Ì';
 					UserStartChar.Remove(0, UserStartChar.Length);
@@ -601,7 +602,7 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					UserStartChar.Append(Mod10Check.ToString());
 					currentChar = 'C';
 				}
-				if (dataArr[0] == FNC_1 || (dataArr[0] >= (217 - 5) && dataArr[0] <= (224 - 7)))
+				if (dataArr.Length > 0 && (dataArr[0] == FNC_1 || (dataArr[0] >= (217 - 5) && dataArr[0] <= (224 - 7))))
 				{
 					Mod10Check = 'Í';
 					UserStartChar.Remove(0, UserStartChar.Length);

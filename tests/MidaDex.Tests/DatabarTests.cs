@@ -266,6 +266,23 @@ namespace MidaDex.Tests
 		}
 
 		/// <summary>
+		/// A fixed set writes what it lacks another way: set A upper-cases lower-case letters and
+		/// gives '`' to '~' the control code of their symbol value ('{' is ESC); set C switches to
+		/// set A for control characters, alone, in pairs or last, and pads each odd run of digits
+		/// with a leading '0'.
+		/// </summary>
+		[Theory]
+		[InlineData(Databar.Code128CharacterSets.A, "Abc{", "ABC\u001b")]
+		[InlineData(Databar.Code128CharacterSets.C, "1234\t", "1234\t")]
+		[InlineData(Databar.Code128CharacterSets.C, "12\t\r34", "12\t\r34")]
+		[InlineData(Databar.Code128CharacterSets.C, "123\t4", "0123\t04")]
+		[InlineData(Databar.Code128CharacterSets.C, "12\t34\r56\t78\r90", "12\t34\r56\t78\r90")]
+		public void Code128FixedSetsEncodeWhatTheSetLacks(Databar.Code128CharacterSets set, string data, string read)
+		{
+			Assert.Equal(read, ReadSaved(BarcodeFormat.CODE_128, c => { c.Code128Set = set; c.DataToEncode = data; }, ImageFormat.Png));
+		}
+
+		/// <summary>
 		/// With ApplyTilde a ')' only closes an application identifier and is taken out, so ")"
 		/// leaves nothing to encode: start and stop are drawn, as for any data the set cannot hold.
 		/// </summary>

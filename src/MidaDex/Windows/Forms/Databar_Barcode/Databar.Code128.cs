@@ -469,6 +469,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			if (this.propCode128CharSet != Code128CharacterSets.Auto)
 			{
 				dataArr = this.UserData.ToCharArray();
+				// Where the run of set C digits after the last control character starts, in the
+				// data and in the caption.
+				int runStart = 0;
+				int hrRunStart = 0;
 				for (int i = 1; i <= this.UserData.Length; i++)
 				{
 					// Control characters (1 to 31) cannot be written as they are. Set A maps them
@@ -501,19 +505,26 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 								break;
 
 							case Code128CharacterSets.C:
-								if (dataArr[i - 1] < ' ')
+								// An odd run of digits before the switch gets its leading '0'. In
+								// set A control code c is the value 64 + c, written as its digit
+								// pair; "99" is Code C back.
+								if ((UserDataEncoded.Length - runStart) % 2 != 0)
+								{
+									UserDataEncoded.Insert(runStart, "0");
+									HRText.Insert(hrRunStart, "0");
+								}
+								if (i < this.UserData.Length && dataArr[i] < ' ' && dataArr[i] > 0)
 								{
 									UserDataEncoded.Append('É');
-									UserDataEncoded.Append('É');
-									UserDataEncoded.Append((char)(dataArr[i - 1] + 64));
-									UserDataEncoded.Append((char)(dataArr[i] + 64));
+									UserDataEncoded.Append((dataArr[i - 1] + 64).ToString());
+									UserDataEncoded.Append((dataArr[i] + 64).ToString());
 									UserDataEncoded.Append("99");
 									i++;
 								}
 								else
 								{
 									UserDataEncoded.Append('É');
-									UserDataEncoded.Append((char)(dataArr[i - 1] + 64));
+									UserDataEncoded.Append((dataArr[i - 1] + 64).ToString());
 									UserDataEncoded.Append("99");
 								}
 								break;
@@ -524,14 +535,18 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 						{
 							HRText.Append(" ");
 						}
+						runStart = UserDataEncoded.Length;
+						hrRunStart = HRText.Length;
 					}
 					else
 					{
 						string strcurrentChar = UserData.Substring(i - 1, 1);
 						
-						if ((dataArr[i - 1] <= '~' && dataArr[i - 1] >= '`' && this.propCode128CharSet == Code128CharacterSets.A))
+						// Set A has no '`' to '~': lower-case letters are upper-cased below, and the
+						// others take the control code of their value (c - 96), carried as c.
+						if ((dataArr[i - 1] <= '~' && dataArr[i - 1] >= '`' && !Char.IsLower(UserData, i - 1) && this.propCode128CharSet == Code128CharacterSets.A))
 						{
-							UserDataEncoded.Append((char)(dataArr[i - 1] - 96));
+							UserDataEncoded.Append(dataArr[i - 1]);
 							HRText.Append(strcurrentChar);
 						}
 						else if(Char.IsLower(UserData,i-1)&& this.propCode128CharSet == Code128CharacterSets.A)
@@ -558,12 +573,12 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 					}
 				}
 
-				// Set C encodes digit pairs, so an odd count gets a leading '0' in both the data
-				// and the caption. For example, "123" becomes "0123".
-				if ((UserDataEncoded.Length % 2 != 0 && this.propCode128CharSet == Code128CharacterSets.C))
+				// Set C encodes digit pairs, so an odd count in the last run gets a leading '0' in
+				// both the data and the caption. For example, "123" becomes "0123".
+				if (((UserDataEncoded.Length - runStart) % 2 != 0 && this.propCode128CharSet == Code128CharacterSets.C))
 				{
-					UserDataEncoded.Insert(0, "0");
-					HRText.Insert(0, "0");
+					UserDataEncoded.Insert(runStart, "0");
+					HRText.Insert(hrRunStart, "0");
 				}
 
 			}
@@ -1125,18 +1140,19 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 			}
 			else
 			{
-				// In fixed set C, each two characters form one symbol and count as one position.
-				// The even-length padding above is needed for Substring(i, 2).
+				// In fixed set C, each two characters form one symbol and count as one position,
+				// but for the switch to set A. The padding of odd runs above is needed for
+				// Substring(i, 2).
 				for (int i = 0; i <= UserDataEncoded.Length - 1; i++)
 				{
-					string tString = UserDataEncoded.ToString().Substring(i, 2);
+					string tString = UserDataEncoded.ToString().Substring(i, UserDataEncoded[i] == SWITCH_TO_A ? 1 : 2);
 					int tempNum = 0;
 
 					tempNum = findChar(strcurrent128, tString);
 
 					tempNum = tempNum * x;
 					y += tempNum;
-					i++;
+					i += tString.Length - 1;
 					++x;
 				}
 

@@ -33,9 +33,10 @@ namespace MidaDex.Windows.Forms.Databar_Barcode
 				else
 				{
 					// In set C the pattern length includes 3 leading characters, and each later
-					// pair of characters is one 11-module symbol. For example, a length of 13
-					// gives 3 + 5 symbols.
-					int intCode128TextLength = (userDataEncoded.Length - 3) / 2;
+					// pair of characters is one 11-module symbol, but for a switch to set A, one
+					// character. For example, a length of 13 gives 3 + 5 symbols.
+					int switches = userDataEncoded.Substring(1, Math.Max(0, userDataEncoded.Length - 3)).Split((char)SWITCH_TO_A).Length - 1;
+					int intCode128TextLength = (userDataEncoded.Length - 3 + switches) / 2;
 					BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + 11  * XDimensionPixels * 3;
 					BarcodeHeightWidth.Width = BarcodeHeightWidth.Width + 11 * XDimensionPixels * intCode128TextLength;
 				}
